@@ -1,0 +1,37 @@
+using GameLogic.ConcretEntity.Character;
+using GameLogic.Fight.Attacker;
+using GameLogic.Fight.Skill.Framework;
+
+namespace GameLogic.Fight.Skill.RandomSkill.SkillUnit
+{
+    /// <summary>
+    /// Changes the attacker's own "普通" counter ratio. Percentage mode scales the operand by the
+    /// current ratio, so ratio 1, value 0.2 and Sub give 0.8.
+    /// </summary>
+    internal class CSNormalRetrainSkillUnit : CSBaseSkillUnit
+    {
+        public CSNormalRetrainSkillUnit(ESkillUnitOperation opr, bool bIsOnce, bool bIsPercentage, float fValue)
+            : base(opr, bIsOnce, bIsPercentage, fValue)
+        {
+
+        }
+
+        public override void Do(CSBaseSkill skill, CSBaseAttacker attacker)
+        {
+            CSCharacter self = attacker as CSCharacter;
+            if (self == null)
+            {
+                //目前该技能只有CSCharacter类型的攻击者才会用到
+                return;
+            }
+            float fInitAddAttackAniSpeed = m_fValue;
+            if (m_bIsPercentage)
+            {
+                // Throws KeyNotFoundException if the ratio dictionary has no "普通" entry.
+                fInitAddAttackAniSpeed = self.f_dicRestrainRatio["普通"] * m_fValue;
+            }
+
+            self.f_dicRestrainRatio["普通"] = CaculateValue(self.f_dicRestrainRatio["普通"], m_eOpr, fInitAddAttackAniSpeed);
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using GameLogic.Scene;
+using UnityEngine;
+using GameLogic.Item.PurpleEquip;
+using GameLogic.Item.Treasure;
+using GameLogic.InitData.HupoData;
+using GameLogic.Scene.BattleScene;
+using GameLogic.Item.GiftPackage;
+using GameLogic.Scene.BattleScene.PVE;
+using GameLogic.Scene.BattleScene.PVP;
+using GameLogic.Buffer;
+using GameLogic.Item.Guide;
+using GameLogic.Item.EquipBone;
+using GameLogic.Protect;
+using GameLogic.Item.HeroAdvance;
+using GameLogic.Common.GameLogic.Common;
+using GameLogic.Framework;
+using GameLogic.Item.EquipItem;
+using GameLogic.Item.Ability;
+using GameLogic.Item.LevelTable;
+using GameLogic.Item.MessageHint;
+
+
+namespace GameLogic.InitData
+{
+    /// <summary>
+    /// 运行时窗口大小(参考中心)
+    /// </summary>
+    public class SCR_RunningUISize : MonoBehaviour
+    {
+
+        static private int ms_uRealWidth;
+        static private int ms_uRealHeight;
+
+
+        /// <summary>
+        /// Resets the auto-fight button state and time scale on every start, before the one-time
+        /// size calculation below.
+        /// </summary>
+        void Start()
+        {
+            if (SCR_AutoFishFightBtn.f_instance != null)
+            {
+                SCR_AutoFishFightBtn.f_instance.f_bAutofight = true;
+                SCR_AutoFishFightBtn.f_instance.f_bAutofightReset = false;
+                SCR_GameMain.SetTimeScale(1);
+            }
+            // The size is computed only once per run; later instances keep the first result.
+            if (ms_uRealWidth > 0 && ms_uRealHeight > 0)
+            {
+                return;
+            }
+            UIRoot root = UIRoot.FindObjectOfType(typeof(UIRoot)) as UIRoot;
+            if (root != null)
+            {
+                // Converts screen pixels to UI units. With activeHeight 640 and a 1280x720 screen,
+                // the ratio is about 0.889, giving 1148 x 650 after the +10 margin.
+                float fReal = (float)root.activeHeight / (float)Screen.height;
+                ms_uRealWidth = Mathf.CeilToInt(Screen.width * fReal) + 10;
+                ms_uRealHeight = Mathf.CeilToInt(Screen.height * fReal) + 10;
+            }
+        }
+
+
+        static public int f_uRealWidth
+        {
+            get
+            {
+                return ms_uRealWidth;
+            }
+        }
+        static public int f_uRealHeight
+        {
+            get
+            {
+                return ms_uRealHeight;
+            }
+        }
+    }
+}

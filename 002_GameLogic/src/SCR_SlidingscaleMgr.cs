@@ -1,0 +1,10 @@
+using GameLogic;
+using GameLogic.Event;
+using UnityEngine;
+
+/// <summary>
+/// This class has no members.
+/// </summary>
+public class SCR_SlidingscaleMgr : MonoBehaviour
+{
+}
