@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using GameLogic.Common;
-using GameLogic.UI.BattleUI;
 using GameLogic.Config;
 /// <summary>
 /// 活动奖励气泡产生

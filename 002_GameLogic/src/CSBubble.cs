@@ -2,8 +2,6 @@ using GameLogic.Common;
 using GameLogic.Config;
 using GameLogic.Framework;
 using GameLogic.Scene.BattleScene;
-using GameLogic.Scene.BattleScene.DieExit;
-using GameLogic.Scene.BattleScene.Soldier;
 using UnityEngine;
 
 /// <summary>

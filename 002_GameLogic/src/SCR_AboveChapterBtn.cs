@@ -4,13 +4,9 @@ using GameLogic.InitData;
 using GameLogic.Item.Hero;
 using GameLogic.Item;
 using GameLogic.Item.Equip;
-using NCReadExcelConfig;
 using GameLogic.Framework;
 using GameLogic.Common.Audio;
-using GameLogic.Item.Wing;
-using GameLogic.Item.Horse;
 using GameLogic.Scene;
-using ClientProtocol;
 
 /// <summary>
 /// Hero-list button above the chapter map. It shows a red dot when equipment can be worn, and

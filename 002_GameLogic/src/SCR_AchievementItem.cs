@@ -9,7 +9,6 @@ using UnityEngine;
 using GameLogic.Common;
 using GameLogic.Common.Audio;
 using GameLogic.Item;
-using GameLogic.Item.Buff;
 
 /// <summary>
 /// One achievement row. f_sAchievementName and f_bIsCanReceive must be set before Init, which reads

@@ -9,7 +9,6 @@ using GameLogic.Common;
 using GameLogic.Common.Audio;
 using GameLogic.Framework;
 using GameLogic.Item;
-using GameLogic.Item.Buff;
 using GameLogic.Config;
 
 /// <summary>

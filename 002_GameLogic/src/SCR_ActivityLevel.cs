@@ -7,7 +7,6 @@ using GameLogic.Config;
 using GameLogic.Framework;
 using GameLogic.Guide;
 using GameLogic.UI.Common;
-using GameLogic.UI.BattleUI;
 
 /// <summary>
 /// One activity level button. Exactly one of complete, unlocked or locked is shown; box buttons

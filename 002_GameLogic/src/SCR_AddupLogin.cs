@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using GameLogic.Config;
 using GameLogic.InitData;
-using GameLogic.Reward;
 using GameLogic.Scene.MainlineScene.AddupLogin;
 using GameLogic.Guide;
 using GameLogic.Framework;

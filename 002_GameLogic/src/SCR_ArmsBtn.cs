@@ -6,13 +6,11 @@ using GameLogic.Framework;
 using GameLogic.Config;
 using GameLogic.InitData;
 using GameLogic.Item.Hero;
-using GameLogic.Item.Arm;
 using GameLogic.Item.Counsellor;
 using GameLogic.Fight.Attacker;
 using GameLogic.Scene;
 using GameLogic.Scene.BattleScene;
 using GameLogic.Scene.BattleScene.RefreshSoldiers.PlayerRefreshSoldiers;
-using GameLogic.AssistantD;
 using GameLogic.UI.Demo2Scene;
 using GameLogic.UI.Demo2Scene.Guide;
 using GameLogic.UI.Demo2Scene.BatteryII;
@@ -655,9 +653,9 @@ public class SCR_ArmsBtn : MonoBehaviour
 
     private void AddBuildCount()
     {
-        if (BattleAddSoldier.CSBattleAddSoldier.ms_lstSoldierName != null)
+        if (GameLogic.Scene.BattleScene.BattleAddSoldier.CSBattleAddSoldier.ms_lstSoldierName != null)
         {
-            if (BattleAddSoldier.CSBattleAddSoldier.ms_lstSoldierName.Contains(f_sSoldierName))
+            if (GameLogic.Scene.BattleScene.BattleAddSoldier.CSBattleAddSoldier.ms_lstSoldierName.Contains(f_sSoldierName))
             {
                 SCR_GuideMgr.DestroyGuideMark();
                 ResetWaiting();

@@ -4,7 +4,6 @@ using GameLogic.Framework;
 using GameLogic.Scene;
 using GameLogic.Scene.BattleScene.PVP;
 using GameLogic.UI.Demo2Scene.Guide;
-using GameLogic.Util;
 using UnityEngine;
 
 /// <summary>

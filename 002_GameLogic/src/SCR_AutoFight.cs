@@ -3,9 +3,7 @@ using GameLogic.Scene.BattleScene;
 using GameLogic.InitData;
 using GameLogic.SuperMan;
 using GameLogic.Fight.Attacker;
-using GameLogic.Table;
 using GameLogic.Framework;
-using GameEngine.SFX.Motion;
 using GameLogic.Common;
 
 /// <summary>
@@ -47,7 +45,7 @@ public class SCR_AutoFight : MonoBehaviour
         _goAutoFightBtn.SetActive(false);
         _goPVPStartBtn.SetActive(false);
         _goAutoFightDisabledBtn.SetActive(false);
-        SCR_AutoFightBtn.f_bAutoFightState = false;
+        SCR_AutoFishFightBtn.f_bAutoFightState = false;
 
         SCR_Dll2Unity.ShowAutoFightBtnEvent += ShowAutoFightBtn;
         SCR_Dll2Unity.EnemyAutoRefreshSolidersEvent += ShowEnemyAutoRefreshSoliders;

@@ -24,7 +24,7 @@ public class SCR_AwardItemTips : MonoBehaviour
         // screen. For a 200-wide background, x < -100 moves it 200 right.
         vecOffset = vecPos.x < -uBgWidth * 0.5f ? vecOffset + Vector3.right * uBgWidth : vecOffset;
         vecOffset = vecPos.y > uBgHeight * 0.5f ? vecOffset + Vector3.down * uBgHeight : vecOffset;
-        transform.localPosition = vecOffset;
+        this.transform.localPosition = vecOffset;
 
         _itemName.text = CSBaseItemCfg.GetData(sItemName).f_sDisPlayName;
         _itemDesc.text = CSBaseItemCfg.GetData(sItemName).f_sItemDes;

@@ -2,7 +2,6 @@ using UnityEngine;
 using GameLogic.Common.Audio;
 using GameLogic.Config;
 using GameLogic.Common.Icon;
-using GameLogic.Actor.Npc;
 using GameLogic.Common;
 
 public class SCR_BagListItem : MonoBehaviour {

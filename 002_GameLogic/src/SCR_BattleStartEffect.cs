@@ -474,7 +474,7 @@ class SCR_BattleStartEffect : MonoBehaviour
                 {
                     if (SCR_GuideMgr.m_sCurGuide == "普通1_4战斗")
                     {
-                        CSSoldierClickGuide.ArmsBtnCreateWireFrameByName("投石机");
+                        CSSoldierClickGuide.ArmsBtnCreateWireFrameByName("投石机", true, true);
                     }
                 }
                 break;

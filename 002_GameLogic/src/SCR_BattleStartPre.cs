@@ -6,7 +6,6 @@ using GameLogic.Framework;
 using GameLogic.Scene;
 using GameLogic.Scene.BattleScene;
 using GameLogic.Scene.BattleScene.PVP;
-using GameLogic.Scene.StoryScene;
 
 /// <summary>
 /// 战场开始前的效果

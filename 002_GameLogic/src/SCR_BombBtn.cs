@@ -1,7 +1,6 @@
 using GameLogic.Config;
 using GameLogic.Framework;
 using GameLogic.Scene.BattleScene;
-using GameLogic.Scene.BuildingScene;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -3,8 +3,6 @@ using GameLogic.Scene;
 using GameLogic.Config;
 using GameLogic.Framework;
 using GameLogic.InitData;
-using GameLogic.WindowsMessage;
-using GameLogic.Common.ProtoBuf;
 using GameLogic.Common.Audio;
 
 /// <summary>

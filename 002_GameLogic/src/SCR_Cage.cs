@@ -1,4 +1,5 @@
 using GameLogic.Common;
+using GameLogic.Framework;
 using GameLogic.Rpc;
 using GameLogic.Scene.selectLevelScene.card;
 using UnityEngine;

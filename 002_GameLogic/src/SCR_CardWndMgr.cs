@@ -608,7 +608,7 @@ public class SCR_CardWndMgr : MonoBehaviour
     //没有足够的钻石或打捞券，弹出提示框
     public void NotHaveEnoughTicket()
     {
-        string sStaticText = ExposeToUnity.I_StaticTextCfg.GetStaticText(10013);
+        string sStaticText = GameLogic.Config.ExposeToUnity.I_StaticTextCfg.GetStaticText(10013);
         SCR_ConfirmWnd.CreateConfirmWnd(sStaticText, false, ClickOkBtn);
         _helpBtn.GetComponent<BoxCollider>().enabled = true;
     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using GameEngine.IO;
 using GameLogic;
 using GameLogic.Framework;
 

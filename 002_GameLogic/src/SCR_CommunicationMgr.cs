@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameLogic.Framework;
 using GameLogic.Config;
-using GameLogic.Protocol;
 using GameLogic.Common.Audio;
 
 /// <summary>

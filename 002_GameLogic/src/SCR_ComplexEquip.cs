@@ -234,7 +234,7 @@ public class SCR_ComplexEquip : MonoBehaviour
          // During a guide, every step except "穿装备" is blocked until "穿装备" has been finished.
          if( SCR_GuideMgr.m_bGuideState && SCR_GuideMgr.m_sCurGuide != "穿装备" && !I_Unity2Dll.CheckFinished( "穿装备" ) )
          {
-             CSShowWaveLabel.ShowWaveLabel( "该功能暂时未开启" );
+             CSShowWaveLabel.ShowWaveLabel( "该功能暂时未开启", Vector3.zero);
              return;
          }
 
@@ -629,7 +629,7 @@ public class SCR_ComplexMidWnd : MonoBehaviour
         else
         {
             I_Unity2Dll.PlaySound( "点击界面错误反馈" );
-            CSShowWaveLabel.ShowWaveLabel( "材料不足，集齐材料方可合成" );
+            CSShowWaveLabel.ShowWaveLabel( "材料不足，集齐材料方可合成", Vector3.zero);
         }
     }
 
@@ -836,7 +836,7 @@ public class SCR_ComplexWayItem : MonoBehaviour
             }
             else
             {
-                CSShowWaveLabel.ShowWaveLabel("尚未解锁");
+                CSShowWaveLabel.ShowWaveLabel("尚未解锁", Vector3.zero);
             }
         }
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using GameLogic.Load;
 using GameLogic.Common;
+using GameLogic.Framework;
 
 // 创建模型
 public class SCR_CreateModel:MonoBehaviour 

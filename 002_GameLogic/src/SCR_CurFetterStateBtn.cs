@@ -5,7 +5,6 @@ using GameLogic.Common.Audio;
 using GameLogic.Framework;
 using GameLogic.InitData;
 using GameLogic.Guide;
-using GameLogic.World;
 /// <summary>
 /// Entry button for the bond screen; grey sprite when the feature is locked.
 /// </summary>

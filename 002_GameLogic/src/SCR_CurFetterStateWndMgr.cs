@@ -5,7 +5,6 @@ using System;
 using GameLogic.Config;
 using GameLogic.Common;
 using GameLogic.Common.Audio;
-using GameLogic.World;
 using GameLogic.Framework;
 /// <summary>
 /// Formation and bond screen: lists unlocked heroes, marks complete bond groups on the slots and in

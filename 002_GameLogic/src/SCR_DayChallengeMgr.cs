@@ -35,7 +35,7 @@ public class SCR_DayChallengeMgr : MonoBehaviour
     {
         CSAudioMgr.PlaySound("返回关闭按钮");
         Destroy(this.gameObject);
-        SCR_MainLineRoot.f_instance.ShowMainlineMenu();
+        SCR_MainLineRoot.f_instance.ShowMainlineMenu(true);
     }
 
     public void Init(int uDay1, int uDay2, int uDay3, int uCurChallenge, int uCompleteCount, int uCurStage)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameLogic.Addons.Config;
 using GameLogic.Scene.BattleScene;
 using GameLogic.Scene;
 using GameLogic.SuperMan;
@@ -9,7 +8,6 @@ using GameLogic.ConcretEntity.Character;
 using GameLogic.Fight.PassiveSkillOp;
 using GameEngine.Pool;
 using GameLogic.Scene.BattleScene.RefreshSoldiers;
-using GameLogic.Scene.BattleScene.BattleInput;
 /// <summary>
 /// Stages the battle-start UI, the hero alive and dead panels, new-soldier warnings and damage
 /// numbers.

@@ -1,22 +1,15 @@
 using GameLogic.Framework;
-using command.protobuf;
 using GameLogic.Scene.BattleScene;
 using GameLogic.Scene;
 using GameLogic.ConcretEntity.Character;
 using GameLogic.SuperMan;
-using GameEngine.Network;
 using GameLogic.Common.Audio;
-using com.zaldevex.protocol;
 using UnityEngine;
 using GameLogic.Fight.Attacker;
 using GameLogic.Fight.Sufferer;
-using GameLogic.SuddenEvent;
 using GameLogic.Common;
 using GameLogic.Config;
 using GameLogic.Rpc;
-using GameLogic.Protagonist;
-using GameEngine.Manager;
-using GameLogic.Reward;
 
 /// <summary>
 /// 摄像机缩放，拖动

@@ -4,30 +4,12 @@ using GameLogic.InitData;
 using GameLogic.Common;
 using GameLogic.Common.Icon;
 using GameLogic.Scene.BattleScene;
-using GameLogic.Scene.BattleScene.Skill;
-using GameLogic.Scene.BattleScene.Skill.Data;
-using GameLogic.Scene.BattleScene.Soldier;
-using GameLogic.Scene.BattleScene.Effect;
-using GameLogic.Scene.BattleScene.Projectile;
 using GameLogic.Scene.BattleScene.Statistics;
 using GameLogic.Scene.BattleScene.RefreshSoldiers;
 using GameEngine.Tick;
 using GameLogic.Scene.BattleScene.BattleAddSoldier;
 using GameLogic.Scene;
-using GameLogic.Scene.BattleScene.Strategy;
-using SignalR.Client._20.Transports;
-using GameLogic.Scene.ControlThread;
 using GameLogic.Config;
-using GameEngine.Utility;
-using GameLogic.InitData.ExpData;
-using GameLogic.Scene.MainLineFieldScene;
-using GameLogic.Scene.BattleScene.Buff;
-using GameEngine.Math;
-using GameLogic.Scene.BattleScene.Trap;
-using GameLogic.Scene.BattleScene.AssistArmy;
-using GameLogic.Scene.BattleScene.Statistics.InfoPanel;
-using GameLogic.Scene.BattleScene.Strategy.SoliderDeath;
-using GameLogic.Scene.BattleScene.Soldier.SoldierAnimation.SpineAnimation;
 
 /// <summary>
 /// Elite-stage first-clear reward panel; the reward string comes from configuration.

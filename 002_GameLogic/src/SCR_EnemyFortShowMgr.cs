@@ -3,6 +3,7 @@ using GameLogic.Common;
 using GameLogic.Scene.BattleScene;
 using UnityEngine;
 using GameLogic.Framework;
+using GameLogic.Scene;
 
 public class SCR_EnemyFortShowMgr : MonoBehaviour
 {

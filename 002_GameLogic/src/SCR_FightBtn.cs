@@ -1,11 +1,9 @@
-using GameLogic.UI.Battle;
 using GameLogic.InitData;
 using GameLogic.Snatch;
 using GameLogic.Config;
 using GameLogic.Config.ExposeToUnity;
 using GameLogic.Framework;
 using GameLogic.Guide;
-using GameLogic.Protocol;
 using GameLogic.Scene.BattleScene.Statistics;
 using UnityEngine;
 using GameLogic.Scene.BattleScene.RefreshSoldiers;
@@ -323,7 +321,7 @@ public class SCR_FightBtn : MonoBehaviour
     private void ClickOk()
     {
         CSAudioMgr.PlaySound("点击界面正确响应");
-        GameObject objSetBtn = CSPrefabMgr.CreateGameObject("SetWnd");
+        GameObject objSetBtn = GameLogic.Common.CSPrefabMgr.CreateGameObject("SetWnd");
         objSetBtn.transform.parent = _scrSelectHeroMgr.transform.parent;
         objSetBtn.GetComponent<SCR_CloseSetWnd>().m_bInSelectLevel = true;
         objSetBtn.transform.localPosition = Vector3.zero;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameEngine.Tick;
 using GameLogic.Common;
-using GameLogic.Common.UI.Message;
 using GameLogic.Config;
 using GameLogic.InitData;
 using GameLogic.Scene.BattleScene;

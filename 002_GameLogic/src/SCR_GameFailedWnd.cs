@@ -1,10 +1,7 @@
 using GameLogic.Common.Audio;
 using GameLogic.Config;
-using GameLogic.Form.HeroSkill.Demo2Scene;
-using GameLogic.Form.HeroStarRising.Demo2Scene;
 using GameLogic.Framework;
 using GameLogic.Guide;
-using GameLogic.Item.Action;
 using GameLogic.Item.Hero;
 using GameLogic.Scene;
 using GameLogic.Scene.BattleScene;

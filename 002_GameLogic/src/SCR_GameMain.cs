@@ -1,15 +1,12 @@
 using UnityEngine;
 using GameLogic.Scene;
 using GameLogic.Scene.LoginScene;
-using GameLogic.Scene.Common;
 using GameLogic.Scene.BattleScene.TaskGoal;
 using GameLogic.Framework;
-using GameLogic.Engine.ResourceLoad;
 using GameLogic.Rpc;
 using GameLogic.Config;
 using GameLogic.Common;
 using GameLogic.Engine.ActionLimit;
-using GameLogic.Engine.Common;
 using GameEngine.NetWork.TCP;
 using GameLogic.Fight.MagicEffect;
 

@@ -156,7 +156,7 @@ public class SCR_GrowupFundWndMgr : MonoBehaviour
         CSAudioMgr.PlaySound("关闭界面");
         SCR_OpenGrowupFund.f_instance.f_bIsClick = false;
 
-        SCR_MainLineRoot.f_instance.ShowMainlineMenu();
+        SCR_MainLineRoot.f_instance.ShowMainlineMenu(true);
         Destroy(gameObject);
         CSGrowupFundMgr.f_instance.f_growupFundWnd = null;
     }

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using GameLogic.Config;
-using Framework;
 using GameLogic.Config.ExposeToUnity;
 using UnityEngine;
 using GameLogic.InitData;
 using GameLogic.Framework;
 using GameLogic.Common;
-using proto.protobuf;
 
 public class SCR_HeroAddExp : MonoBehaviour {
 

@@ -1,8 +1,6 @@
 using UnityEngine;
-using GameEngine.Event;
 using GameLogic.Common.Audio;
 using GameLogic.InitData;
-using NCReadExcelConfig;
 using GameLogic.Item.Hero;
 using GameLogic.Item;
 using GameLogic.Item.Equip;

@@ -4,10 +4,8 @@ using System.Linq;
 
 using UnityEngine;
 using GameLogic;
-using GameEngine.Framework;
 using GameLogic.Item.Hero;
 using GameLogic.Item;
-using GameLogic.Item.UserItem;
 
 public class SCR_HeroAddExpMgr : MonoBehaviour
 {

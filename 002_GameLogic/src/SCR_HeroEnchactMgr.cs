@@ -2,7 +2,6 @@ using UnityEngine;
 using GameLogic.Load;
 using GameLogic.Config;
 using GameLogic.InitData;
-using GameLogic.Support;
 using System.Collections.Generic;
 using GameLogic.Item;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameLogic.Scene.BattleScene.PVP.HeroFightValue;
 using GameLogic.Scene.BattleScene.PVP.PlayerTeam;
 using GameLogic.Common;
 using GameLogic.Scene.BattleScene.PVP;

@@ -8,7 +8,6 @@ using GameLogic.Rpc;
 using GameLogic.Common.Icon;
 using GameLogic.Common;
 using GameLogic.Common.Audio;
-using GameLogic.Common.Drag;
 
 /// <summary>
 /// One hero entry in the hero list; shows equipment slots, portrait and an upgrade hint, and drives

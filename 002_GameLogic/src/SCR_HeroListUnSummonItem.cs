@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameLogic.Support;
 using GameLogic.Framework;
 using GameLogic.Rpc;
 using GameLogic.Config;

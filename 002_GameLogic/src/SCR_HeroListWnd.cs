@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameLogic.Support;
 using GameLogic.InitData;
 using GameLogic.Framework;
 using GameLogic.Config;

@@ -8,10 +8,8 @@ using GameEngine.Pool;
 using GameLogic.Common;
 using GameLogic.Item;
 using GameLogic.Item.Equip;
-using GameLogic.Item.Rune;
 using GameLogic.Item.Hero;
 using GameLogic.Scene;
-using GameLogic.Audio;
 using GameLogic.Config;
 using GameLogic.Rpc;
 

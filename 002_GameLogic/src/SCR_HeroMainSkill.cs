@@ -1,22 +1,16 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using GameEngine.Enum;
 using GameLogic.Framework;
 using GameLogic.Rpc;
 using GameLogic.Common;
-using GameLogic.CS.Enum;
 using GameLogic.Item;
 using GameLogic.InitData;
 using GameLogic.Config;
 using GameLogic.Scene;
 using GameLogic.Scene.Mainline;
-using GameLogic.ItemAction;
-using GameLogic.Template;
 using GameLogic.Item.Hero;
 using GameLogic.Config.HeroSkillRandom;
-using GameLogic.Config.EquipSkillRandom;
-using GameLogic.Config.TaskData;
 
 public class SCR_HeroMainSkill : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using GameLogic.Config;
 using GameLogic.InitData;
 using GameLogic.Config.HeroSkillRandom;
-using GameEngine.Utility;
 using GameLogic.Common;
 using GameLogic.Framework;
 
@@ -63,7 +62,7 @@ public class SCR_HeroSkillTip : MonoBehaviour
                 float fmulitiply = CSSkillValueCfg.GetData("木桶恢复系数").f_fNum;
                 // Level is read from property slot 1, not from uSkillLevel. Example: base 10,
                 // factor 2, level 3 gives 10 + 2*2 = 14 now and 16 next.
-                float curHpSped = fBase + (CSHeroSkillProperty.f_dicHeroSkillProperty["木桶"][(uint)1].f_uSkillLevel - 1) * fmulitiply;
+                float curHpSped = fBase + (CSHeroSkillProperty.f_dicHeroSkillProperty["木桶"][1].f_uSkillLevel - 1) * fmulitiply;
                 sCurDesc = "当前木桶每秒恢复血量为：" + curHpSped;
                 sNextDesc = "下一级木桶每秒恢复血量为:" + (curHpSped + fmulitiply);
             }

@@ -4,7 +4,6 @@ using GameLogic.Common;
 using GameLogic.Framework;
 using GameLogic.Rpc;
 using GameLogic.Config;
-using GameLogic.Item.Wind;
 using GameLogic.InitData;
 using GameLogic.Scene.MainlineScene.MainCity;
 

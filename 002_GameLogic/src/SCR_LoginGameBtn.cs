@@ -2,6 +2,7 @@ using UnityEngine;
 using GameLogic.Framework;
 using System.Net.NetworkInformation;
 using GameLogic.Common.Audio;
+using GameLogic.Scene.LoginScene;
 
 /// <summary>
 /// Login button: checks the input, reads the selected server and starts the login while showing the

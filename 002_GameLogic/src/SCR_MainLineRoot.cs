@@ -3,10 +3,6 @@ using GameLogic.Common;
 using GameLogic.Common.Audio;
 using GameLogic.UI;
 using GameLogic.Item.Equip;
-using GameLogic.Framework.Message;
-using GameLogic.Item.Equip.EquipAwaken;
-using GameLogic.Item.Equip.ForgeWeapon;
-using GameLogic.Scene.Cave.MineralDig;
 
 public class SCR_MainLineRoot : MonoBehaviour
 {

@@ -1,9 +1,7 @@
 using UnityEngine;
 using GameLogic;
-using GameEngine.Framework;
 using GameLogic.Item.Hero;
 using GameLogic.Item;
-using GameLogic.Item.UserItem;
 
 public class SCR_MenuBtnMgr : MonoBehaviour
 {

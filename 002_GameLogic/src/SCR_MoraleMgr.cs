@@ -2,7 +2,6 @@ using GameLogic.Config;
 using GameLogic.Framework;
 using GameLogic.Scene;
 using GameLogic.Scene.BattleScene.Fort;
-using GameLogic.Scene.BuildingScene;
 using System.Collections.Generic;
 using UnityEngine;
 

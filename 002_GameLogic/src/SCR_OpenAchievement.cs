@@ -6,7 +6,6 @@ using UnityEngine;
 using GameLogic.Common.Audio;
 using GameLogic.Guide;
 using GameLogic.InitData;
-using GameLogic.Item.Buff;
 using GameLogic.Config;
 
 /// <summary>

@@ -4,12 +4,8 @@ using GameLogic.Framework;
 using GameLogic.Scene;
 using GameLogic.DayTask;
 using GameLogic.Guide;
-using GameLogic.UI.MainlineScene.Packet;
-using GameLogic.Scene.MapScene;
 using GameLogic.Config;
-using GameLogic.Scene.MapScene.PanelUIMgr;
 using GameLogic.Scene.BattleScene.PVP;
-using GameLogic.Net.BattleMessage;
 using GameLogic.UI.MainlineScene.PVP;
 
 /// <summary>

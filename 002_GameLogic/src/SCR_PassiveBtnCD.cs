@@ -3,7 +3,6 @@ using GameLogic.Config.PassiveSkill;
 using UnityEngine;
 using GameLogic.Framework;
 using GameLogic.Config.ExposeToUnity;
-using GameLogic.Protocol;
 
 /// <summary>
 /// The cooldown overlay on a skill button. The fill amount goes from 1 to 0 over f_uCDTime seconds.

@@ -11,7 +11,6 @@ using GameLogic.Framework;
 using GameLogic.Scene.BattleScene;
 using GameLogic.Scene;
 using GameLogic.SuperMan;
-using GameLogic.Config.Config_Dialog;
 /// <summary>
 /// Tap-driven button for one passive skill of one hero. It swaps between a normal and a grey sprite
 /// and enables its collider only while the normal sprite shows, so a greyed button cannot be

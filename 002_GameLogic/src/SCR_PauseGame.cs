@@ -4,33 +4,14 @@ using GameLogic.Framework;
 using GameLogic.InitData;
 using GameLogic.Common;
 using GameLogic.Scene.BattleScene;
-using GameLogic.Scene.BattleScene.Skill;
-using GameLogic.Scene.BattleScene.Skill.Data;
-using GameLogic.Scene.BattleScene.Soldier;
-using GameLogic.Scene.BattleScene.Effect;
-using GameLogic.Scene.BattleScene.Projectile;
 using GameLogic.Scene.BattleScene.Statistics;
 using GameLogic.Scene.BattleScene.RefreshSoldiers;
 using GameLogic.Scene.BattleScene.TaskGoal;
 using GameEngine.Tick;
 using GameLogic.Scene.BattleScene.BattleAddSoldier;
 using GameLogic.Scene;
-using GameLogic.Scene.BattleScene.Strategy;
-using SignalR.Client._20.Transports;
-using GameLogic.Scene.ControlThread;
 using GameLogic.Config;
-using GameEngine.Utility;
-using GameLogic.InitData.ExpData;
-using GameLogic.Scene.MainLineFieldScene;
-using GameLogic.Scene.BattleScene.Buff;
-using GameEngine.Math;
-using GameLogic.Scene.BattleScene.Trap;
-using GameLogic.Scene.BattleScene.AssistArmy;
-using GameLogic.Scene.BattleScene.Statistics.InfoPanel;
-using GameLogic.Scene.BattleScene.Strategy.SoliderDeath;
-using GameLogic.Scene.BattleScene.Soldier.SoldierAnimation.SpineAnimation;
 using GameLogic.Snatch;
-using GameLogic.Scene.BattleScene.CounsellorSkill;
 using GameLogic.UI.MainlineScene.PVP;
 using GameLogic.Item.Counsellor;
 
@@ -98,7 +79,7 @@ public class SCR_PauseGame : MonoBehaviour
             CSCounsellor._sOnBattleCounsellorName = null;
             CSCounsellor._OnBattleCounsellor = null;
             CSCounsellor._RandomCounsellorNames = "not exist";
-            Rpc.CSGac2GasShellCall.DeleteRandomCounsellorNames("");
+            GameLogic.Rpc.CSGac2GasShellCall.DeleteRandomCounsellorNames("");
         }
         // Order matters: "竞技精英" must be tested before "精英", because the plain elite check would
         // also match it.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameLogic.Common.Audio;
-using GameLogic.UI.MainlineScene.Set;
 
 /// <summary>
 /// Player profile panel with settings, friend and close buttons.

@@ -41,7 +41,7 @@ public class SCR_PopulationMaskMgr : MonoBehaviour
                     case "Woodcutting1战斗":
                     case "普通1_1战斗":
                     case "普通1_2战斗":
-                        SCR_ArmsBtnCDMgr._PlayerInstance.CreateWireFrameClearCD(i);
+                        SCR_ArmsBtnCDMgr._PlayerInstance.CreateWireFrameClearCD(i, 3);
                         break;
                     default:
                         break;
@@ -70,7 +70,7 @@ public class SCR_PopulationMaskMgr : MonoBehaviour
                         case "Woodcutting1战斗":
                         case "普通1_1战斗":
                         case "普通1_2战斗":
-                            SCR_ArmsBtnCDMgr._PlayerInstance.CreateWireFrameClearCD(i);
+                            SCR_ArmsBtnCDMgr._PlayerInstance.CreateWireFrameClearCD(i, 3);
                             break;
                         default:
                             break;

@@ -1,7 +1,5 @@
 using GameLogic.Framework;
-using GameLogic.Scene.mainScene.mainCityScene.mainCityFacility;
 using GameLogic.Scene.selectLevelScene.card;
-using GameLogic.Sound;
 using UnityEngine;
 
 using System.Collections.Generic;

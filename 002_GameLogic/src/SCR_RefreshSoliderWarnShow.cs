@@ -2,14 +2,9 @@ using UnityEngine;
 using GameEngine.Tick;
 using GameLogic.Config;
 using GameLogic.Framework;
-using GameLogic.Scene.BattleScene.Effect;
-using GameLogic.Scene.BattleScene.Soldier;
 using GameLogic.Scene.BattleScene.Statistics;
-using GameLogic.Scene.BattleScene.Strategy;
-using GameLogic.Scene.BattleScene.Strategy.SoliderDeath;
 using GameLogic.Scene.BattleScene;
 using GameLogic.Common;
-using GameLogic.Scene.BattleScene.Strategy.WarriorProcessing;
 
 /// <summary>
 /// Wave warning banner: plays its animation, then flies toward (310,0,0) and calls the callback

@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using GameLogic.InitData;
-using GameLogic.Scene.MainlineScene.PVE;
 using GameLogic.Scene.BattleScene.PVP;
-using GameLogic.Network;
 using GameLogic.UI.Common;
 using GameLogic.Framework;
 

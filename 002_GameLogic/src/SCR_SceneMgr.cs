@@ -2,7 +2,6 @@ using UnityEngine;
 using GameLogic.Common;
 using GameLogic.Config;
 using GameLogic.Scene;
-using GameLogic.Scene.MapScene;
 using GameLogic.UI.MainlineScene;
 
 /// <summary>

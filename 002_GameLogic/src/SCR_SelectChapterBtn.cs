@@ -1,5 +1,4 @@
 using UnityEngine;
-using NCReadExcelConfig;
 using GameLogic.Config;
 using GameLogic.InitData;
 using GameLogic.Common.Audio;

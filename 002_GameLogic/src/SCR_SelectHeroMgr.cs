@@ -11,11 +11,8 @@ using GameLogic.Scene.Mainline;
 using GameLogic.Item.Hero;
 using GameLogic.Config;
 using GameLogic.Framework;
-using GameLogic.Player;
 using GameLogic.InitData;
-using GameLogic.Scene.PVE;
 using GameLogic.Snatch;
-using GameLogic.Activity;
 
 public class SCR_SelectHeroMgr : MonoBehaviour
 {

@@ -300,7 +300,7 @@ public class SCR_ShopItem : MonoBehaviour {
                 consumeIntegral = CSActivityShopCfg.GetData(m_uIndex).f_uConsumeIntegral;
                 if (consumeIntegral > integral)
                 {
-                    GameLogic.InitData.CSShowWaveLabel.ShowWaveLabel("玩法积分不足");
+                    GameLogic.InitData.CSShowWaveLabel.ShowWaveLabel("玩法积分不足", Vector3.zero);
                     return;
                 }
                 break;
@@ -309,7 +309,7 @@ public class SCR_ShopItem : MonoBehaviour {
                 consumeIntegral = CSPVPShopCfg.GetData(m_uIndex).f_uConsumeIntegral;
                 if (consumeIntegral > integral)
                 {
-                    GameLogic.InitData.CSShowWaveLabel.ShowWaveLabel("PVP积分不足");
+                    GameLogic.InitData.CSShowWaveLabel.ShowWaveLabel("PVP积分不足", Vector3.zero);
                     return;
                 }
                 break;

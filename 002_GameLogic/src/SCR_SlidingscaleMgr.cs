@@ -1,5 +1,4 @@
 using GameLogic;
-using GameLogic.Event;
 using UnityEngine;
 
 /// <summary>

@@ -7,7 +7,6 @@ using GameLogic.Common.Audio;
 using GameLogic.InitData;
 using GameLogic.Scene.BattleScene.RefreshSoldiers;
 using GameLogic.Rpc;
-using EngineForGods.Utility;
 using GameLogic.Framework;
 
 /// <summary>

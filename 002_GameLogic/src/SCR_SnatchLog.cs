@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using GameLogic.Snatch;
 using GameLogic.Common;
-using GameLogic.Snatch.Data;
 using GameLogic.Common.Audio;
 
 /// <summary>

@@ -3,7 +3,6 @@ using GameLogic.Snatch;
 using GameLogic.Common;
 using GameLogic.InitData;
 using GameLogic.Common.Audio;
-using GameLogic.Common.Atlas;
 
 /// <summary>
 /// One row of the raid/defence report list; it keeps the battle ids so the reply, revenge and

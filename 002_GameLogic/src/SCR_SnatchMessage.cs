@@ -59,12 +59,12 @@ public class SCR_SnatchMessage : MonoBehaviour {
 
         if (strMessage.Length <= 0)
         {
-            CSShowWaveLabel.ShowWaveLabel("多少写点什么吧..");
+            CSShowWaveLabel.ShowWaveLabel("多少写点什么吧..", Vector3.zero);
             return;
         }
         if (strMessage.Length > 20)
         {
-            CSShowWaveLabel.ShowWaveLabel("不可超过20个字符，请重新输入..");
+            CSShowWaveLabel.ShowWaveLabel("不可超过20个字符，请重新输入..", Vector3.zero);
             return;
         }
 

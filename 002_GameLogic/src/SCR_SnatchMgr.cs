@@ -7,7 +7,6 @@ using GameLogic.Snatch;
 using GameLogic.Rpc;
 using GameLogic.InitData;
 using GameLogic.Framework;
-using GameLogic.Activity;
 using GameLogic.Config;
 
 /// <summary>

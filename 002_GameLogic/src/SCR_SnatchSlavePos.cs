@@ -4,7 +4,6 @@ using GameLogic.Config;
 using GameLogic.InitData;
 using GameLogic.Common.Audio;
 using GameLogic.Rpc;
-using GameLogic.Common.Language;
 
 
 /// <summary>

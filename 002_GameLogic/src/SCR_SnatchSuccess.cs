@@ -3,7 +3,6 @@ using GameLogic.Rpc;
 using GameLogic.InitData;
 using GameLogic.Common;
 using GameLogic.Common.Audio;
-using GameLogic.Common.Atlas;
 
 /// <summary>
 /// Popup shown after a successful raid. The robot flag selects the enslave wording, with a

@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameLogic.Interface;
-using NCReadExcelConfig;
 using GameLogic.Config;
 using GameLogic.Item;
 using GameLogic.Item.Equip;

@@ -146,7 +146,7 @@ public class SCR_TimelimitGiftWnd : MonoBehaviour
         if (string.IsNullOrEmpty(m_sGiftName))
         {
             CSAudioMgr.PlaySound("点击界面错误反馈");
-            GameLogic.InitData.CSShowWaveLabel.ShowWaveLabel("礼包已经过期");
+            GameLogic.InitData.CSShowWaveLabel.ShowWaveLabel("礼包已经过期", Vector3.zero);
             return;
         }
         if (!m_bIsClick)

@@ -862,7 +862,7 @@ public class SCR_TournamentChapMgr : MonoBehaviour
                 // so this order must hold.
                 _goSelectChapterBtn.name = (i + 1).ToString();
                 SCR_SelectChapterBtn scrChapterBtn = _goSelectChapterBtn.GetComponent<SCR_SelectChapterBtn>();
-                scrChapterBtn.InitChapBtnInfo(i + 1, m_uCurChapter);
+                scrChapterBtn.InitChapBtnInfo(i + 1, m_uCurChapter, false);
                 m_lstSelectChapBtn.Add(scrChapterBtn);
                 m_gridSelectChap.repositionNow = true;
             }
@@ -871,7 +871,7 @@ public class SCR_TournamentChapMgr : MonoBehaviour
         {
             for(int i = 0; i < m_lstSelectChapBtn.Count; i++)
             {
-                m_lstSelectChapBtn[i].InitChapBtnInfo(i + 1, m_uCurChapter);
+                m_lstSelectChapBtn[i].InitChapBtnInfo(i + 1, m_uCurChapter, false);
             }
         }
         ShowNewChapter();

@@ -4,7 +4,6 @@ using GameLogic.Framework;
 using GameLogic.Guide;
 using GameLogic.InitData;
 using GameLogic.Map;
-using GameLogic.Res;
 using GameLogic.Rpc;
 using GameLogic.Scene;
 using System.Collections.Generic;
@@ -359,7 +358,7 @@ public class SCR_TournamentEliteChapMgr : MonoBehaviour
             if (!m_bFieldIsEnable)
             {
                 I_Unity2Dll.PlaySound("点击界面正确响应");
-                CSShowWaveLabel.ShowWaveLabel("当前关卡尚未开启");
+                CSShowWaveLabel.ShowWaveLabel("当前关卡尚未开启", Vector3.zero);
                 return;
             }
             if (m_uCurFieldNeedHp <= CSInitIntegral.f_uPhysical)

@@ -1,13 +1,9 @@
 using UnityEngine;
-using GameEngine.Event;
 using GameLogic.Config;
 using GameLogic.Common.Audio;
 using GameLogic.InitData;
-using NCReadExcelConfig;
 using GameLogic.Scene;
 using GameLogic.Common;
-using ClientProtocol;
-using GameLogic.MessagePath;
 using GameLogic.Map;
 using GameLogic.Framework;
 

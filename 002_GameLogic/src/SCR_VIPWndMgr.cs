@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using GameLogic.InitData;
 using GameLogic.Config.Recharge;
 using GameLogic.Common;
-using GameLogic.Actor;
 using GameLogic.Common.Audio;
-using GameLogic.Scene.Maininterface;
 using GameLogic.Scene.MainlineScene.Recharge;
 
 /// <summary>

@@ -7,7 +7,6 @@ using GameLogic.ConcretEntity.Character.AttackRule;
 using System;
 using GameLogic.Fight.Attacker;
 using GameLogic.Scene.BattleScene;
-using GameLogic.Data;
 using GameLogic.Config;
 using GameLogic.ConcretEntity.Building.Wall;
 using GameLogic.Common;

@@ -5,6 +5,7 @@ using System.Net;
 using System.Security.Cryptography;
 using System.Text;
 using System.Collections.Generic;
+using GameLogic.Config;
 
 namespace GameEngine.UploadingLog
 {
@@ -40,7 +41,8 @@ namespace GameEngine.UploadingLog
         {
             try
             {
-                const string accessURL = "http://www.ip138.com/ip2city.asp";
+                // IPQueryURL in GacConfig: the page that tells the outside IP, without "http://".
+                string accessURL = "http://" + CSGacConfig.f_Inst.GetConfigValue("IPQueryURL");
                 Uri url = new Uri(accessURL);
                 WebRequest wr = WebRequest.Create(url);
                 Stream s = wr.GetResponse().GetResponseStream();

@@ -1,5 +1,4 @@
 using GameLogic.AI.BulletAI;
-using GameLogic.AI.BulidingAI;
 using GameLogic.ConcretEntity.Monster;
 using GameLogic.Fight.Attacker;
 using GameLogic.AI.MonsterAI;

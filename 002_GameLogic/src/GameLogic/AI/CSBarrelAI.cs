@@ -57,7 +57,7 @@ namespace GameLogic.AI
         public CSBarrelAI(CSBaseAttacker attacker)
             : base(attacker)
         {
-            m_bCanAttack = false;
+            m_bReadyAttack = false;
             m_bCanMove = false;
             m_bTransAttack = true;
             m_bTransMove = true;
@@ -218,7 +218,7 @@ namespace GameLogic.AI
 
         protected override void ReadyMove(GameLogic.ConcretEntity.Character.CSCharacter character)
         {
-            m_bCanAttack = false;
+            m_bReadyAttack = false;
             character.DoStopMove();
             m_character.PlayAnimation(EActionState.eAS_open, false);
             float clipLength = character.GetClipLength(EActionState.eAS_open);

@@ -11,14 +11,11 @@ using GameLogic.Performance;
 using GameLogic.ConcretEntity.Character;
 using GameEngine.Tick;
 using GameEngine.TimeMgr;
-using GameLogic.AI.Rules;
 using GameLogic.Config;
 using GameLogic.ConcretEntity.Building.Wall;
 using GameLogic.SuperMan;
-using GameLogic.Fight.Damage;
 using GameLogic.AI.CheckTarget;
 using GameLogic.Fight.MagicEffect;
-using GameLogic.Skill;
 using GameLogic.ConcretEntity.Building;
 
 namespace GameLogic.AI
@@ -128,6 +125,9 @@ namespace GameLogic.AI
         // 兵种名称
         protected string m_sSoliderName = "";
         protected CSCharacter m_selfCharacter;
+        // Names the subclasses use for the own character and the ready-to-attack flag.
+        protected CSCharacter bj { get { return m_selfCharacter; } set { m_selfCharacter = value; } }
+        protected bool bk { get { return m_bReadyAttack; } set { m_bReadyAttack = value; } }
         private CSTick m_tickDoMoveByGatherSoldiers;
         /// <summary>
         /// Distance moved on each 33 ms gather tick, and the most a single gather pull may cover.

@@ -51,7 +51,7 @@ namespace GameLogic.AI
                 {
                     // The dash starts only when not yet attacking, within the skill's range and
                     // when the skill check allows it.
-                    if(m_target != null && !m_attacker.f_bIsAttacking 
+                    if(m_target != null && !m_character.f_bIsAttacking 
                         && Vector3.Distance( m_attacker.f_position, m_target.f_position) <= m_SkillOneoCfg.f_fSkillRange
                         && CSHeroSkillMgr.CheckPlaySkill(sSkillName, m_character, m_target, "") == true)
                     {

@@ -4,7 +4,6 @@ using UnityEngine;
 using GameLogic.Config;
 using GameLogic.Scene.BattleScene;
 using GameEngine.Pool;
-using GameLogic.ConcretEntity.Bullding;
 
 namespace GameLogic.AI
 {

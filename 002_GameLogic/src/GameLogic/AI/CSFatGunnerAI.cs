@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameEngine.Navigate;
-using GameEngine.Device;
 using GameEngine.Tick;
 using GameLogic.ConcretEntity.Character;
 using GameLogic.Scene.BattleScene;

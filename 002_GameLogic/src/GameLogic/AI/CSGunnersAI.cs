@@ -6,7 +6,6 @@ using GameLogic.Scene.BattleScene;
 using GameLogic.Movement;
 using GameLogic.Fight.Sufferer;
 using GameLogic.InitData;
-using GameLogic.Range;
 using GameEngine.TimeMgr;
 
 namespace GameLogic.AI

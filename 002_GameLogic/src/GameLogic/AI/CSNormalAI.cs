@@ -5,7 +5,6 @@ using GameEngine.Pool;
 using GameLogic.Fight.Sufferer;
 using GameLogic.Config;
 using GameLogic.Common.Audio;
-using GameEngine.Pathroute;
 using GameLogic.Scene.BattleScene;
 
 namespace GameLogic.AI

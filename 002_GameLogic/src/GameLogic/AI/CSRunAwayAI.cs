@@ -1,12 +1,9 @@
 using UnityEngine;
-using GameEngine.RVO;
 using GameLogic.ConcretEntity.Character;
 using GameLogic.Scene.BattleScene.Update;
 using GameLogic.Scene.BattleScene;
 using GameLogic.ConcretEntity.Building.Fort;
-using GameEngine.Performance;
 using GameLogic.InitData;
-using GameEngine.Device;
 
 namespace GameLogic.AI
 {

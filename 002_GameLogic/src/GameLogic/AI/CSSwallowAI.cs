@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using GameEngine;
 using GameEngine.Tick;
 using GameEngine.Pool;
-using GameEngine.Timer;
 using GameLogic;
 using GameLogic.ConcretEntity;
 using GameLogic.ConcretEntity.Character;

@@ -1,7 +1,5 @@
 using GameEngine.Tick;
 using GameLogic.ConcretEntity.Character;
-using GameLogic.ConcretEntity.Fort;
-using GameLogic.ConcretEntity.Soldier;
 using GameLogic.Entity;
 using GameLogic.Fight.Attacker;
 using GameLogic.Performance;

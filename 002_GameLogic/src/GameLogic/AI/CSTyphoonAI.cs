@@ -4,7 +4,6 @@ using GameEngine.Tick;
 using GameEngine.Pool;
 
 using GameLogic.Fight.MagicEffect;
-using GameLogic.ConcretEntity.Character.CharacterState;
 namespace GameLogic.AI
 {
     /// <summary>

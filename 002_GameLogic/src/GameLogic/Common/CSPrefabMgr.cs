@@ -6,7 +6,6 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using GameEngine.Pool;
 using GameEngine;
-using GameEngine.ShaderManager;
 using GameLogic.Scene.BattleScene;
 using GameLogic.ConcretEntity;
 using GameLogic.ConcretEntity.Character;
@@ -20,7 +19,6 @@ using GameLogic.ConcretEntity.Monster;
 using GameLogic.InitData;
 using GameLogic.Fight.MagicEffect;
 using GameLogic.Config;
-using GameLogic.Common.Resource;
 
 namespace GameLogic.Common
 {

@@ -1,6 +1,5 @@
 namespace GameLogic.Config
 {
-    using Engine.Utility;
     using UnityEngine;
 
     /// <summary>

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameEngine.DataStruct;
-using GameEngine.Utility;
 using GameEngine.Loader;
 using UnityEngine;
 

@@ -97,5 +97,22 @@ namespace GameLogic.Config
 		{
             get { return m_uMaxMP; }
 		}
+
+		/// <summary>
+		/// 最高堡垒等级
+		/// </summary>
+		public static int f_uMaxLevel
+		{
+			get
+			{
+				int uMaxLevel = 0;
+				foreach (int uLevel in m_dictTextData.Keys)
+				{
+					if (uLevel > uMaxLevel)
+						uMaxLevel = uLevel;
+				}
+				return uMaxLevel;
+			}
+		}
 	}
 }

@@ -115,6 +115,19 @@ namespace GameLogic.Config
         {
         }
 
+        /// <summary>
+        /// The value of a GacConfig row, or null when the row is missing or the file not loaded.
+        /// </summary>
+        public string GetConfigValue(string sKey)
+        {
+            string sValue = null;
+            if (m_dicGacConfig != null)
+            {
+                m_dicGacConfig.TryGetValue(sKey, out sValue);
+            }
+            return sValue;
+        }
+
 
         /// <summary>
         /// Loads once. Later calls run the callback right away, and calls made while the load is

@@ -36,17 +36,17 @@ class CSHeroLevelBasePropertyCfg
             cCfg.m_uLevel = int.Parse(list_dict[i]["等级"]);
             // Add throws if the same key is added twice, but each row uses a fresh instance, so
             // only the three distinct properties go in.
-            cCfg.m_dicProperty.Add((int)EProperty.HP, list_dict[i]["生命"]);
-            cCfg.m_dicProperty.Add((int)EProperty.PHYATTACK, list_dict[i]["攻击"]);
-            cCfg.m_dicProperty.Add((int)EProperty.DEF, list_dict[i]["防御"]);
+            cCfg.m_dicProperty.Add((int)EProperty.eP_MaxHp, list_dict[i]["生命"]);
+            cCfg.m_dicProperty.Add((int)EProperty.eP_ATK, list_dict[i]["攻击"]);
+            cCfg.m_dicProperty.Add((int)EProperty.eP_Avoid, list_dict[i]["防御"]);
 
             // The enemy instance reuses the same field layout. GetProperty therefore serves both
             // sets.
             CSHeroLevelBasePropertyCfg cCfgEnemy = new CSHeroLevelBasePropertyCfg();
             cCfgEnemy.m_uLevel = cCfg.m_uLevel;
-            cCfgEnemy.m_dicProperty.Add((int)EProperty.HP, list_dict[i]["敌方生命"]);
-            cCfgEnemy.m_dicProperty.Add((int)EProperty.PHYATTACK, list_dict[i]["敌方攻击"]);
-            cCfgEnemy.m_dicProperty.Add((int)EProperty.DEF, list_dict[i]["敌方防御"]);
+            cCfgEnemy.m_dicProperty.Add((int)EProperty.eP_MaxHp, list_dict[i]["敌方生命"]);
+            cCfgEnemy.m_dicProperty.Add((int)EProperty.eP_ATK, list_dict[i]["敌方攻击"]);
+            cCfgEnemy.m_dicProperty.Add((int)EProperty.eP_Avoid, list_dict[i]["敌方防御"]);
 
             m_dictTextData[cCfg.m_uLevel] = cCfg;
             m_dictEnemyTextData[cCfg.m_uLevel] = cCfgEnemy;

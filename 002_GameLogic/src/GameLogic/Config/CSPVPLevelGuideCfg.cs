@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using GameEngine.DataStruct;
-using GameEngine.Utility;
 using GameEngine.Loader;
 
 namespace GameLogic.Config

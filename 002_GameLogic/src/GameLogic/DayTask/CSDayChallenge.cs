@@ -3,8 +3,6 @@ using GameLogic.Common;
 using GameLogic.Config;
 using GameLogic.InitData;
 using GameLogic.Rpc;
-using GameEngine.Event;
-using GameLogic.user;
 
 namespace GameLogic.DayTask
 {

@@ -2,29 +2,17 @@ using System.Collections.Generic;
 using GameEngine;
 using GameEngine.Threading;
 using GameLogic.Scene.BattleScene;
-using GameEngine.IO;
 using UnityEngine;
 using GameLogic.ConcretEntity.Character;
-using GameLogic.Attr;
 using GameLogic.Fight.Attacker;
 using GameLogic.Fight.Sufferer;
 using GameLogic.AI;
 using GameLogic.Fight.Magic;
-using GameLogic.Fight.Impact;
-using GameLogic.Fight.Orison;
 using GameEngine.TimeMgr;
 using GameEngine.Tick;
 using GameLogic.InitData;
-using GameLogic.InitData.BattleOption;
-using GameLogic.Fight.Hurter;
 using GameLogic.Config;
-using GameLogic.ConcretEntity.Character.Bullet;
 using GameLogic.ConcretEntity.Character.AttackRule;
-using GameLogic.Uilts;
-using GameLogic.Scene.BattleScene.BattleUnit;
-using protocol.http;
-using protocol.message;
-using GameEngine.Lua;
 
 
 namespace GameLogic.Fb

@@ -1,6 +1,4 @@
-using GameEngine.Event;
 using GameEngine.Tick;
-using GameEngine.Utility;
 
 using GameLogic.Framework;
 using GameLogic.Common;
@@ -12,7 +10,6 @@ using GameLogic.ConcretEntity.Character;
 using GameLogic.Fight.MagicEffect;
 using GameLogic.Rpc;
 using GameLogic.Snatch;
-using GameLogic.Networks.Client;
 using GameLogic.Scene.BattleScene;
 using GameLogic.Scene.BattleScene.TaskGoal;
 
@@ -75,7 +72,7 @@ namespace GameLogic.Fb
                     string sColorIcon = cfgItem.f_sColorIconId;           
                     uint count = lstFbAwardCfg[i].f_uItemCount;
 
-                    CSDll2Unity.RetFbAwardItem(sColorIcon, sQualify, count);
+                    CSDll2Unity.RetFbAwardItem(sColorIcon, sQualify, (int)count);
                 }
             }
         }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GameLogic;
-using GameEngine.Logic;
 
 namespace GameLogic.Framework
 {

@@ -1,7 +1,6 @@
 namespace GameLogic.Framework
 {
     using UnityEngine;
-    using GameLogic.Scene.BattleScene.Define;
     using System.Collections.Generic;
     using GameLogic.Fight.Attacker;
     using GameLogic.ConcretEntity.Building.Fort;

@@ -1,14 +1,10 @@
 using UnityEngine;
 using GameLogic;
 using GameLogic.ConcretEntity.Character;
-using ThirdPart;
 using GameLogic.Gm;
 using GameLogic.SDK.AndroidSDK;
-using GameEngine.DllCommon;
-using GameLogic.Network;
 using GameLogic.Scene;
 using GameEngine.UploadingLog;
-using GameLogic.Utility.DirtyWordManager;
 using GameLogic.SuperMan;
 using GameLogic.Common;
 

@@ -4,7 +4,6 @@ using GameLogic;
 using GameLogic.Common;
 using GameLogic.Config;
 using GameLogic.ConcretEntity.Building.Fort;
-using GameLogic.ConcretEntity.Component;
 using GameLogic.Framework;
 using GameLogic.Item;
 using GameLogic.Map;

@@ -29,7 +29,7 @@ namespace GameLogic.Guide
                             if (bNotify == true)
                             {
                                 GameLogic.Framework.I_Unity2Dll.PlaySound("点击界面错误反馈");
-                                GameLogic.InitData.CSShowWaveLabel.ShowWaveLabel("此功能需要" + uOpenLevel + "级开启");
+                                GameLogic.InitData.CSShowWaveLabel.ShowWaveLabel("此功能需要" + uOpenLevel + "级开启", Vector3.zero);
                             }
                             
                         }
@@ -59,7 +59,7 @@ namespace GameLogic.Guide
                             if (bNotify == true)
                             {
                                 GameLogic.Framework.I_Unity2Dll.PlaySound("点击界面错误反馈");
-                                GameLogic.InitData.CSShowWaveLabel.ShowWaveLabel(actionOpenCfg.f_sConditionDesc + "后开启");
+                                GameLogic.InitData.CSShowWaveLabel.ShowWaveLabel(actionOpenCfg.f_sConditionDesc + "后开启", Vector3.zero);
                             }
                            
                         }
@@ -90,7 +90,7 @@ namespace GameLogic.Guide
 				if (bShowTip)
 				{
 					string strToastTip = "该关卡需要"+nZoneScene+"级开启(扫荡可以快速升级)";
-					GameLogic.InitData.CSShowWaveLabel.ShowWaveLabel(strToastTip);
+					GameLogic.InitData.CSShowWaveLabel.ShowWaveLabel(strToastTip, Vector3.zero);
 				}
 			}
 

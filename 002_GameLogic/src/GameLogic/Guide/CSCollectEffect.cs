@@ -1,10 +1,7 @@
-using GameEngine.Audio;
 using GameLogic.ConcretEntity;
 using GameLogic.ConcretEntity.Character;
 using GameLogic.Scene.BattleScene;
 using GameLogic.Scene.BattleScene.Update;
-using GameLogic.View.System;
-using GameLogic.Util;
 
 namespace GameLogic.Guide{
     /// <summary>

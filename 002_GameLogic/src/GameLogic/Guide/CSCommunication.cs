@@ -7,20 +7,14 @@ using GameLogic.Scene.BattleScene;
 using GameLogic.Framework;
 using GameLogic.UI.Demo2Scene;
 using GameLogic.UI.Demo2Scene.Guide;
-using GameLogic.Util;
 using GameLogic.Common;
 using GameLogic.Scene.BattleScene.BattleAddSoldier;
 using GameEngine.UploadingLog;
 using GameLogic.ConcretEntity.Character;
-using GameLogic.UI.FreshUI;
 using GameLogic.Fight.MagicEffect;
 using GameLogic.Item.Hero;
-using GameLogic.View.System;
-using GameLogic.Language;
-using GameLogic.Util.Other;
 using GameLogic.Map;
 using GameEngine.SaveData;
-using GameEngine.Audio;
 namespace GameLogic.Guide {
     /// <summary>
     /// 指引

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameLogic.GUISystem;
 using GameLogic.Common;
 
 

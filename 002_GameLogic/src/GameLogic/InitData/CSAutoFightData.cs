@@ -3,17 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using GameLogic.Scene.BattleScene;
 using UnityEngine;
-using GameLogic.Item.Table;
 using GameLogic.Config;
-using GameLogic.Item.EquipItem;
 using GameLogic.InitData;
-using GameLogic.Buffer;
 using GameLogic.Common;
 using GameLogic.Scene.BattleScene.PVP.PlayerTeam;
 using GameLogic.Item.Hero;
-using GameLogic.Item.Ability;
 using GameLogic.Item.Counsellor;
-using GameLogic.Item.ExperienceLevel;
 
 namespace GameLogic.InitData
 {

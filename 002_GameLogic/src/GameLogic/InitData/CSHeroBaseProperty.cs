@@ -1,5 +1,5 @@
-using GameLogic.BaseLogic;
 using GameLogic.ConcretEntity.Character.Property;
+using GameLogic.Config;
 
 namespace GameLogic.InitData
 {

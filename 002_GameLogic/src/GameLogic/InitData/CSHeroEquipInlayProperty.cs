@@ -1,6 +1,6 @@
-using GameLogic.BaseLogic;
 using GameLogic.Item.Equip;
 using GameLogic.ConcretEntity.Character.Property;
+using GameLogic.Config;
 
 namespace GameLogic.InitData
 {

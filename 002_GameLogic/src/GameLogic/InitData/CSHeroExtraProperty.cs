@@ -1,4 +1,3 @@
-using GameLogic.BaseLogic;
 using GameLogic.ConcretEntity.Character.Property;
 
 namespace GameLogic.InitData

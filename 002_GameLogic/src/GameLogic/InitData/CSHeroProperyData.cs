@@ -2,10 +2,7 @@ using UnityEngine;
 using System;
 using GameLogic.Config;
 using System.Collections.Generic;
-using GameLogic.HttpClient;
 using GameLogic.ConcretEntity.Character.Property;
-using GameLogic.ConcretEntity.Equip;
-using GameLogic.ConcretEntity.Block;
 using GameLogic.ConcretEntity.Character;
 using GameLogic.Scene;
 

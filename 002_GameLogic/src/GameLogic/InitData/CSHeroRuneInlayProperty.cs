@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using GameLogic.BaseLogic;
 using GameLogic.ConcretEntity.Character.Property;
+using GameLogic.Config;
 
 namespace GameLogic.InitData
 {

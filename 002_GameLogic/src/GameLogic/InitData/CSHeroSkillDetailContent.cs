@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameLogic.BaseLogic;
 using GameLogic.Config;
 using GameLogic.ConcretEntity.Character.Property;
 using GameLogic.Config.HeroSkillRandom;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameLogic.Config;
 using System.Collections.Generic;
-using GameLogic.HttpClient;
 
 namespace GameLogic.InitData
 {

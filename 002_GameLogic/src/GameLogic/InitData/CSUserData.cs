@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameLogic.Config;
-using GameLogic.Event;
 
 namespace GameLogic.InitData 
 {

@@ -1,23 +1,8 @@
 using GameLogic.Scene;
 using UnityEngine;
-using GameLogic.Item.PurpleEquip;
-using GameLogic.Item.Treasure;
-using GameLogic.InitData.HupoData;
 using GameLogic.Scene.BattleScene;
-using GameLogic.Item.GiftPackage;
-using GameLogic.Scene.BattleScene.PVE;
 using GameLogic.Scene.BattleScene.PVP;
-using GameLogic.Buffer;
-using GameLogic.Item.Guide;
-using GameLogic.Item.EquipBone;
-using GameLogic.Protect;
-using GameLogic.Item.HeroAdvance;
-using GameLogic.Common.GameLogic.Common;
 using GameLogic.Framework;
-using GameLogic.Item.EquipItem;
-using GameLogic.Item.Ability;
-using GameLogic.Item.LevelTable;
-using GameLogic.Item.MessageHint;
 
 
 namespace GameLogic.InitData

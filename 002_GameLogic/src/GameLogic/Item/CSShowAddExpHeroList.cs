@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using GameLogic.Config;
 using GameLogic.Rpc;
 using GameLogic.InitData;
-using GameLogic.InitData.ResetHeroData;
 using GameLogic.Framework;
 
 namespace GameLogic.Item

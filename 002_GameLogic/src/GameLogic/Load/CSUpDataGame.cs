@@ -12,7 +12,6 @@ using GameLogic.InitData;
 using GameLogic.Scene.LoginScene;
 using GameLogic.Scene;
 using GameEngine;
-using GameEngine.CfgLoader;
 using GameEngine.Loader;
 using GameLogic.Rpc;
 using GameLogic.Map;

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using GameLogic.Common;
-using GameLogic.Achievement;
 
 namespace GameLogic.Load
 {

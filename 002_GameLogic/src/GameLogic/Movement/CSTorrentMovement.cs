@@ -1,9 +1,6 @@
 using System;
 using GameLogic.Entity;
-using GameLogic.Base;
 using UnityEngine;
-using GameEngine.Event;
-using GameEngine.Algorithm;
 using GameLogic.Config;
 
 namespace GameLogic.Movement

@@ -1,5 +1,4 @@
 using GameLogic.Entity;
-using GameLogic.Base;
 using UnityEngine;
 using GameLogic.Config;
 

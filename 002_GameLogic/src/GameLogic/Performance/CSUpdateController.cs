@@ -1,4 +1,3 @@
-using GameEngine.Utility;
 using GameLogic.Settings;
 
 

@@ -7,7 +7,6 @@ using GameLogic.Scene;
 using GameLogic.Scene.BattleScene;
 using System.Net;
 using GameLogic.Scene.LoginScene;
-using GameLogic.ConcretEntity.Player;
 using GameLogic.Framework;
 using GameEngine;
 using UnityEngine;

@@ -505,7 +505,7 @@ public class CSGas2GacShellDef {
             }
 
             CSCardSpriteCfg card = CSCardSpriteCfg.GetData(name);
-            Sprite sprite = card.f_sDeathSprite;
+            string sprite = card.f_sDeathSprite;
             List<Dictionary<string, string>> heroList = new List<Dictionary<string, string>>();
             Dictionary<string, string> dic = new Dictionary<string, string>();
             dic[name] = "Hero";

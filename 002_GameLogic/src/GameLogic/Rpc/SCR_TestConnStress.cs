@@ -172,6 +172,14 @@ namespace GameLogic.Rpc
                         {
                             IntervalTime = float.Parse(value);
                         }
+                        if (key == "ServerIp")
+                        {
+                            ServerIp = value;
+                        }
+                        if (key == "ServerPort")
+                        {
+                            ServerPort = int.Parse(value);
+                        }
                     }
                 }
                 

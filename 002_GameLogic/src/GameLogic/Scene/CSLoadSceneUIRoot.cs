@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameLogic.Common.Resource;
 using GameLogic.Common.Audio;
 using GameLogic.Config;
 using GameLogic.InitData;
@@ -11,7 +10,6 @@ using GameLogic.Item.Hero;
 using GameLogic.Rpc;
 using GameLogic.Scene.BattleScene;
 using GameLogic.Scene.BattleScene.OneVSSeven;
-using GameLogic.Item.Equipment;
 
 namespace GameLogic.Scene
 {

@@ -8,7 +8,6 @@ using GameLogic.AI.CheckTarget;
 using GameLogic.InitData;
 using GameLogic.Common.Audio;
 using GameLogic.Framework;
-using GameLogic.Game;
 using GameLogic.DayTask;
 using GameLogic.Scene.MainlineScene.Achievement;
 using GameLogic.Scene.BattleScene;

@@ -4,7 +4,6 @@ using GameLogic.Config;
 using GameLogic.ConcretEntity.Character;
 using GameLogic.Fight.MagicEffect;
 using GameLogic.Framework;
-using GameLogic.Item.Common;
 using GameLogic.Item.Hero;
 using GameLogic.Load;
 using GameLogic.Scene.BattleScene;

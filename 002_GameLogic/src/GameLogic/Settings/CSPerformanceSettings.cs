@@ -1,7 +1,5 @@
 using UnityEngine;
-using DataCenter;
 using GameEngine.SaveData;
-using GameLogic.GameKernal;
 
 namespace GameLogic.Settings
 {

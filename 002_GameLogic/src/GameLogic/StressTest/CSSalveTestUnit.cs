@@ -1,6 +1,5 @@
 using GameEngine.NetWork.TCP;
 using GameEngine.Tick;
-using GameLogic.Test;
 using UnityEngine;
 
 namespace GameLogic.StressTest

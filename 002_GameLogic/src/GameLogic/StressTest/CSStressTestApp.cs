@@ -3,9 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using GameLogic;
 using GameEngine;
-using GameEngine.Event;
 using GameLogic.StressTest;
-using Module.Log;
+using GameLogic.Config;
 
 namespace GameLogic.StressTest
 {
@@ -16,8 +15,8 @@ namespace GameLogic.StressTest
     public class CSStressTestApp : MonoBehaviour
     {
         public static CSStressTestApp f_Inst = null;
-        private string ip = "10.10.43.33";
-        private int port = 55520;
+        private string ip;
+        private int port;
         public int m_uMaxConn;//模拟登录客户端的数量
         public string f_ip{
             get{
@@ -32,6 +31,8 @@ namespace GameLogic.StressTest
         void Awake()
         {
             f_Inst = this;
+            ip = CSGacConfig.f_Inst.GetConfigValue("StressTestIP");
+            port = int.Parse(CSGacConfig.f_Inst.GetConfigValue("StressTestPort"));
         }
         // Use this for initialization
         void Start()

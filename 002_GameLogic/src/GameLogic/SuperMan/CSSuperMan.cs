@@ -4,7 +4,6 @@ using GameLogic;
 using GameLogic.Config;
 using GameLogic.Rpc;
 using GameLogic.Common.Audio;
-using GameLogic.UI.BattleUI;
 using GameEngine.Tick;
 using GameEngine.TimeMgr;
 using GameLogic.SuperMan;
@@ -19,7 +18,6 @@ using GameLogic.ConcretEntity.Building;
 using GameLogic.ConcretEntity.Building.Wall;
 using GameLogic.ConcretEntity.Building.Fort;
 using GameLogic.Guide;
-using GameLogic.ConcretEntity.Building.CrystalTowerOwner;
 
 namespace GameLogic.SuperMan
 {

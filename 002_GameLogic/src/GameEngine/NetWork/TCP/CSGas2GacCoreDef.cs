@@ -1,7 +1,6 @@
 using GameLogic.Scene.LoginScene;
 using GameLogic.Scene;
 using GameLogic.Framework;
-using GameLogic.ConcretEntity.Etching;
 using GameLogic.Config;
 
 

@@ -259,7 +259,7 @@ namespace GameLogic.AI.BulletAI
                     if (attacker != null && suffererCharacter != null)
                     {
                         bool isPlayer = attacker.f_bIsPlayer;
-                        uint level = isPlayer ? CSHeroSkillData.GetSkillLevel(attacker.f_sSkillName) : attacker.f_uLevel;
+                        int level = isPlayer ? CSHeroSkillData.GetSkillLevel(attacker.f_sSkillName) : attacker.f_uLevel;
                         bool canAddDebuff = CSHeroSkillMgr.CheckCanAddDebuff(attacker.f_sSkillName, level, suffererCharacter.f_uLevel);
 
                         if (canAddDebuff)

@@ -2,7 +2,6 @@ using GameLogic.ConcretEntity.Bullet;
 using GameLogic.Scene.BattleScene;
 using UnityEngine;
 using GameLogic.Fight.MagicEffect;
-using GameLogic.GameInput;
 using GameLogic.Config;
 using GameLogic.Framework;
 using GameEngine.Tick;

@@ -11,7 +11,6 @@ using GameEngine.TimeMgr;
 using GameLogic.Scene.BattleScene;
 
 using GameLogic.ConcretEntity.Character;
-using GameLogic.ConcretEntity.Character.CharacterState;
 using GameLogic.Guide;
 
 namespace GameLogic.AI.GatherAI

@@ -1,7 +1,6 @@
 namespace GameLogic.ConcretEntity.Bullet
 {
     using GameLogic.Fight.Attacker;
-    using GameLogic.Fight.Skill.Bullet;
     using GameLogic.Entity;
     using UnityEngine;
 

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using GameEngine.Resource.Common;
 using GameLogic.Fight.Attacker;
-using GameLogic.Fight.FightEvent;
 using GameLogic.Scene;
 using UnityEngine;
-using GameEngine.Model.Character;
 using GameLogic.Config;
 using GameLogic.InitData;
 

@@ -6,7 +6,6 @@ namespace GameLogic.ConcretEntity.Character
     using UnityEngine;
     using GameLogic.Framework;
     using GameLogic.ConcretEntity.Character.Property;
-    using GameLogic.Fight.Skill.BaseInfo;
     using GameLogic.Fight.Skill;
 
     /// <summary>
@@ -129,7 +128,7 @@ namespace GameLogic.ConcretEntity.Character
 
         void BindingBullet(GameObject goBullet, string tarBone);
 
-        void GetDieActionStateTime();
+        float GetDieActionStateTime();
 
         void SetRvoControllerActive(bool bStata);
 

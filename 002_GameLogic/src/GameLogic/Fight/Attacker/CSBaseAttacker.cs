@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameLogic.Fight.AnimEvent;
 using GameLogic.Fight.MagicOp;
 using GameLogic.Fight.MagicEffect;
 using GameLogic.ConcretEntity.Character;
@@ -9,7 +8,6 @@ using GameLogic.ConcretEntity.Bullet;
 using GameLogic.Common;
 using GameLogic.Scene.BattleScene;
 using GameLogic.Fight.Sufferer;
-using GameLogic.Fight.Property;
 using GameLogic.Config;
 using GameLogic.Fight.Attacker;
 

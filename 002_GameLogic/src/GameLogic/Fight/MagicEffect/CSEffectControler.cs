@@ -1,8 +1,5 @@
-using GameEngine.Event;
 using GameEngine.Pool;
-using GameEngine.Utility;
 using GameEngine.SaveData;
-using GameEngine.Resource;
 using GameLogic.Config;
 using GameLogic.ConcretEntity.Character;
 using GameLogic.ConcretEntity.Effect;

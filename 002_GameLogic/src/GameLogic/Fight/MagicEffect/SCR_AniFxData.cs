@@ -1,7 +1,5 @@
 using GameEngine.SaveData;
-using GameEngine.Utility;
 using GameLogic.Config.AniKeyframe;
-using GameLogic.Networks.Server;
 using UnityEngine;
 
 namespace GameLogic.Fight.MagicEffect

@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameEngine;
-using GameEngine.IO;
 using GameLogic.Fight.MagicEffect;
 
 namespace GameLogic.Fight.MagicEffect

@@ -47,7 +47,7 @@ namespace GameLogic.Fight.MagicOp
                     if (csChara != null)
                     {
                         // Players use the stored skill level; other units use their own level.
-                        uint uLevel = chara.f_bIsPlayer ? CSHeroSkillData.GetSkillLevel(chara.f_sSkillName) : chara.f_uLevel;
+                        int uLevel = chara.f_bIsPlayer ? CSHeroSkillData.GetSkillLevel(chara.f_sSkillName) : chara.f_uLevel;
                         if (CSHeroSkillMgr.CheckCanAddDebuff(chara.f_sSkillName, uLevel, csChara.f_uLevel))
                         {
                             character.LoadBullet(1, " ", " ", sDebuff, false, fTime, 1, CSHeroSkillProperty.GetOneSkillAtk(character.GetModelName(), chara.f_bIsPlayer), sBoneName);

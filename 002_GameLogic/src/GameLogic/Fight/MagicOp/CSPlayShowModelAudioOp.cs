@@ -1,4 +1,3 @@
-using GameEngine.Audio;
 using GameLogic.Scene.BattleScene.Update;
 
 namespace GameLogic.Fight.MagicOp{

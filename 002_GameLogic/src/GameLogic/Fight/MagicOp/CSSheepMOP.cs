@@ -4,6 +4,7 @@ using GameLogic.ConcretEntity.Character;
 using GameLogic.Config;
 using GameLogic.Fight.MagicEffect;
 using GameLogic.AI;
+using GameLogic.InitData;
 
 namespace GameLogic.Fight.MagicOp
 {

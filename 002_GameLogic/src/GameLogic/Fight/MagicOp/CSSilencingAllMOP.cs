@@ -1,12 +1,11 @@
 using GameLogic.Scene.BattleScene;
-using GameLogic.Uilts;
 using GameLogic.Fight.Sufferer;
 using GameLogic.Config;
 using GameLogic.ConcretEntity.Character;
 using GameLogic.Fight.MagicEffect;
-using GameLogic.Scene.BattleScene.BattleUnit;
 using GameEngine.Tick;
 using GameEngine;
+using GameLogic.InitData;
 
 namespace GameLogic.Fight.MagicOp
 {

@@ -4,12 +4,9 @@ using GameLogic.Config;
 using GameLogic.Fight.Magic;
 using GameLogic.Fight.Attacker;
 using GameLogic.ConcretEntity.Character;
-using GameLogic.Fight.Hurter;
 using GameLogic.Fight.MagicEffect;
 using UnityEngine;
-using GameLogic.ConcretEntity.Character.Bullet;
 using GameLogic.ConcretEntity.Character.AttackRule;
-using GameLogic.Uilts;
 using GameLogic.InitData;
 
 namespace GameLogic.Fight.MagicOp

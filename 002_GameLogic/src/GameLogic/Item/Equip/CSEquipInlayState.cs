@@ -5,7 +5,6 @@ using GameLogic.Config;
 using GameLogic.Framework;
 using GameLogic.InitData;
 using GameLogic.Scene;
-using GameLogic.Bag;
 
 
 namespace GameLogic.Item.Equip

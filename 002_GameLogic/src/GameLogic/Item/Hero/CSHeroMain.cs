@@ -38,7 +38,7 @@ namespace GameLogic.Item.Hero
             CSHeroData data = CSHeroData.GetHeroData(heroName);
             CSSoldierCfg tb = CSSoldierCfg.GetData(heroName);
             CSCardSpriteCfg cardSprite = CSCardSpriteCfg.GetData(heroName);
-            List<string> lstEquipInlayName = CSInitHeroData.GetHeroEquipInlayMsg(heroName);
+            Dictionary<int, string> lstEquipInlayName = CSInitHeroData.GetHeroEquipInlayMsg(heroName);
 
             int uHeroStarLevel = data != null ? data.f_uStarLevel : 1;
             int uHeroStage = data != null ? data.f_uHeroStage : 1;

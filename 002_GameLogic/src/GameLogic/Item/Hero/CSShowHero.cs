@@ -11,7 +11,6 @@ using GameLogic;
 using GameLogic.Config;
 using GameLogic.Guide;
 using GameLogic.Scene.SoldierGroup;
-using GameLogic.Buff;
 
 namespace GameLogic.Item.Hero
 {

@@ -2,9 +2,7 @@ using GameLogic.Config;
 using GameLogic.Rpc;
 using GameLogic.InitData;
 using GameLogic.Performance;
-using GameEngine.Utility;
 using UnityEngine;
-using GameLogic.InitData.ResetHeroData;
 
 namespace GameLogic.Item.UseItem
 {

@@ -48,7 +48,7 @@ namespace GameLogic.Scene.LoginScene
         private Dictionary<int, string> m_dicServerList;
         private bool m_bIsLoadFinish;
         private bool m_bNeedLoadServerListByMainThread;
-        private string ServerListUrl = "http://203.0.113.10/test/";
+        private string ServerListUrl;
 
         // 存储文件夹
         private string m_sPath = Application.persistentDataPath;
@@ -93,7 +93,7 @@ namespace GameLogic.Scene.LoginScene
         //ConnectionMgr.cs里面DoReconnFailedCallBack里面调用
         public void LoginGame(bool isFirstLogin)
         {
-            if (CSGacConfig.f_Inst.f_uPlatformID == (uint) ePlatformID.MI)
+            if (CSGacConfig.f_Inst.f_uPlatformID == (uint) ePlatformID.Xiaomi)
             {
                 f_instance.SDKLoginGame(isFirstLogin);
             }
@@ -346,6 +346,8 @@ namespace GameLogic.Scene.LoginScene
         /// </summary>
         private void HttpAyncDownLoad()
         {
+            // ServerListURL in GacConfig: the folder of the server list files, without "http://".
+            ServerListUrl = "http://" + CSGacConfig.f_Inst.GetConfigValue("ServerListURL");
             var wc = new WebClient();
             wc.DownloadFileCompleted += OnDLCompleted;
             var sFileName = ((ePlatformID) CSGacConfig.f_Inst.f_uPlatformID) + "_GacServerList.txt";
@@ -509,7 +511,7 @@ namespace GameLogic.Scene.LoginScene
         /// <param name="message"> 原先的文字消息 </param>
         public void OnEnterGame(string message)
         {
-            if (CSGacConfig.f_Inst.f_uPlatformID == (uint) ePlatformID.MI)
+            if (CSGacConfig.f_Inst.f_uPlatformID == (uint) ePlatformID.Xiaomi)
             {
                 DCAccount.login(f_instance.f_sUid);
                 m_sUserName = m_sUId;
@@ -660,7 +662,7 @@ namespace GameLogic.Scene.LoginScene
                 SetMessageBox(message,
                     () =>
                     {
-                        if (CSGacConfig.f_Inst.f_uPlatformID == (uint) ePlatformID.MI)
+                        if (CSGacConfig.f_Inst.f_uPlatformID == (uint) ePlatformID.Xiaomi)
                             SCR_CommunicateWithJava.ms_Inst.LoginMI();
                     });
             }

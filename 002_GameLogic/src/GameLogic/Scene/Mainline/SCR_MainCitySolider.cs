@@ -5,8 +5,6 @@ using GameLogic.ConcretEntity.Character;
 using GameLogic.Config;
 using UnityEngine;
 using GameLogic.Common;
-using GameLogic.Item.Card;
-using GameLogic.ConcretEntity.Skill;
 using GameLogic.InitData;
 
 namespace GameLogic.Scene.Mainline

@@ -1,11 +1,7 @@
 using UnityEngine;
 using GameLogic.Item;
 using System.Collections.Generic;
-using GameEngine.Model;
 using GameLogic.Config;
-using GameLogic.Character;
-using GameLogic.Scene.InguideScene;
-using GameLogic.Scene.GameScene;
 using GameLogic.InitData;
 
 namespace GameLogic.Scene.selectLevelScene

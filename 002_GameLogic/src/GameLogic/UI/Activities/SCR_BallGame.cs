@@ -38,7 +38,7 @@ namespace GameLogic.UI.Activities
 
             for (int i = 0; i < lstCellPos.Count; i++)
             {
-                GameObject goCell = Common.CSPrefabMgr.CreateGameObject("Cell");
+                GameObject goCell = GameLogic.Common.CSPrefabMgr.CreateGameObject("Cell");
                 goCell.transform.parent = transform;
                 // Z is fixed at -14.9 for every cell.
                 goCell.transform.localPosition = new Vector3(lstCellPos[i][0], lstCellPos[i][1], -14.9f);
@@ -60,7 +60,7 @@ namespace GameLogic.UI.Activities
 
             for (int i = 0; i < uHoleNum; i++)
             {
-                SCR_Hole hole = Common.CSPrefabMgr.CreateGameObject("Hole").GetComponent<SCR_Hole>();
+                SCR_Hole hole = GameLogic.Common.CSPrefabMgr.CreateGameObject("Hole").GetComponent<SCR_Hole>();
                 hole.SetHole(i, fHalHoleWidth);
 
                 m_lstHole.Add(hole);

@@ -17,7 +17,7 @@ namespace GameLogic.UI.Activities
         {
             if (uAwardNum > 0)
             {
-                GameObject goAwardItem = Common.CSPrefabMgr.CreateGameObject("AwardItem");
+                GameObject goAwardItem = GameLogic.Common.CSPrefabMgr.CreateGameObject("AwardItem");
                 goAwardItem.transform.parent = _grid.transform;
                 goAwardItem.transform.localPosition = Vector3.zero;
                 goAwardItem.transform.localScale = Vector3.one;

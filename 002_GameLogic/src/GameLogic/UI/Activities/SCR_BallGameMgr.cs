@@ -215,7 +215,7 @@ namespace GameLogic.UI.Activities
         /// </summary>
         public void ShowAward(string sAwardType, string sAwardName, int uAwardNum)
         {
-            GameObject goBallGameAward = Common.CSPrefabMgr.CreateGameObject("BallGameAward");
+            GameObject goBallGameAward = GameLogic.Common.CSPrefabMgr.CreateGameObject("BallGameAward");
             goBallGameAward.transform.parent = GameObject.FindGameObjectWithTag("UIRoot").transform;
             goBallGameAward.transform.localPosition = Vector3.zero;
             goBallGameAward.transform.localScale = Vector3.one;

@@ -42,7 +42,7 @@ namespace GameLogic.UI.Activities
                     int iMoney = int.Parse(cfg_HeadsDragon.SMoney);//第一个为金钱
                     if (iMoney > 0)
                     {
-                        GameObject item = Common.CSPrefabMgr.CreateGameObject("AwardItem");
+                        GameObject item = GameLogic.Common.CSPrefabMgr.CreateGameObject("AwardItem");
                         item.transform.parent = _grid.transform;
                         item.transform.localPosition = Vector3.zero;
                         item.transform.localScale = Vector3.one;
@@ -57,7 +57,7 @@ namespace GameLogic.UI.Activities
                     int iHeroExp = int.Parse(cfg_HeadsDragon.SEXP);//第二个为经验
                     if (iHeroExp > 0)
                     {
-                        GameObject item = Common.CSPrefabMgr.CreateGameObject("AwardItem");
+                        GameObject item = GameLogic.Common.CSPrefabMgr.CreateGameObject("AwardItem");
                         item.transform.parent = _grid.transform;
                         item.transform.localPosition = Vector3.zero;
                         item.transform.localScale = Vector3.one;
@@ -72,7 +72,7 @@ namespace GameLogic.UI.Activities
                     int itemNums = int.Parse(CSFightThreeHeadsDragonAwardCfg.itemNums[i - 2]);
                     if (itemNums > 0)
                     {
-                        GameObject item = Common.CSPrefabMgr.CreateGameObject("AwardItem");
+                        GameObject item = GameLogic.Common.CSPrefabMgr.CreateGameObject("AwardItem");
                         item.transform.parent = _grid.transform;
                         item.transform.localPosition = Vector3.zero;
                         item.transform.localScale = Vector3.one;

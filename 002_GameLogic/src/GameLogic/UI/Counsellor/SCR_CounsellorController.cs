@@ -1,9 +1,5 @@
 using UnityEngine;
 using GameLogic.Config;
-using GameLogic.Scene.BattleScene.CounsellorSkill.TrainCounsellorModel;
-using ProtobufProtocol;
-using GameLogic.Common.Platform;
-using GameLogic.Common.UI.Message;
 using GameLogic.Item.Counsellor;
 
 namespace GameLogic.UI.Counsellor
@@ -78,8 +74,8 @@ namespace GameLogic.UI.Counsellor
                     }
                     ControlCounsellorInfo(friendlyIndex);
                     currentShowCounsellorCard =  scr_3dchange._lstObj[scr_3dchange.UCenterIndex];
-                    CSCardSpriteCfg temp = CSCardSpriteCfg.GetData(this.currentNikeName);
-                    showImg.GetComponent<UISprite>().spriteName = temp.f_sSelectSprite;
+                    CSCardSpriteCfg firstCfg = CSCardSpriteCfg.GetData(this.currentNikeName);
+                    showImg.GetComponent<UISprite>().spriteName = firstCfg.f_sSelectSprite;
                     return;
                 }
 

@@ -4,14 +4,9 @@ using GameLogic.Config;
 using GameLogic.Framework;
 using GameLogic.InitData;
 using GameLogic.Item.Counsellor;
-using GameLogic.Model;
 using GameLogic.Scene;
 using GameLogic.Scene.BattleScene;
-using GameLogic.Scene.BattleScene.CounsellorSkill;
-using GameLogic.Scene.BattleScene.Skill.Data;
 using GameLogic.UI.MainlineScene.PVP;
-using GameLogic.UI.SkillInfo;
-using ProtobufProtocol;
 using UnityEngine;
 
 namespace GameLogic.UI.Counsellor

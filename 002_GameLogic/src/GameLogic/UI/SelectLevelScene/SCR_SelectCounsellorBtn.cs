@@ -1,6 +1,5 @@
 using GameLogic.Common;
 using GameLogic.Config;
-using GameLogic.Data.DungeonMap;
 using GameLogic.Framework;
 using GameLogic.Item.Counsellor;
 using GameLogic.UI.Counsellor;

@@ -9,12 +9,9 @@ using GameLogic.AI;
 using GameLogic.Config;
 using GameLogic.ConcretEntity.Character.AttackImpact;
 using GameLogic.Scene.BattleScene;
-using GameLogic.Scene.Detection;
 using GameLogic.ConcretEntity.Character.AttackRule;
 using GameLogic.Common;
 using GameLogic.Framework;
-using GameLogic.Data;
-using GameEngine.Pool.UI;
 using GameLogic.ConcretEntity.Building.Wall;
 
 // 建筑
@@ -66,7 +63,7 @@ namespace GameLogic.ConcretEntity.Building.Building
             // The entity id must exist before CreateHpBar, because the bar is keyed by this id.
             m_uEntityId = CSEntityMgr.f_Inst.CreateEntityId(this);
             GameObject attackTitle = m_building.f_goTitle ;
-            CSDll2Unity.CreateHpBar(m_uEntityId, attackTitle.transform.position, (uState == 1 ? true : false));
+            CSDll2Unity.CreateHpBar(m_uEntityId, attackTitle.transform.position, (uState == 1 ? true : false), false, "");
             m_dicButtle = CSSoldierInitBullectCfg.GetData(sBuildingName);
             m_sAIType = "建筑";
             m_sSoliderType = "地面";
@@ -135,7 +132,7 @@ namespace GameLogic.ConcretEntity.Building.Building
 
         public void RefreshHP(float fCurHP, float fMaxHP)
         {
-            CSDll2Unity.SetHpValue(m_uEntityId, fCurHP, fMaxHP);
+            CSDll2Unity.SetHpValue(m_uEntityId, fCurHP, fMaxHP, m_uState == 1);
         }
 
         /// <summary>

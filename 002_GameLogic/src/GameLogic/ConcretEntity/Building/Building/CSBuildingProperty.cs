@@ -1,4 +1,3 @@
-using GameEngine.Location ;
 using GameLogic.ConcretEntity.Character;
 using GameLogic.Config;
 using GameLogic.Fight.Attacker;

@@ -5,8 +5,6 @@ namespace GameLogic.ConcretEntity.Building.Fort
     using GameLogic.ConcretEntity.Character;
     using UnityEngine;
     using GameLogic.Fight.Attacker;
-    using GameLogic.Fight.Skill.Bullet;
-    using GameLogic.Fight.Skill.BaseInfo;
     using GameLogic.Fight.Skill;
 
     /// <summary>

@@ -9,12 +9,9 @@ using GameLogic.AI;
 using GameLogic.Config;
 using GameLogic.ConcretEntity.Character.AttackImpact;
 using GameLogic.Scene.BattleScene;
-using GameLogic.Scene.Detection;
 using GameLogic.Common;
 using GameLogic.Framework;
 using GameLogic.ConcretEntity.Character.AttackRule;
-using GameLogic.Data;
-using GameEngine.Mediator;
 
 namespace GameLogic.ConcretEntity.Building.Mine  
 {

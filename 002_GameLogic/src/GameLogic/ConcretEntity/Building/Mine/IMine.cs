@@ -10,6 +10,7 @@ namespace GameLogic.ConcretEntity.Building.Mine
 {
     /// <summary>
     /// Bridge from CSMine to its Unity object.
+    /// A mine is a plain entity: it has a position and radius but cannot attack or be hit.
     /// </summary>
     internal interface IMine : IBaseEntity
     {

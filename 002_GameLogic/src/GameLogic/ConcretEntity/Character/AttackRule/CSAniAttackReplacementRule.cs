@@ -1,13 +1,11 @@
 using GameEngine.Tick;
 using UnityEngine;
-using GameEngine.Coroutine;
 using GameLogic.Common;
 using GameLogic.Config;
 using GameLogic.ConcretEntity.Character;
 using GameLogic.Scene.BattleScene;
 using GameLogic.Scene.BattleScene.TaskGoal;
 using GameLogic.Fight.Attacker;
-using GameLogic.Effect;
 
 namespace GameLogic.ConcretEntity.Character.AttackRule
 {

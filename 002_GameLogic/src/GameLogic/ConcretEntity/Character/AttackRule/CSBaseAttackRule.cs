@@ -8,18 +8,13 @@ using GameLogic.Fight;
 using GameLogic.Fight.Attacker;
 using GameLogic.Fight.Sufferer;
 using GameLogic.Guide;
-using GameEngine.Events;
-using GameEngine.Log;
-using GameEngine.StateMgr;
 using GameEngine.TimeMgr;
 using GameEngine.Tick;
-using GameEngine.Utility;
 using GameLogic;
 using GameLogic.Scene.BattleScene;
 using GameLogic.Fight.Skill.Framework;
 using GameLogic.Config.PassiveSkill;
 using GameLogic.Scene.BattleScene.Update;
-using GameEngine.Particle;
 using GameEngine.Loader;
 
 namespace GameLogic.ConcretEntity.Character.AttackRule
@@ -37,6 +32,13 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
         protected CSBaseAttacker m_attacker;
 
         protected CSCharacter m_character;
+
+        // Names the subclasses use for the attacker, the character, the skill name, and the
+        // cure rule's once-per-second heal lock.
+        protected CSBaseAttacker bf { get { return m_attacker; } }
+        protected CSCharacter bg { get { return m_character; } }
+        protected string bh { get { return m_sSkillName; } }
+        protected int bi;
 
         protected string m_sSkillName;
 

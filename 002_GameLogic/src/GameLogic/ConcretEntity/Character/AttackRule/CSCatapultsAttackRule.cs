@@ -3,7 +3,6 @@ using UnityEngine;
 using GameLogic.Fight.Attacker;
 using GameLogic.Fight.Sufferer;
 using GameLogic.Fight.Skill;
-using GameLogic.Effect;
 using GameLogic.Framework;
 using GameLogic.AI.CheckTarget;
 using GameLogic.AI;

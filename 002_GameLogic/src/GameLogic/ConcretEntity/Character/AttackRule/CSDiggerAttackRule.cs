@@ -5,6 +5,7 @@ using GameLogic.ConcretEntity.Building.Fort;
 using GameLogic.ConcretEntity.Building.Wall;
 using GameLogic.ConcretEntity.Monster;
 using GameLogic.Config;
+using GameLogic.Fight.Attacker;
 using GameLogic.Fight.MagicEffect;
 using GameLogic.Scene;
 using GameLogic.Scene.BattleScene;

@@ -21,6 +21,8 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
         /// Starting angle is 120 degrees in radians, about 2.094.
         /// </summary>
         private float m_fAngel = 120*Mathf.PI / 180;
+        // This rule drives a fort, not a character: the attacker is read under this name here.
+        private new Fight.Attacker.CSBaseAttacker m_character { get { return m_attacker; } }
         public CSFortBulletAttackRule(Fight.Attacker.CSBaseAttacker character)
             : base(character)
         {

@@ -155,7 +155,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
                 float dieTime = m_character.GetClipLength(EActionState.eAS_Die01);
                 m_tickDie = CSBattleMgr.f_instance.RegisterTick(OnTickDie, (int)(dieTime * 1000));
 
-                CSSoldierElement soldier = CSSoldierCfg.GetData(m_character.f_sModelName);
+                CSSoldierCfg soldier = CSSoldierCfg.GetData(m_character.f_sModelName);
                 CSEffectControler.CreateParticleEffect("wenzibaozhaEffect", m_character.f_position + Vector3.up * 0.3f, 3, 1, false);
             }
             m_timeCheckPoint.SetCheckPoint();

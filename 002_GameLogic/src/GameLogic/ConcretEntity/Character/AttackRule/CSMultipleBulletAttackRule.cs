@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GameLogic.AI.CheckTarget;
-using GameLogic.AI.Template;
 using GameLogic.Fight.Attacker;
 using GameLogic.Fight.Sufferer;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine;
 using GameLogic.AI.CheckTarget;
-using GameLogic.AI.Template;
 using GameLogic.AI;
 using GameLogic.Fight.Attacker;
 using GameLogic.Scene;

@@ -1,6 +1,5 @@
 using GameEngine.Tick;
 using GameLogic.AI.CheckTarget;
-using GameLogic.AI.Template;
 using GameLogic.ConcretEntity.Character;
 using GameLogic.Fight.Attacker;
 using GameLogic.Fight.Sufferer;

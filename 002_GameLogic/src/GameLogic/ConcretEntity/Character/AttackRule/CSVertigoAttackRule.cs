@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameLogic.AI.Template;
 using GameLogic.AI;
 using GameLogic.Fight.Attacker;
 using GameLogic.AI.CheckTarget;

@@ -4,9 +4,7 @@ using GameLogic.ConcretEntity.Character;
 using GameLogic.InitData;
 using GameLogic.Fight.Magic;
 using GameLogic.Config;
-using GameLogic.Helpers;
 using GameLogic.Fight.Attacker;
-using GameLogic.Uilts;
 
 namespace GameLogic.Fight.MagicOp.MOP
 {

@@ -1,4 +1,5 @@
 using GameLogic.Common.Audio;
+using GameLogic.Config;
 using GameLogic.Config.PassiveSkill;
 using GameLogic.Fight.MagicEffect;
 using GameLogic.Fight.MagicOp.MOP;

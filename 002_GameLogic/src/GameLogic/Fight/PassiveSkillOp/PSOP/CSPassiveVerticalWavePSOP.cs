@@ -5,12 +5,10 @@ using GameLogic.Config;
 using GameLogic.Config.PassiveSkill;
 using GameLogic.Fight.Sufferer;
 using GameLogic.Fight.MagicEffect;
-using GameLogic.Music;
 using GameLogic.Scene.BattleScene;
 using GameLogic.Scene.BattleScene.Update;
 using GameLogic.ConcretEntity.Character;
 using GameLogic.ConcretEntity.Bullet;
-using GameLogic.Tick;
 using GameLogic.Fight.Attacker;
 
 namespace GameLogic.Fight.PassiveSkillOp.PSOP

@@ -5,7 +5,6 @@ using GameLogic.ConcretEntity.Bullet;
 using GameLogic.Fight.Sufferer;
 using GameLogic.Fight.MagicEffect;
 using GameLogic.InitData;
-using GameLogic.Music;
 using GameLogic.Scene.BattleScene;
 using GameLogic.Scene.BattleScene.Update;
 using GameLogic.ConcretEntity.Character;

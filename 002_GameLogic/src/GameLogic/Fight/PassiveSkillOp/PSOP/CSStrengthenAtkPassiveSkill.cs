@@ -3,20 +3,14 @@ using GameEngine.TimeMgr;
 using GameLogic.AI;
 using GameLogic.Buff;
 using GameLogic.Common;
-using GameLogic.Fight.AI;
 using GameLogic.Framework;
 using GameLogic.Scene.BattleScene;
 using GameLogic.Fight.Sufferer;
 using GameLogic.Fight.MagicEffect;
-using GameLogic.Music;
 using GameLogic.Scene.BattleScene.Update;
-using GameLogic.Attribute;
-using GameLogic.State.StatedList;
 using GameLogic.ConcretEntity.Character;
 using GameLogic.Config;
-using GameLogic.Config.Character;
 using GameLogic.Config.PassiveSkill;
-using GameLogic.Tick;
 
 namespace GameLogic.Fight.PassiveSkillOp.PSOP
 {

@@ -7,10 +7,7 @@ using GameLogic.Fight.MagicEffect;
 using GameLogic.Scene.BattleScene;
 using GameLogic.Scene.BattleScene.Update;
 using GameLogic.Config;
-using GameLogic.Config.Normal;
-using GameLogic.Config.Character;
 using GameLogic.Config.PassiveSkill;
-using GameLogic.Tick;
 using GameLogic.Fight.Attacker;
 
 namespace GameLogic.Fight.PassiveSkillOp.PSOP

@@ -3,7 +3,6 @@ using GameLogic.Config;
 using GameLogic.Fight.Skill.Framework.SkillTrigger;
 using GameEngine.Tick;
 using GameLogic.Fight.Attacker;
-using GameLogic.user;
 
 namespace GameLogic.Fight.Skill.Framework
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GameLogic.Common;
 using GameLogic.Config;
-using GameLogic.ConcretEntity.Building.Scene;
 using GameLogic.Fight.Sufferer;
 using GameLogic.InitData;
 using UnityEngine;

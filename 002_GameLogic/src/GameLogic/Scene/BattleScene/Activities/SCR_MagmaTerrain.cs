@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GameLogic.Config;
-using GameLogic.ConcretEntity.Building.Scene;
 using GameLogic.Fight.Sufferer;
 using GameLogic.InitData;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using GameLogic.InitData;
-using GameLogic.ConcretEntity.Soldier;
 using GameLogic.Common;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using GameEngine.DebugEX;
 using GameLogic.Common;
 using GameLogic.Config;
 using GameLogic.Guide;

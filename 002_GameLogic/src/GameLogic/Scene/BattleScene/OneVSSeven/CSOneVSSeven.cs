@@ -1,4 +1,3 @@
-using GameEngine.DebugEX;
 using GameLogic.Common;
 using GameLogic.ConcretEntity.Building.Fort;
 using GameLogic.Config;
@@ -7,9 +6,6 @@ using GameLogic.Fight.Sufferer;
 using GameLogic.InitData;
 using GameLogic.Rpc;
 using GameLogic.Scene.BattleScene.Statistics;
-using GameLogic.UI.Demo2Scene.Btn;
-using GameLogic.UI.Demo2Scene.Wnd.Battle_WND;
-using GameLogic.UI.Demo2Scene.Wnd.Battle_WND.OneVSSeven_WND;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using GameLogic.Entity;
 using GameLogic.Common;
-using GameEngine.Algorithm;
 
 
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GameLogic.Config;
 using GameLogic.Config.Recharge;
 using GameLogic.InitData;
-using GameLogic.Scene.BattleScene.Arms;
 using GameLogic.Rpc;
 using GameLogic.Scene.BattleScene;
 

@@ -8,7 +8,6 @@ using UnityEngine;
 using GameLogic.Common;
 using GameLogic.Common.Audio;
 using GameLogic.Scene.BattleScene.PVP;
-using GameLogic.Scene.Promotion;
 
 namespace GameLogic.Scene.MainlineScene.MainCity
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameEngine.Network;
 using GameLogic.InitData;
 using GameLogic.Rpc;
 using GameLogic.Common;

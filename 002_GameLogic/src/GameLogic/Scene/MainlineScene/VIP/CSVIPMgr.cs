@@ -2,8 +2,6 @@ using GameLogic.Common;
 using GameLogic.ConcretEntity.Character;
 using GameLogic.InitData;
 using GameLogic.Item.Equip;
-using GameLogic.Item.God;
-using GameLogic.Item.Wind;
 using GameLogic.Rpc;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using GameLogic.Config;
 using GameLogic.Scene;
 using GameLogic.Framework;
 using GameLogic.Guide;
-using GameLogic.Item.Action;
 using GameLogic.Common;
 using GameLogic.Scene.BattleScene.RefreshSoldiers.PlayerRefreshSoldiers;
 

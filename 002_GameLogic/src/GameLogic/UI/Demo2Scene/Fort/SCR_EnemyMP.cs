@@ -1,7 +1,5 @@
 using GameLogic.Config;
 using GameLogic.Scene.BattleScene;
-using GameLogic.Scene.BuildingScene;
-using GameLogic.Scene.SoundScene;
 using UnityEngine;
 
 namespace GameLogic.UI.Demo2Scene.Fort

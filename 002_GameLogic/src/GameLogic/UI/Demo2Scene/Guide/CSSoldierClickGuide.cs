@@ -62,7 +62,7 @@ namespace GameLogic.UI.Demo2Scene.Guide
             {
                 ms_bCanCreateOneByOne = false;
             }
-            CSWireFrame.CreateWireFrame(ms_ArmsBtnMgr.f_vecGridLocalPos + Vector3.right * ms_Grid.cellWidth * ms_uArmsBtnIndex, ms_Grid.cellWidth, ms_Grid.cellHeight, CSWireFrame.TipPos.Up, "点击开始建造", updateRing: false, showMask: true, showWireFrame: true, isRuleMask: false);
+            CSWireFrame.CreateWireFrame(ms_ArmsBtnMgr.f_vecGridLocalPos + Vector3.right * ms_Grid.cellWidth * ms_uArmsBtnIndex, ms_Grid.cellWidth, ms_Grid.cellHeight, CSWireFrame.TipPos.Up, "点击开始建造", b3D: false, bShowMask: true, bShowWireFrame: true, bChangeSp: false);
             // Time scale 0 freezes the battle until the tutorial step resumes it elsewhere.
             SCR_GameMain.SetTimeScale(0f);
             ms_uArmsBtnIndex++;
@@ -74,7 +74,7 @@ namespace GameLogic.UI.Demo2Scene.Guide
         /// <param name="uIndex">SCR_ArmsBtnList中的Index，不是Child的Index</param>
         public static void ArmsBtnCreateWireFrameClearCD(int uIndex)
         {
-            CSWireFrame.CreateWireFrame(ms_ArmsBtnMgr.f_vecGridLocalPos + Vector3.right * ms_Grid.cellWidth * uIndex, ms_Grid.cellWidth, ms_Grid.cellHeight, CSWireFrame.TipPos.Up, "点击开始建造", updateRing: false, showMask: true, showWireFrame: true, isRuleMask: true);
+            CSWireFrame.CreateWireFrame(ms_ArmsBtnMgr.f_vecGridLocalPos + Vector3.right * ms_Grid.cellWidth * uIndex, ms_Grid.cellWidth, ms_Grid.cellHeight, CSWireFrame.TipPos.Up, "点击开始建造", b3D: false, bShowMask: true, bShowWireFrame: true, bChangeSp: true);
             SCR_GameMain.SetTimeScale(0f);
         }
 
@@ -99,7 +99,7 @@ namespace GameLogic.UI.Demo2Scene.Guide
                     uIndex = lstArmsBtn[i].f_uIndex;
                 }
             }
-            CSWireFrame.CreateWireFrame(ms_ArmsBtnMgr.f_vecGridLocalPos + Vector3.right * ms_Grid.cellWidth * uIndex, ms_Grid.cellWidth, ms_Grid.cellHeight, CSWireFrame.TipPos.Up, "点击开始建造", updateRing: false, showMask: bShowMask, showWireFrame: bShowWireFrame, isRuleMask: true);
+            CSWireFrame.CreateWireFrame(ms_ArmsBtnMgr.f_vecGridLocalPos + Vector3.right * ms_Grid.cellWidth * uIndex, ms_Grid.cellWidth, ms_Grid.cellHeight, CSWireFrame.TipPos.Up, "点击开始建造", b3D: false, bShowMask: bShowMask, bShowWireFrame: bShowWireFrame, bChangeSp: true);
             if (bShowMask)
             {
                 SCR_GameMain.SetTimeScale(0f);
@@ -159,7 +159,7 @@ namespace GameLogic.UI.Demo2Scene.Guide
             // stays set so no new wait can begin.
             CSBattleMgr.f_instance.UnRegisterTick(ms_tickWaiting);
             ms_tickWaiting = null;
-            CSWireFrame.CreateWireFrame(ms_ArmsBtnMgr.f_vecGridLocalPos + Vector3.right * ms_Grid.cellWidth * ms_uWaitingIndex, ms_Grid.cellWidth, ms_Grid.cellHeight, CSWireFrame.TipPos.Up, "点击开始建造", updateRing:false,showMask:false,showWireFrame:false,isRuleMask: true);
+            CSWireFrame.CreateWireFrame(ms_ArmsBtnMgr.f_vecGridLocalPos + Vector3.right * ms_Grid.cellWidth * ms_uWaitingIndex, ms_Grid.cellWidth, ms_Grid.cellHeight, CSWireFrame.TipPos.Up, "点击开始建造", b3D:false,bShowMask:false,bShowWireFrame:false,bChangeSp: true);
         }
 
         /// <summary>

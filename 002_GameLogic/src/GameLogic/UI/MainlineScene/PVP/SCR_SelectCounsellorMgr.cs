@@ -149,7 +149,7 @@ namespace GameLogic.UI.MainlineScene.PVP
                             break;
                     }
                     // Indexing throws if a kept name is no longer among the owned adjutants.
-                    CSCounsellorInfo ccTempcfg = CSCounsellor.OwneredCounsellorList[arrSCounsellorName[lstCounsellorRancom[i]]];
+                    CSCounsellor ccTempcfg = CSCounsellor.OwneredCounsellorList[arrSCounsellorName[lstCounsellorRancom[i]]];
                     CSCounsellor._RandomCounsellorNames += arrSCounsellorName[lstCounsellorRancom[i]] + "/";
                     tempStrLstCounsellor.Add(tempCounsellor.gameObject);
                 }

@@ -1,14 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Msg.ClientMessage;
-using GameLogic.Scene.BattleScene.Display.Model.Soldierolic.ResObj;
-using GameLogic.Scene.BattleScene.RefreshSoldiers.PlayerRefreshSoldiers.Updater;
 using GameLogic.Scene.BattleScene.Update;
 
 using GameLogic.Config;
-using GameLogic.Format;
 
-using GameLogic.Scene.SelectScene.SelectHeroMgr.InterfaceA;
 using GameLogic.Common;
 using GameLogic.ConcretEntity.Building.Fort;
 using GameLogic.Fight.Sufferer;

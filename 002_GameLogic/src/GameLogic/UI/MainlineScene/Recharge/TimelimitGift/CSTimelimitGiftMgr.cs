@@ -1,4 +1,4 @@
-using System;using System.Collections.Generic;using System.Linq;using System.Text;using UnityEngine;using GameLogic.Rpc;using GameEngine.Tick;using GameLogic.Common;using GameLogic.Mode.Reward;
+using System;using System.Collections.Generic;using System.Linq;using System.Text;using UnityEngine;using GameLogic.Rpc;using GameEngine.Tick;using GameLogic.Common;
 
 namespace GameLogic.UI.MainlineScene.Recharge.TimelimitGift
 {

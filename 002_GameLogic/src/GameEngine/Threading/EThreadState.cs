@@ -1,0 +1,8 @@
+namespace GameEngine.Threading
+{
+    public enum EThreadState
+    {
+        eTS_Running,
+        eTS_Stop,
+    }
+}

@@ -1,0 +1,44 @@
+// Stands in for UnityEngine.AndroidJavaObject, Unity's Android Java bridge.
+using System;
+
+namespace UnityEngine
+{
+    // There is no Java side here: the stand-in activity answers the game's SDK calls the way a device
+    // without the SDK would, through UnitySendMessage (delivered on the next frame). Billing answers
+    // unpaid; only a test that installs its own CallHandler may answer otherwise.
+    public class AndroidJavaObject : IDisposable
+    {
+        readonly string m_sClassName;
+
+        // when set, it takes every Call (java object's class name, method, arguments) instead of the stand-in
+        public static Action<string, string, object[]> CallHandler;
+
+        public AndroidJavaObject(string className, params object[] args) { m_sClassName = className; }
+
+        public void Call(string methodName, params object[] args)
+        {
+            if (CallHandler != null)
+            {
+                CallHandler(m_sClassName, methodName, args);
+                return;
+            }
+            if (methodName == "Payment") UnitySendMessage("OnPaymentFailed", "-1");
+            else if (methodName == "UnityLogin") UnitySendMessage("OnUnityLoginFail", "-1");
+        }
+
+        // the Java side's UnityPlayer.UnitySendMessage: sends the message to every live script that has
+        // the method, on the next frame
+        public static void UnitySendMessage(string methodName, string message)
+        {
+            UnityHost.Post(() =>
+            {
+                foreach (GameObject go in UnityHost.AllObjects)
+                {
+                    if (go.activeInHierarchy) go.SendMessage(methodName, message);
+                }
+            });
+        }
+
+        public void Dispose() { }
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for UnityEngine.GUILayoutOption: a layout hint (ignored).
+namespace UnityEngine
+{
+    public sealed class GUILayoutOption
+    {
+    }
+}

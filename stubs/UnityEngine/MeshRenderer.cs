@@ -1,0 +1,7 @@
+// Stands in for UnityEngine.MeshRenderer: renders a mesh.
+namespace UnityEngine
+{
+    public class MeshRenderer : Renderer
+    {
+    }
+}

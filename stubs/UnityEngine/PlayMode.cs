@@ -1,0 +1,9 @@
+// Stands in for UnityEngine.PlayMode: which animations Play stops.
+namespace UnityEngine
+{
+    public enum PlayMode
+    {
+        StopSameLayer = 0,
+        StopAll = 4,
+    }
+}

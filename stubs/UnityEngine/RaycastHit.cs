@@ -1,0 +1,10 @@
+// Stands in for UnityEngine.RaycastHit: what a ray hit (nothing, here).
+namespace UnityEngine
+{
+    public struct RaycastHit
+    {
+        public Collider collider { get; set; }
+        public Vector3 point { get; set; }
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+    }
+}

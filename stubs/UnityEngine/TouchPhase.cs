@@ -1,0 +1,8 @@
+// Stands in for UnityEngine.TouchPhase: the stage of a touch.
+namespace UnityEngine
+{
+    public enum TouchPhase
+    {
+        Began = 0,
+    }
+}

@@ -1,0 +1,633 @@
+// Host entry of the Unity stand-in (not a Unity type): the scene and the frame loop.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    // Holds the live objects, sends MonoBehaviour messages by name, runs Invokes, coroutines, destroys and
+    // level loads, and lets the host press GUI buttons and type text.
+    public static class UnityHost
+    {
+        sealed class Invocation
+        {
+            public MonoBehaviour m_mb;
+            public string m_sMethod;
+            public float m_fDue;
+            public float m_fRate;
+        }
+
+        static readonly List<GameObject> ms_lstObjects = new List<GameObject>();
+        static readonly List<MonoBehaviour> ms_lstBehaviours = new List<MonoBehaviour>();
+        static readonly List<Invocation> ms_lstInvokes = new List<Invocation>();
+        static readonly List<Coroutine> ms_lstCoroutines = new List<Coroutine>();
+        static readonly List<KeyValuePair<Object, float>> ms_lstDestroy = new List<KeyValuePair<Object, float>>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> ms_dicMethods = new Dictionary<(Type, string, int), MethodInfo>();
+        static readonly List<string> ms_lstPresses = new List<string>();
+        static readonly Queue<string> ms_queTyped = new Queue<string>();
+        static readonly List<KeyValuePair<string, string>> ms_lstGui = new List<KeyValuePair<string, string>>();
+        static readonly List<Exception> ms_lstExceptions = new List<Exception>();
+        static string ms_sPendingLevel;
+        static readonly List<Action> ms_lstPosted = new List<Action>();
+
+        // while true, new GameObjects are templates (prefab assets): outside the scene, no messages
+        public static bool CreatingAssets;
+
+        // scene names in build order: LoadLevel(int) reads it, LoadLevel(name) adds unknown names
+        public static readonly List<string> LevelNames = new List<string>();
+
+        // what OnGUI drew in the last frame: (kind, caption/text), kind = Button, Label, TextField, TextArea, Window
+        public static IList<KeyValuePair<string, string>> GuiDrawn { get { return ms_lstGui.AsReadOnly(); } }
+
+        // exceptions thrown by game code inside messages, Invokes and coroutines (also logged, as Unity does)
+        public static IList<Exception> Exceptions { get { return ms_lstExceptions; } }
+
+        // Debug.Log output also goes to the console when true
+        public static bool LogToConsole = true;
+
+        public static GameObject[] RootObjects
+        {
+            get { return ms_lstObjects.FindAll(go => go.transform.parent == null).ToArray(); }
+        }
+
+        public static GameObject[] AllObjects { get { return ms_lstObjects.ToArray(); } }
+
+        // queue a press: the next GUI.Button / GUILayout.Button drawn with this caption returns true
+        public static void PressButton(string caption) { ms_lstPresses.Add(caption); }
+
+        // queue text: the next GUI.TextField / TextArea drawn returns it
+        public static void TypeText(string text) { ms_queTyped.Enqueue(text); }
+
+        // one frame
+        public static void Step(float deltaSeconds)
+        {
+            Time.BeginFrame(deltaSeconds);
+            Action[] posted = ms_lstPosted.ToArray();
+            ms_lstPosted.Clear();
+            foreach (Action a in posted) a();
+            while (Time.fixedTime + Time.fixedDeltaTime <= Time.time)
+            {
+                Time.m_fFixedTime += Time.fixedDeltaTime;
+                Time.m_bInFixedStep = true;
+                SendToAll("FixedUpdate");
+                Time.m_bInFixedStep = false;
+            }
+            foreach (MonoBehaviour mb in ms_lstBehaviours.ToArray()) StartIfDue(mb);
+            SendToAll("Update");
+            RunInvokes();
+            RunCoroutines();
+            SendToAll("LateUpdate");
+            ms_lstGui.Clear();
+            SendToAll("OnGUI");
+            RunDestroys();
+            if (ms_sPendingLevel != null) DoLoadLevel();
+        }
+
+        // clears the scene (for tests): destroys every object and resets time, queues and level
+        public static void Reset()
+        {
+            foreach (GameObject go in RootObjects) DestroyNow(go);
+            ms_lstObjects.Clear();
+            ms_lstBehaviours.Clear();
+            ms_lstInvokes.Clear();
+            ms_lstCoroutines.Clear();
+            ms_lstDestroy.Clear();
+            ms_lstPresses.Clear();
+            ms_queTyped.Clear();
+            ms_lstGui.Clear();
+            ms_lstExceptions.Clear();
+            ms_lstPosted.Clear();
+            ms_sPendingLevel = null;
+            LevelNames.Clear();
+            Application.m_sLoadedLevelName = "";
+            Application.m_logCallback = null;
+            Time.Reset();
+        }
+
+        // ---- scene bookkeeping ----
+
+        internal static List<GameObject> SceneObjects() { return new List<GameObject>(ms_lstObjects); }
+
+        internal static void Register(GameObject go)
+        {
+            go.m_bAsset = false;
+            go.m_bInScene = true;
+            ms_lstObjects.Add(go);
+            foreach (Component c in go.m_lstComponents)
+            {
+                if (c is MonoBehaviour) ms_lstBehaviours.Add((MonoBehaviour)c);
+            }
+        }
+
+        internal static void OnComponentAdded(Component c)
+        {
+            MonoBehaviour mb = c as MonoBehaviour;
+            if (mb == null || !c.gameObject.m_bInScene) return;
+            ms_lstBehaviours.Add(mb);
+            Refresh(mb);
+        }
+
+        internal static void OnParentChanged(GameObject go) { RefreshTree(go); }
+
+        internal static void RefreshTree(GameObject go)
+        {
+            foreach (GameObject g in Subtree(go))
+            {
+                foreach (Component c in g.m_lstComponents.ToArray())
+                {
+                    if (c is MonoBehaviour) Refresh((MonoBehaviour)c);
+                }
+            }
+        }
+
+        static List<GameObject> Subtree(GameObject go)
+        {
+            List<GameObject> lst = new List<GameObject>();
+            AddSubtree(go, lst);
+            return lst;
+        }
+
+        static void AddSubtree(GameObject go, List<GameObject> lst)
+        {
+            lst.Add(go);
+            foreach (Transform t in go.transform.m_lstChildren) AddSubtree(t.gameObject, lst);
+        }
+
+        // Awake on first activation, OnEnable/OnDisable as the active+enabled state changes
+        internal static void Refresh(MonoBehaviour mb)
+        {
+            GameObject go = mb.m_gameObject;
+            if (go == null || mb.m_bDestroyed || !go.m_bInScene) return;
+            if (go.activeInHierarchy && !mb.m_bAwoken)
+            {
+                mb.m_bAwoken = true;
+                CallMessage(mb, "Awake", null, false);
+            }
+            bool bWant = !mb.m_bDestroyed && mb.m_bAwoken && mb.m_bEnabled && go.activeInHierarchy;
+            if (bWant && !mb.m_bOnEnabled)
+            {
+                mb.m_bOnEnabled = true;
+                CallMessage(mb, "OnEnable", null, false);
+            }
+            else if (!bWant && mb.m_bOnEnabled)
+            {
+                mb.m_bOnEnabled = false;
+                CallMessage(mb, "OnDisable", null, false);
+            }
+            if (!go.activeInHierarchy) StopCoroutines(mb, null, null);
+        }
+
+        static bool IsLive(MonoBehaviour mb)
+        {
+            return !mb.m_bDestroyed && mb.m_bAwoken && mb.m_bEnabled && mb.m_gameObject != null && mb.m_gameObject.activeInHierarchy;
+        }
+
+        static void StartIfDue(MonoBehaviour mb)
+        {
+            if (mb.m_bStarted || !IsLive(mb)) return;
+            mb.m_bStarted = true;
+            IEnumerator e = CallMessage(mb, "Start", null, false) as IEnumerator;
+            if (e != null) StartCoroutine(mb, e, "Start");
+        }
+
+        static void SendToAll(string sMessage)
+        {
+            foreach (MonoBehaviour mb in ms_lstBehaviours.ToArray())
+            {
+                if (!IsLive(mb) || FindMethod(mb.GetType(), sMessage, 0) == null) continue;
+                StartIfDue(mb);
+                if (IsLive(mb)) CallMessage(mb, sMessage, null, false);
+            }
+        }
+
+        // ---- messages by name ----
+
+        static MethodInfo FindMethod(Type type, string name, int argCount)
+        {
+            MethodInfo mi;
+            if (ms_dicMethods.TryGetValue((type, name, argCount), out mi)) return mi;
+            for (Type t = type; t != null && mi == null; t = t.BaseType)
+            {
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length == argCount)
+                    {
+                        mi = m;
+                        break;
+                    }
+                }
+            }
+            ms_dicMethods[(type, name, argCount)] = mi;
+            return mi;
+        }
+
+        // calls a method by name as Unity's messages do (any access, any class of the hierarchy);
+        // takes the one-argument form when a value is given or no argument-less form exists
+        internal static object CallMessage(Component target, string name, object value, bool bAllowArg)
+        {
+            MethodInfo mi = null;
+            if (value != null) mi = FindMethod(target.GetType(), name, 1);
+            if (mi == null) mi = FindMethod(target.GetType(), name, 0);
+            if (mi == null && (bAllowArg || value == null)) mi = FindMethod(target.GetType(), name, 1);
+            if (mi == null) return null;
+            object[] args = mi.GetParameters().Length == 1 ? new object[] { value } : null;
+            try
+            {
+                return mi.Invoke(target, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                ReportException(ex.InnerException ?? ex);
+                return null;
+            }
+            catch (ArgumentException ex)
+            {
+                ReportException(ex);
+                return null;
+            }
+        }
+
+        internal static void ReportException(Exception ex)
+        {
+            ms_lstExceptions.Add(ex);
+            Debug.LogException(ex);
+        }
+
+        // ---- Invoke ----
+
+        internal static void AddInvoke(MonoBehaviour mb, string name, float time, float rate)
+        {
+            ms_lstInvokes.Add(new Invocation { m_mb = mb, m_sMethod = name, m_fDue = Time.time + time, m_fRate = rate });
+        }
+
+        internal static void CancelInvoke(MonoBehaviour mb, string name)
+        {
+            ms_lstInvokes.RemoveAll(i => i.m_mb == mb && (name == null || i.m_sMethod == name));
+        }
+
+        internal static bool IsInvoking(MonoBehaviour mb, string name)
+        {
+            return ms_lstInvokes.Exists(i => i.m_mb == mb && (name == null || i.m_sMethod == name));
+        }
+
+        static void RunInvokes()
+        {
+            foreach (Invocation inv in ms_lstInvokes.ToArray())
+            {
+                if (!ms_lstInvokes.Contains(inv)) continue;
+                if (inv.m_mb.m_bDestroyed)
+                {
+                    ms_lstInvokes.Remove(inv);
+                    continue;
+                }
+                if (Time.time < inv.m_fDue) continue;
+                if (inv.m_fRate < 0f) ms_lstInvokes.Remove(inv);
+                else inv.m_fDue += inv.m_fRate;
+                if (FindMethod(inv.m_mb.GetType(), inv.m_sMethod, 0) == null)
+                {
+                    Debug.LogError("Trying to Invoke method: " + inv.m_mb.GetType().Name + "." + inv.m_sMethod + " couldn't be called.");
+                    continue;
+                }
+                CallMessage(inv.m_mb, inv.m_sMethod, null, false);
+            }
+        }
+
+        // ---- coroutines ----
+
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string name)
+        {
+            if (routine == null) return null;
+            if (mb.gameObject == null || !mb.gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
+                return null;
+            }
+            Coroutine c = new Coroutine(mb, routine, name);
+            ms_lstCoroutines.Add(c);
+            Advance(c);
+            return c;
+        }
+
+        internal static void StopCoroutines(MonoBehaviour mb, string name, IEnumerator routine)
+        {
+            foreach (Coroutine c in ms_lstCoroutines)
+            {
+                if (c.m_owner == mb && (name == null || c.m_sName == name) && (routine == null || c.m_root == routine)) c.m_bDone = true;
+            }
+        }
+
+        static void Advance(Coroutine c)
+        {
+            while (!c.m_bDone)
+            {
+                IEnumerator top = c.m_stack.Peek();
+                bool bMore;
+                try
+                {
+                    bMore = top.MoveNext();
+                }
+                catch (Exception ex)
+                {
+                    c.m_bDone = true;
+                    ReportException(ex);
+                    return;
+                }
+                if (!bMore)
+                {
+                    c.m_stack.Pop();
+                    if (c.m_stack.Count == 0) c.m_bDone = true;
+                    continue;
+                }
+                object y = top.Current;
+                if (y is IEnumerator)
+                {
+                    c.m_stack.Push((IEnumerator)y);
+                    continue;
+                }
+                if (y is Coroutine && ((Coroutine)y).m_bDone) continue;
+                c.m_wait = y;
+                c.m_iWaitFrame = Time.frameCount;
+                if (y is WaitForSeconds) c.m_fWaitUntil = Time.time + ((WaitForSeconds)y).m_fSeconds;
+                return;
+            }
+        }
+
+        static void RunCoroutines()
+        {
+            foreach (Coroutine c in ms_lstCoroutines.ToArray())
+            {
+                if (c.m_bDone || c.m_owner.m_bDestroyed)
+                {
+                    c.m_bDone = true;
+                    ms_lstCoroutines.Remove(c);
+                    continue;
+                }
+                bool bReady;
+                if (c.m_wait is Coroutine) bReady = ((Coroutine)c.m_wait).m_bDone;
+                else if (c.m_wait is WaitForSeconds) bReady = Time.time >= c.m_fWaitUntil;
+                else bReady = Time.frameCount > c.m_iWaitFrame;
+                if (bReady) Advance(c);
+                if (c.m_bDone) ms_lstCoroutines.Remove(c);
+            }
+        }
+
+        // ---- destroy ----
+
+        internal static void DestroyLater(Object obj, float t)
+        {
+            if (obj == null) return;
+            ms_lstDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+        }
+
+        static void RunDestroys()
+        {
+            for (int i = 0; i < ms_lstDestroy.Count; i++)
+            {
+                KeyValuePair<Object, float> kv = ms_lstDestroy[i];
+                if (kv.Value > Time.time && kv.Key != null) continue;
+                ms_lstDestroy.RemoveAt(i--);
+                DestroyNow(kv.Key);
+            }
+        }
+
+        internal static void DestroyNow(Object obj)
+        {
+            if (obj == null) return;
+            GameObject go = obj as GameObject;
+            if (go != null)
+            {
+                List<GameObject> tree = Subtree(go);
+                foreach (GameObject g in tree)
+                {
+                    foreach (Component c in g.m_lstComponents.ToArray())
+                    {
+                        MonoBehaviour mb = c as MonoBehaviour;
+                        if (mb != null && mb.m_bOnEnabled)
+                        {
+                            mb.m_bOnEnabled = false;
+                            CallMessage(mb, "OnDisable", null, false);
+                        }
+                    }
+                }
+                foreach (GameObject g in tree)
+                {
+                    foreach (Component c in g.m_lstComponents.ToArray())
+                    {
+                        MonoBehaviour mb = c as MonoBehaviour;
+                        if (mb != null && mb.m_bAwoken) CallMessage(mb, "OnDestroy", null, false);
+                    }
+                }
+                Transform p = go.transform.m_parent;
+                if (p != null) p.m_lstChildren.Remove(go.transform);
+                go.transform.m_parent = null;
+                foreach (GameObject g in tree)
+                {
+                    g.m_bDestroyed = true;
+                    ms_lstObjects.Remove(g);
+                    foreach (Component c in g.m_lstComponents)
+                    {
+                        c.m_bDestroyed = true;
+                        if (c is MonoBehaviour) ms_lstBehaviours.Remove((MonoBehaviour)c);
+                    }
+                }
+                return;
+            }
+            Component comp = obj as Component;
+            if (comp != null)
+            {
+                if (comp is Transform)
+                {
+                    Debug.LogError("Can't destroy Transform component of '" + comp.name + "'.");
+                    return;
+                }
+                MonoBehaviour mb = comp as MonoBehaviour;
+                if (mb != null && mb.m_bOnEnabled)
+                {
+                    mb.m_bOnEnabled = false;
+                    CallMessage(mb, "OnDisable", null, false);
+                }
+                if (mb != null && mb.m_bAwoken) CallMessage(mb, "OnDestroy", null, false);
+                if (comp.m_gameObject != null) comp.m_gameObject.m_lstComponents.Remove(comp);
+                comp.m_bDestroyed = true;
+                if (mb != null) ms_lstBehaviours.Remove(mb);
+                return;
+            }
+            obj.m_bDestroyed = true;
+        }
+
+        // ---- level loading ----
+
+        internal static void RequestLoadLevel(string name) { ms_sPendingLevel = name; }
+
+        static void DoLoadLevel()
+        {
+            string name = ms_sPendingLevel;
+            ms_sPendingLevel = null;
+            foreach (GameObject go in RootObjects)
+            {
+                if (!go.m_bKeepOnLoad) DestroyNow(go);
+            }
+            int index = LevelNames.IndexOf(name);
+            if (index < 0)
+            {
+                LevelNames.Add(name);
+                index = LevelNames.Count - 1;
+            }
+            Application.m_sLoadedLevelName = name;
+            foreach (MonoBehaviour mb in ms_lstBehaviours.ToArray())
+            {
+                if (IsLive(mb) && FindMethod(mb.GetType(), "OnLevelWasLoaded", 1) != null) CallMessage(mb, "OnLevelWasLoaded", index, false);
+            }
+        }
+
+        // runs an action at the start of the next frame (messages from outside the game)
+        internal static void Post(Action action) { ms_lstPosted.Add(action); }
+
+        // ---- GUI ----
+
+        internal static void GuiDraw(string kind, string text) { ms_lstGui.Add(new KeyValuePair<string, string>(kind, text)); }
+
+        internal static bool GuiTakePress(string caption)
+        {
+            int i = ms_lstPresses.IndexOf(caption);
+            if (i < 0) return false;
+            ms_lstPresses.RemoveAt(i);
+            return true;
+        }
+
+        internal static string GuiTakeTyped(string current)
+        {
+            return ms_queTyped.Count > 0 ? ms_queTyped.Dequeue() : current;
+        }
+
+        // ---- Instantiate ----
+
+        internal static Object CloneObject(Object original, Vector3? position, Quaternion rotation, bool bPlace)
+        {
+            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+            GameObject goSrc = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
+            if (goSrc == null) return CloneAsset(original);
+
+            Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            List<GameObject> srcTree = Subtree(goSrc);
+            List<GameObject> dstTree = new List<GameObject>();
+            foreach (GameObject s in srcTree)
+            {
+                GameObject d = new GameObject(s.name, true);
+                d.tag = s.tag;
+                d.layer = s.layer;
+                d.m_bActiveSelf = s.m_bActiveSelf;
+                map[s] = d;
+                map[s.transform] = d.transform;
+                dstTree.Add(d);
+                foreach (Component c in s.m_lstComponents)
+                {
+                    if (c is Transform) continue;
+                    Component n = (Component)Activator.CreateInstance(c.GetType(), true);
+                    n.m_gameObject = d;
+                    d.m_lstComponents.Add(n);
+                    map[c] = n;
+                }
+            }
+            for (int i = 0; i < srcTree.Count; i++)
+            {
+                Transform st = srcTree[i].transform, dt = dstTree[i].transform;
+                dt.m_localPosition = st.m_localPosition;
+                dt.m_localRotation = st.m_localRotation;
+                dt.m_localScale = st.m_localScale;
+                if (i > 0)
+                {
+                    dt.m_parent = (Transform)map[st.m_parent];
+                    dt.m_parent.m_lstChildren.Add(dt);
+                }
+            }
+            GameObject root = dstTree[0];
+            root.name = goSrc.name + "(Clone)";
+            root.transform.m_localPosition = bPlace ? position.Value : goSrc.transform.position;
+            root.transform.m_localRotation = bPlace ? rotation : goSrc.transform.rotation;
+            foreach (KeyValuePair<Object, Object> kv in map)
+            {
+                if (kv.Key is Behaviour) ((Behaviour)kv.Value).m_bEnabled = ((Behaviour)kv.Key).m_bEnabled;
+                if (kv.Key is Component && !(kv.Key is Transform)) CopyFields(kv.Key, kv.Value, kv.Key.GetType(), map);
+            }
+            foreach (GameObject d in dstTree) Register(d);
+            foreach (GameObject d in dstTree)
+            {
+                foreach (Component c in d.m_lstComponents.ToArray())
+                {
+                    if (c is MonoBehaviour) Refresh((MonoBehaviour)c);
+                }
+            }
+            return map[original];
+        }
+
+        static Object CloneAsset(Object original)
+        {
+            Object n = (Object)Activator.CreateInstance(original.GetType(), true);
+            CopyFields(original, n, original.GetType(), null);
+            n.name = original.name + "(Clone)";
+            return n;
+        }
+
+        // Unity copies serialized fields (public or [SerializeField]); engine-side state (value fields,
+        // strings, object references) of other fields is copied too, so stand-in widgets keep their values.
+        static void CopyFields(object src, object dst, Type type, Dictionary<Object, Object> map)
+        {
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    bool bSerialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
+                    object v = f.GetValue(src);
+                    if (v == null || v is string || f.FieldType.IsValueType || v is Object)
+                    {
+                        f.SetValue(dst, Remap(v, map));
+                    }
+                    else if (bSerialized)
+                    {
+                        object c = CloneValue(v, map);
+                        if (c != null) f.SetValue(dst, c);
+                    }
+                }
+            }
+        }
+
+        static object Remap(object v, Dictionary<Object, Object> map)
+        {
+            Object o = v as Object;
+            Object n;
+            if (o != null && map != null && map.TryGetValue(o, out n)) return n;
+            return v;
+        }
+
+        // arrays, lists and [Serializable] classes get their own copy; anything else is left as constructed
+        static object CloneValue(object v, Dictionary<Object, Object> map)
+        {
+            Type t = v.GetType();
+            if (v is string || t.IsValueType || v is Object) return Remap(v, map);
+            if (t.IsArray)
+            {
+                Array a = (Array)v;
+                Array n = Array.CreateInstance(t.GetElementType(), a.Length);
+                for (int i = 0; i < a.Length; i++) n.SetValue(a.GetValue(i) == null ? null : CloneValue(a.GetValue(i), map) ?? a.GetValue(i), i);
+                return n;
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                IList a = (IList)v;
+                IList n = (IList)Activator.CreateInstance(t);
+                foreach (object e in a) n.Add(e == null ? null : CloneValue(e, map) ?? e);
+                return n;
+            }
+            if (t.IsSerializable && !t.IsGenericType && t.GetConstructor(Type.EmptyTypes) != null && !(v is IEnumerable))
+            {
+                object n = Activator.CreateInstance(t);
+                CopyFields(v, n, t, map);
+                return n;
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,227 @@
+// Stands in for the Unity player: makes the first scene's one object (with SCR_InitGame), runs frames
+// through the engine stand-in in real time, and reads commands from the terminal or a pipe.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using Debug = UnityEngine.Debug;
+using Object = UnityEngine.Object;
+
+static class Program
+{
+    const string Help =
+        "ls [text]          active objects with label texts, sprite names, inputs (only lines holding text)\n" +
+        "tree [path]        every active object under path\n" +
+        "click <path|name>  click an object (its NGUI handlers fire)\n" +
+        "type <path|name> <text>   type text into a UIInput (and submit)\n" +
+        "gui                what OnGUI drew last frame\n" +
+        "press <caption>    press an OnGUI button\n" +
+        "wait <N>|<N>s      let N frames / N seconds pass\n" +
+        "until <text> [s]   wait until some active object shows text (default 30 s)\n" +
+        "log on|off         game log to the console\n" +
+        "quit";
+
+    static readonly ConcurrentQueue<string> ms_queLines = new ConcurrentQueue<string>();
+    static bool ms_bEof;
+    const float ms_fDt = 1f / 30f;
+    static bool ms_bToolsAdded;
+    static Type ms_tMain;
+
+    static int Main(string[] args)
+    {
+        bool bInteractive = !Console.IsInputRedirected;
+        Console.OutputEncoding = Encoding.UTF8;
+        Type init = UnityEngine.ViewFile.FindType("SCR_InitGame");
+        GameObject go = new GameObject("InitGame");
+        go.AddComponent(init);
+
+        Thread reader = new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null) ms_queLines.Enqueue(line);
+            ms_bEof = true;
+        });
+        reader.IsBackground = true;
+        reader.Start();
+        if (bInteractive) Console.WriteLine("Unity player stand-in. 'help' lists the commands.");
+
+        Stopwatch clock = Stopwatch.StartNew();
+        double fNext = 0;
+        int uWaitFrames = 0;
+        double fWaitUntil = 0;
+        string sUntil = null;
+        bool bPrompt = bInteractive;
+        while (true)
+        {
+            // one frame in real time
+            double now = clock.Elapsed.TotalSeconds;
+            if (now < fNext) Thread.Sleep((int)((fNext - now) * 1000));
+            fNext += ms_fDt;
+            UnityHost.Step(ms_fDt);
+            AddDebugTools();
+            if (uWaitFrames > 0) { uWaitFrames--; continue; }
+            if (Time.realtimeSinceStartup < fWaitUntil && sUntil == null) continue;
+            if (sUntil != null)
+            {
+                if (Screen(sUntil).Count > 0) sUntil = null;
+                else if (Time.realtimeSinceStartup >= fWaitUntil) { Console.WriteLine("until: timed out"); sUntil = null; }
+                else continue;
+            }
+            if (bPrompt) { Console.Write("> "); bPrompt = false; }
+            string cmd;
+            if (!ms_queLines.TryDequeue(out cmd))
+            {
+                if (ms_bEof) return 0;
+                continue;
+            }
+            bPrompt = bInteractive;
+            if (!bInteractive && cmd.Trim().Length > 0) Console.WriteLine("> " + cmd);
+            string[] w = cmd.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0 || w[0].StartsWith("#")) continue;
+            string arg = w.Length > 1 ? w[1].Trim() : "";
+            try
+            {
+                switch (w[0])
+                {
+                    case "help": Console.WriteLine(Help); break;
+                    case "ls": foreach (string s in Screen(arg)) Console.WriteLine(s); break;
+                    case "tree": Tree(arg); break;
+                    case "click": Click(arg); break;
+                    case "type": TypeInto(arg); break;
+                    case "gui":
+                        foreach (KeyValuePair<string, string> kv in UnityHost.GuiDrawn) Console.WriteLine(kv.Key + ": " + kv.Value);
+                        break;
+                    case "press": UnityHost.PressButton(arg); break;
+                    case "wait":
+                        if (arg.EndsWith("s")) fWaitUntil = Time.realtimeSinceStartup + float.Parse(arg.TrimEnd('s'));
+                        else uWaitFrames = int.Parse(arg);
+                        break;
+                    case "until":
+                        {
+                            string[] p = arg.Split(' ');
+                            float fSec;
+                            bool bSec = p.Length > 1 && float.TryParse(p[p.Length - 1], out fSec);
+                            sUntil = bSec ? arg.Substring(0, arg.LastIndexOf(' ')) : arg;
+                            fWaitUntil = Time.realtimeSinceStartup + (bSec ? float.Parse(p[p.Length - 1]) : 30f);
+                        }
+                        break;
+                    case "log": UnityHost.LogToConsole = arg != "off"; break;
+                    case "quit": case "exit": return 0;
+                    default: Console.WriteLine("unknown command; 'help' lists them"); break;
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("error: " + ex.Message);
+            }
+        }
+    }
+
+    // The debug tools of 003 sit on the game's main object, off until the game turns them on.
+    static void AddDebugTools()
+    {
+        if (ms_bToolsAdded) return;
+        if (ms_tMain == null) ms_tMain = UnityEngine.ViewFile.FindType("SCR_GameMain");
+        Object o = Object.FindObjectOfType(ms_tMain);
+        if (o == null) return;
+        ms_bToolsAdded = true;
+        GameObject go = ((Component)o).gameObject;
+        foreach (string name in new[] { "SCR_ShowErrorLog", "SCR_ShowTexMEM", "SCR_TestTools" })
+        {
+            Type t = Assembly.Load("TestTools").GetType("TestTools.TestTools." + name);
+            Component c = go.AddComponent(t);
+            if (name != "SCR_TestTools") ((Behaviour)c).enabled = false;
+        }
+    }
+
+    static string PathOf(GameObject go)
+    {
+        string s = go.name;
+        for (Transform t = go.transform.parent; t != null; t = t.parent) s = t.name + "/" + s;
+        return s;
+    }
+
+    // what an object shows: label text, sprite name, input value, button state
+    static string Shows(GameObject go)
+    {
+        List<string> parts = new List<string>();
+        foreach (Component c in go.GetComponents<Component>())
+        {
+            Behaviour b = c as Behaviour;
+            if (b != null && !b.enabled) continue;
+            if (c is UILabel) parts.Add("label \"" + ((UILabel)c).text.Replace("\n", "\\n") + "\"");
+            else if (c is UISprite && !string.IsNullOrEmpty(((UISprite)c).spriteName)) parts.Add("sprite " + ((UISprite)c).spriteName);
+            else if (c is UIInput) parts.Add("input \"" + ((UIInput)c).value + "\"");
+            else if (c is UIButton || c is UIEventListener) parts.Add("clickable");
+        }
+        return string.Join(", ", parts);
+    }
+
+    static List<string> Screen(string filter)
+    {
+        List<string> lst = new List<string>();
+        foreach (GameObject go in UnityHost.AllObjects)
+        {
+            if (!go.activeInHierarchy) continue;
+            string shows = Shows(go);
+            if (shows.Length == 0) continue;
+            string line = PathOf(go) + ": " + shows;
+            if (filter.Length == 0 || line.Contains(filter)) lst.Add(line);
+        }
+        foreach (KeyValuePair<string, string> kv in UnityHost.GuiDrawn)
+        {
+            string line = "OnGUI " + kv.Key + ": " + kv.Value;
+            if (filter.Length == 0 || line.Contains(filter)) lst.Add(line);
+        }
+        return lst;
+    }
+
+    static void Tree(string path)
+    {
+        foreach (GameObject go in UnityHost.AllObjects)
+        {
+            if (!go.activeInHierarchy) continue;
+            string p = PathOf(go);
+            if (path.Length > 0 && !p.StartsWith(path)) continue;
+            List<string> types = new List<string>();
+            foreach (Component c in go.GetComponents<Component>()) if (!(c is Transform)) types.Add(c.GetType().Name);
+            string shows = Shows(go);
+            Console.WriteLine(p + "  [" + string.Join(" ", types) + "]" + (shows.Length > 0 ? "  " + shows : ""));
+        }
+    }
+
+    // an active object by full path, path suffix or name
+    static GameObject Find(string s)
+    {
+        s = s.Trim('/');
+        GameObject found = null;
+        foreach (GameObject go in UnityHost.AllObjects)
+        {
+            if (!go.activeInHierarchy) continue;
+            string p = PathOf(go);
+            if (p == s) return go;
+            if (found == null && (p.EndsWith("/" + s) || go.name == s)) found = go;
+        }
+        if (found == null) throw new Exception("no active object " + s);
+        return found;
+    }
+
+    static void Click(string s)
+    {
+        GameObject go = Find(s);
+        if (!NGUIHost.Click(go)) Console.WriteLine("click not taken by " + PathOf(go));
+    }
+
+    static void TypeInto(string arg)
+    {
+        int sp = arg.IndexOf(' ');
+        string target = sp < 0 ? arg : arg.Substring(0, sp);
+        string text = sp < 0 ? "" : arg.Substring(sp + 1);
+        GameObject go = Find(target);
+        if (!NGUIHost.Type(go, text)) Console.WriteLine("no input on " + PathOf(go));
+    }
+}
