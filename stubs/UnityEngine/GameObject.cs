@@ -184,7 +184,7 @@ namespace UnityEngine
         {
             foreach (Component c in m_lstComponents.ToArray())
             {
-                if (c is MonoBehaviour) UnityHost.CallMessage(c, methodName, value, true);
+                if (c is MonoBehaviour) UnityHost.CallMessage(c, methodName, value);
             }
         }
 

@@ -28,7 +28,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            IEnumerator e = UnityHost.CallMessage(this, methodName, value, false) as IEnumerator;
+            IEnumerator e = UnityHost.CallMessage(this, methodName, value) as IEnumerator;
             if (e == null)
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");

@@ -34,7 +34,7 @@ namespace UnityEngine
         // while true, new GameObjects are templates (prefab assets): outside the scene, no messages
         public static bool CreatingAssets;
 
-        // scene names in build order: LoadLevel(int) reads it, LoadLevel(name) adds unknown names
+        // scene names in build order, for the index OnLevelWasLoaded gets; LoadLevel adds unknown names
         public static readonly List<string> LevelNames = new List<string>();
 
         // what OnGUI drew in the last frame: (kind, caption/text), kind = Button, Label, TextField, TextArea, Window
@@ -65,7 +65,17 @@ namespace UnityEngine
             Time.BeginFrame(deltaSeconds);
             Action[] posted = ms_lstPosted.ToArray();
             ms_lstPosted.Clear();
-            foreach (Action a in posted) a();
+            foreach (Action a in posted)
+            {
+                try
+                {
+                    a();
+                }
+                catch (Exception ex)
+                {
+                    ReportException(ex);
+                }
+            }
             while (Time.fixedTime + Time.fixedDeltaTime <= Time.time)
             {
                 Time.m_fFixedTime += Time.fixedDeltaTime;
@@ -162,18 +172,18 @@ namespace UnityEngine
             if (go.activeInHierarchy && !mb.m_bAwoken)
             {
                 mb.m_bAwoken = true;
-                CallMessage(mb, "Awake", null, false);
+                CallMessage(mb, "Awake", null);
             }
             bool bWant = !mb.m_bDestroyed && mb.m_bAwoken && mb.m_bEnabled && go.activeInHierarchy;
             if (bWant && !mb.m_bOnEnabled)
             {
                 mb.m_bOnEnabled = true;
-                CallMessage(mb, "OnEnable", null, false);
+                CallMessage(mb, "OnEnable", null);
             }
             else if (!bWant && mb.m_bOnEnabled)
             {
                 mb.m_bOnEnabled = false;
-                CallMessage(mb, "OnDisable", null, false);
+                CallMessage(mb, "OnDisable", null);
             }
             if (!go.activeInHierarchy) StopCoroutines(mb, null, null);
         }
@@ -187,7 +197,7 @@ namespace UnityEngine
         {
             if (mb.m_bStarted || !IsLive(mb)) return;
             mb.m_bStarted = true;
-            IEnumerator e = CallMessage(mb, "Start", null, false) as IEnumerator;
+            IEnumerator e = CallMessage(mb, "Start", null) as IEnumerator;
             if (e != null) StartCoroutine(mb, e, "Start");
         }
 
@@ -197,7 +207,7 @@ namespace UnityEngine
             {
                 if (!IsLive(mb) || FindMethod(mb.GetType(), sMessage, 0) == null) continue;
                 StartIfDue(mb);
-                if (IsLive(mb)) CallMessage(mb, sMessage, null, false);
+                if (IsLive(mb)) CallMessage(mb, sMessage, null);
             }
         }
 
@@ -224,12 +234,10 @@ namespace UnityEngine
 
         // calls a method by name as Unity's messages do (any access, any class of the hierarchy);
         // takes the one-argument form when a value is given or no argument-less form exists
-        internal static object CallMessage(Component target, string name, object value, bool bAllowArg)
+        internal static object CallMessage(Component target, string name, object value)
         {
-            MethodInfo mi = null;
-            if (value != null) mi = FindMethod(target.GetType(), name, 1);
-            if (mi == null) mi = FindMethod(target.GetType(), name, 0);
-            if (mi == null && (bAllowArg || value == null)) mi = FindMethod(target.GetType(), name, 1);
+            Type t = target.GetType();
+            MethodInfo mi = value != null ? FindMethod(t, name, 1) ?? FindMethod(t, name, 0) : FindMethod(t, name, 0) ?? FindMethod(t, name, 1);
             if (mi == null) return null;
             object[] args = mi.GetParameters().Length == 1 ? new object[] { value } : null;
             try
@@ -289,7 +297,7 @@ namespace UnityEngine
                     Debug.LogError("Trying to Invoke method: " + inv.m_mb.GetType().Name + "." + inv.m_sMethod + " couldn't be called.");
                     continue;
                 }
-                CallMessage(inv.m_mb, inv.m_sMethod, null, false);
+                CallMessage(inv.m_mb, inv.m_sMethod, null);
             }
         }
 
@@ -406,7 +414,7 @@ namespace UnityEngine
                         if (mb != null && mb.m_bOnEnabled)
                         {
                             mb.m_bOnEnabled = false;
-                            CallMessage(mb, "OnDisable", null, false);
+                            CallMessage(mb, "OnDisable", null);
                         }
                     }
                 }
@@ -415,7 +423,7 @@ namespace UnityEngine
                     foreach (Component c in g.m_lstComponents.ToArray())
                     {
                         MonoBehaviour mb = c as MonoBehaviour;
-                        if (mb != null && mb.m_bAwoken) CallMessage(mb, "OnDestroy", null, false);
+                        if (mb != null && mb.m_bAwoken) CallMessage(mb, "OnDestroy", null);
                     }
                 }
                 Transform p = go.transform.m_parent;
@@ -445,9 +453,9 @@ namespace UnityEngine
                 if (mb != null && mb.m_bOnEnabled)
                 {
                     mb.m_bOnEnabled = false;
-                    CallMessage(mb, "OnDisable", null, false);
+                    CallMessage(mb, "OnDisable", null);
                 }
-                if (mb != null && mb.m_bAwoken) CallMessage(mb, "OnDestroy", null, false);
+                if (mb != null && mb.m_bAwoken) CallMessage(mb, "OnDestroy", null);
                 if (comp.m_gameObject != null) comp.m_gameObject.m_lstComponents.Remove(comp);
                 comp.m_bDestroyed = true;
                 if (mb != null) ms_lstBehaviours.Remove(mb);
@@ -477,7 +485,7 @@ namespace UnityEngine
             Application.m_sLoadedLevelName = name;
             foreach (MonoBehaviour mb in ms_lstBehaviours.ToArray())
             {
-                if (IsLive(mb) && FindMethod(mb.GetType(), "OnLevelWasLoaded", 1) != null) CallMessage(mb, "OnLevelWasLoaded", index, false);
+                if (IsLive(mb)) CallMessage(mb, "OnLevelWasLoaded", index);
             }
         }
 

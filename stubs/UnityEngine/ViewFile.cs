@@ -20,6 +20,26 @@ namespace UnityEngine
     {
         public const string Extension = ".view.txt";
 
+        // An NGUI event delegate set in the inspector (a button's On Click): calls <method> on
+        // <target> (a component or an object), with <arg> converted to the parameter when it takes one.
+        public class OnClickCall : MonoBehaviour
+        {
+            public Object target;
+            public string method;
+            public string arg;
+
+            void OnClick()
+            {
+                MethodInfo mi = null;
+                foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1)) { mi = m; break; }
+                }
+                if (mi == null) throw new MissingMethodException(target.GetType().Name, method);
+                mi.Invoke(target, arg == null ? null : new object[] { Convert(arg, mi.GetParameters()[0].ParameterType, null) });
+            }
+        }
+
         // the template built from <path>.view.txt under the Resources folder, or null
         public static GameObject Load(string path)
         {

@@ -1,5 +1,5 @@
-// Stands in for the Unity player: makes the first scene's one object (with SCR_InitGame), runs frames
-// through the engine stand-in in real time, and reads commands from the terminal or a pipe.
+// Stands in for the Unity player: builds the first scene (Resources/Levels/initScene.view.txt: the one object
+// with SCR_InitGame), runs frames through the engine stand-in in real time, and reads commands from the terminal or a pipe.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -28,16 +28,17 @@ static class Program
     static readonly ConcurrentQueue<string> ms_queLines = new ConcurrentQueue<string>();
     static bool ms_bEof;
     const float ms_fDt = 1f / 30f;
-    static bool ms_bToolsAdded;
-    static Type ms_tMain;
+    const string FirstScene = "initScene";
+    static string ms_sLevel;
 
     static int Main(string[] args)
     {
         bool bInteractive = !Console.IsInputRedirected;
         Console.OutputEncoding = Encoding.UTF8;
-        Type init = UnityEngine.ViewFile.FindType("SCR_InitGame");
-        GameObject go = new GameObject("InitGame");
-        go.AddComponent(init);
+        // the game's assemblies, so that scene files name their scripts
+        Assembly.Load("GameLogic");
+        Assembly.Load("TestTools");
+        LoadSceneObjects(FirstScene);
 
         Thread reader = new Thread(() =>
         {
@@ -62,7 +63,7 @@ static class Program
             if (now < fNext) Thread.Sleep((int)((fNext - now) * 1000));
             fNext += ms_fDt;
             UnityHost.Step(ms_fDt);
-            AddDebugTools();
+            if (Application.loadedLevelName != ms_sLevel) LoadSceneObjects(Application.loadedLevelName);
             if (uWaitFrames > 0) { uWaitFrames--; continue; }
             if (Time.realtimeSinceStartup < fWaitUntil && sUntil == null) continue;
             if (sUntil != null)
@@ -121,20 +122,26 @@ static class Program
         }
     }
 
-    // The debug tools of 003 sit on the game's main object, off until the game turns them on.
-    static void AddDebugTools()
+    // A level's own objects come from Resources/Levels/<level>.view.txt: the children of its root
+    // become the scene's root objects; a line "lightmaps N" gives the scene N baked lightmaps.
+    // The first scene holds the one object with SCR_InitGame.
+    static void LoadSceneObjects(string sLevel)
     {
-        if (ms_bToolsAdded) return;
-        if (ms_tMain == null) ms_tMain = UnityEngine.ViewFile.FindType("SCR_GameMain");
-        Object o = Object.FindObjectOfType(ms_tMain);
-        if (o == null) return;
-        ms_bToolsAdded = true;
-        GameObject go = ((Component)o).gameObject;
-        foreach (string name in new[] { "SCR_ShowErrorLog", "SCR_ShowTexMEM", "SCR_TestTools" })
+        ms_sLevel = sLevel;
+        string file = System.IO.Path.Combine(Resources.RootFolder, "Levels", sLevel + UnityEngine.ViewFile.Extension);
+        if (sLevel.Length == 0 || !System.IO.File.Exists(file)) return;
+        List<string> lines = new List<string>();
+        foreach (string line in System.IO.File.ReadAllLines(file))
         {
-            Type t = Assembly.Load("TestTools").GetType("TestTools.TestTools." + name);
-            Component c = go.AddComponent(t);
-            if (name != "SCR_TestTools") ((Behaviour)c).enabled = false;
+            if (!line.StartsWith("lightmaps ")) { lines.Add(line); continue; }
+            LightmapData[] maps = new LightmapData[int.Parse(line.Substring(10).Trim())];
+            for (int i = 0; i < maps.Length; i++) maps[i] = new LightmapData();
+            LightmapSettings.lightmaps = maps;
+        }
+        GameObject tpl = UnityEngine.ViewFile.Build(sLevel, lines.ToArray(), file);
+        foreach (Transform t in tpl.transform)
+        {
+            Object.Instantiate(t.gameObject).name = t.name;
         }
     }
 

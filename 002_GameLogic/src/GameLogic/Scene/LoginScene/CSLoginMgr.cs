@@ -247,6 +247,9 @@ namespace GameLogic.Scene.LoginScene
 
             m_sUserName = sUsername;
             m_sPasswordMD5 = GetPasswordMD5(sPassword, sRecentUsername);
+            // "" means the name or password was refused on the screen: no connection
+            if (m_sPasswordMD5 == "")
+                return;
 
             ConnectToServer(EConnClient.eCC_Main, m_sServerIp, m_uServerPort);
 

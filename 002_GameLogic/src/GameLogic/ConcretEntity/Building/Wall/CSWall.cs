@@ -81,7 +81,9 @@ namespace GameLogic.ConcretEntity.Building.Wall
                 return;
             }
             base.Death(vecDir, vecPos, bPlayAction, bNotify, bBattleShow, attacker);
-            if (m_bIsHouse && bNotify && CSBattleMgr.f_instance.f_lstNeutrality.Contains(this))
+            // Only the four middle walls take part in the swap.
+            int uIndex = CSBattleMgr.f_instance.f_lstNeutrality.IndexOf(this);
+            if (m_bIsHouse && bNotify && uIndex >= 0 && uIndex < 4)
             {
                 CSBattleMgr.f_instance.SetNeutrality(this);
             }
@@ -95,10 +97,6 @@ namespace GameLogic.ConcretEntity.Building.Wall
                 bn.f_wall = null;
             }
             CSDll2Unity.DestroyHpBar(m_uEntityId);
-            if (m_sufferCallBack != null)
-            {
-                m_sufferCallBack();
-            }
             m_wall.DestroyWall();
         }
 
