@@ -485,10 +485,6 @@ namespace GameServer
             {
                 return (bool)value ? "true" : "false";
             }
-            if (value is byte[])
-            {
-                return Convert.ToHexString((byte[])value);
-            }
             return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 

@@ -163,7 +163,15 @@ static class Program
             if (c is UILabel) parts.Add("label \"" + ((UILabel)c).text.Replace("\n", "\\n") + "\"");
             else if (c is UISprite && !string.IsNullOrEmpty(((UISprite)c).spriteName)) parts.Add("sprite " + ((UISprite)c).spriteName);
             else if (c is UIInput) parts.Add("input \"" + ((UIInput)c).value + "\"");
-            else if (c is UIButton || c is UIEventListener) parts.Add("clickable");
+        }
+        // NGUI sends OnClick to every script of the object that was hit
+        foreach (Component c in go.GetComponents<Component>())
+        {
+            if (c is MonoBehaviour && c.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)
+            {
+                parts.Add("clickable");
+                break;
+            }
         }
         return string.Join(", ", parts);
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -156,16 +157,14 @@ namespace Tests.Engine
                     NetworkStream stream = server.GetStream();
                     byte[] a = Frame(Shell(GAS2GAC_ID, GAS2GAC_ID ^ 55555, Args(1, "a")));
                     byte[] b = Frame(Shell(GAS2GAC_ID, GAS2GAC_ID ^ 55555, Args(2, "b")));
-                    byte[] joined = new byte[a.Length + 3];
-                    a.CopyTo(joined, 0);
-                    Array.Copy(b, 0, joined, a.Length, 3);    // all of a and half of b's head
-                    stream.Write(joined);
+                    byte[] c = Frame(Shell(GAS2GAC_ID, GAS2GAC_ID ^ 55555, Args(3, "c")));
+                    stream.Write(a.Concat(b.Take(3)).ToArray());    // all of a and half of b's head
                     Thread.Sleep(100);
-                    stream.Write(b, 3, b.Length - 3);
-                    DrainUntil(() => ms_lstReceived.Count >= 2);
+                    stream.Write(b.Skip(3).Concat(c).ToArray());    // the rest of b and all of c
+                    DrainUntil(() => ms_lstReceived.Count >= 3);
                     Thread.Sleep(50);
                     TThreadMsgMgr<CSConnClientResult>.f_Inst.HandleMsg();
-                    Assert.Equal(new[] { "0:1:a", "0:2:b" }, ms_lstReceived);
+                    Assert.Equal(new[] { "0:1:a", "0:2:b", "0:3:c" }, ms_lstReceived);
                 }
             });
         }
