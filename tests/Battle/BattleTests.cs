@@ -96,6 +96,7 @@ namespace Tests.Battle
             new GameObject("Dll2Unity").AddComponent<SCR_Dll2Unity>();
             new GameObject("AccountData").AddComponent<GameLogic.Scene.SCR_AccountDataMgr>();
             new GameObject("APathFinding").AddComponent<AstarPath>();
+            new GameObject("TickMgr").AddComponent<SCR_TickMgr>();
             GameObject goCamera = new GameObject("Main Camera");
             goCamera.tag = "MainCamera";
             goCamera.AddComponent<Camera>();
@@ -143,11 +144,9 @@ namespace Tests.Battle
         // the team's own wall (not a house wall), standing at fX, as its creator activates it
         private static object Wall(bool bPlayer, float fX)
         {
-            GameObject goWall;
             object[] args = { null, new Vector3(fX, 0, 0), new GameObject("WallRoot").transform, Team(bPlayer), 0f, 0f, 0 };
             object wall = T("GameLogic.Common.CSPrefabMgr").GetMethod("CreateWall").Invoke(null, args);
-            goWall = (GameObject)args[0];
-            goWall.SetActive(true);
+            ((GameObject)args[0]).SetActive(true);
             return wall;
         }
 
@@ -161,7 +160,7 @@ namespace Tests.Battle
             object found = null;
             Type delegateType = T("GameLogic.AI.CheckTarget.CSCheckTarget+OnChecktargetDelegate");
             Action<object> take = o => found = o;
-            Call(T("GameLogic.AI.CheckTarget.CSCheckTarget"), "CheckAttackTarget", attacker, Delegate.CreateDelegate(delegateType, take, "Invoke"));
+            Call(T("GameLogic.AI.CheckTarget.CSCheckTarget"), "CheckAttackTarget", attacker, Delegate.CreateDelegate(delegateType, take, take.GetType().GetMethod("Invoke")));
             return found;
         }
 
@@ -177,12 +176,9 @@ namespace Tests.Battle
 
                 object property = Get(soldier, "f_Property");
                 float fHp = (float)Get(property, "m_fCurHP"), fBlock = (float)Get(property, "m_fAvdio");
-                Console.WriteLine("HP " + fHp + " block " + fBlock + " max " + Get(property, "m_fMaxHP"));
                 Call(soldier, "Hurt", null, Vector3.zero, Vector3.zero, 0f, true, fHp - 1f + fBlock);
-                Console.WriteLine("HP " + Get(property, "m_fCurHP"));
                 Assert.False((bool)Get(soldier, "f_bIsDie"));
                 Call(soldier, "Hurt", null, Vector3.zero, Vector3.zero, 0f, true, 2f + fBlock);
-                Console.WriteLine("HP " + Get(property, "m_fCurHP"));
 
                 Assert.True((bool)Get(soldier, "f_bIsDie"));
                 Assert.Equal(1, Get(Team(true), "f_uCurPopulation"));
@@ -225,7 +221,6 @@ namespace Tests.Battle
                 try
                 {
                     Set(ms_mgr, "f_bGameStart", true);
-                    Soldier(true, 0f);
                     Kill(Get(Team(false), "f_fort"));
 
                     Assert.True((bool)Get(Get(Team(false), "f_fort"), "f_bIsDie"));

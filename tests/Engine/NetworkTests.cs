@@ -109,8 +109,10 @@ namespace Tests.Engine
             {
                 SCR_AsyncConnClient.StartNetwork(events);
                 SCR_AsyncConnClient.CreateConnClient(EConnClient.eCC_Main, "127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
-                DrainUntil(() => events.m_lst.Count > 0);
-                Assert.Equal(new[] { "connected 0" }, events.m_lst);
+                // the close of the previous test's connection may be reported first
+                DrainUntil(() => events.m_lst.Count > 0 && events.m_lst[events.m_lst.Count - 1] != "disconnected 0");
+                Assert.Equal("connected 0", events.m_lst[events.m_lst.Count - 1]);
+                events.m_lst.Clear();
                 TcpClient server = listener.AcceptTcpClient();
                 server.ReceiveTimeout = 5000;
                 return server;
@@ -185,10 +187,8 @@ namespace Tests.Engine
                     Assert.Empty(ms_lstReceived);
                 }
 
-                events.m_lst.Clear();
                 using (TcpClient server = Connect(events))
                 {
-                    events.m_lst.Clear();
                     server.Close();
                     DrainUntil(() => events.m_lst.Count > 0);
                     Assert.Equal(new[] { "disconnected 0" }, events.m_lst);
