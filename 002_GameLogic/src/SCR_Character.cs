@@ -131,6 +131,18 @@ internal class SCR_Character : MonoBehaviour, ICharacter
             m_character.OnLateUpdate();
         }
     }
+
+    /// <summary>
+    /// Back in the pool: the unit's entity id is released (as SCR_Wall and SCR_Building release
+    /// theirs when destroyed), so the next spawn of this model can register it again.
+    /// </summary>
+    void OnDisable()
+    {
+        if (m_character != null && CSEntityMgr.f_Inst.GetEntityById(m_character.f_uEntityId) == m_character)
+        {
+            CSEntityMgr.f_Inst.DestroyEntityId(m_character.f_uEntityId);
+        }
+    }
     #endregion
 
     private GameObject FindChild(string sName)

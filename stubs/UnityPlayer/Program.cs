@@ -11,7 +11,7 @@ using UnityEngine;
 using Debug = UnityEngine.Debug;
 using Object = UnityEngine.Object;
 
-static class Program
+public static class Program
 {
     const string Help =
         "ls [text]          active objects with label texts, sprite names, inputs (only lines holding text)\n" +
@@ -35,9 +35,6 @@ static class Program
     {
         bool bInteractive = !Console.IsInputRedirected;
         Console.OutputEncoding = Encoding.UTF8;
-        // the game's assemblies, so that scene files name their scripts
-        Assembly.Load("GameLogic");
-        Assembly.Load("TestTools");
         LoadSceneObjects(FirstScene);
 
         Thread reader = new Thread(() =>
@@ -62,8 +59,7 @@ static class Program
             double now = clock.Elapsed.TotalSeconds;
             if (now < fNext) Thread.Sleep((int)((fNext - now) * 1000));
             fNext += ms_fDt;
-            UnityHost.Step(ms_fDt);
-            if (Application.loadedLevelName != ms_sLevel) LoadSceneObjects(Application.loadedLevelName);
+            Frame();
             if (uWaitFrames > 0) { uWaitFrames--; continue; }
             if (Time.realtimeSinceStartup < fWaitUntil && sUntil == null) continue;
             if (sUntil != null)
@@ -125,7 +121,21 @@ static class Program
     // A level's own objects come from Resources/Levels/<level>.view.txt: the children of its root
     // become the scene's root objects; a line "lightmaps N" gives the scene N baked lightmaps.
     // The first scene holds the one object with SCR_InitGame.
-    static void LoadSceneObjects(string sLevel)
+    // the game's assemblies, so that scene files name their scripts
+    static Program()
+    {
+        Assembly.Load("GameLogic");
+        Assembly.Load("TestTools");
+    }
+
+    // one frame; a level that was just loaded gets its own objects, as a Unity scene holds them
+    public static void Frame()
+    {
+        UnityHost.Step(ms_fDt);
+        if (Application.loadedLevelName != ms_sLevel) LoadSceneObjects(Application.loadedLevelName);
+    }
+
+    public static void LoadSceneObjects(string sLevel)
     {
         ms_sLevel = sLevel;
         string file = System.IO.Path.Combine(Resources.RootFolder, "Levels", sLevel + UnityEngine.ViewFile.Extension);

@@ -45,16 +45,15 @@ namespace GameLogic.Config
         }
 
         /// <summary>
-        /// The soldiers of a field, found through its 刷兵类型; null when it has none.
+        /// The soldiers of a refresh type (a field's 刷兵类型); null when it has none.
         /// </summary>
-        public static List<CSBattleStartRefreshSoldierCfg> GetData(string sFieldId)
+        public static List<CSBattleStartRefreshSoldierCfg> GetData(string sRefreshType)
         {
-            CSBattlefieldSceneCfg sceneCfg = CSBattlefieldSceneCfg.GetData(sFieldId);
-            if (sceneCfg == null || !m_dictTextData.ContainsKey(sceneCfg.f_sRefreshSoldierType))
+            if (!m_dictTextData.ContainsKey(sRefreshType))
             {
                 return null;
             }
-            return m_dictTextData[sceneCfg.f_sRefreshSoldierType];
+            return m_dictTextData[sRefreshType];
         }
 
         /// <summary>

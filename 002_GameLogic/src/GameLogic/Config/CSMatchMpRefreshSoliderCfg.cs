@@ -132,17 +132,16 @@ namespace GameLogic.Config
         }
 
         /// <summary>
-        /// Every soldier a field may refresh, once each; null when its type has no rows.
+        /// Every soldier a refresh type (a field's 刷兵类型) may send, once each; null when it has no rows.
         /// </summary>
-        public static List<string> GetSolidersList(string sFieldId)
+        public static List<string> GetSolidersList(string sRefreshSoliderType)
         {
-            CSBattlefieldSceneCfg sceneCfg = CSBattlefieldSceneCfg.GetData(sFieldId);
-            if (sceneCfg == null || !m_dictTextData.ContainsKey(sceneCfg.f_sRefreshSoldierType))
+            if (!m_dictTextData.ContainsKey(sRefreshSoliderType))
             {
                 return null;
             }
             List<string> lstSolider = new List<string>();
-            List<CSMatchMpRefreshSoliderCfg> lstAll = m_dictTextData[sceneCfg.f_sRefreshSoldierType];
+            List<CSMatchMpRefreshSoliderCfg> lstAll = m_dictTextData[sRefreshSoliderType];
             for (int i = 0; i < lstAll.Count; ++i)
             {
                 for (int j = 0; j < lstAll[i].m_arrSoliderName.Length; ++j)

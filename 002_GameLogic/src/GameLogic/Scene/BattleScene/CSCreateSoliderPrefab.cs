@@ -14,7 +14,12 @@ namespace GameLogic.Scene.BattleScene
 
         public void CreateSoliderPrefab(string sFieldId)
         {
-            List<string> lstSolider = CSMatchMpRefreshSoliderCfg.GetSolidersList(sFieldId);
+            CSBattlefieldSceneCfg sceneCfg = CSBattlefieldSceneCfg.GetData(sFieldId);
+            if (sceneCfg == null)
+            {
+                return;
+            }
+            List<string> lstSolider = CSMatchMpRefreshSoliderCfg.GetSolidersList(sceneCfg.f_sRefreshSoldierType);
             if (lstSolider == null)
             {
                 return;

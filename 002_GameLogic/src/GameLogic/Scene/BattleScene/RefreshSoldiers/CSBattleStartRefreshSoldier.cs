@@ -14,13 +14,19 @@ namespace GameLogic.Scene.BattleScene.RefreshSoldiers
     {
         public static void BattleStartRefreshSoldier(string sFieldId)
         {
-            List<CSBattleStartRefreshSoldierCfg> lstCfg = CSBattleStartRefreshSoldierCfg.GetData(sFieldId);
+            CSBattlefieldSceneCfg sceneCfg = CSBattlefieldSceneCfg.GetData(sFieldId);
+            if (sceneCfg == null)
+            {
+                return;
+            }
+            string sRefreshType = sceneCfg.f_sRefreshSoldierType;
+            List<CSBattleStartRefreshSoldierCfg> lstCfg = CSBattleStartRefreshSoldierCfg.GetData(sRefreshType);
             CSFort fort = CSBattleMgr.f_instance.f_playerTeam.f_fort;
             if (lstCfg == null || fort == null)
             {
                 return;
             }
-            float fDis = CSBattleStartRefreshSoldierCfg.GetDis(CSBattlefieldSceneCfg.GetData(sFieldId).f_sRefreshSoldierType);
+            float fDis = CSBattleStartRefreshSoldierCfg.GetDis(sRefreshType);
             // The player's side faces +x.
             Vector3 vecCreatPos = fort.f_position + Vector3.right * fDis;
             for (int i = 0; i < lstCfg.Count; i++)
