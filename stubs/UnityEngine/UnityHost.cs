@@ -27,7 +27,6 @@ namespace UnityEngine
         static readonly List<string> ms_lstPresses = new List<string>();
         static readonly Queue<string> ms_queTyped = new Queue<string>();
         static readonly List<KeyValuePair<string, string>> ms_lstGui = new List<KeyValuePair<string, string>>();
-        static readonly List<Exception> ms_lstExceptions = new List<Exception>();
         static string ms_sPendingLevel;
         static readonly List<Action> ms_lstPosted = new List<Action>();
 
@@ -39,9 +38,6 @@ namespace UnityEngine
 
         // what OnGUI drew in the last frame: (kind, caption/text), kind = Button, Label, TextField, TextArea, Window
         public static IList<KeyValuePair<string, string>> GuiDrawn { get { return ms_lstGui.AsReadOnly(); } }
-
-        // exceptions thrown by game code inside messages, Invokes and coroutines (also logged, as Unity does)
-        public static IList<Exception> Exceptions { get { return ms_lstExceptions; } }
 
         // Debug.Log output also goes to the console when true
         public static bool LogToConsole = true;
@@ -106,7 +102,6 @@ namespace UnityEngine
             ms_lstPresses.Clear();
             ms_queTyped.Clear();
             ms_lstGui.Clear();
-            ms_lstExceptions.Clear();
             ms_lstPosted.Clear();
             ms_sPendingLevel = null;
             LevelNames.Clear();
@@ -256,9 +251,9 @@ namespace UnityEngine
             }
         }
 
+        // an exception thrown by game code inside a message, Invoke or coroutine is logged, as Unity does
         internal static void ReportException(Exception ex)
         {
-            ms_lstExceptions.Add(ex);
             Debug.LogException(ex);
         }
 
