@@ -43,10 +43,6 @@ namespace TestTools.TestTools
         void OnGUI()
         {
             GUILayout.BeginArea(new Rect(0, 0, Screen.width, Screen.height / 2));
-            if (GUILayout.Button("Clear"))
-            {
-                m_lstLog.Clear();
-            }
             m_vec2Scroll = GUILayout.BeginScrollView(m_vec2Scroll);
             for (int i = 0; i < m_lstLog.Count; i++)
             {

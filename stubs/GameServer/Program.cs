@@ -2,9 +2,9 @@
 // client's protocol (CSProtoPackage frames, ShellRpcCmd, shell RPC ids from the ProList files),
 // prints what each client sends and sends the server-to-client messages it is given.
 //
-// usage: GameServer PORT [SCRIPT] [--rpc DIR]
-//   DIR     folder of Gac2GasProList.txt and Gas2GacProList.txt; default: Rpc in the Resources
-//           folder, found as the Unity stand-in finds it (UNITY_RESOURCES_PATH or 002_GameLogic)
+// usage: GameServer PORT [SCRIPT]
+//   the ProList files are read from Rpc in the Resources folder, found as the Unity stand-in
+//   finds it (UNITY_RESOURCES_PATH or 002_GameLogic)
 //   SCRIPT  lines sent to each client when it connects; a line "on Name: LINE" instead sends LINE
 //           each time a client sends Name (a shell RPC or a core message)
 //   stdin   lines sent at once to every connected client; "on Name: LINE" adds an answer
@@ -54,34 +54,23 @@ namespace GameServer
 
         public static int Main(string[] args)
         {
-            List<string> lstArgs = new List<string>(args);
-            string sRpcDir = null;
-            int iRpc = lstArgs.IndexOf("--rpc");
-            if (iRpc >= 0 && iRpc + 1 < lstArgs.Count)
-            {
-                sRpcDir = lstArgs[iRpc + 1];
-                lstArgs.RemoveRange(iRpc, 2);
-            }
             int uPort;
-            if (lstArgs.Count < 1 || !int.TryParse(lstArgs[0], out uPort))
+            if (args.Length < 1 || !int.TryParse(args[0], out uPort))
             {
-                Console.Error.WriteLine("usage: GameServer PORT [SCRIPT] [--rpc DIR]");
+                Console.Error.WriteLine("usage: GameServer PORT [SCRIPT]");
                 return 2;
             }
-            if (sRpcDir == null && UnityEngine.Resources.RootFolder != null)
+            if (UnityEngine.Resources.RootFolder == null)
             {
-                sRpcDir = Path.Combine(UnityEngine.Resources.RootFolder, "Rpc");
-            }
-            if (sRpcDir == null || !File.Exists(Path.Combine(sRpcDir, "Gac2GasProList.txt")))
-            {
-                Console.Error.WriteLine("no Gac2GasProList.txt found; give its folder with --rpc DIR");
+                Console.Error.WriteLine("no 002_GameLogic/Resources found; set UNITY_RESOURCES_PATH");
                 return 2;
             }
+            string sRpcDir = Path.Combine(UnityEngine.Resources.RootFolder, "Rpc");
             LoadProList(Path.Combine(sRpcDir, "Gac2GasProList.txt"), true);
             LoadProList(Path.Combine(sRpcDir, "Gas2GacProList.txt"), false);
-            if (lstArgs.Count > 1)
+            if (args.Length > 1)
             {
-                foreach (string sLine in File.ReadAllLines(lstArgs[1]))
+                foreach (string sLine in File.ReadAllLines(args[1]))
                 {
                     AddLine(sLine, false);
                 }
@@ -121,7 +110,7 @@ namespace GameServer
                 if (iComma != -1 && iQuote != -1)
                 {
                     string sList = sLine.Substring(iQuote + 1, sLine.LastIndexOf("\"") - iQuote - 1);
-                    Rpc rpc = new Rpc { m_sName = sLine.Substring(0, iComma), m_sTypes = CSDataTypePack.GetParamTypes(sList) };
+                    Rpc rpc = new Rpc { m_sName = sLine.Substring(0, iComma), m_sTypes = sList };
                     if (bGac2Gas)
                     {
                         ms_dicGac2Gas[uId] = rpc;
@@ -215,35 +204,22 @@ namespace GameServer
         {
             Client c = (Client)oClient;
             byte[] buf = new byte[65536];
-            int uCount = 0;
+            CSRecvMsgBuffer recvBuffer = new CSRecvMsgBuffer();
             try
             {
                 foreach (string sLine in ms_lstOnConnect)
                 {
                     Send(c, sLine);
                 }
-                while (true)
+                int uRead;
+                while ((uRead = c.m_stream.Read(buf, 0, buf.Length)) > 0)
                 {
-                    if (uCount == buf.Length)
-                    {
-                        Array.Resize(ref buf, buf.Length * 2);
-                    }
-                    int uRead = c.m_stream.Read(buf, uCount, buf.Length - uCount);
-                    if (uRead <= 0)
-                    {
-                        break;
-                    }
-                    uCount += uRead;
-                    int uOffset = 0;
-                    int uUsed;
+                    recvBuffer.Append(buf, uRead);
                     object msg;
-                    while ((uUsed = CSProtoPackage.UnpackMessage(buf, uOffset, uCount - uOffset, out msg)) > 0)
+                    while ((msg = recvBuffer.PopMsg()) != null)
                     {
-                        uOffset += uUsed;
                         OnMessage(c, msg);
                     }
-                    Buffer.BlockCopy(buf, uOffset, buf, 0, uCount - uOffset);
-                    uCount -= uOffset;
                 }
             }
             catch (Exception e)
@@ -335,21 +311,16 @@ namespace GameServer
             return rpc.m_sName;
         }
 
+        // the letters that CSDataTypePack writes
         private static object Read(BinaryReader r, char cType)
         {
             switch (cType)
             {
                 case 'b': return r.ReadBoolean();
                 case 'c': return r.ReadSByte();
-                case 'C': return r.ReadByte();
-                case 'h': return r.ReadInt16();
-                case 'H': return r.ReadUInt16();
                 case 'i': return r.ReadInt32();
                 case 'I': return r.ReadUInt32();
-                case 'l': return r.ReadInt64();
-                case 'L': return r.ReadUInt64();
                 case 'f': return r.ReadSingle();
-                case 'd': return r.ReadDouble();
                 case 's':
                     ushort uLen = r.ReadUInt16();
                     byte[] bytes = r.ReadBytes(uLen);
@@ -362,22 +333,13 @@ namespace GameServer
             throw new InvalidDataException("unknown parameter letter " + cType);
         }
 
+        // the letters that the client's handlers read (CSDataTypeUnPack)
         private static void Write(CSDataTypePack pack, char cType, string s)
         {
-            CultureInfo ci = CultureInfo.InvariantCulture;
             switch (cType)
             {
                 case 'b': pack.Write(s == "1" || (s != "0" && bool.Parse(s))); return;
-                case 'c': pack.Write(sbyte.Parse(s, ci)); return;
-                case 'C': pack.Write(byte.Parse(s, ci)); return;
-                case 'h': pack.Write(short.Parse(s, ci)); return;
-                case 'H': pack.Write(ushort.Parse(s, ci)); return;
-                case 'i': pack.Write(int.Parse(s, ci)); return;
-                case 'I': pack.Write(uint.Parse(s, ci)); return;
-                case 'l': pack.Write(long.Parse(s, ci)); return;
-                case 'L': pack.Write(ulong.Parse(s, ci)); return;
-                case 'f': pack.Write(float.Parse(s, ci)); return;
-                case 'd': pack.Write(double.Parse(s, ci)); return;
+                case 'i': pack.Write(int.Parse(s, CultureInfo.InvariantCulture)); return;
                 case 's': pack.Write(s); return;
             }
             throw new FormatException("unknown parameter letter " + cType);

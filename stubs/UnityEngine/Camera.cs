@@ -30,9 +30,7 @@ namespace UnityEngine
         // screen pixels <-> world, through an orthographic box or a pinhole; z is the distance ahead
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
-            Vector3 v = transform.InverseTransformPoint(position);
-            Vector3 s = transform.lossyScale;
-            v = new Vector3(v.x * s.x, v.y * s.y, v.z * s.z);
+            Vector3 v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
             float h = HalfHeight * (orthographic ? 1f : (v.z == 0f ? 1f : v.z));
             float aspect = (float)Screen.width / Screen.height;
             float x = (v.x / (h * aspect) + 1f) * 0.5f * Screen.width;

@@ -30,7 +30,6 @@ namespace UnityEngine
         public Camera camera { get { return m_gameObject.camera; } }
         public Collider collider { get { return m_gameObject.collider; } }
         public AudioSource audio { get { return m_gameObject.audio; } }
-        public Rigidbody rigidbody { get { return m_gameObject.rigidbody; } }
 
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }

@@ -1,9 +1,8 @@
 // Stands in for UnityEngine.GUI: immediate-mode GUI, recorded for the host, pressed by the host.
 namespace UnityEngine
 {
-    // Immediate-mode GUI. Nothing is drawn; each control is recorded for the host (UnityHost.GuiDrawn), a
-    // button answers true when the host has pressed its caption (UnityHost.PressButton) and a text field
-    // takes text the host typed (UnityHost.TypeText).
+    // Immediate-mode GUI. Nothing is drawn; each control is recorded for the host (UnityHost.GuiDrawn) and a
+    // button answers true when the host has pressed its caption (UnityHost.PressButton).
     public static class GUI
     {
         public delegate void WindowFunction(int id);
@@ -20,18 +19,14 @@ namespace UnityEngine
 
         public static string TextField(Rect position, string text, int maxLength)
         {
-            string s = UnityHost.GuiTakeTyped(text);
-            if (s != null && s.Length > maxLength) s = s.Substring(0, maxLength);
-            UnityHost.GuiDraw("TextField", s);
-            return s;
+            UnityHost.GuiDraw("TextField", text);
+            return text;
         }
 
         public static string TextArea(Rect position, string text, int maxLength)
         {
-            string s = UnityHost.GuiTakeTyped(text);
-            if (s != null && s.Length > maxLength) s = s.Substring(0, maxLength);
-            UnityHost.GuiDraw("TextArea", s);
-            return s;
+            UnityHost.GuiDraw("TextArea", text);
+            return text;
         }
 
         // draws the window's contents at once; the window does not move

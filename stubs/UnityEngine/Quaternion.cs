@@ -92,8 +92,6 @@ namespace UnityEngine
             {
                 // forward parallel to up: pick any right axis
                 r = Vector3.Cross(Math.Abs(f.x) < 0.9f ? Vector3.right : Vector3.forward, f).normalized;
-                r = Vector3.Cross(f, r).normalized;
-                r = Vector3.Cross(r, f).normalized;
             }
             Vector3 u = Vector3.Cross(f, r);
             // matrix columns: r, u, f

@@ -13,10 +13,6 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> ms_dicPlaceholders = new Dictionary<string, Object>();
         static string ms_sRoot;
 
-        // tried first for GameObject requests (path without extension); a null answer falls back
-        // to an empty template. Objects it creates are templates (outside the scene).
-        public static Func<string, GameObject> PrefabLoader = ViewFile.Load;
-
         // the Resources folder: UNITY_RESOURCES_PATH, else found by walking up from the program
         // and the current directory to a folder holding 002_GameLogic/Resources
         public static string RootFolder
@@ -58,6 +54,7 @@ namespace UnityEngine
             return Placeholder(path, name, systemTypeInstance);
         }
 
+        // a prefab from its view file (see ViewFile), else, when bBlank, an empty one; a template outside the scene
         static GameObject LoadPrefab(string path, string name, bool bBlank)
         {
             Object o;
@@ -68,7 +65,7 @@ namespace UnityEngine
             UnityHost.CreatingAssets = true;
             try
             {
-                if (PrefabLoader != null) go = PrefabLoader(path);
+                go = ViewFile.Load(path);
                 if (go == null && bBlank) go = new GameObject(name);
             }
             finally

@@ -47,8 +47,6 @@ namespace UnityEngine
             get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
         }
 
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
@@ -80,8 +78,6 @@ namespace UnityEngine
             Vector3 d = worldPosition - position;
             if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, Vector3.up);
         }
-
-        public void LookAt(Transform target) { LookAt(target.position); }
 
         public Transform parent
         {

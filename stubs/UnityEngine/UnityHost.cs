@@ -7,7 +7,7 @@ using System.Reflection;
 namespace UnityEngine
 {
     // Holds the live objects, sends MonoBehaviour messages by name, runs Invokes, coroutines, destroys and
-    // level loads, and lets the host press GUI buttons and type text.
+    // level loads, and lets the host press GUI buttons.
     public static class UnityHost
     {
         sealed class Invocation
@@ -25,7 +25,6 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> ms_lstDestroy = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<(Type, string, int), MethodInfo> ms_dicMethods = new Dictionary<(Type, string, int), MethodInfo>();
         static readonly List<string> ms_lstPresses = new List<string>();
-        static readonly Queue<string> ms_queTyped = new Queue<string>();
         static readonly List<KeyValuePair<string, string>> ms_lstGui = new List<KeyValuePair<string, string>>();
         static string ms_sPendingLevel;
         static readonly List<Action> ms_lstPosted = new List<Action>();
@@ -33,8 +32,8 @@ namespace UnityEngine
         // while true, new GameObjects are templates (prefab assets): outside the scene, no messages
         public static bool CreatingAssets;
 
-        // scene names in build order, for the index OnLevelWasLoaded gets; LoadLevel adds unknown names
-        public static readonly List<string> LevelNames = new List<string>();
+        // scene names in the order first loaded, for the index OnLevelWasLoaded gets
+        static readonly List<string> ms_lstLevelNames = new List<string>();
 
         // what OnGUI drew in the last frame: (kind, caption/text), kind = Button, Label, TextField, TextArea, Window
         public static IList<KeyValuePair<string, string>> GuiDrawn { get { return ms_lstGui.AsReadOnly(); } }
@@ -42,7 +41,7 @@ namespace UnityEngine
         // Debug.Log output also goes to the console when true
         public static bool LogToConsole = true;
 
-        public static GameObject[] RootObjects
+        static GameObject[] RootObjects
         {
             get { return ms_lstObjects.FindAll(go => go.transform.parent == null).ToArray(); }
         }
@@ -51,9 +50,6 @@ namespace UnityEngine
 
         // queue a press: the next GUI.Button / GUILayout.Button drawn with this caption returns true
         public static void PressButton(string caption) { ms_lstPresses.Add(caption); }
-
-        // queue text: the next GUI.TextField / TextArea drawn returns it
-        public static void TypeText(string text) { ms_queTyped.Enqueue(text); }
 
         // one frame
         public static void Step(float deltaSeconds)
@@ -100,11 +96,10 @@ namespace UnityEngine
             ms_lstCoroutines.Clear();
             ms_lstDestroy.Clear();
             ms_lstPresses.Clear();
-            ms_queTyped.Clear();
             ms_lstGui.Clear();
             ms_lstPosted.Clear();
             ms_sPendingLevel = null;
-            LevelNames.Clear();
+            ms_lstLevelNames.Clear();
             Application.m_sLoadedLevelName = "";
             Application.m_logCallback = null;
             Time.Reset();
@@ -471,11 +466,11 @@ namespace UnityEngine
             {
                 if (!go.m_bKeepOnLoad) DestroyNow(go);
             }
-            int index = LevelNames.IndexOf(name);
+            int index = ms_lstLevelNames.IndexOf(name);
             if (index < 0)
             {
-                LevelNames.Add(name);
-                index = LevelNames.Count - 1;
+                ms_lstLevelNames.Add(name);
+                index = ms_lstLevelNames.Count - 1;
             }
             Application.m_sLoadedLevelName = name;
             foreach (MonoBehaviour mb in ms_lstBehaviours.ToArray())
@@ -497,11 +492,6 @@ namespace UnityEngine
             if (i < 0) return false;
             ms_lstPresses.RemoveAt(i);
             return true;
-        }
-
-        internal static string GuiTakeTyped(string current)
-        {
-            return ms_queTyped.Count > 0 ? ms_queTyped.Dequeue() : current;
         }
 
         // ---- Instantiate ----
@@ -581,7 +571,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     bool bSerialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
                     object v = f.GetValue(src);
                     if (v == null || v is string || f.FieldType.IsValueType || v is Object)
@@ -605,7 +595,7 @@ namespace UnityEngine
             return v;
         }
 
-        // arrays, lists and [Serializable] classes get their own copy; anything else is left as constructed
+        // arrays and lists get their own copy; anything else is left as constructed
         static object CloneValue(object v, Dictionary<Object, Object> map)
         {
             Type t = v.GetType();
@@ -622,12 +612,6 @@ namespace UnityEngine
                 IList a = (IList)v;
                 IList n = (IList)Activator.CreateInstance(t);
                 foreach (object e in a) n.Add(e == null ? null : CloneValue(e, map) ?? e);
-                return n;
-            }
-            if (t.IsSerializable && !t.IsGenericType && t.GetConstructor(Type.EmptyTypes) != null && !(v is IEnumerable))
-            {
-                object n = Activator.CreateInstance(t);
-                CopyFields(v, n, t, map);
                 return n;
             }
             return null;

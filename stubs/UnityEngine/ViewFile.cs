@@ -6,9 +6,8 @@
 //   add <path> <Type> [disabled]       a component, by type name (game scripts, NGUI widgets, ...)
 //   set <path> <Type>.<member> <value> a field or property of the first <Type> on <path>
 // Values: @<path> is a reference (to the object, or to its component of the member's type),
-// @<path>:<Type> a component; "a|b|c" fills an array or a List; else text converted to the type.
+// @<path>:<Type> a component; else text converted to the type.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -171,17 +170,6 @@ namespace UnityEngine
 
         static object Convert(string text, Type type, Dictionary<string, GameObject> objects)
         {
-            if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
-            {
-                Type elem = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-                string[] parts = text.Length == 0 ? new string[0] : text.Split('|');
-                IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(elem));
-                foreach (string s in parts) list.Add(Convert(s.Trim(), elem, objects));
-                if (!type.IsArray) return list;
-                Array a = Array.CreateInstance(elem, list.Count);
-                list.CopyTo(a, 0);
-                return a;
-            }
             if (text.StartsWith("@"))
             {
                 string path = text.Substring(1);
@@ -200,16 +188,6 @@ namespace UnityEngine
                 return c;
             }
             if (type == typeof(string)) return text;
-            if (type.IsEnum) return Enum.Parse(type, text);
-            if (type == typeof(Vector3) || type == typeof(Vector2) || type == typeof(Color))
-            {
-                string[] p = text.Split(',');
-                float[] v = new float[4];
-                for (int i = 0; i < p.Length && i < 4; i++) v[i] = float.Parse(p[i], CultureInfo.InvariantCulture);
-                if (type == typeof(Vector3)) return new Vector3(v[0], v[1], v[2]);
-                if (type == typeof(Vector2)) return new Vector2(v[0], v[1]);
-                return new Color(v[0], v[1], v[2], p.Length > 3 ? v[3] : 1f);
-            }
             return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
     }

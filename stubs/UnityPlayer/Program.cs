@@ -118,9 +118,6 @@ public static class Program
         }
     }
 
-    // A level's own objects come from Resources/Levels/<level>.view.txt: the children of its root
-    // become the scene's root objects; a line "lightmaps N" gives the scene N baked lightmaps.
-    // The first scene holds the one object with SCR_InitGame.
     // the game's assemblies, so that scene files name their scripts
     static Program()
     {
@@ -135,6 +132,8 @@ public static class Program
         if (Application.loadedLevelName != ms_sLevel) LoadSceneObjects(Application.loadedLevelName);
     }
 
+    // A level's own objects come from Resources/Levels/<level>.view.txt: the children of its root
+    // become the scene's root objects; a line "lightmaps N" gives the scene N baked lightmaps.
     public static void LoadSceneObjects(string sLevel)
     {
         ms_sLevel = sLevel;

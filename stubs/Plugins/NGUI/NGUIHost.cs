@@ -1,38 +1,10 @@
-// Stands in for NGUI's UICamera input: the host clicks, presses, drags or types into an object, which gets NGUI's OnClick/OnPress/OnDrag messages.
+// Stands in for NGUI's UICamera input: the host clicks or types into an object; a click sends NGUI's OnClick message.
 using UnityEngine;
 
 public static class NGUIHost
 {
     // Returns false when NGUI would not have hit the object (inactive, collider off, button disabled).
     public static bool Click(GameObject go)
-    {
-        return Send(go, "OnClick", null);
-    }
-
-    public static bool Press(GameObject go, bool bPressed)
-    {
-        return Send(go, "OnPress", bPressed);
-    }
-
-    public static bool Drag(GameObject go, Vector2 delta)
-    {
-        return Send(go, "OnDrag", delta);
-    }
-
-    // Types the text into the object's UIInput and submits it (the Enter key).
-    public static bool Type(GameObject go, string sText)
-    {
-        UIInput input = go == null ? null : go.GetComponent<UIInput>();
-        if (input == null || !go.activeInHierarchy)
-        {
-            return false;
-        }
-        input.value = sText;
-        input.Submit();
-        return true;
-    }
-
-    static bool Send(GameObject go, string sMessage, object arg)
     {
         if (go == null || !go.activeInHierarchy)
         {
@@ -46,7 +18,20 @@ public static class NGUIHost
         {
             return false;
         }
-        go.SendMessage(sMessage, arg);
+        go.SendMessage("OnClick");
+        return true;
+    }
+
+    // Types the text into the object's UIInput and submits it (the Enter key).
+    public static bool Type(GameObject go, string sText)
+    {
+        UIInput input = go == null ? null : go.GetComponent<UIInput>();
+        if (input == null || !go.activeInHierarchy)
+        {
+            return false;
+        }
+        input.value = sText;
+        input.Submit();
         return true;
     }
 }

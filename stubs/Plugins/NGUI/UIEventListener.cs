@@ -1,4 +1,4 @@
-// Stands in for NGUI's UIEventListener: per-object click/press/drag delegates, fired by the messages UICamera sends (here NGUIHost).
+// Stands in for NGUI's UIEventListener: per-object click/press/drag delegates; onClick fires on the OnClick message (sent here by NGUIHost).
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
@@ -16,22 +16,6 @@ public class UIEventListener : MonoBehaviour
         if (onClick != null)
         {
             onClick(gameObject);
-        }
-    }
-
-    void OnPress(bool isPressed)
-    {
-        if (onPress != null)
-        {
-            onPress(gameObject, isPressed);
-        }
-    }
-
-    void OnDrag(Vector2 delta)
-    {
-        if (onDrag != null)
-        {
-            onDrag(gameObject, delta);
         }
     }
 

@@ -1,20 +1,12 @@
-// Stands in for NGUI's UIGrid: lays its active children out in cells, row by row (or column by column), from its origin.
+// Stands in for NGUI's UIGrid: lays its active children out in cells, row by row, from its origin.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement
-    {
-        Horizontal,
-        Vertical,
-    }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
     public int maxPerLine = 0;          // 0: one endless line
-    public bool hideInactive = true;
     public bool repositionNow = false;  // lay out again on the next Update
 
     void Start()
@@ -32,14 +24,14 @@ public class UIGrid : MonoBehaviour
     }
 
     // The children that take a cell, in hierarchy order.
-    public List<Transform> GetChildList()
+    List<Transform> GetChildList()
     {
         List<Transform> list = new List<Transform>();
         Transform grid = transform;
         for (int i = 0; i < grid.childCount; ++i)
         {
             Transform t = grid.GetChild(i);
-            if (!hideInactive || t.gameObject.activeSelf)
+            if (t.gameObject.activeSelf)
             {
                 list.Add(t);
             }
@@ -60,9 +52,7 @@ public class UIGrid : MonoBehaviour
         foreach (Transform t in GetChildList())
         {
             float fDepth = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, fDepth)
-                : new Vector3(cellWidth * y, -cellHeight * x, fDepth);
+            t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, fDepth);
             if (++x >= maxPerLine && maxPerLine > 0)
             {
                 x = 0;

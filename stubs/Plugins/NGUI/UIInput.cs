@@ -4,8 +4,6 @@ using UnityEngine;
 
 public class UIInput : MonoBehaviour
 {
-    public static UIInput current;
-
     public UILabel label;
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
@@ -34,9 +32,6 @@ public class UIInput : MonoBehaviour
 
     public void Submit()
     {
-        UIInput old = current;
-        current = this;
         EventDelegate.Execute(onSubmit);
-        current = old;
     }
 }

@@ -7,11 +7,8 @@ public abstract class UITweener : MonoBehaviour
     public enum Style
     {
         Once,
-        Loop,
         PingPong,
     }
-
-    public static UITweener current;
 
     public Style style = Style.Once;
     public float duration = 1f;
@@ -33,12 +30,7 @@ public abstract class UITweener : MonoBehaviour
     protected virtual void Update()
     {
         m_fFactor += amountPerDelta * Time.deltaTime;
-        if (style == Style.Loop)
-        {
-            // Wraps back to the start.
-            m_fFactor -= Mathf.Floor(m_fFactor);
-        }
-        else if (style == Style.PingPong && (m_fFactor > 1f || m_fFactor < 0f))
+        if (style == Style.PingPong && (m_fFactor > 1f || m_fFactor < 0f))
         {
             // Bounces off the end and turns round.
             m_fFactor = m_fFactor > 1f ? 1f - (m_fFactor - Mathf.Floor(m_fFactor)) : -m_fFactor - Mathf.Floor(-m_fFactor);
@@ -54,10 +46,7 @@ public abstract class UITweener : MonoBehaviour
         if (bFinished)
         {
             enabled = false;
-            UITweener old = current;
-            current = this;
             EventDelegate.Execute(onFinished);
-            current = old;
         }
     }
 

@@ -342,7 +342,7 @@ namespace GameLogic.Framework
         public static void HeroEquipInLay(string sHeroName, int uPart) { CSGac2GasShellCall.HeroEquipInlay(sHeroName, uPart); }
         public static void HeroRunInLay(string sHeroName, string sRuneName, int uPart) { CSRuneInlay.HeroRuneInlay(sHeroName, sRuneName, uPart); }
         public static void HeroEquipComplex(string sItemName) { CSGac2GasShellCall.EquipComplex(sItemName); }
-        public static bool RetbIsCanInlay() { return CSHeroMain.f_bCanEquip; }
+        public static bool RetbIsCanInlay() { return CSInitEquipMsgGuide.f_bIsCanInlay; }
 
         /// <summary>
         /// One "type+value" line per property row of the item, e.g. "攻击+20".

@@ -9,9 +9,9 @@ namespace GameEngine.NetWork.TCP
     /// <summary>
     /// Packs the arguments of one client-to-server shell RPC. Packers are registered from the
     /// Gac2GasProList file, one per RPC name, with the id the RPC has on the wire and its parameter
-    /// type string: one letter per argument, in order (other characters are ignored):
-    ///   b bool (1 byte, 0 or 1)   c sbyte   C byte   h short   H ushort   i int   I uint
-    ///   l long   L ulong   f float   d double   s string (ushort byte count, then UTF-8 bytes)
+    /// type string: one letter per argument, in order:
+    ///   b bool (1 byte, 0 or 1)   c sbyte   i int   I uint   f float
+    ///   s string (ushort byte count, then UTF-8 bytes)
     /// All numbers are little-endian. Write checks each argument against its letter and logs a
     /// mismatch; the bytes written always follow the argument's own type.
     /// </summary>
@@ -29,7 +29,7 @@ namespace GameEngine.NetWork.TCP
         private CSDataTypePack(string sName, string sParamList, ushort uId)
         {
             m_sName = sName;
-            m_sParamTypes = GetParamTypes(sParamList);
+            m_sParamTypes = sParamList;
             m_uId = uId;
             m_writer = new BinaryWriter(m_stream);
         }
@@ -54,30 +54,6 @@ namespace GameEngine.NetWork.TCP
             }
             pack.BeginWrite();
             return pack;
-        }
-
-        /// <summary>
-        /// The letters of a parameter type string.
-        /// </summary>
-        public static string GetParamTypes(string sParamList)
-        {
-            StringBuilder sb = new StringBuilder();
-            if (sParamList != null)
-            {
-                foreach (char c in sParamList)
-                {
-                    if (char.IsLetter(c))
-                    {
-                        sb.Append(c);
-                    }
-                }
-            }
-            return sb.ToString();
-        }
-
-        public string f_sName
-        {
-            get { return m_sName; }
         }
 
         /// <summary>
@@ -119,24 +95,6 @@ namespace GameEngine.NetWork.TCP
             m_writer.Write(value);
         }
 
-        public void Write(byte value)
-        {
-            CheckType('C');
-            m_writer.Write(value);
-        }
-
-        public void Write(short value)
-        {
-            CheckType('h');
-            m_writer.Write(value);
-        }
-
-        public void Write(ushort value)
-        {
-            CheckType('H');
-            m_writer.Write(value);
-        }
-
         public void Write(int value)
         {
             CheckType('i');
@@ -149,27 +107,9 @@ namespace GameEngine.NetWork.TCP
             m_writer.Write(value);
         }
 
-        public void Write(long value)
-        {
-            CheckType('l');
-            m_writer.Write(value);
-        }
-
-        public void Write(ulong value)
-        {
-            CheckType('L');
-            m_writer.Write(value);
-        }
-
         public void Write(float value)
         {
             CheckType('f');
-            m_writer.Write(value);
-        }
-
-        public void Write(double value)
-        {
-            CheckType('d');
             m_writer.Write(value);
         }
 

@@ -23,16 +23,14 @@ namespace GameEngine.NetWork.TCP
         private ShellRpcFunc m_func;
         private string m_sName;
         private string m_sParamTypes;
-        private ushort m_uId;
         private int m_uParamIndex;
         private BinaryReader m_reader;
 
-        private CSDataTypeUnPack(MethodInfo method, string sParamList, string sName, ushort uId)
+        private CSDataTypeUnPack(MethodInfo method, string sParamList, string sName)
         {
             m_func = (ShellRpcFunc)Delegate.CreateDelegate(typeof(ShellRpcFunc), method);
             m_sName = sName;
-            m_sParamTypes = CSDataTypePack.GetParamTypes(sParamList);
-            m_uId = uId;
+            m_sParamTypes = sParamList;
         }
 
         /// <summary>
@@ -40,7 +38,7 @@ namespace GameEngine.NetWork.TCP
         /// </summary>
         public static void AddUnPacker(MethodInfo method, string sParamList, string sName, ushort uId)
         {
-            ms_dicUnPacker[uId] = new CSDataTypeUnPack(method, sParamList, sName, uId);
+            ms_dicUnPacker[uId] = new CSDataTypeUnPack(method, sParamList, sName);
         }
 
         /// <summary>
@@ -54,16 +52,6 @@ namespace GameEngine.NetWork.TCP
                 throw new KeyNotFoundException("rpc函数未注册，协议id：" + uId);
             }
             return unpack;
-        }
-
-        public string f_sName
-        {
-            get { return m_sName; }
-        }
-
-        public ushort f_uId
-        {
-            get { return m_uId; }
         }
 
         /// <summary>

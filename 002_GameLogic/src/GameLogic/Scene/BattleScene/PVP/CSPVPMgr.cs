@@ -154,8 +154,8 @@ namespace GameLogic.Scene.BattleScene.PVP
         }
 
         /// <summary>
-        /// Arena forts take no damage, so a side whose last soldier has died with none on the way
-        /// loses: its fort falls, which ends the battle for the other side.
+        /// Arena forts take no damage, so a side whose last soldier has died loses: its fort
+        /// falls, which ends the battle for the other side.
         /// </summary>
         public static void CheckPVPGameOver(bool bIsPlayer)
         {
@@ -164,7 +164,7 @@ namespace GameLogic.Scene.BattleScene.PVP
                 return;
             }
             CSTeam team = bIsPlayer ? CSBattleMgr.f_instance.f_playerTeam : CSBattleMgr.f_instance.f_enemyTeam;
-            if (team.f_uSoldierNum <= 0 && team.f_uCurPopulation <= 0 && team.f_fort != null && !team.f_fort.f_bIsDie)
+            if (team.f_uSoldierNum <= 0 && team.f_fort != null && !team.f_fort.f_bIsDie)
             {
                 team.f_fort.Death(Vector3.zero, team.f_fort.f_position, true, true, false, null);
             }
