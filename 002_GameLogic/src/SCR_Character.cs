@@ -52,7 +52,6 @@ internal class SCR_Character : MonoBehaviour, ICharacter
     private bool m_bCanUpdateRVORotation = true;
 
     private bool m_bIsGameOver;
-    private bool m_bIsLocked;
     private int m_uGraphMask;
     private float m_fModelScale = 1f;
 
@@ -299,7 +298,6 @@ internal class SCR_Character : MonoBehaviour, ICharacter
         m_bRvoControllerActive = true;
         m_bCanUpdateRVORotation = true;
         m_bIsGameOver = false;
-        m_bIsLocked = false;
         gameObject.layer = LayerMask.NameToLayer(bIsPlayer ? "Player" : "Enemy");
     }
 
@@ -422,9 +420,12 @@ internal class SCR_Character : MonoBehaviour, ICharacter
         return GetDieActionStateTime();
     }
 
+    /// <summary>
+    /// The hit flash (also shown on a heal) is a material effect only: the playing clip, and the
+    /// attack key frames it carries, are left running.
+    /// </summary>
     public void SufferHightlight()
     {
-        PlayAni(EActionState.eAS_Suffer01, false);
     }
 
     public void AddGatherScriptBySkill()
@@ -550,7 +551,7 @@ internal class SCR_Character : MonoBehaviour, ICharacter
     /// </summary>
     public bool f_bInsideOfWall
     {
-        get { return m_character.f_ownTeam != null && m_character.CheckInsideOfWall(); }
+        get { return m_character.CheckInsideOfWall(); }
     }
 
     public int f_uGraphMask
@@ -653,7 +654,7 @@ internal class SCR_Character : MonoBehaviour, ICharacter
 
     public bool isLocked
     {
-        get { return m_bIsLocked; }
+        get { return false; }
     }
 
     public bool f_bIsGameOver

@@ -14,12 +14,12 @@ namespace GameLogic.Fight.Magic
     /// <summary>
     /// A shock wave that runs straight along dir from its start at the configured speed for the
     /// configured range, and hits each living enemy it passes once (within half the scope),
-    /// for dmg percent of the enemy's max HP. bHitFloor and bHitSky pick the layers it hits; each
-    /// further wave of a volley (uIndex) runs one scope further.
+    /// for dmg percent of the enemy's max HP, naming no attacker as the other shock waves do.
+    /// bHitFloor and bHitSky pick the layers it hits; each further wave of a volley (uIndex) runs
+    /// one scope further.
     /// </summary>
     internal class CSShockWaveMagic : IUpdateObserver
     {
-        private CSBaseAttacker m_attacker;
         private IBullet m_bullet;
         private Vector3 m_vecCurPos;
         private Vector3 m_moveDir;
@@ -36,7 +36,6 @@ namespace GameLogic.Fight.Magic
 
         public CSShockWaveMagic(CSBaseAttacker attacker, Vector3 startPos, Vector3 dir, CSTeam targetTeam, CSShockWaveMagicCfg cfg, bool bHitFloor, bool bHitSky, int uIndex)
         {
-            m_attacker = attacker;
             m_vecCurPos = startPos;
             m_moveDir = dir;
             m_targetTeam = targetTeam;
@@ -108,7 +107,7 @@ namespace GameLogic.Fight.Magic
                 if (vecDis.magnitude < m_fScope / 2)
                 {
                     m_lstHitEnemy.Add(target);
-                    target.Hurt(m_attacker, vecDis.normalized, Vector3.zero, 0f, true, (int)(m_uDmg * target.f_Property.m_fMaxHP / 100), false, " ", " ", 1f);
+                    target.Hurt(null, vecDis.normalized, Vector3.zero, 0f, true, (int)(m_uDmg * target.f_Property.m_fMaxHP / 100), false, " ", " ", 1f);
                 }
             }
         }

@@ -26,10 +26,7 @@ namespace GameLogic.ConcretEntity.Building.Fort
 
         public void AddEnjoyCategories(CSFortMPCategories categories)
         {
-            if (categories != null && categories != this && !m_lstEnjoyCategories.Contains(categories))
-            {
-                m_lstEnjoyCategories.Add(categories);
-            }
+            m_lstEnjoyCategories.Add(categories);
         }
 
         public void DelEnjoyCategories(CSFortMPCategories categories)

@@ -53,7 +53,7 @@ namespace GameLogic.Fight.MagicOp.MOP
                 {
                     continue;
                 }
-                new CSGankStopAIMOP(character, m_battler, character.f_position, false);
+                new CSGankStopAIMOP(character, m_battler, m_battler.f_ownTeam.f_vec3FortTopPos, false);
                 character.ResumeAI();
                 character.ResetTarget();
             }
