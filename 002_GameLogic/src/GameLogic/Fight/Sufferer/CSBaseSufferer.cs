@@ -143,18 +143,7 @@ namespace GameLogic.Fight.Sufferer
             OnDie(vecDir, vecPos, bPlayAction, bBattleShow, attacker);
 
             // Everything aiming at this one looks for a new target.
-            IBattlerObserver[] arrObserver = m_lstBattlerObserver.ToArray();
-            m_lstBattlerObserver.Clear();
-            for (int i = 0; i < arrObserver.Length; i++)
-            {
-                CSBaseSufferer observer = arrObserver[i] as CSBaseSufferer;
-                if (observer != null && observer.f_bIsDie)
-                {
-                    continue;
-                }
-                arrObserver[i].ObserverDie();
-                arrObserver[i].ResetTarget();
-            }
+            ReleaseObservers(true);
         }
 
         protected virtual void OnDie(Vector3 vecDir, Vector3 vecPos, bool bPlayAction = true, bool bBattleShow = false, CSBaseAttacker attacker = null)
@@ -180,6 +169,12 @@ namespace GameLogic.Fight.Sufferer
         /// </summary>
         public void ClearObserver()
         {
+            ReleaseObservers(false);
+        }
+
+        // drops every observer; each live one picks a target again (told of the death first when bDie)
+        private void ReleaseObservers(bool bDie)
+        {
             IBattlerObserver[] arrObserver = m_lstBattlerObserver.ToArray();
             m_lstBattlerObserver.Clear();
             for (int i = 0; i < arrObserver.Length; i++)
@@ -188,6 +183,10 @@ namespace GameLogic.Fight.Sufferer
                 if (observer != null && observer.f_bIsDie)
                 {
                     continue;
+                }
+                if (bDie)
+                {
+                    arrObserver[i].ObserverDie();
                 }
                 arrObserver[i].ResetTarget();
             }
