@@ -24,6 +24,11 @@ namespace Tests
     {
         private readonly TcpListener m_listener = new TcpListener(IPAddress.Loopback, 0);
         private TcpClient m_client;
+        // "on Name: LINE" rules of a server script (stubs/GameServer/account.txt), as the server stand-in answers them
+        private readonly Dictionary<string, List<string>> m_dicAnswers = new Dictionary<string, List<string>>();
+
+        // the shell RPCs received by Serve, oldest first
+        public readonly List<KeyValuePair<string, object[]>> f_lstRecv = new List<KeyValuePair<string, object[]>>();
 
         public FakeServer()
         {
@@ -98,6 +103,65 @@ namespace Tests
                 string[] rpc = ProList("Gac2GasProList")[uId - 1];
                 return new KeyValuePair<string, object[]>(rpc[0], rpc[1].Select(c => ReadArg(r, c)).ToArray());
             }
+        }
+
+        // reads the "on Name: LINE" rules of a server script
+        public void Script(string sFile)
+        {
+            foreach (string sLine in File.ReadAllLines(sFile))
+            {
+                if (!sLine.StartsWith("on "))
+                {
+                    continue;
+                }
+                int iColon = sLine.IndexOf(':');
+                string sName = sLine.Substring(3, iColon - 3).Trim();
+                if (!m_dicAnswers.ContainsKey(sName))
+                {
+                    m_dicAnswers[sName] = new List<string>();
+                }
+                m_dicAnswers[sName].Add(sLine.Substring(iColon + 1).Trim());
+            }
+        }
+
+        // the script's answers to an RPC the client sent
+        public void Answer(string sName)
+        {
+            List<string> lstAnswers;
+            if (m_dicAnswers.TryGetValue(sName, out lstAnswers))
+            {
+                lstAnswers.ForEach(SendLine);
+            }
+        }
+
+        // reads what the client has sent so far (without waiting), keeping the shell RPCs and answering them by the script
+        public void Serve()
+        {
+            while (m_client != null && m_client.Connected && m_client.Available >= 6)
+            {
+                KeyValuePair<string, object[]> rpc = ReadRpc(() => { });
+                f_lstRecv.Add(rpc);
+                Answer(rpc.Key);
+            }
+        }
+
+        // a line "Name arg1 arg2 ..." of a server script, its arguments by the letters of the RPC's ProList line
+        public void SendLine(string sLine)
+        {
+            List<string> lstTok = new List<string>();
+            foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(sLine, "\"((?:[^\"\\\\]|\\\\.)*)\"|(\\S+)"))
+            {
+                lstTok.Add(m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value);
+            }
+            string sTypes = Array.Find(ProList("Gas2GacProList"), rpc => rpc[0] == lstTok[0])[1];
+            Assert.True(sTypes.Length == lstTok.Count - 1, sLine + ": takes \"" + sTypes + "\"");
+            object[] args = new object[sTypes.Length];
+            for (int i = 0; i < args.Length; i++)
+            {
+                string s = lstTok[i + 1];
+                args[i] = sTypes[i] == 'i' ? int.Parse(s) : sTypes[i] == 'b' ? (object)(s == "1" || (s != "0" && bool.Parse(s))) : s;
+            }
+            Send(lstTok[0], args);
         }
 
         // sends the server-to-client RPC with string, int and bool arguments

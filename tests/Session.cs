@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using GameLogic.Scene.LoginScene;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The program from its start to the main city, as a player runs it: the first scene, the login
+    /// screen (account tester/secret) against a FakeServer that plays stubs/GameServer/account.txt, and
+    /// the main-line scene once loading ends. Each frame the server answers what the client sent by the
+    /// script's "on" rules. Use inside MainThread.Run, one at a time; Dispose ends the game.
+    /// </summary>
+    public sealed class Session : IDisposable
+    {
+        public static readonly string ms_sAccount = Path.Combine(Resources.RootFolder, "..", "..", "stubs", "GameServer", "account.txt");
+
+        public readonly FakeServer f_server = new FakeServer();
+        private readonly string m_sOldData = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+        private readonly DirectoryInfo m_data = Directory.CreateTempSubdirectory();
+
+        public Session(string sScript = null)
+        {
+            try
+            {
+                // a fresh persistentDataPath: a first run
+                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_data.FullName);
+                f_server.Script(sScript ?? ms_sAccount);
+                UnityHost.Reset();
+                // the game starts once a process: its scene set-up runs again for this start
+                typeof(SCR_GameMain).Assembly.GetType("GameLogic.Common.CSPrefabMgr").GetField("ms_bInitialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+                Program.LoadSceneObjects("initScene");
+                Pump(() => GameObject.Find("Down/CurrentServer") != null && Label("Down/CurrentServer").StartsWith("当前服："));
+                CSLoginMgr.f_instance.f_dicServerList[0] = "1,127.0.0.1," + f_server.f_uPort + ",测试服";
+                Click("Down/OpenServerList");
+                Click("ServerListWnd/Grid/server0");
+                Click("ColiderBg");
+                NGUIHost.Type(Find("LoginBg/UserNameInput"), "tester");
+                NGUIHost.Type(Find("LoginBg/PasswordInput"), "secret");
+                Click("LoginBg/LoginGameBtn");
+                f_server.Accept(Program.Frame);
+                Expect("LoginGame");
+                Pump(() => Application.loadedLevelName == "mainlineScene" && SCR_MainLineRoot.f_instance != null && GameObject.Find("loadingScene") == null);
+                Wait(0.5f);
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
+        }
+
+        // one frame of the client, then the server's answers
+        public void Step()
+        {
+            Program.Frame();
+            f_server.Serve();
+        }
+
+        public void Pump(Func<bool> done)
+        {
+            FakeServer.Pump(Step, done);
+        }
+
+        // lets the game time pass (frames of 1/30 s)
+        public void Wait(float fSeconds)
+        {
+            for (int i = 0; i < fSeconds * 30; i++)
+            {
+                Step();
+            }
+        }
+
+        // the next RPC of that name the client sends (earlier ones are dropped), answered by the script
+        public KeyValuePair<string, object[]> Expect(string sName)
+        {
+            KeyValuePair<string, object[]> found = default;
+            Pump(() =>
+            {
+                int i = f_server.f_lstRecv.FindIndex(rpc => rpc.Key == sName);
+                if (i < 0)
+                {
+                    return false;
+                }
+                found = f_server.f_lstRecv[i];
+                f_server.f_lstRecv.RemoveRange(0, i + 1);
+                return true;
+            });
+            return found;
+        }
+
+        public static GameObject Find(string sPath)
+        {
+            GameObject go = GameObject.Find(sPath);
+            Assert.True(go != null, "no active " + sPath);
+            return go;
+        }
+
+        public static string Label(string sPath)
+        {
+            return Find(sPath).GetComponent<UILabel>().text;
+        }
+
+        public void Click(string sPath)
+        {
+            Assert.True(NGUIHost.Click(Find(sPath)), "click not taken by " + sPath);
+            Step();
+        }
+
+        public void Dispose()
+        {
+            // SCR_GameMain.OnDestroy is the game's end: it shuts the network down for the process
+            // (SCR_AsyncConnClient.ShutDownNetwork), so it must not run.
+            if (SCR_GameMain.f_instance != null)
+            {
+                typeof(MonoBehaviour).GetField("m_bAwoken", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(SCR_GameMain.f_instance, false);
+            }
+            f_server.Dispose();
+            UnityHost.Reset();
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_sOldData);
+            try
+            {
+                m_data.Delete(true);
+            }
+            catch (IOException)
+            {
+                // the game's log upload may still be using its files: the folder stays in temp
+            }
+        }
+    }
+}
