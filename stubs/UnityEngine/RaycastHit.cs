@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.RaycastHit: what a ray hit (nothing, here).
+// Stands in for UnityEngine.RaycastHit: what a ray hit.
 namespace UnityEngine
 {
     public struct RaycastHit

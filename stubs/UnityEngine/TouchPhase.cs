@@ -4,5 +4,8 @@ namespace UnityEngine
     public enum TouchPhase
     {
         Began = 0,
+        Moved = 1,
+        Stationary = 2,
+        Ended = 3,
     }
 }

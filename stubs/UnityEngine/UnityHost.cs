@@ -7,7 +7,7 @@ using System.Reflection;
 namespace UnityEngine
 {
     // Holds the live objects, sends MonoBehaviour messages by name, runs Invokes, coroutines, destroys and
-    // level loads, and lets the host press GUI buttons.
+    // level loads, and lets the host press GUI buttons and script touches and a held key.
     public static class UnityHost
     {
         sealed class Invocation
@@ -51,10 +51,64 @@ namespace UnityEngine
         // queue a press: the next GUI.Button / GUILayout.Button drawn with this caption returns true
         public static void PressButton(string caption) { ms_lstPresses.Add(caption); }
 
+        // ---- input (see Input) ----
+
+        const float ms_fFingerStep = 20f;   // pixels a finger moves in one frame
+
+        // true while a scripted tap, drag or pinch has frames to come, or a key is held
+        public static bool InputBusy { get { return Input.Busy; } }
+
+        // a tap on the object where the main camera shows it: the finger goes down in the next frame and up in
+        // the one after; in both, a ray hits the object's collider. Returns false when it has none (the ray misses).
+        public static bool Tap(GameObject go)
+        {
+            Collider col = go.GetComponent<Collider>();
+            Camera cam = Camera.main;
+            Vector2 p = cam != null ? (Vector2)cam.WorldToScreenPoint(go.transform.position) : ScreenCenter;
+            Input.AddFrame(col, new Touch { position = p, phase = TouchPhase.Began });
+            Input.AddFrame(col, new Touch { position = p, phase = TouchPhase.Ended });
+            return col != null;
+        }
+
+        // one finger from the middle of the screen moved by delta pixels, ms_fFingerStep a frame, then lifted
+        public static void Drag(Vector2 delta)
+        {
+            Vector2 p0 = ScreenCenter;
+            int n = Mathf.Max(1, Mathf.CeilToInt(delta.magnitude / ms_fFingerStep));
+            Input.AddFrame(null, new Touch { position = p0, phase = TouchPhase.Began });
+            for (int k = 1; k <= n; k++) Input.AddFrame(null, new Touch { position = p0 + delta * ((float)k / n), phase = TouchPhase.Moved });
+            Input.AddFrame(null, new Touch { position = p0 + delta, phase = TouchPhase.Ended });
+        }
+
+        // two fingers, side by side: the first goes down and rests a frame, the second joins, then their distance
+        // changes by delta pixels (> 0 apart, < 0 together), ms_fFingerStep a frame, and both lift
+        public static void Pinch(float delta)
+        {
+            Vector2 c = ScreenCenter;
+            float d0 = Mathf.Max(200f, 100f - delta);
+            Vector2 half = new Vector2(d0 / 2f, 0f);
+            Input.AddFrame(null, new Touch { position = c - half, phase = TouchPhase.Began });
+            Input.AddFrame(null, new Touch { position = c - half, phase = TouchPhase.Stationary });
+            Input.AddFrame(null, new Touch { position = c - half, phase = TouchPhase.Stationary }, new Touch { position = c + half, phase = TouchPhase.Began });
+            int n = Mathf.Max(1, Mathf.CeilToInt(Mathf.Abs(delta) / ms_fFingerStep));
+            for (int k = 1; k <= n; k++)
+            {
+                half = new Vector2((d0 + delta * k / n) / 2f, 0f);
+                Input.AddFrame(null, new Touch { position = c - half, phase = TouchPhase.Moved }, new Touch { position = c + half, phase = TouchPhase.Moved });
+            }
+            Input.AddFrame(null, new Touch { position = c - half, phase = TouchPhase.Ended }, new Touch { position = c + half, phase = TouchPhase.Ended });
+        }
+
+        // a key held down from the next frame for that many seconds of game time (Input.anyKey)
+        public static void HoldKey(float seconds) { Input.HoldKey(seconds); }
+
+        static Vector2 ScreenCenter { get { return new Vector2(Screen.width / 2f, Screen.height / 2f); } }
+
         // one frame
         public static void Step(float deltaSeconds)
         {
             Time.BeginFrame(deltaSeconds);
+            Input.BeginFrame();
             Action[] posted = ms_lstPosted.ToArray();
             ms_lstPosted.Clear();
             foreach (Action a in posted)
@@ -103,6 +157,7 @@ namespace UnityEngine
             Application.m_sLoadedLevelName = "";
             Application.m_logCallback = null;
             Time.Reset();
+            Input.Reset();
         }
 
         // ---- scene bookkeeping ----

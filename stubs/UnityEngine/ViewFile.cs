@@ -6,7 +6,8 @@
 //   add <path> <Type> [disabled]       a component, by type name (game scripts, NGUI widgets, ...)
 //   set <path> <Type>.<member> <value> a field or property of the first <Type> on <path>
 // Values: @<path> is a reference (to the object, or to its component of the member's type),
-// @<path>:<Type> a component; else text converted to the type.
+// @<path>:<Type> a component; else text converted to the type. An array or List<T> member takes a
+// comma-separated list (@a,@b:UILabel,3), each element converted as a single value of the element type.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -170,6 +171,15 @@ namespace UnityEngine
 
         static object Convert(string text, Type type, Dictionary<string, GameObject> objects)
         {
+            bool bList = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
+            if (type.IsArray || bList)
+            {
+                Type elem = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                string[] parts = text.Length == 0 ? new string[0] : text.Split(',');
+                Array arr = Array.CreateInstance(elem, parts.Length);
+                for (int i = 0; i < parts.Length; i++) arr.SetValue(Convert(parts[i].Trim(), elem, objects), i);
+                return type.IsArray ? arr : Activator.CreateInstance(type, new object[] { arr });
+            }
             if (text.StartsWith("@"))
             {
                 string path = text.Substring(1);

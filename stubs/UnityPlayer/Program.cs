@@ -19,7 +19,13 @@ public static class Program
         "click <path|name>  click an object (its NGUI handlers fire)\n" +
         "type <path|name> <text>   type text into a UIInput (and submit)\n" +
         "gui                what OnGUI drew last frame\n" +
-        "press <caption>    press an OnGUI button\n" +
+        "press <path|name>  NGUI press on an object (OnPress true); with no such object, press the OnGUI button <caption>\n" +
+        "release <path|name>   lift the finger from it (OnPress false; no click)\n" +
+        "slide <path|name> <0..1>   drag a UISlider (of the object or its parents) to the value: press, value, release\n" +
+        "tap <path|name>    tap a 3D object: mouse down then up on it, a camera ray hits its collider\n" +
+        "drag <dx> <dy>     one finger from the screen centre moved by dx,dy pixels (EasyTouch drag)\n" +
+        "pinch <d>          two fingers whose distance changes by d pixels (> 0 apart: PinchOut, < 0: PinchIn)\n" +
+        "hold <seconds>     hold a key down for that many game seconds (Input.anyKey)\n" +
         "wait <N>|<N>s      let N frames / N seconds pass\n" +
         "until <text> [s]   wait until some active object shows text (default 30 s)\n" +
         "log on|off         game log to the console\n" +
@@ -61,6 +67,7 @@ public static class Program
             fNext += ms_fDt;
             Frame();
             if (uWaitFrames > 0) { uWaitFrames--; continue; }
+            if (UnityHost.InputBusy) continue;
             if (Time.realtimeSinceStartup < fWaitUntil && sUntil == null) continue;
             if (sUntil != null)
             {
@@ -92,7 +99,29 @@ public static class Program
                     case "gui":
                         foreach (KeyValuePair<string, string> kv in UnityHost.GuiDrawn) Console.WriteLine(kv.Key + ": " + kv.Value);
                         break;
-                    case "press": UnityHost.PressButton(arg); break;
+                    case "press": Press(arg); break;
+                    case "release": Press(Find(arg), false); break;
+                    case "slide":
+                        {
+                            int sp = arg.LastIndexOf(' ');
+                            GameObject go = Find(arg.Substring(0, sp));
+                            if (!NGUIHost.Slide(go, float.Parse(arg.Substring(sp + 1)))) Console.WriteLine("no slider taken by " + PathOf(go));
+                        }
+                        break;
+                    case "tap":
+                        {
+                            GameObject go = Find(arg);
+                            if (!UnityHost.Tap(go)) Console.WriteLine("no collider on " + PathOf(go) + ": the ray hits nothing");
+                        }
+                        break;
+                    case "drag":
+                        {
+                            string[] p = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                            UnityHost.Drag(new Vector2(float.Parse(p[0]), float.Parse(p[1])));
+                        }
+                        break;
+                    case "pinch": UnityHost.Pinch(float.Parse(arg)); break;
+                    case "hold": UnityHost.HoldKey(float.Parse(arg)); break;
                     case "wait":
                         if (arg.EndsWith("s")) fWaitUntil = Time.realtimeSinceStartup + float.Parse(arg.TrimEnd('s'));
                         else uWaitFrames = int.Parse(arg);
@@ -238,6 +267,27 @@ public static class Program
     {
         GameObject go = Find(s);
         if (!NGUIHost.Click(go)) Console.WriteLine("click not taken by " + PathOf(go));
+    }
+
+    // an NGUI press on an active object, else the OnGUI button of that caption
+    static void Press(string s)
+    {
+        GameObject go = null;
+        try
+        {
+            go = Find(s);
+        }
+        catch (Exception)
+        {
+            UnityHost.PressButton(s);
+            return;
+        }
+        Press(go, true);
+    }
+
+    static void Press(GameObject go, bool bPressed)
+    {
+        if (!NGUIHost.Press(go, bPressed)) Console.WriteLine((bPressed ? "press" : "release") + " not taken by " + PathOf(go));
     }
 
     static void TypeInto(string arg)

@@ -1,4 +1,4 @@
-// Stands in for NGUI's UIEventListener: per-object click/press/drag delegates; onClick fires on the OnClick message (sent here by NGUIHost).
+// Stands in for NGUI's UIEventListener: per-object click/press/drag delegates; onClick fires on the OnClick message, onPress on OnPress (sent here by NGUIHost).
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
@@ -16,6 +16,14 @@ public class UIEventListener : MonoBehaviour
         if (onClick != null)
         {
             onClick(gameObject);
+        }
+    }
+
+    void OnPress(bool isPressed)
+    {
+        if (onPress != null)
+        {
+            onPress(gameObject, isPressed);
         }
     }
 
