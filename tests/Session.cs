@@ -19,19 +19,16 @@ namespace Tests
         public static readonly string ms_sAccount = Path.Combine(Resources.RootFolder, "..", "..", "stubs", "GameServer", "account.txt");
 
         public readonly FakeServer f_server = new FakeServer();
-        private readonly string m_sOldData = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-        private readonly DirectoryInfo m_data = Directory.CreateTempSubdirectory();
+        // the player's data folder of this test process: the game keeps its path once it has read it
+        private static readonly DirectoryInfo ms_data = Directory.CreateTempSubdirectory();
 
         public Session(string sScript = null)
         {
             try
             {
-                // a fresh persistentDataPath: a first run
-                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_data.FullName);
+                FreshData();
                 f_server.Script(sScript ?? ms_sAccount);
                 UnityHost.Reset();
-                // the game starts once a process: its scene set-up runs again for this start
-                typeof(SCR_GameMain).Assembly.GetType("GameLogic.Common.CSPrefabMgr").GetField("ms_bInitialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
                 Program.LoadSceneObjects("initScene");
                 Pump(() => GameObject.Find("Down/CurrentServer") != null && Label("Down/CurrentServer").StartsWith("当前服："));
                 CSLoginMgr.f_instance.f_dicServerList[0] = "1,127.0.0.1," + f_server.f_uPort + ",测试服";
@@ -50,6 +47,18 @@ namespace Tests
             {
                 Dispose();
                 throw;
+            }
+        }
+
+        // an empty persistentDataPath: a first run; the game starts once a process, so its scene
+        // set-up (CSPrefabMgr.Init) is let run again for this start
+        public static void FreshData()
+        {
+            typeof(SCR_GameMain).Assembly.GetType("GameLogic.Common.CSPrefabMgr").GetField("ms_bInitialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", ms_data.FullName);
+            foreach (FileInfo file in ms_data.GetFiles("*", SearchOption.AllDirectories))
+            {
+                file.Delete();
             }
         }
 
@@ -120,15 +129,6 @@ namespace Tests
             }
             f_server.Dispose();
             UnityHost.Reset();
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_sOldData);
-            try
-            {
-                m_data.Delete(true);
-            }
-            catch (IOException)
-            {
-                // the game's log upload may still be using its files: the folder stays in temp
-            }
         }
     }
 }

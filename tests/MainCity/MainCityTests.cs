@@ -10,18 +10,10 @@ namespace Tests.MainCity
         {
             MainThread.Run(() =>
             {
-                UnityHost.LogToConsole = true; using Session s = new Session();
+                using Session s = new Session();
                 Assert.Equal("tester", Session.Label("PlayerInfo/PlayerBtn/Name"));
-            });
-        }
-
-        [Fact]
-        public void Again()
-        {
-            MainThread.Run(() =>
-            {
-                UnityHost.LogToConsole = true; using Session s = new Session();
-                Assert.Equal("tester", Session.Label("PlayerInfo/PlayerBtn/Name"));
+                Assert.Equal("120,000", Session.Label("PlayerInfo/Gold/Label"));
+                Assert.Equal("UIRoot", Session.Find("mainline/UIRootMainline").tag);
             });
         }
     }

@@ -42,9 +42,7 @@ namespace Tests.Start
             MainThread.Run(() =>
             {
                 // a fresh persistentDataPath: no recent user saved by an earlier run
-                string sOldData = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-                DirectoryInfo data = Directory.CreateTempSubdirectory();
-                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data.FullName);
+                Session.FreshData();
                 UnityHost.Reset();
                 Program.LoadSceneObjects("initScene");
                 try
@@ -89,15 +87,6 @@ namespace Tests.Start
                         typeof(MonoBehaviour).GetField("m_bAwoken", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(SCR_GameMain.f_instance, false);
                     }
                     UnityHost.Reset();
-                    Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", sOldData);
-                    try
-                    {
-                        data.Delete(true);
-                    }
-                    catch (IOException)
-                    {
-                        // the game's log upload may still be using its files: the folder stays in temp
-                    }
                 }
             });
         }
