@@ -1,0 +1,51 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Pvp
+{
+    public class PvpTests
+    {
+        // after login: the arena button, EnterPVP and the server's arena state (placement done: 3 of 3)
+        private static void OpenArena(Session s)
+        {
+            s.Click("MainLineMenu/PVPBtn");
+            Assert.Equal("tester", (string)s.Expect("EnterPVP").Value[0]);
+            s.f_server.SendLine("ReturnEnterPVP 3 1234 1 7 1,2 甲,乙 900,800 2 0 0 0 true 0 0 true 15 3 2");
+            s.Pump(() => GameObject.Find("PVP3DUI(Clone)/PVPPanel") != null);
+            s.Step();
+        }
+
+        [Fact]
+        public void TheArenaShowsTheServersScoreAndAMatchShowsTheEnemy()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                OpenArena(s);
+                Assert.Equal("1234", Session.Label("PVP3DUI(Clone)/PVPPanel/Score"));
+                Assert.Equal("Win:3", Session.Label("PVP3DUI(Clone)/PVPPanel/PVPWinNum"));
+                s.Click("PVP3DUI(Clone)/PVPPanel/Fight");
+                s.Expect("CheckPVPEnemy");
+                s.Pump(() => Session.Label("PVPCheckPanel(Clone)/enemyName") != "");
+                Assert.Equal("对手", Session.Label("PVPCheckPanel(Clone)/enemyName"));
+                Assert.Equal("胜利可获得900金币", Session.Label("PVPCheckPanel(Clone)/PVPLevel"));
+            });
+        }
+
+        [Fact]
+        public void WithoutStaminaTheArenaRefusesToMatch()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                s.f_server.SendLine("ReturnStamina 600 0 0");
+                s.Pump(() => Session.Label("PlayerInfo/Stamina/Label") == "0/20");
+                OpenArena(s);
+                s.Click("PVP3DUI(Clone)/PVPPanel/Fight");
+                Assert.True(GameObject.Find("PVPCheckPanel(Clone)") == null);
+                Assert.DoesNotContain(s.f_server.f_lstRecv, rpc => rpc.Key == "CheckPVPEnemy");
+                Assert.StartsWith("耐力不足", Session.Label("TipsLabel(Clone)/TipLabel"));
+            });
+        }
+    }
+}
