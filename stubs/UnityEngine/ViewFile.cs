@@ -5,9 +5,11 @@
 //   object <path> [inactive]           an object (missing parents are made active)
 //   add <path> <Type> [disabled]       a component, by type name (game scripts, NGUI widgets, ...)
 //   set <path> <Type>.<member> <value> a field or property of the first <Type> on <path>
+//                                      (GameObject.<member>: of the object itself, e.g. GameObject.layer 26)
 // Values: @<path> is a reference (to the object, or to its component of the member's type),
 // @<path>:<Type> a component; else text converted to the type. An array or List<T> member takes a
-// comma-separated list (@a,@b:UILabel,3), each element converted as a single value of the element type.
+// comma-separated list (@a,@b:UILabel,3), each element converted as a single value of the element type;
+// a Vector3 takes (x,y,z).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -95,10 +97,14 @@ namespace UnityEngine
                 {
                     GameObject go = Node(objects, w[1], false);
                     int dot = w[2].LastIndexOf('.');
-                    Type type = FindType(w[2].Substring(0, dot));
-                    Component c = go.GetComponent(type);
-                    if (c == null) throw new FormatException(w[1] + " has no " + type.Name);
-                    SetMember(c, w[2].Substring(dot + 1), w.Length > 3 ? w[3] : "", objects);
+                    object target = go;
+                    if (w[2].Substring(0, dot) != "GameObject")
+                    {
+                        Type type = FindType(w[2].Substring(0, dot));
+                        target = go.GetComponent(type);
+                        if (target == null) throw new FormatException(w[1] + " has no " + type.Name);
+                    }
+                    SetMember(target, w[2].Substring(dot + 1), w.Length > 3 ? w[3] : "", objects);
                 }
                 catch (Exception ex)
                 {
@@ -198,6 +204,11 @@ namespace UnityEngine
                 return c;
             }
             if (type == typeof(string)) return text;
+            if (type == typeof(Vector3))
+            {
+                string[] v = text.Trim('(', ')').Split(',');
+                return new Vector3(float.Parse(v[0], CultureInfo.InvariantCulture), float.Parse(v[1], CultureInfo.InvariantCulture), float.Parse(v[2], CultureInfo.InvariantCulture));
+            }
             return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
     }
