@@ -129,6 +129,7 @@ public class SCR_HeroListUnSummonItem : MonoBehaviour
         // it.
         if (m_bIsClickSummon == false)
         {
+            ms_instance = this;
             m_bIsClickSummon = true;
             I_Unity2Dll.SummonHero(m_sHeroName);
         }

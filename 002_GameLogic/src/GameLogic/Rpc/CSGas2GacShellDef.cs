@@ -495,7 +495,7 @@ public class CSGas2GacShellDef {
         string name = dt.ReadString();
         bool isValid = dt.ReadBool();
         // The hero list window is despawned and then reopened for the summoned hero, which
-        // refreshes it. Nothing happens on failure.
+        // refreshes it. Either way the clicked item may summon again.
         if (isValid)
         {
             if (SCR_HeroListWnd.f_instance != null)
@@ -514,9 +514,8 @@ public class CSGas2GacShellDef {
             CSShowHero.f_instance.ShowHero(heroList,1,false,true,1,Vector3.zero,false);
 
             SCR_HeroListWnd.ShowHeroListWnd(name, false);
-
-            SCR_HeroListUnSummonItem.f_instance.f_bIsClickSummon = false;
         }
+        SCR_HeroListUnSummonItem.f_instance.f_bIsClickSummon = false;
     }
     #endregion 
 
