@@ -140,9 +140,9 @@ public class SCR_AchievementItem : MonoBehaviour
     /// </summary>
     public void OnClickGetBtn(GameObject go = null)
     {
-        // This guard blocks repeat claim requests from one row. The flag is never reset, so each
-        // row sends at most one request.
-        if (m_bIsClickGetBtn) return;
+        // This guard blocks repeat clicks on one row; the reconnect's resend (CSLoginMgr, go null)
+        // passes it.
+        if (m_bIsClickGetBtn && go != null) return;
         CSAudioMgr.PlaySound("点击界面正确响应");
         m_bIsClickGetBtn = true;
         CSGac2GasShellCall.UpdateAchievement(m_sAchievementName);
