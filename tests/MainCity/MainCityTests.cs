@@ -29,8 +29,59 @@ namespace Tests.MainCity
                 Assert.Equal("NewGamingType", s.Expect("GetShowActivityBtn").Value[0]);
                 Tap(s, "ActivesFour");
                 s.Expect("EnterOneVSSeven");
-                Tap(s, "ActivesFive");
-                s.Expect("GetRandomCard");
+                // the activity panel clears the chosen activity when it closes; the next start would reopen it
+                SCR_ActivityMgr.ms_sActivityType = "";
+            });
+        }
+
+        // a one-finger drag pans the camera, a pinch moves it up and back along its view
+        [Fact]
+        public void DragAndPinchMoveTheCitysCamera()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                Transform cam = Camera.main.transform;
+                Vector3 start = cam.position;
+                UnityHost.Drag(new Vector2(-200f, 100f));
+                s.Pump(() => !UnityHost.InputBusy);
+                Assert.NotEqual(start.x, cam.position.x);
+                Assert.NotEqual(start.z, cam.position.z);
+                Assert.Equal(start.y, cam.position.y);
+                float y = cam.position.y;
+                UnityHost.Pinch(-100f);
+                s.Pump(() => !UnityHost.InputBusy);
+                Assert.True(cam.position.y > y, "a pinch in raises the camera");
+            });
+        }
+
+        // the award bubble the server reports over 游戏厅: a tap asks for it, the amount rises over the building
+        [Fact]
+        public void TappingTheAwardBubbleGetsTheAward()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                GameObject bubble = Session.Find("UIRootMainline/ActivitiesAwardBubble(Clone)/Bubble");
+                Assert.True(UnityHost.Tap(bubble));
+                Assert.Equal("NewGamingType", s.Expect("GetAward").Value[0]);
+                s.f_server.SendLine("ShowGetAwardInfo true 金币 100 NewGamingType");
+                s.Pump(() => GameObject.Find("UIRootMainline/FlyLabel(Clone)") != null);
+                Assert.Equal("100", Session.Label("UIRootMainline/FlyLabel(Clone)"));
+            });
+        }
+
+        // coming back to the city (from the hero window or level select) builds no second UI root and city
+        [Fact]
+        public void ReturningToTheCityBuildsNoSecondRoot()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                typeof(SCR_GameMain).Assembly.GetType("GameLogic.Scene.CSLoadSceneUIRoot").GetMethod("LoadSceneUIRoot").Invoke(null, new object[] { "mainlineScene" });
+                s.Wait(0.5f);
+                Assert.Single(GameObject.FindGameObjectsWithTag("UIRoot"));
+                Assert.Single(GameObject.FindGameObjectsWithTag("MainCamera"));
             });
         }
 

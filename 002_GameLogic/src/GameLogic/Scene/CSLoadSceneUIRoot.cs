@@ -48,7 +48,7 @@ namespace GameLogic.Scene
                     CSSceneMgr.ShowMainCity(true);
                     // The main-city root is kept between visits under the "mainline" object, so it
                     // is built only once; the menus below are refreshed on every return.
-                    if (ms_goMainline.transform.FindChild("mainlineScene") == null)
+                    if (ms_goMainline.transform.FindChild(sUIRootPrefab) == null)
                     {
                         // The parent and position are set before the null check further down, so
                         // that check cannot stop a null prefab from failing here first.
@@ -81,7 +81,7 @@ namespace GameLogic.Scene
                     CSSceneMgr.ShowMainCity(false);
                     // Relies on ShowMainlineObj having found "selectLevel"; if that object is
                     // absent from the scene, ms_goSelectLevel stays null and this line throws.
-                    if (ms_goSelectLevel.transform.FindChild("selectLevelScene") == null)
+                    if (ms_goSelectLevel.transform.FindChild(sUIRootPrefab) == null)
                     {
                         goUIRoot = CSPrefabMgr.CreateGameObject(sUIRootPrefab);
                         goUIRoot.transform.parent = ms_goSelectLevel.transform;
