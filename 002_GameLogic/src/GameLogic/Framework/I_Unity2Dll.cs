@@ -257,7 +257,9 @@ namespace GameLogic.Framework
 
         #region 英雄
         public static void GetHeroMainData(string sHeroName) { CSHeroMain.GetHeroMainData(sHeroName); }
-        public static void GetHeroSkillDesc(string sHeroName) { CSHeroMain.GetHeroMainData(sHeroName); }
+        // its one caller (the detail panel) is filled from CSHeroMain.GetHeroMainData, which has sent the
+        // skill data already; calling it again recursed without end
+        public static void GetHeroSkillDesc(string sHeroName) { }
         public static bool IsHaveHero(string sHeroName) { return CSHeroData.GetHeroData(sHeroName) != null; }
         public static int RetHeroLevelExp(int uLevel) { return CSLevelParametersCfg.GetData(uLevel).f_uExpOfCurLevelUp; }
         public static void SummonHero(string sHeroName) { CSGac2GasShellCall.SummonHero(sHeroName); }
