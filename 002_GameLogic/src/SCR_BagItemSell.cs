@@ -18,6 +18,7 @@ public class SCR_BagItemSell : MonoBehaviour
     {
         UIEventListener.Get(_goSellBtn).onClick = SellBtn;
         UIEventListener.Get(_goCanaleBtn).onClick = CanaleBtn;
+        EventDelegate.Add(_inputNum.onSubmit, OnInputFinish);
     }
 
     /// <summary>
