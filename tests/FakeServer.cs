@@ -26,6 +26,8 @@ namespace Tests
         private TcpClient m_client;
         // "on Name: LINE" rules of a server script (stubs/GameServer/account.txt), as the server stand-in answers them
         private readonly Dictionary<string, List<string>> m_dicAnswers = new Dictionary<string, List<string>>();
+        // "as Name: Other" rules: Name is answered with Other's answers
+        private readonly Dictionary<string, string> m_dicAlias = new Dictionary<string, string>();
 
         // the shell RPCs received by Serve, oldest first
         public readonly List<KeyValuePair<string, object[]>> f_lstRecv = new List<KeyValuePair<string, object[]>>();
@@ -110,6 +112,10 @@ namespace Tests
         {
             foreach (string sLine in File.ReadAllLines(sFile))
             {
+                if (sLine.StartsWith("as ") && sLine.Contains(':'))
+                {
+                    m_dicAlias[sLine.Substring(3, sLine.IndexOf(':') - 3).Trim()] = sLine.Substring(sLine.IndexOf(':') + 1).Trim();
+                }
                 if (!sLine.StartsWith("on "))
                 {
                     continue;
@@ -128,6 +134,11 @@ namespace Tests
         public void Answer(string sName)
         {
             List<string> lstAnswers;
+            string sAlias;
+            if (m_dicAlias.TryGetValue(sName, out sAlias))
+            {
+                sName = sAlias;
+            }
             if (m_dicAnswers.TryGetValue(sName, out lstAnswers))
             {
                 lstAnswers.ForEach(SendLine);

@@ -8,6 +8,7 @@
 //   SCRIPT  lines sent to each client when it connects; a line "on Name: LINE" instead sends LINE
 //           each time a client sends Name (a shell RPC or a core message)
 //   stdin   lines sent at once to every connected client; "on Name: LINE" adds an answer
+//   "as Name: Other" answers Name with Other's answers (e.g. the SDK login as the account login)
 // LINE is "Name arg1 arg2 ...": a Gas2Gac shell RPC with one argument per letter of its ProList
 // line, or a core message (e.g. Gas2GacSetPingTime 30) with its fields in tag order. Arguments
 // holding spaces, and empty strings, go in double quotes. Blank lines and "#" lines are skipped.
@@ -48,6 +49,7 @@ namespace GameServer
         private static Dictionary<string, Rpc> ms_dicGas2Gac = new Dictionary<string, Rpc>();
         private static List<string> ms_lstOnConnect = new List<string>();
         private static Dictionary<string, List<string>> ms_dicAnswers = new Dictionary<string, List<string>>();
+        private static Dictionary<string, string> ms_dicAlias = new Dictionary<string, string>();
         private static List<Client> ms_lstClients = new List<Client>();
         private static object ms_lock = new object();
         private static int ms_uLastClient = 0;
@@ -138,6 +140,15 @@ namespace GameServer
             }
             try
             {
+                if (sLine.StartsWith("as ") && sLine.Contains(':'))
+                {
+                    int iAs = sLine.IndexOf(':');
+                    lock (ms_lock)
+                    {
+                        ms_dicAlias[sLine.Substring(3, iAs - 3).Trim()] = sLine.Substring(iAs + 1).Trim();
+                    }
+                    return;
+                }
                 if (sLine.StartsWith("on "))
                 {
                     int iColon = sLine.IndexOf(':');
@@ -260,6 +271,10 @@ namespace GameServer
             List<string> lstAnswers = null;
             lock (ms_lock)
             {
+                if (ms_dicAlias.ContainsKey(sName))
+                {
+                    sName = ms_dicAlias[sName];
+                }
                 if (ms_dicAnswers.ContainsKey(sName))
                 {
                     lstAnswers = new List<string>(ms_dicAnswers[sName]);

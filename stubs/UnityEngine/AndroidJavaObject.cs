@@ -3,9 +3,9 @@ using System;
 
 namespace UnityEngine
 {
-    // There is no Java side here: the stand-in activity answers the game's SDK calls the way a device
-    // without the SDK would, through UnitySendMessage (delivered on the next frame). Billing answers
-    // unpaid; only a test that installs its own CallHandler may answer otherwise.
+    // There is no Java side here: the stand-in activity answers the game's SDK calls through
+    // UnitySendMessage (delivered on the next frame): the sign-in signs in a test account ("session|uid"),
+    // billing answers unpaid; only a test that installs its own CallHandler may answer otherwise.
     public class AndroidJavaObject : IDisposable
     {
         readonly string m_sClassName;
@@ -23,7 +23,7 @@ namespace UnityEngine
                 return;
             }
             if (methodName == "Payment") UnitySendMessage("OnPaymentFailed", "-1");
-            else if (methodName == "UnityLogin") UnitySendMessage("OnUnityLoginFail", "-1");
+            else if (methodName == "UnityLogin") UnitySendMessage("OnUnityLoginSuc", "testsession|tester");
         }
 
         // the Java side's UnityPlayer.UnitySendMessage: sends the message to every live script that has

@@ -529,6 +529,7 @@ namespace GameLogic.Scene.LoginScene
             CSInitFbItemAward.InitFbItemAward();
             CSUserData.SetPlayerName(m_sUserName);
             CSPlayerTeam.SendToGetPlayerTeamData();
+            GameLogic.Scene.MainlineScene.GrowupFund.CSGrowupFundMgr.f_instance.OpenWndInit();
 
             SaveLoginInfo();
 
