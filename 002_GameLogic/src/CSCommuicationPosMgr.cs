@@ -1,4 +1,4 @@
-using UnityEngine;
+﻿using UnityEngine;
 using GameLogic;
 
 /// <summary>
@@ -60,6 +60,11 @@ public class CSCommuicationPosMgr
     /// </summary>
     public static void SetNull()
     {
+        ms_scrCommunicationMgr = null;
+        ms_scrWireFrame = null;
+        ms_vecPos = Vector3.zero;
+        ms_fWidth = 0f;
+        ms_fHeight = 0f;
     }
 
     /// <summary>
