@@ -145,9 +145,10 @@ namespace GameLogic.Config
             get { return m_uPlayerPopulationLimit; }
         }
 
+        // In a PVP-style battle the server's limit (_PVPEnemyPopulationLimit) stands for the field's.
         public int f_uEmenyPopulationLimit
         {
-            get { return m_uEmenyPopulationLimit; }
+            get { return GameLogic.Scene.CSSceneMgr.f_bPVPRefreshStyle && _PVPEnemyPopulationLimit > 0 ? _PVPEnemyPopulationLimit : m_uEmenyPopulationLimit; }
         }
 
         public int f_uGridSize
