@@ -212,6 +212,19 @@ namespace Tests
                 .Select(s => new[] { s.Substring(0, s.IndexOf(',')), s.Split('"')[1] }).ToArray();
         }
 
+        // the server drops the connection; the client's reconnection is taken with Accept
+        public void Drop()
+        {
+            m_client.Close();
+            m_client = null;
+        }
+
+        // the script's answers to sName stop (a restarted server without the script)
+        public void Unanswer(string sName)
+        {
+            m_dicAnswers.Remove(sName);
+        }
+
         private static object ReadArg(BinaryReader r, char cType)
         {
             switch (cType)

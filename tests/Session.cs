@@ -22,11 +22,12 @@ namespace Tests
         // the player's data folder of this test process: the game keeps its path once it has read it
         private static readonly DirectoryInfo ms_data = Directory.CreateTempSubdirectory();
 
-        public Session(string sScript = null)
+        // bKeepData: the player's data folder as the last session left it (a second start of the game)
+        public Session(string sScript = null, bool bKeepData = false)
         {
             try
             {
-                FreshData();
+                FreshData(bKeepData);
                 f_server.Script(sScript ?? ms_sAccount);
                 UnityHost.Reset();
                 Program.LoadSceneObjects("initScene");
@@ -50,15 +51,19 @@ namespace Tests
             }
         }
 
-        // an empty persistentDataPath: a first run; the game starts once a process, so its scene
-        // set-up (CSPrefabMgr.Init) is let run again for this start
-        public static void FreshData()
+        // an empty persistentDataPath: a first run (unless bKeepData); the game starts once a process, so its
+        // scene set-up (CSPrefabMgr.Init) is let run again for this start, and its saved data is read again
+        public static void FreshData(bool bKeepData = false)
         {
             typeof(SCR_GameMain).Assembly.GetType("GameLogic.Common.CSPrefabMgr").GetField("ms_bInitialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+            ((System.Collections.IDictionary)typeof(GameEngine.SaveData.CSSaveData).GetField("ms_dicFiles", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", ms_data.FullName);
             foreach (FileInfo file in ms_data.GetFiles("*", SearchOption.AllDirectories))
             {
-                file.Delete();
+                if (!bKeepData)
+                {
+                    file.Delete();
+                }
             }
         }
 

@@ -71,6 +71,7 @@ public class SCR_EffectLevelSelection : MonoBehaviour
         if (eEffectComplexLevle != CSMultiLevelMatEffect.f_CurEffectComplexLevel)
         {
             CSMultiLevelMatEffect.f_CurEffectComplexLevel = eEffectComplexLevle;
+            GameEngine.SaveData.CSSaveData.saveData("特效等级", (int)eEffectComplexLevle, "登录前数据");
 
             CSStatFPS.CloseAutoStatFPS();
             GameLogic.Config.CSPrefabCfg.ClearLoadedEffectPrefabData();
