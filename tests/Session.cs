@@ -41,7 +41,7 @@ namespace Tests
                 Click("LoginBg/LoginGameBtn");
                 f_server.Accept(Program.Frame);
                 Expect("LoginGame");
-                Pump(() => Application.loadedLevelName == "mainlineScene" && SCR_MainLineRoot.f_instance != null && GameObject.Find("loadingScene") == null);
+                Pump(() => Application.loadedLevelName == "mainlineScene" && SCR_MainLineRoot.f_instance != null && GameObject.Find("loadingScene(Clone)") == null);
                 Wait(0.5f);
             }
             catch

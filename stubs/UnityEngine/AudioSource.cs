@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.AudioSource: plays a clip (silently: only its state is kept).
+// Stands in for UnityEngine.AudioSource: plays a clip (silently: its state is kept, and the host hears its name).
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
@@ -10,8 +10,17 @@ namespace UnityEngine
 
         public bool isPlaying { get { return m_bPlaying; } }
 
-        public void Play() { m_bPlaying = clip != null; }
+        public void Play()
+        {
+            m_bPlaying = clip != null;
+            if (clip != null) UnityHost.ms_lstSounds.Add(clip.name);
+        }
+
         public void Stop() { m_bPlaying = false; }
-        public void PlayOneShot(AudioClip c) { }
+
+        public void PlayOneShot(AudioClip c)
+        {
+            if (c != null) UnityHost.ms_lstSounds.Add(c.name);
+        }
     }
 }

@@ -38,6 +38,16 @@ namespace UnityEngine
         // what OnGUI drew in the last frame: (kind, caption/text), kind = Button, Label, TextField, TextArea, Window
         public static IList<KeyValuePair<string, string>> GuiDrawn { get { return ms_lstGui.AsReadOnly(); } }
 
+        // the sounds that started (AudioSource.Play, PlayOneShot) since the host last took them: clip names
+        internal static readonly List<string> ms_lstSounds = new List<string>();
+
+        public static string[] TakeSounds()
+        {
+            string[] arr = ms_lstSounds.ToArray();
+            ms_lstSounds.Clear();
+            return arr;
+        }
+
         // Debug.Log output also goes to the console when true
         public static bool LogToConsole = true;
 
@@ -151,6 +161,7 @@ namespace UnityEngine
             ms_lstDestroy.Clear();
             ms_lstPresses.Clear();
             ms_lstGui.Clear();
+            ms_lstSounds.Clear();
             ms_lstPosted.Clear();
             ms_sPendingLevel = null;
             ms_lstLevelNames.Clear();

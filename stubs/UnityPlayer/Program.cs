@@ -14,7 +14,8 @@ using Object = UnityEngine.Object;
 public static class Program
 {
     const string Help =
-        "ls [text]          active objects with label texts, sprite names, inputs (only lines holding text)\n" +
+        "ls [text]          active objects with label texts, sprite names, inputs (only lines holding text);\n" +
+        "                   then \"sound <clip>\" for each sound started since the last ls\n" +
         "tree [path]        every active object under path\n" +
         "click <path|name>  click an object (its NGUI handlers fire)\n" +
         "type <path|name> <text>   type text into a UIInput (and submit)\n" +
@@ -92,7 +93,10 @@ public static class Program
                 switch (w[0])
                 {
                     case "help": Console.WriteLine(Help); break;
-                    case "ls": foreach (string s in Screen(arg)) Console.WriteLine(s); break;
+                    case "ls":
+                        foreach (string s in Screen(arg)) Console.WriteLine(s);
+                        foreach (string s in UnityHost.TakeSounds()) if (("sound " + s).Contains(arg)) Console.WriteLine("sound " + s);
+                        break;
                     case "tree": Tree(arg); break;
                     case "click": Click(arg); break;
                     case "type": TypeInto(arg); break;
