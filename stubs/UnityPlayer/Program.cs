@@ -14,7 +14,7 @@ using Object = UnityEngine.Object;
 public static class Program
 {
     const string Help =
-        "ls [text]          active objects with label texts, sprite names, inputs (only lines holding text);\n" +
+        "ls [text]          active objects with label texts, sprite names, inputs, sliders, list choices (only lines holding text);\n" +
         "                   then \"sound <clip>\" for each sound started since the last ls\n" +
         "tree [path]        every active object under path\n" +
         "click <path|name>  click an object (its NGUI handlers fire)\n" +
@@ -194,7 +194,7 @@ public static class Program
         return s;
     }
 
-    // what an object shows: label text, sprite name, input value, button state
+    // what an object shows: label text, sprite name, input value, slider position, list choice, button state
     static string Shows(GameObject go)
     {
         List<string> parts = new List<string>();
@@ -205,6 +205,8 @@ public static class Program
             if (c is UILabel) parts.Add("label \"" + ((UILabel)c).text.Replace("\n", "\\n") + "\"");
             else if (c is UISprite && !string.IsNullOrEmpty(((UISprite)c).spriteName)) parts.Add("sprite " + ((UISprite)c).spriteName);
             else if (c is UIInput) parts.Add("input \"" + ((UIInput)c).value + "\"");
+            else if (c is UISlider) parts.Add("slider " + ((UISlider)c).value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+            else if (c is UIPopupList) parts.Add("choice \"" + ((UIPopupList)c).value + "\"");
         }
         // NGUI sends OnClick to every script of the object that was hit
         foreach (Component c in go.GetComponents<Component>())
