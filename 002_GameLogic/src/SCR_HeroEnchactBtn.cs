@@ -4,12 +4,13 @@ using GameLogic;
 public class SCR_HeroEnchactBtn : MonoBehaviour {
 
     public string m_sHeroName;
+    public string m_sEquipName;
 
     /// <summary>
-    /// A click does nothing.
+    /// Asks the server to enchant the part chosen in the enchant window for its hero.
     /// </summary>
     void OnClick()
     {
-    
+        GameLogic.Rpc.CSGac2GasShellCall.HeroEquipEnchant(m_sHeroName, m_sEquipName, "");
     }
 }

@@ -26,6 +26,7 @@ public class SCR_HeroEnchactMgr : MonoBehaviour {
 	public GameObject _goHeroList;
 
 	List<GameObject> m_lstHeroClick;
+	List<string> m_lstItemName;
 
 	void Awake()
 	{
@@ -106,6 +107,7 @@ public class SCR_HeroEnchactMgr : MonoBehaviour {
 	void SetEnchactHeroEquip(List<string> lstItemName, List<string> lstImg, List<string> lstQuality, List<int> lstEnchantLevel, List<bool> lstHaveEquip)
 	{
 		_Equip.SetActive(true);
+		m_lstItemName = lstItemName;
 		
 		// Each list is indexed by slot, so every list must be at least _arrEquip.Length long.
 		for (int i = 0; i < _arrEquip.Length; i++) 
@@ -128,6 +130,7 @@ public class SCR_HeroEnchactMgr : MonoBehaviour {
 
 		SCR_EnchantEquip nowLevel = go.transform.parent.GetComponent<SCR_EnchantEquip>();
 		nowLevel._Mask.SetActive(false);
+		GetComponentInChildren<SCR_HeroEnchactBtn>().m_sEquipName = m_lstItemName[System.Array.IndexOf(_arrEquip, nowLevel.gameObject)];
 	}
 
 	public void SetEnchactHero(string sHeroName, string sHeroSprite)
@@ -135,6 +138,7 @@ public class SCR_HeroEnchactMgr : MonoBehaviour {
 		_goHeroList.SetActive(false);
 
 		GameLogic.Framework.I_Unity2Dll.RetHeroEnchantEquip(sHeroName);
+		GetComponentInChildren<SCR_HeroEnchactBtn>().m_sHeroName = sHeroName;
 		
 		_nameLabel.text = sHeroName;
 		_heroSp.spriteName = sHeroSprite;

@@ -28,6 +28,8 @@ namespace GameLogic.InitData
             data.m_sContent = sContent;
             data.m_uTotalCount = uTotalCount;
             data.m_uSpentCount = uSpentCount;
+            // an open enchant window shows the new levels (no one listens while it is closed)
+            RetHeroEnchantEquip(sHeroName);
         }
 
         /// <summary>
