@@ -55,11 +55,15 @@ namespace GameLogic.Item.Counsellor
         /// </summary>
         public static void AddOwneredCounsellorList(string sNikeName, int uFriendlyIndex)
         {
-            // A duplicate nickname is ignored, so the first friendliness value is kept.
+            // A known nickname takes the new friendliness value.
             if (!owneredCounsellorList.ContainsKey(sNikeName))
             {
                 CSCounsellor counsellor = new CSCounsellor(sNikeName, uFriendlyIndex);
                 owneredCounsellorList.Add(sNikeName, counsellor);
+            }
+            else
+            {
+                owneredCounsellorList[sNikeName].UFriendlyIndex = uFriendlyIndex;
             }
             
         }
