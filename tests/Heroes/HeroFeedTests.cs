@@ -1,0 +1,58 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Heroes
+{
+    public class HeroFeedTests
+    {
+        [Fact]
+        public void FeedingRaisesTheHeroToItsNextLevel()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                s.Click("MainLineMenu/HeroExpBtn");
+                s.Wait(0.5f);
+                Assert.Equal("20", Session.Label("HeroAddExpWnd(Clone)/FoodNum"));
+                Assert.Equal("原型兵", Session.Label("HeroExp(Clone)/HeroName"));
+                Assert.Equal("3", Session.Label("HeroExp(Clone)/ItemNum"));
+                s.Click("HeroExp(Clone)");
+                Assert.Equal(new[] { "小饲料", "原型兵", "3" }, HeroSession.Args(s.Expect("UseExpItem")));
+                s.Pump(() => Session.Label("HeroExp(Clone)/HeroPic/HeroPicture(Clone)/LevelBg/Level") == "4");
+                Assert.Equal("17", Session.Label("HeroAddExpWnd(Clone)/FoodNum"));
+                Assert.Equal("4", Session.Label("HeroExp(Clone)/ItemNum"));
+            });
+        }
+
+        [Fact]
+        public void WithoutFoodAHeroIsNotFed()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                s.f_server.SendLine("InitPlayerBagBegin 101 1 小饲料 0");
+                HeroSession.Sync(s);
+                s.Click("MainLineMenu/HeroExpBtn");
+                s.Wait(0.5f);
+                Assert.Equal("0", Session.Label("HeroAddExpWnd(Clone)/FoodNum"));
+                s.Click("HeroExp(Clone)");
+                Assert.True(HeroSession.NotSent(s, "UseExpItem"));
+            });
+        }
+
+        [Fact]
+        public void AfterABattleTheServersLevelsReachTheHeroes()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                HeroSession.Sync(s);
+                s.f_server.Answer("UpdateHeroLevelExp");
+                HeroSession.Sync(s);
+                HeroSession.OpenHeroMain(s);
+                Assert.Equal("4", Session.Label("HeroMainWnd(Clone)/Level"));
+                Assert.Equal("50/400", Session.Label("HeroMainWnd(Clone)/Exp"));
+            });
+        }
+    }
+}

@@ -1,0 +1,152 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Heroes
+{
+    public class HeroMainTests
+    {
+        [Fact]
+        public void TheHeroWindowShowsLevelStageStarsFightValueAndParts()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                HeroSession.OpenHeroMain(s);
+                Assert.Equal("原型兵", Session.Label("HeroMainWnd(Clone)/Name"));
+                Assert.Equal("3", Session.Label("HeroMainWnd(Clone)/Level"));
+                Assert.Equal("50/300", Session.Label("HeroMainWnd(Clone)/Exp"));
+                Assert.Equal("1阶白色品质+0", Session.Label("HeroMainWnd(Clone)/StageDesc"));
+                Assert.True(int.Parse(Session.Label("HeroMainWnd(Clone)/Power")) > 0);
+                Assert.True(GameObject.Find("HeroMainWnd(Clone)/Stars/Gold1") != null);
+                Assert.Null(GameObject.Find("HeroMainWnd(Clone)/Stars/Gold2"));
+                Assert.True(GameObject.Find("HeroMainWnd(Clone)/Equip1/Item/CommonBaseItem(Clone)") != null);
+                Assert.True(SCR_ShowSpot.ms_goShowSpot.activeSelf);
+            });
+        }
+
+        [Fact]
+        public void AdvanceWithAllFourPartsWornShowsTheNextStage()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                s.f_server.SendLine("InitHeroEquipInlayMsgBegin 原型兵 4 铁剑");
+                HeroSession.Sync(s);
+                HeroSession.OpenHeroMain(s);
+                s.Click("HeroMainWnd(Clone)/AdvanceBtn");
+                s.Click("HeroMainWnd(Clone)/Advanced/AdvanceBtn");
+                Assert.Equal(new[] { "原型兵" }, HeroSession.Args(s.Expect("HeroAdvance")));
+                s.Pump(() => Session.Label("HeroMainWnd(Clone)/AdvanceSucceed/CurName") != "");
+                Assert.Equal("1阶·白色品质+0", Session.Label("HeroMainWnd(Clone)/AdvanceSucceed/PreName"));
+                Assert.Equal("2阶·绿色品质+1", Session.Label("HeroMainWnd(Clone)/AdvanceSucceed/CurName"));
+            });
+        }
+
+        [Fact]
+        public void AdvanceWithAPartMissingOffersOnlyTheGreyButton()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                HeroSession.OpenHeroMain(s);
+                s.Click("HeroMainWnd(Clone)/AdvanceBtn");
+                Assert.Null(GameObject.Find("HeroMainWnd(Clone)/Advanced/AdvanceBtn"));
+                s.Click("HeroMainWnd(Clone)/Advanced/GreyBtn");
+                Assert.True(HeroSession.NotSent(s, "HeroAdvance"));
+            });
+        }
+
+        [Fact]
+        public void RisingAStarShowsTheNewStars()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                HeroSession.OpenHeroMain(s);
+                s.Click("HeroMainWnd(Clone)/RisingStar");
+                Assert.Equal(new[] { "原型兵" }, HeroSession.Args(s.Expect("HeroRisingStar")));
+                s.Pump(() => SCR_HeroRisingStar.f_instance != null);
+                Assert.Equal(1, GameObject.Find("HeroRisingStarWnd(Clone)/PreHeroStar").transform.childCount);
+                Assert.Equal(2, GameObject.Find("HeroRisingStarWnd(Clone)/EndHeroStar").transform.childCount);
+            });
+        }
+
+        [Fact]
+        public void ASkillUpgradeSpendsAPointAndShowsTheNewLevel()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                HeroSession.OpenHeroMain(s);
+                Assert.Equal("1", Session.Label("HeroMainWnd(Clone)/Skill/Skill1/Index"));
+                s.Click("HeroMainWnd(Clone)/Skill/Skill1/Upgrade");
+                Assert.Equal(new[] { "原型兵", "原型兵1", "原型兵1", "x", "1" }, HeroSession.Args(s.Expect("UpgradeHeroSkillLevel")));
+                s.Pump(() => Session.Label("HeroMainWnd(Clone)/Skill/Skill1/Index") == "2");
+            });
+        }
+
+        [Fact]
+        public void ResearchRollsANewSkillThatEnsureKeeps()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                HeroSession.OpenHeroMain(s);
+                Assert.True(NGUIHost.Press(Session.Find("HeroMainWnd(Clone)/Skill/Skill1/Desc"), true));
+                s.Step();
+                Assert.StartsWith("当前技能伤害", Session.Label("HeroSkillTip(Clone)/Cur"));
+                Assert.True(NGUIHost.Press(Session.Find("HeroMainWnd(Clone)/Skill/Skill1/Desc"), false));
+                s.Click("HeroMainWnd(Clone)/Skill/Skill2/Lock");
+                s.Click("ShowSkillDetailWnd(Clone)/SkillResearchBtn");
+                s.Expect("SendToRecordSkillResearChCount");
+                s.Pump(() => GameObject.Find("ShowSkillDetailWnd(Clone)/EnsureBtn") != null);
+                string sNew = Session.Label("ShowSkillDetailWnd(Clone)/NewSkillName");
+                Assert.Contains(sNew, new[] { "狂暴", "坚守" });
+                s.Click("ShowSkillDetailWnd(Clone)/EnsureBtn");
+                string[] arrArgs = HeroSession.Args(s.Expect("SendToReceiveNewSkillContent"));
+                Assert.Equal("原型兵2", arrArgs[0]);
+                Assert.Equal(sNew, arrArgs[1]);
+            });
+        }
+
+        [Fact]
+        public void AMissingPartIsCraftedFromItsMaterialsAndWorn()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                HeroSession.OpenHeroMain(s);
+                s.Click("HeroMainWnd(Clone)/Equip4");
+                Assert.Equal("铁剑", Session.Label("EquipWnd(Clone)/Chip/Name"));
+                s.Click("EquipWnd(Clone)/Chip/ObtainBtn");
+                s.Wait(1);
+                Assert.Equal("2/2", Session.Label("ComplexMidWnd(Clone)/Chips/ComplexItem(Clone)/Label"));
+                s.Click("ComplexMidWnd(Clone)/ComplexBtn");
+                Assert.Equal(new[] { "铁剑" }, HeroSession.Args(s.Expect("EquipComplex")));
+                s.Pump(() => GameObject.Find("EquipWnd(Clone)/Chip/EquipBtn") != null);
+                Assert.Equal("拥有 [00ffff]1[-] 件", Session.Label("EquipWnd(Clone)/Chip/Num"));
+                s.Click("EquipWnd(Clone)/Chip/EquipBtn");
+                Assert.Equal(new[] { "原型兵", "4" }, HeroSession.Args(s.Expect("HeroEquipInlay")));
+                s.Pump(() => GameObject.Find("EquipWnd(Clone)") == null);
+                Assert.Null(GameObject.Find("HeroMainWnd(Clone)/Equip4/Add"));
+            });
+        }
+
+        [Fact]
+        public void APartWithoutItsMaterialsCannotBeCrafted()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                s.f_server.SendLine("InitPlayerBagBegin 102 1 木剑 1");
+                HeroSession.Sync(s);
+                HeroSession.OpenHeroMain(s);
+                s.Click("HeroMainWnd(Clone)/Equip4");
+                s.Click("EquipWnd(Clone)/Chip/ObtainBtn");
+                s.Wait(1);
+                Assert.False(Session.Find("ComplexMidWnd(Clone)/ComplexBtn").GetComponent<UIButton>().isEnabled);
+                Assert.True(HeroSession.NotSent(s, "EquipComplex"));
+            });
+        }
+    }
+}

@@ -1,0 +1,65 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Heroes
+{
+    public class HeroOtherTests
+    {
+        [Fact]
+        public void TheEnchantButtonEnchantsTheChosenPartOfTheChosenHero()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                s.Click("MainLineMenu/EnchantBtn");
+                s.Click("EnchantWnd/ChooseBtn");
+                s.Click("EnchantWnd/HeroList/Grid/原型兵");
+                Assert.Equal("原型兵", Session.Label("EnchantWnd/Name"));
+                Assert.Null(GameObject.Find("EnchantWnd/Equip/Part1/Level/Pip1"));
+                s.Click("EnchantWnd/Equip/Part1/Click");
+                s.Click("EnchantWnd/EnchantBtn");
+                Assert.Equal(new[] { "原型兵", "木剑", "" }, HeroSession.Args(s.Expect("HeroEquipEnchant")));
+                s.Pump(() => GameObject.Find("EnchantWnd/Equip/Part1/Level/Pip1") != null);
+                Assert.Null(GameObject.Find("EnchantWnd/Equip/Part1/Level/Pip2"));
+            });
+        }
+
+        [Fact]
+        public void TheFetterWindowShowsTheSeatsAHerosFettersAndSavesOnReturn()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                s.Click("MainLineMenu/FetterBtn");
+                Assert.Equal("原型兵", Session.Label("HeroCurStateWnd(Clone)/Seats/Seat1/Name"));
+                Assert.Equal("1 级 ", Session.Label("HeroCurStateWnd(Clone)/HeroLeaderShip(Clone)/Grade"));
+                s.Click("HeroCurStateWnd(Clone)/Heroes/Grid/HeroPicture(Clone)");
+                Assert.Equal("原型兵", Session.Label("HeroFetterLabel(Clone)/Name"));
+                Assert.Equal("触发效果: 领导力+100%", Session.Label("HeroFetterLabel(Clone)/Grid/HeroFetterListSmallWnd(Clone)/Effect"));
+                s.Click("HeroCurStateWnd(Clone)/ReturnBtn");
+                Assert.Equal(new[] { "0", "原型兵" }, HeroSession.Args(s.Expect("SaveHeroFetterSetData")));
+                Assert.Null(GameObject.Find("HeroCurStateWnd(Clone)"));
+            });
+        }
+
+        [Fact]
+        public void TheCounsellorsShowFriendlinessAndChallengesAndTakeTheServersUpdates()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                s.Click("MainLineMenu/CounsellorBtn");
+                s.Expect("GetCounsellorFightTimes");
+                Assert.Equal("3/10", Session.Label("ShowCounsellor(Clone)/List/Cards/CounsellorCard(Clone)/Friendly"));
+                Assert.Equal("英雄攻击+10%", Session.Label("ShowCounsellor(Clone)/AddInfo/Title1"));
+                s.f_server.SendLine("InitCounsellorBegin 军师1 5");
+                HeroSession.Sync(s);
+                s.Click("ShowCounsellor(Clone)/CloseBtn");
+                Assert.Null(GameObject.Find("ShowCounsellor(Clone)"));
+                s.Click("MainLineMenu/CounsellorBtn");
+                Assert.Equal("5/10", Session.Label("ShowCounsellor(Clone)/List/Cards/CounsellorCard(Clone)/Friendly"));
+                Assert.Equal("切磋", Session.Label("ShowCounsellor(Clone)/FightBtn/Label"));
+            });
+        }
+    }
+}

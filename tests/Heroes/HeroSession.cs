@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Heroes
+{
+    /// <summary>
+    /// Helpers for the hero tests: the account's heroes as login sends them (the game keeps its
+    /// player data in statics from one session to the next, and forgets it only on a forced
+    /// logout, so each test starts by the same clearing), the window clones by path and labels.
+    /// </summary>
+    public static class HeroSession
+    {
+        // the player data that CSSceneMgr.LoadLoginSceneOnForcedLogout clears
+        private static readonly string[] ms_arrPlayerData =
+        {
+            "GameLogic.InitData.CSBagItemData", "GameLogic.InitData.CSEquipEnchantData", "GameLogic.InitData.CSHeroData",
+            "GameLogic.InitData.CSHeroProperyData", "GameLogic.InitData.CSHeroRuneData", "GameLogic.InitData.CSHeroSkillData",
+            "GameLogic.InitData.CSHeroSkillProperty", "GameLogic.InitData.CSInitEquipMsgGuide", "GameLogic.InitData.CSInitHeroData",
+        };
+
+        public static Session Start(string sScript = null)
+        {
+            foreach (string sType in ms_arrPlayerData)
+            {
+                Type t = typeof(SCR_GameMain).Assembly.GetType(sType);
+                Assert.True(t != null, sType);
+                t.GetMethod("ClearData", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
+            }
+            // a hero card left open by an earlier session would keep the next one from showing
+            GameLogic.Item.Hero.CSShowHero.ms_bControlShowHero = false;
+            return new Session(sScript);
+        }
+
+        // the hero window of the list's owned hero
+        public static void OpenHeroMain(Session s)
+        {
+            s.Click("MainLineMenu/HeroBtn");
+            s.Click("HeroListSummonItem");
+            s.Wait(0.5f);
+        }
+
+        // waits until the client has handled what the server sent before: the end of a bag update,
+        // which the client answers by asking for the parts' states
+        public static void Sync(Session s)
+        {
+            s.f_server.f_lstRecv.Clear();
+            s.f_server.SendLine("InitPlayerBagEnd \"\"");
+            s.Expect("InitRuneMsg");
+            s.Step();
+        }
+
+        // true when the client sent no RPC of that name in the frames waited
+        public static bool NotSent(Session s, string sName, float fSeconds = 0.5f)
+        {
+            s.Wait(fSeconds);
+            return !s.f_server.f_lstRecv.Exists(rpc => rpc.Key == sName);
+        }
+
+        public static string[] Args(KeyValuePair<string, object[]> rpc)
+        {
+            return Array.ConvertAll(rpc.Value, o => o.ToString());
+        }
+    }
+}
