@@ -129,6 +129,8 @@ namespace Tests
             }
             f_server.Dispose();
             UnityHost.Reset();
+            // an activity panel left open would be reopened by the next start's main city (as after a battle)
+            SCR_ActivityMgr.ms_sActivityType = "";
         }
     }
 }

@@ -48,6 +48,8 @@ namespace Tests.Tasks
                 Assert.Equal("2", Session.Label("RewardWnd(Clone)/Grid/AwardItem(Clone)/Item/Num"));
                 Assert.Null(Row("主角等级5"));
                 Assert.Equal("[fe0303]5[-]/10", Row("主角等级10").Find("Plan").GetComponent<UILabel>().text);
+                s.Click("AchievementWnd(Clone)/CloseBtn");
+                Assert.True(Session.Find("MainLineMenu").activeSelf);
             });
         }
 
@@ -60,14 +62,17 @@ namespace Tests.Tasks
             MainThread.Run(() =>
             {
                 using Session s = new Session(sScript);
+                GameObject goPrompt = Session.Find("MainLineMenu/AchievementBtn").transform.Find("Prompt").gameObject;
+                goPrompt.SetActive(false);
                 s.f_server.SendLine("UpdateAchievementValue 兵种技能等级 5 1");
-                s.Step();
+                s.Pump(() => goPrompt.activeSelf);
                 s.Click("MainLineMenu/AchievementBtn");
                 s.Step();
                 s.Click(GetBtn("兵种技能等级5"));
                 s.Expect("UpdateAchievement");
                 s.f_server.SendLine("ResumeGame ok");
                 Assert.Equal("兵种技能等级5", s.Expect("UpdateAchievement").Value[0]);
+                s.Click("AchievementWnd(Clone)/CloseBtn");
             });
             File.Delete(sScript);
         }
