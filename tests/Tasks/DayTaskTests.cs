@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -16,7 +17,7 @@ namespace Tests.Tasks
             s.Step();
         }
 
-        // the notes with progress, a finished one claimed (reward, medal), a reached milestone claimed, the window closes
+        // the notes with progress, a finished one claimed (reward, medal), a reached milestone claimed, the window closes; Go
         [Fact]
         public void TheDayTasksShowProgressAndAFinishedOneIsClaimed()
         {
@@ -40,6 +41,16 @@ namespace Tests.Tasks
                 s.Click("DayTaskWnd(Clone)/ExitBtn");
                 s.Step();
                 Assert.Null(GameObject.Find("DayTaskWnd(Clone)"));
+                // an unfinished task's Go leads to its job: 限时杀敌 opens its activity panel
+                s.Click("MainLineMenu/DayTaskBtn");
+                Transform memo2 = Session.Find("DayTaskWnd(Clone)/MemoPanel/Grid").transform.Cast<Transform>()
+                    .First(t => t.Find("Task/Content").GetComponent<UILabel>().text == "参加1次限时杀敌");
+                Click(s, memo2.Find("Task/ForwardBtn").gameObject);
+                Assert.Equal("threeMinutes", s.Expect("GetShowActivityBtn").Value[0]);
+                s.Pump(() => GameObject.Find("ActiviesPanel(Clone)") != null);
+                Assert.Null(GameObject.Find("DayTaskWnd(Clone)"));
+                s.Step();
+                s.Click("ActiviesPanel(Clone)/CloseBtn");
             });
         }
     }
