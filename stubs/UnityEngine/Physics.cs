@@ -1,5 +1,6 @@
-// Stands in for UnityEngine.Physics: there is no physics world here. A ray hits only the collider the host
-// tapped in this frame (UnityHost.Tap), when it is enabled, its object active and its layer in the mask.
+// Stands in for UnityEngine.Physics: no collisions. A ray hits only the collider the host tapped in this
+// frame (UnityHost.Tap), when it is enabled, its object active and its layer in the mask. Each physics
+// step moves the rigid bodies by their forces and gravity (Simulate).
 namespace UnityEngine
 {
     public static class Physics
@@ -18,5 +19,24 @@ namespace UnityEngine
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return false; }
+
+        static readonly Vector3 ms_vecGravity = new Vector3(0f, -9.81f, 0f);
+
+        // one physics step (the host, after FixedUpdate): each active, non-kinematic Rigidbody takes its
+        // force (F / mass * dt) and gravity into its velocity and moves by it
+        internal static void Simulate(float dt)
+        {
+            foreach (GameObject go in UnityHost.SceneObjects())
+            {
+                Rigidbody rb = go.activeInHierarchy ? go.GetComponent<Rigidbody>() : null;
+                if (rb == null || rb.isKinematic)
+                {
+                    continue;
+                }
+                rb.velocity += rb.m_vecForce / rb.mass * dt + (rb.useGravity ? ms_vecGravity * dt : Vector3.zero);
+                rb.m_vecForce = Vector3.zero;
+                go.transform.position += rb.velocity * dt;
+            }
+        }
     }
 }

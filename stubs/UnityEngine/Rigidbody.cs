@@ -1,4 +1,5 @@
-// Stands in for UnityEngine.Rigidbody: a physics body (forces only kept, no simulation).
+// Stands in for UnityEngine.Rigidbody: a physics body; each physics step its forces and gravity move it
+// (Physics.Simulate). No collisions.
 namespace UnityEngine
 {
     public class Rigidbody : Component
@@ -6,7 +7,11 @@ namespace UnityEngine
         public bool useGravity = true;
         public bool isKinematic;
         public Vector3 velocity;
+        public float mass = 1f;
 
-        public void AddForce(Vector3 force) { velocity += force; }
+        // the force applied over the next physics step (ForceMode.Force)
+        internal Vector3 m_vecForce;
+
+        public void AddForce(Vector3 force) { m_vecForce += force; }
     }
 }

@@ -127,6 +127,7 @@ namespace UnityEngine
                 Time.m_fFixedTime += Time.fixedDeltaTime;
                 Time.m_bInFixedStep = true;
                 SendToAll("FixedUpdate");
+                Physics.Simulate(Time.fixedDeltaTime);
                 Time.m_bInFixedStep = false;
             }
             foreach (MonoBehaviour mb in ms_lstBehaviours.ToArray()) StartIfDue(mb);
