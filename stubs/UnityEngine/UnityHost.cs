@@ -543,7 +543,10 @@ namespace UnityEngine
 
         internal static bool GuiTakePress(string caption)
         {
-            int i = ms_lstPresses.IndexOf(caption);
+            // the n-th button of a caption drawn in a frame takes a press "<caption>#n" (the first also "<caption>")
+            int n = ms_lstGui.FindAll(kv => kv.Key == "Button" && kv.Value == caption).Count;
+            int i = ms_lstPresses.IndexOf(caption + "#" + n);
+            if (i < 0 && n == 1) i = ms_lstPresses.IndexOf(caption);
             if (i < 0) return false;
             ms_lstPresses.RemoveAt(i);
             return true;

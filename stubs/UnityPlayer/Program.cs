@@ -19,7 +19,7 @@ public static class Program
         "click <path|name>  click an object (its NGUI handlers fire)\n" +
         "type <path|name> <text>   type text into a UIInput (and submit)\n" +
         "gui                what OnGUI drew last frame\n" +
-        "press <path|name>  NGUI press on an object (OnPress true); with no such object, press the OnGUI button <caption>\n" +
+        "press <path|name>  NGUI press on an object (OnPress true); with no such object, press the OnGUI button <caption> (<caption>#2: the second one of that caption)\n" +
         "release <path|name>   lift the finger from it (OnPress false; no click)\n" +
         "slide <path|name> <0..1>   drag a UISlider (of the object or its parents) to the value: press, value, release\n" +
         "tap <path|name>    tap a 3D object: mouse down then up on it, a camera ray hits its collider\n" +

@@ -230,15 +230,15 @@ namespace GameLogic.Gm
                             CSMapInfo.GM_SetChapter(stringToEdit);
                        break;
                     case 1://增加星数
-                        if (SCR_InitGame.LoadedLevelName != "mainScene")
+                        if (SCR_InitGame.LoadedLevelName != "mainlineScene")
                             CSGac2GasShellCall.GM_AddStarNum(int.Parse(stringToEdit));
                         break;
                     case 2://魔法值
-                        if (SCR_InitGame.LoadedLevelName != "mainScene" && CSBattleMgr.f_instance != null)
+                        if (SCR_InitGame.LoadedLevelName != "mainlineScene" && CSBattleMgr.f_instance != null)
                             CSBattleMgr.f_instance.GM_RecoverMP(int.Parse( stringToEdit));
                         break;
                     case 3://物品
-                        if (SCR_InitGame.LoadedLevelName != "mainScene")
+                        if (SCR_InitGame.LoadedLevelName != "mainlineScene")
 						    CSItem.GM_AddItem(stringToEdit);
                         break;
                     case 4://英雄
@@ -246,7 +246,7 @@ namespace GameLogic.Gm
                             CSSoldierCfg.GM_AddHero(stringToEdit);
                         break;
                     case 5://积分
-                        if (SCR_InitGame.LoadedLevelName != "mainScene" && SCR_InitGame.LoadedLevelName!= "loginScene")
+                        if (SCR_InitGame.LoadedLevelName != "mainlineScene" && SCR_InitGame.LoadedLevelName!= "loginScene")
                             CSGac2GasShellCall.GM_AddIntegral(stringToEdit);
                         break;
                     case 6://自动出兵
@@ -287,7 +287,7 @@ namespace GameLogic.Gm
                     // Gives all heroes, a large amount of experience and all items in one go; the
                     // return stops the rest of the window drawing for this frame.
                     case 12:
-                        if (SCR_InitGame.LoadedLevelName == "mainScene" || SCR_InitGame.LoadedLevelName == "loginScene")
+                        if (SCR_InitGame.LoadedLevelName == "mainlineScene" || SCR_InitGame.LoadedLevelName == "loginScene")
                             return;
                         CSGac2GasShellCall.GM_AddHero("all");
                         CSGac2GasShellCall.GM_AddPlayerExp(999999);
