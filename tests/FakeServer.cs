@@ -164,6 +164,12 @@ namespace Tests
             Send(lstTok[0], args);
         }
 
+        // sends a core message (a protobuf message of 001, e.g. CGas2GacGC_Tell_Error), framed as the server stand-in does
+        public void SendCore(object msg)
+        {
+            m_client.GetStream().Write(GameEngine.NetWork.TCP.CSProtoPackage.f_instance.PackMessage(msg));
+        }
+
         // sends the server-to-client RPC with string, int and bool arguments
         public void Send(string sName, params object[] args)
         {
