@@ -285,6 +285,8 @@ namespace UnityEngine
             MethodInfo mi = value != null ? FindMethod(t, name, 1) ?? FindMethod(t, name, 0) : FindMethod(t, name, 0) ?? FindMethod(t, name, 1);
             if (mi == null) return null;
             object[] args = mi.GetParameters().Length == 1 ? new object[] { value } : null;
+            // an integer for an enum parameter goes in as that enum's value, as Unity's player passes it
+            if (args != null && mi.GetParameters()[0].ParameterType.IsEnum && value is int) args[0] = Enum.ToObject(mi.GetParameters()[0].ParameterType, value);
             try
             {
                 return mi.Invoke(target, args);

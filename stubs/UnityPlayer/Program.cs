@@ -1,5 +1,5 @@
 // Stands in for the Unity player: builds the first scene (Resources/Levels/initScene.view.txt: the one object
-// with SCR_InitGame), runs frames through the engine stand-in in real time, and reads commands from the terminal or a pipe.
+// with SCR_InitGame), or the scene named on its command line, runs frames through the engine stand-in in real time, and reads commands from the terminal or a pipe.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -41,7 +41,8 @@ public static class Program
     {
         bool bInteractive = !Console.IsInputRedirected;
         Console.OutputEncoding = Encoding.UTF8;
-        LoadSceneObjects(FirstScene);
+        // a scene named on the command line is opened alone, as the editor opens it; else the first scene
+        LoadSceneObjects(args.Length > 0 ? args[0] : FirstScene);
 
         Thread reader = new Thread(() =>
         {

@@ -42,8 +42,7 @@ namespace Tests.Tools
                     UnityHost.PressButton("确定");
                     Assert.Equal(0, s.Expect("GM_AddPlayerExp").Value[0]);
                     s.f_server.SendLine("RetGMMsg 经验已增加");
-                    s.Wait(0.2f);
-                    Assert.True(Drawn("Button", "经验已增加"));
+                    s.Pump(() => Drawn("Button", "经验已增加"));
                 }
                 finally
                 {
