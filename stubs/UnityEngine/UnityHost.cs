@@ -297,6 +297,8 @@ namespace UnityEngine
             MethodInfo mi = value != null ? FindMethod(t, name, 1) ?? FindMethod(t, name, 0) : FindMethod(t, name, 0) ?? FindMethod(t, name, 1);
             if (mi == null) return null;
             object[] args = mi.GetParameters().Length == 1 ? new object[] { value } : null;
+            // an integer for an enum parameter goes in as that enum's value, as Unity's player passes it
+            if (args != null && mi.GetParameters()[0].ParameterType.IsEnum && value is int) args[0] = Enum.ToObject(mi.GetParameters()[0].ParameterType, value);
             try
             {
                 return mi.Invoke(target, args);
@@ -555,7 +557,10 @@ namespace UnityEngine
 
         internal static bool GuiTakePress(string caption)
         {
-            int i = ms_lstPresses.IndexOf(caption);
+            // the n-th button of a caption drawn in a frame takes a press "<caption>#n" (the first also "<caption>")
+            int n = ms_lstGui.FindAll(kv => kv.Key == "Button" && kv.Value == caption).Count;
+            int i = ms_lstPresses.IndexOf(caption + "#" + n);
+            if (i < 0 && n == 1) i = ms_lstPresses.IndexOf(caption);
             if (i < 0) return false;
             ms_lstPresses.RemoveAt(i);
             return true;

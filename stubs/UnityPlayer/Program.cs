@@ -1,5 +1,5 @@
 // Stands in for the Unity player: builds the first scene (Resources/Levels/initScene.view.txt: the one object
-// with SCR_InitGame), runs frames through the engine stand-in in real time, and reads commands from the terminal or a pipe.
+// with SCR_InitGame), or the scene named on its command line, runs frames through the engine stand-in in real time, and reads commands from the terminal or a pipe.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -20,7 +20,7 @@ public static class Program
         "click <path|name>  click an object (its NGUI handlers fire)\n" +
         "type <path|name> <text>   type text into a UIInput (and submit)\n" +
         "gui                what OnGUI drew last frame\n" +
-        "press <path|name>  NGUI press on an object (OnPress true); with no such object, press the OnGUI button <caption>\n" +
+        "press <path|name>  NGUI press on an object (OnPress true); with no such object, press the OnGUI button <caption> (<caption>#2: the second one of that caption)\n" +
         "release <path|name>   lift the finger from it (OnPress false; no click)\n" +
         "slide <path|name> <0..1>   drag a UISlider (of the object or its parents) to the value: press, value, release\n" +
         "tap <path|name>    tap a 3D object: mouse down then up on it, a camera ray hits its collider\n" +
@@ -42,7 +42,8 @@ public static class Program
     {
         bool bInteractive = !Console.IsInputRedirected;
         Console.OutputEncoding = Encoding.UTF8;
-        LoadSceneObjects(FirstScene);
+        // a scene named on the command line is opened alone, as the editor opens it; else the first scene
+        LoadSceneObjects(args.Length > 0 ? args[0] : FirstScene);
 
         Thread reader = new Thread(() =>
         {
