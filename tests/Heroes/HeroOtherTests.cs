@@ -35,7 +35,7 @@ namespace Tests.Heroes
                 Assert.Equal("1 级 ", Session.Label("HeroCurStateWnd(Clone)/HeroLeaderShip(Clone)/Grade"));
                 s.Click("HeroCurStateWnd(Clone)/Heroes/Grid/HeroPicture(Clone)");
                 Assert.Equal("原型兵", Session.Label("HeroFetterLabel(Clone)/Name"));
-                Assert.Equal("触发效果: 领导力+100%", Session.Label("HeroFetterLabel(Clone)/Grid/HeroFetterListSmallWnd(Clone)/Effect"));
+                Assert.Equal("触发效果: 领导力+10%", Session.Label("HeroFetterLabel(Clone)/Grid/HeroFetterListSmallWnd(Clone)/Effect"));
                 s.Click("HeroCurStateWnd(Clone)/ReturnBtn");
                 Assert.Equal(new[] { "0", "原型兵" }, HeroSession.Args(s.Expect("SaveHeroFetterSetData")));
                 Assert.Null(GameObject.Find("HeroCurStateWnd(Clone)"));

@@ -115,9 +115,9 @@ namespace GameLogic.InitData
             {
                 for (int i = 0; i < CSActivityShopCfg.f_uCount; i++)
                 {
-                    if (!m_HeroWndAleradySetName.Contains(CSActivityShopCfg.GetData(i).f_sHeroName))
+                    if (!m_HeroWndAleradySetName.Contains(CSActivityShopCfg.GetData(i + 1).f_sHeroName))
                     {
-                        m_HeroWndAleradySetName.Add(CSActivityShopCfg.GetData(i).f_sHeroName);
+                        m_HeroWndAleradySetName.Add(CSActivityShopCfg.GetData(i + 1).f_sHeroName);
                     }
                 }
             }
