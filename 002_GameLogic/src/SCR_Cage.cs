@@ -62,6 +62,9 @@ public class SCR_Cage : MonoBehaviour {
                 CSGac2GasShellCall.SaveGiveHero();
             }
         }
+        // with no gift due, the ten-draw page can be closed at once (else after the gift, ShowHeroCard)
+        else if (csDrawCardTenTimes != null)
+            csDrawCardTenTimes.f_bIsCanClick = true;
     }
     
     /// <summary>

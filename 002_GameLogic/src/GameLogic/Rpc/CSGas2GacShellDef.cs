@@ -553,6 +553,7 @@ public class CSGas2GacShellDef {
 
     public static void ReturnCardInfo(ushort eConnID, CSDataTypeUnPack dt)
     {
+        CSConnMgrHandler.f_Inst.CloseWaitForStableConnPanel ();
         int num = dt.ReadInt32();
         bool success = dt.ReadBool();
         CSCardMgr.SetWinner(num, success);
