@@ -38,6 +38,16 @@ namespace UnityEngine
         // what OnGUI drew in the last frame: (kind, caption/text), kind = Button, Label, TextField, TextArea, Window
         public static IList<KeyValuePair<string, string>> GuiDrawn { get { return ms_lstGui.AsReadOnly(); } }
 
+        // the sounds that started (AudioSource.Play, PlayOneShot) since the host last took them: clip names
+        internal static readonly List<string> ms_lstSounds = new List<string>();
+
+        public static string[] TakeSounds()
+        {
+            string[] arr = ms_lstSounds.ToArray();
+            ms_lstSounds.Clear();
+            return arr;
+        }
+
         // Debug.Log output also goes to the console when true
         public static bool LogToConsole = true;
 
@@ -127,6 +137,7 @@ namespace UnityEngine
                 Time.m_fFixedTime += Time.fixedDeltaTime;
                 Time.m_bInFixedStep = true;
                 SendToAll("FixedUpdate");
+                Physics.Simulate(Time.fixedDeltaTime);
                 Time.m_bInFixedStep = false;
             }
             foreach (MonoBehaviour mb in ms_lstBehaviours.ToArray()) StartIfDue(mb);
@@ -151,6 +162,7 @@ namespace UnityEngine
             ms_lstDestroy.Clear();
             ms_lstPresses.Clear();
             ms_lstGui.Clear();
+            ms_lstSounds.Clear();
             ms_lstPosted.Clear();
             ms_sPendingLevel = null;
             ms_lstLevelNames.Clear();
@@ -285,6 +297,8 @@ namespace UnityEngine
             MethodInfo mi = value != null ? FindMethod(t, name, 1) ?? FindMethod(t, name, 0) : FindMethod(t, name, 0) ?? FindMethod(t, name, 1);
             if (mi == null) return null;
             object[] args = mi.GetParameters().Length == 1 ? new object[] { value } : null;
+            // an integer for an enum parameter goes in as that enum's value, as Unity's player passes it
+            if (args != null && mi.GetParameters()[0].ParameterType.IsEnum && value is int) args[0] = Enum.ToObject(mi.GetParameters()[0].ParameterType, value);
             try
             {
                 return mi.Invoke(target, args);
@@ -543,7 +557,10 @@ namespace UnityEngine
 
         internal static bool GuiTakePress(string caption)
         {
-            int i = ms_lstPresses.IndexOf(caption);
+            // the n-th button of a caption drawn in a frame takes a press "<caption>#n" (the first also "<caption>")
+            int n = ms_lstGui.FindAll(kv => kv.Key == "Button" && kv.Value == caption).Count;
+            int i = ms_lstPresses.IndexOf(caption + "#" + n);
+            if (i < 0 && n == 1) i = ms_lstPresses.IndexOf(caption);
             if (i < 0) return false;
             ms_lstPresses.RemoveAt(i);
             return true;

@@ -1,5 +1,5 @@
 // Stands in for the Unity player: builds the first scene (Resources/Levels/initScene.view.txt: the one object
-// with SCR_InitGame), runs frames through the engine stand-in in real time, and reads commands from the terminal or a pipe.
+// with SCR_InitGame), or the scene named on its command line, runs frames through the engine stand-in in real time, and reads commands from the terminal or a pipe.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -14,12 +14,13 @@ using Object = UnityEngine.Object;
 public static class Program
 {
     const string Help =
-        "ls [text]          active objects with label texts, sprite names, inputs (only lines holding text)\n" +
+        "ls [text]          active objects with label texts, sprite names, inputs, sliders, list choices (only lines holding text);\n" +
+        "                   then \"sound <clip>\" for each sound started since the last ls\n" +
         "tree [path]        every active object under path\n" +
         "click <path|name>  click an object (its NGUI handlers fire)\n" +
         "type <path|name> <text>   type text into a UIInput (and submit)\n" +
         "gui                what OnGUI drew last frame\n" +
-        "press <path|name>  NGUI press on an object (OnPress true); with no such object, press the OnGUI button <caption>\n" +
+        "press <path|name>  NGUI press on an object (OnPress true); with no such object, press the OnGUI button <caption> (<caption>#2: the second one of that caption)\n" +
         "release <path|name>   lift the finger from it (OnPress false; no click)\n" +
         "slide <path|name> <0..1>   drag a UISlider (of the object or its parents) to the value: press, value, release\n" +
         "tap <path|name>    tap a 3D object: mouse down then up on it, a camera ray hits its collider\n" +
@@ -41,7 +42,8 @@ public static class Program
     {
         bool bInteractive = !Console.IsInputRedirected;
         Console.OutputEncoding = Encoding.UTF8;
-        LoadSceneObjects(FirstScene);
+        // a scene named on the command line is opened alone, as the editor opens it; else the first scene
+        LoadSceneObjects(args.Length > 0 ? args[0] : FirstScene);
 
         Thread reader = new Thread(() =>
         {
@@ -92,7 +94,10 @@ public static class Program
                 switch (w[0])
                 {
                     case "help": Console.WriteLine(Help); break;
-                    case "ls": foreach (string s in Screen(arg)) Console.WriteLine(s); break;
+                    case "ls":
+                        foreach (string s in Screen(arg)) Console.WriteLine(s);
+                        foreach (string s in UnityHost.TakeSounds()) if (("sound " + s).Contains(arg)) Console.WriteLine("sound " + s);
+                        break;
                     case "tree": Tree(arg); break;
                     case "click": Click(arg); break;
                     case "type": TypeInto(arg); break;
@@ -190,7 +195,7 @@ public static class Program
         return s;
     }
 
-    // what an object shows: label text, sprite name, input value, button state
+    // what an object shows: label text, sprite name, input value, slider position, list choice, button state
     static string Shows(GameObject go)
     {
         List<string> parts = new List<string>();
@@ -201,6 +206,8 @@ public static class Program
             if (c is UILabel) parts.Add("label \"" + ((UILabel)c).text.Replace("\n", "\\n") + "\"");
             else if (c is UISprite && !string.IsNullOrEmpty(((UISprite)c).spriteName)) parts.Add("sprite " + ((UISprite)c).spriteName);
             else if (c is UIInput) parts.Add("input \"" + ((UIInput)c).value + "\"");
+            else if (c is UISlider) parts.Add("slider " + ((UISlider)c).value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+            else if (c is UIPopupList) parts.Add("choice \"" + ((UIPopupList)c).value + "\"");
         }
         // NGUI sends OnClick to every script of the object that was hit
         foreach (Component c in go.GetComponents<Component>())
