@@ -214,8 +214,9 @@ namespace GameLogic.ConcretEntity.Building.Fort
             new CSFortDeathEffect(m_fort.f_position, bn.f_bIsPlayer);
             saveCurLevel();
             GameLogic.Scene.BattleScene.CSBattleMgr.f_instance.ReSetGatherNum(bn.f_bIsPlayer);
-            // The opposite team is reported as the winner, so a dying player fort means a loss.
-            GameLogic.Scene.BattleScene.CSBattleMgr.f_instance.BattleFinish(!bn.f_bIsPlayer, false);
+            // The opposite team is reported as the winner, so a dying player fort means a loss;
+            // the award (FbWinAward / FbGameOverFail) is asked for.
+            GameLogic.Scene.BattleScene.CSBattleMgr.f_instance.BattleFinish(!bn.f_bIsPlayer);
             bn.f_bIsStudiedTech = false;
             if (GameLogic.Scene.CSSceneMgr.f_sCurFieldId == "OneVSSeven")
             {

@@ -141,7 +141,9 @@ namespace GameLogic.ConcretEntity.Building.Fort
         {
             m_uCurTechLevel++;
             m_fortMp.TechUpgrade(m_uCurTechLevel);
-            m_fortMp.RefreshUpConsumeMP(CSFortLevelRelationMagicCfg.GetData(m_uCurTechLevel + 1).f_uConsumeValue);
+            // the last level has no next cost to show
+            if (m_uCurTechLevel < CSFortLevelRelationMagicCfg.f_uMaxLevel)
+                m_fortMp.RefreshUpConsumeMP(CSFortLevelRelationMagicCfg.GetData(m_uCurTechLevel + 1).f_uConsumeValue);
         }
 
         /// <summary>
