@@ -26,6 +26,8 @@ namespace Tests
         private TcpClient m_client;
         // "on Name: LINE" rules of a server script (stubs/GameServer/account.txt), as the server stand-in answers them
         private readonly Dictionary<string, List<string>> m_dicAnswers = new Dictionary<string, List<string>>();
+        // "as Name: Other" rules: Name is answered with Other's answers
+        private readonly Dictionary<string, string> m_dicAlias = new Dictionary<string, string>();
 
         // the shell RPCs received by Serve, oldest first
         public readonly List<KeyValuePair<string, object[]>> f_lstRecv = new List<KeyValuePair<string, object[]>>();
@@ -110,6 +112,10 @@ namespace Tests
         {
             foreach (string sLine in File.ReadAllLines(sFile))
             {
+                if (sLine.StartsWith("as ") && sLine.Contains(':'))
+                {
+                    m_dicAlias[sLine.Substring(3, sLine.IndexOf(':') - 3).Trim()] = sLine.Substring(sLine.IndexOf(':') + 1).Trim();
+                }
                 if (!sLine.StartsWith("on "))
                 {
                     continue;
@@ -128,6 +134,11 @@ namespace Tests
         public void Answer(string sName)
         {
             List<string> lstAnswers;
+            string sAlias;
+            if (m_dicAlias.TryGetValue(sName, out sAlias))
+            {
+                sName = sAlias;
+            }
             if (m_dicAnswers.TryGetValue(sName, out lstAnswers))
             {
                 lstAnswers.ForEach(SendLine);
@@ -162,6 +173,12 @@ namespace Tests
                 args[i] = sTypes[i] == 'i' ? int.Parse(s) : sTypes[i] == 'b' ? (object)(s == "1" || (s != "0" && bool.Parse(s))) : s;
             }
             Send(lstTok[0], args);
+        }
+
+        // sends a core message (a protobuf message of 001, e.g. CGas2GacGC_Tell_Error), framed as the server stand-in does
+        public void SendCore(object msg)
+        {
+            m_client.GetStream().Write(GameEngine.NetWork.TCP.CSProtoPackage.f_instance.PackMessage(msg));
         }
 
         // sends the server-to-client RPC with string, int and bool arguments
@@ -210,6 +227,19 @@ namespace Tests
             string sText = File.ReadAllText(Path.Combine(UnityEngine.Resources.RootFolder, "Rpc", sFile + ".txt"));
             return sText.Split("\r\n").Where(s => s.Length > 0 && !s.Contains("@@"))
                 .Select(s => new[] { s.Substring(0, s.IndexOf(',')), s.Split('"')[1] }).ToArray();
+        }
+
+        // the server drops the connection; the client's reconnection is taken with Accept
+        public void Drop()
+        {
+            m_client.Close();
+            m_client = null;
+        }
+
+        // the script's answers to sName stop (a restarted server without the script)
+        public void Unanswer(string sName)
+        {
+            m_dicAnswers.Remove(sName);
         }
 
         private static object ReadArg(BinaryReader r, char cType)
