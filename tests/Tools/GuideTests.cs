@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -5,6 +7,109 @@ namespace Tests.Tools
 {
     public class GuideTests
     {
+        // account.txt less some of its finished guide steps (ReturnFirstFinish lines)
+        static string Script(params string[] arrUnfinished)
+        {
+            string sFile = Path.GetTempFileName();
+            File.WriteAllLines(sFile, File.ReadAllLines(Session.ms_sAccount)
+                .Where(l => !l.Contains("ReturnFirstFinish") || !arrUnfinished.Any(n => l.EndsWith("ReturnFirstFinish " + n) || n == "*")));
+            return sFile;
+        }
+
+        // the game keeps the finished steps and the running one for the process: the next start begins clean
+        static void Forget()
+        {
+            typeof(SCR_GameMain).Assembly.GetType("GameLogic.Common.CSGuide").GetMethod("Clear").Invoke(null, null);
+            SCR_GuideMgr.ClearGuideInfo();
+            typeof(SCR_GameMain).Assembly.GetType("GameLogic.Guide.CSCommunication").GetMethod("StopTalk").Invoke(null, null);
+        }
+
+        static void Release(Session s, string sPath)
+        {
+            GameObject go = Session.Find(sPath);
+            NGUIHost.Press(go, true);
+            s.Step();
+            NGUIHost.Press(go, false);
+            s.Step();
+        }
+
+        // a step of the main city: its dialog, then the wire frame on the main-line button; the click finishes it
+        [Fact]
+        public void AnUnfinishedStepShowsItsDialogAndFrameAndTheClickSavesIt()
+        {
+            MainThread.Run(() =>
+            {
+                Forget();
+                try
+                {
+                    using Session s = new Session(Script("进入选关"));
+                    Assert.Equal("进入选关", SCR_GuideMgr.m_sCurGuide);
+                    s.Wait(1);
+                    Assert.Equal("新的关卡开放了，点击主线继续闯关吧。", Session.Label("Talk(Clone)/Comm/ClickBg/Dialog/Left/Dialog(Clone)/Content"));
+                    Release(s, "Talk(Clone)/Comm/ClickBg");
+                    Assert.Equal("进入主线", Session.Label("WireFrame(Clone)/TipBg/Tip"));
+                    s.Click("MainLineMenu/MainlineBtn");
+                    Assert.Equal("进入选关", s.Expect("SaveFirstFinish").Value[0]);
+                    Assert.Null(GameObject.Find("WireFrame(Clone)"));
+                }
+                finally
+                {
+                    Forget();
+                }
+            });
+        }
+
+        // a first-time player: the world-view comic (its end is saved), then the first step's dialog and frame
+        [Fact]
+        public void AFirstTimePlayerSeesTheComicThenTheFirstStep()
+        {
+            MainThread.Run(() =>
+            {
+                Forget();
+                try
+                {
+                    using Session s = new Session(Script("*"));
+                    s.Click("Cartoon(Clone)/ClickBg");
+                    Assert.Equal("很久以前，王国的边境燃起了战火。", Session.Label("Cartoon(Clone)/CartoonItem(Clone)/WorldDesc"));
+                    s.Click("Cartoon(Clone)/ClickBg");
+                    s.Click("Cartoon(Clone)/Continue");
+                    s.Pump(() => GameObject.Find("Cartoon(Clone)/CartoonItem(Clone)/CartoonBubble(Clone)") != null);
+                    s.Pump(() => GameObject.Find("Cartoon(Clone)/Continue") != null);
+                    Assert.Equal("指挥官，\n拿起武器吧！", Session.Label("Cartoon(Clone)/CartoonItem(Clone)/PicDesc"));
+                    s.Click("Cartoon(Clone)/Continue");
+                    Assert.Equal("串场漫画世界观", s.Expect("SaveFirstFinish").Value[0]);
+                    Assert.Null(GameObject.Find("Cartoon(Clone)"));
+                    Assert.Equal("普通1_1", SCR_GuideMgr.m_sCurGuide);
+                    s.Pump(() => GameObject.Find("Talk(Clone)/Comm/ClickBg/Dialog/Left/Dialog(Clone)/Name") != null);
+                    Assert.Equal("军师", Session.Label("Talk(Clone)/Comm/ClickBg/Dialog/Left/Dialog(Clone)/Name"));
+                    s.Wait(1);
+                    Release(s, "Talk(Clone)/Comm/ClickBg");
+                    Assert.Null(GameObject.Find("Talk(Clone)"));
+                    Assert.Equal("进入主线", Session.Label("WireFrame(Clone)/TipBg/Tip"));
+                }
+                finally
+                {
+                    Forget();
+                }
+            });
+        }
+
+        // the returning player of account.txt: every step finished, no comic, dialog or frame
+        [Fact]
+        public void AReturningPlayerSeesNoGuide()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                s.Wait(1);
+                Assert.True(SCR_GuideMgr.m_bGuideState);
+                Assert.Equal("", SCR_GuideMgr.m_sCurGuide);
+                Assert.Null(GameObject.Find("Cartoon(Clone)"));
+                Assert.Null(GameObject.Find("Talk(Clone)"));
+                Assert.Null(GameObject.Find("WireFrame(Clone)"));
+            });
+        }
+
         // ForcedLogout rebuilds the guide tables (ClearGuideInfo): every GuideCfg row must name a known event
         [Fact]
         public void ForcedLogoutRebuildsTheGuideAndReachesTheLoginScene()
