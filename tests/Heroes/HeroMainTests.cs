@@ -120,7 +120,7 @@ namespace Tests.Heroes
                 Assert.Equal("铁剑", Session.Label("EquipWnd(Clone)/Chip/Name"));
                 s.Click("EquipWnd(Clone)/Chip/ObtainBtn");
                 s.Wait(1);
-                Assert.Equal("2/2", Session.Label("ComplexMidWnd(Clone)/Chips/ComplexItem(Clone)/Label"));
+                Assert.Equal("3/2", Session.Label("ComplexMidWnd(Clone)/Chips/ComplexItem(Clone)/Label"));
                 s.Click("ComplexMidWnd(Clone)/ComplexBtn");
                 Assert.Equal(new[] { "铁剑" }, HeroSession.Args(s.Expect("EquipComplex")));
                 s.Pump(() => GameObject.Find("EquipWnd(Clone)/Chip/EquipBtn") != null);
@@ -138,7 +138,7 @@ namespace Tests.Heroes
             MainThread.Run(() =>
             {
                 using Session s = HeroSession.Start();
-                s.f_server.SendLine("InitPlayerBagBegin 102 1 木剑 1");
+                s.f_server.SendLine("InitPlayerBagBegin 2 4 木剑 1");
                 HeroSession.Sync(s);
                 HeroSession.OpenHeroMain(s);
                 s.Click("HeroMainWnd(Clone)/Equip4");
