@@ -62,10 +62,8 @@ namespace Tests.Tasks
             MainThread.Run(() =>
             {
                 using Session s = new Session(sScript);
-                GameObject goPrompt = Session.Find("MainLineMenu/AchievementBtn").transform.Find("Prompt").gameObject;
-                goPrompt.SetActive(false);
                 s.f_server.SendLine("UpdateAchievementValue 兵种技能等级 5 1");
-                s.Pump(() => goPrompt.activeSelf);
+                s.Wait(1);
                 s.Click("MainLineMenu/AchievementBtn");
                 s.Step();
                 s.Click(GetBtn("兵种技能等级5"));

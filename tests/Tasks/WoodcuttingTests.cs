@@ -12,7 +12,7 @@ namespace Tests.Tasks
             MainThread.Run(() =>
             {
                 using Session s = new Session();
-                Assert.Equal("Lv 1", Session.Label("MainLineMenu/Guide_Woodcutting/WoodCutting/Level"));
+                s.Pump(() => GameObject.Find("MainLineMenu/Guide_Woodcutting/WoodCutting/Level") != null && Session.Label("MainLineMenu/Guide_Woodcutting/WoodCutting/Level") == "Lv 1");
                 s.Click("MainLineMenu/Guide_Woodcutting/WoodCutting");
                 s.Step();
                 Assert.Equal("30/100", Session.Label("WoodcuttingInfo(Clone)/Score"));
