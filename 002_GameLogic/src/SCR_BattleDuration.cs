@@ -515,11 +515,6 @@ public class SCR_BattleDuration : MonoBehaviour
         // delay the award window by 2 s. All other fields stop the music and show it at once.
         if (CSSceneMgr.f_sCurFieldId.Contains("Woodcutting") || CSSceneMgr.f_bPVPRefreshStyle)
         {
-            if (CSSceneMgr.f_sCurFieldId == "OneVSSeven")
-            {
-                CSOneVSSeven.SetOneVSSevenData(bIsWin);
-            }
-
             m_bIsGameWin = bIsWin;
             List<CSBaseSufferer> allSolider = CSBattleMgr.f_instance.f_playerTeam.f_lstFloorMembers;
             if (allSolider.Count > 0 && m_bIsGameWin)
@@ -559,13 +554,6 @@ public class SCR_BattleDuration : MonoBehaviour
 
     private void ShowAwardWnd(bool bIsWin)
     {
-        // OneVSSeven data is always set with false here, whatever the result, after TimeGameOver
-        // may already have set it from bIsWin.
-        if (CSSceneMgr.f_sCurFieldId.Contains("OneVSSeven"))
-        {
-            CSOneVSSeven.SetOneVSSevenData(false);
-        }
-
         // The task-goal star window, when present, handles settlement. Otherwise the plain stage
         // award is used.
         if (SCR_TaskGoalStar.f_instance)

@@ -35,6 +35,10 @@ namespace GameLogic.Scene.BattleScene
             // Delays BattleStart by 1000 on the battle tick, after the arms button panel is set
             // up.
             m_tickBattleStart = CSBattleMgr.f_instance.RegisterTick(BattleStart, 1000);
+            if (CSSceneMgr.f_sCurFieldId == "OneVSSeven")
+            {
+                OneVSSevenShowMp();
+            }
         }
 
         private void OneVSSevenShowMp()
