@@ -16,7 +16,7 @@ namespace Tests.Pvp
         }
 
         [Fact]
-        public void TheArenaShowsTheServersScoreAndAMatchShowsTheEnemy()
+        public void TheArenaMatchesARobotAndItsLastSoldiersDeathWinsTheArenaBattle()
         {
             MainThread.Run(() =>
             {
@@ -29,6 +29,19 @@ namespace Tests.Pvp
                 s.Pump(() => Session.Label("PVPCheckPanel(Clone)/enemyName") != "");
                 Assert.Equal("对手", Session.Label("PVPCheckPanel(Clone)/enemyName"));
                 Assert.Equal("胜利可获得900金币", Session.Label("PVPCheckPanel(Clone)/PVPLevel"));
+                s.Click("PVPCheckPanel(Clone)/Fight");
+                Fields.Fight(s, "pvp0");
+                // the server's population limit of the match (10), not the field's (30)
+                Assert.EndsWith("/10", Session.Label("UIRootBattle/Population/Enemy"));
+                Fields.KillSoldiers(false);
+                Assert.Equal(true, s.Expect("SetPVPGuideTime").Value[0]);
+                s.f_server.SendLine("ReturnPVPEvent 1 true 15 对手 1 6 1234 -1 false");
+                s.Pump(() => GameObject.Find("UIRootBattle/GameOverWin/AniWin") != null);
+                s.Wait(1f);
+                s.Click("UIRootBattle/GameOverWin/GameOverBtn");
+                // back in the city the arena asks for its state again
+                s.Expect("EnterPVP");
+                Assert.Equal("mainlineScene", Application.loadedLevelName);
             });
         }
 
@@ -45,6 +58,26 @@ namespace Tests.Pvp
                 Assert.True(GameObject.Find("PVPCheckPanel(Clone)") == null);
                 Assert.DoesNotContain(s.f_server.f_lstRecv, rpc => rpc.Key == "CheckPVPEnemy");
                 Assert.StartsWith("耐力不足", Session.Label("TipsLabel(Clone)/TipLabel"));
+            });
+        }
+
+        // no team name: the arena's highest-level answer opens the team profile; its OK saves it
+        [Fact]
+        public void WithoutATeamTheArenaOpensTheTeamProfileWhichIsSaved()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                s.f_server.SendLine("ReturnClearPlayerTeamData");
+                s.Step();
+                OpenArena(s);
+                s.Pump(() => GameObject.Find("PlayerTeamWnd(Clone)/goPlayerEnSureBtn") != null);
+                s.Step();
+                NGUIHost.Type(Session.Find("PlayerTeamWnd(Clone)/InputArea"), "新队长");
+                s.Click("PlayerTeamWnd(Clone)/goPlayerEnSureBtn");
+                object[] save = s.Expect("SendToSavePlayerTeamData").Value;
+                Assert.Equal("新队长", (string)save[0]);
+                s.Pump(() => GameObject.Find("PVPStatePanel(Clone)") != null);
             });
         }
     }
