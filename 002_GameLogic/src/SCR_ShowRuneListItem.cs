@@ -53,6 +53,12 @@ public class SCR_ShowRuneListItem : MonoBehaviour {
         
     }
 
+    // a click picks this rune for the rune window's inlay button (SCR_ComplexDescWnd.AddRune)
+    void OnClick()
+    {
+        ms_instance = this;
+    }
+
     public void ShowRuneItem(string sItemName, int uItemNum, int uItemType)
     {
         _uItemNum = uItemNum;

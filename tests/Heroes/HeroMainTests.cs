@@ -148,5 +148,25 @@ namespace Tests.Heroes
                 Assert.True(HeroSession.NotSent(s, "EquipComplex"));
             });
         }
+
+        [Fact]
+        public void AtStageFourThePickedRuneIsInlaidInAWornPart()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                s.f_server.SendLine("InitHeroMsgBegin 原型兵 4 3 50 1 0");
+                HeroSession.Sync(s);
+                HeroSession.OpenHeroMain(s);
+                s.Click("HeroMainWnd(Clone)/Equip1");
+                Assert.Equal("力量符文.力量", Session.Label("EquipWnd(Clone)/Chip/RuneWnd/Name"));
+                s.Click("EquipWnd(Clone)/Chip/RuneWnd/Min");
+                Assert.Equal("2", Session.Label("EquipWnd(Clone)/RuneMgr/Content/RuneItem(Clone)/Count"));
+                s.Click("EquipWnd(Clone)/RuneMgr/Content/RuneItem(Clone)");
+                s.Click("EquipWnd(Clone)/RuneMgr/Inlay");
+                Assert.Equal(new[] { "原型兵", "力量符文", "1" }, HeroSession.Args(s.Expect("HeroRuneInlay")));
+                s.Pump(() => Session.Label("EquipWnd(Clone)/RuneMgr/Content/RuneItem(Clone)/Count") == "1");
+            });
+        }
     }
 }
