@@ -168,5 +168,42 @@ namespace Tests.Heroes
                 s.Pump(() => Session.Label("EquipWnd(Clone)/RuneMgr/Content/RuneItem(Clone)/Count") == "1");
             });
         }
+
+        [Fact]
+        public void AnAdvanceTakesTheRunesOffThroughTheRuneReturnWindow()
+        {
+            MainThread.Run(() =>
+            {
+                string sScript = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "heroes-advance-to-5.txt");
+                System.IO.File.WriteAllText(sScript, System.IO.File.ReadAllText(Session.ms_sAccount).Replace("on HeroAdvance: ReturnHeroAdvance true 原型兵 2", "on HeroAdvance: ReturnHeroAdvance true 原型兵 5"));
+                using Session s = HeroSession.Start(sScript);
+                s.f_server.SendLine("InitHeroMsgBegin 原型兵 4 3 50 1 0");
+                s.f_server.SendLine("InitHeroEquipInlayMsgBegin 原型兵 4 铁剑");
+                s.f_server.SendLine("InitRuneMsgGuide 原型兵 1 2");
+                s.f_server.SendLine("InitHeroRuneInlayMsgBegin 原型兵");
+                s.f_server.SendLine("InitHeroRuneInlayMsg 原型兵 1 力量符文 1");
+                s.f_server.SendLine("InitHeroRuneInlayMsgEnd 原型兵");
+                HeroSession.Sync(s);
+                HeroSession.OpenHeroMain(s);
+                s.Click("HeroMainWnd(Clone)/AdvanceBtn");
+                s.Click("HeroMainWnd(Clone)/Advanced/AdvanceBtn");
+                s.Expect("HeroAdvance");
+                // taps on the success window: the first shows all, the next closes it and opens the rune window
+                s.Pump(() =>
+                {
+                    GameObject goBg = GameObject.Find("HeroMainWnd(Clone)/AdvanceSucceed/Background");
+                    if (goBg != null)
+                    {
+                        NGUIHost.Click(goBg);
+                    }
+                    return GameObject.Find("HeroMainWnd(Clone)/HeroRuneReturn/ReturnBtn") != null;
+                });
+                s.Step();
+                s.Click("HeroMainWnd(Clone)/HeroRuneReturn/ReturnBtn");
+                string[] arrArgs = HeroSession.Args(s.Expect("HeroUnLoadRune"));
+                Assert.Equal("原型兵", arrArgs[0]);
+                Assert.Equal("1", arrArgs[1]);
+            });
+        }
     }
 }

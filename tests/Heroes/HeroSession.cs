@@ -42,13 +42,13 @@ namespace Tests.Heroes
             s.Wait(0.5f);
         }
 
-        // waits until the client has handled what the server sent before: the end of a bag update,
-        // which the client answers by asking for the parts' states
+        // waits until the client has handled what the server sent before: the end of the parts' states,
+        // which the client answers by asking for its skill points
         public static void Sync(Session s)
         {
             s.f_server.f_lstRecv.Clear();
-            s.f_server.SendLine("InitPlayerBagEnd \"\"");
-            s.Expect("InitRuneMsg");
+            s.f_server.SendLine("InitEquipMsgGuideEnd \"\"");
+            s.Expect("RetSkillPointNum");
             s.Step();
         }
 
