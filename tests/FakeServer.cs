@@ -175,6 +175,12 @@ namespace Tests
             Send(lstTok[0], args);
         }
 
+        // sends a core message (a protobuf message of 001, e.g. CGas2GacGC_Tell_Error), framed as the server stand-in does
+        public void SendCore(object msg)
+        {
+            m_client.GetStream().Write(GameEngine.NetWork.TCP.CSProtoPackage.f_instance.PackMessage(msg));
+        }
+
         // sends the server-to-client RPC with string, int and bool arguments
         public void Send(string sName, params object[] args)
         {
@@ -221,6 +227,19 @@ namespace Tests
             string sText = File.ReadAllText(Path.Combine(UnityEngine.Resources.RootFolder, "Rpc", sFile + ".txt"));
             return sText.Split("\r\n").Where(s => s.Length > 0 && !s.Contains("@@"))
                 .Select(s => new[] { s.Substring(0, s.IndexOf(',')), s.Split('"')[1] }).ToArray();
+        }
+
+        // the server drops the connection; the client's reconnection is taken with Accept
+        public void Drop()
+        {
+            m_client.Close();
+            m_client = null;
+        }
+
+        // the script's answers to sName stop (a restarted server without the script)
+        public void Unanswer(string sName)
+        {
+            m_dicAnswers.Remove(sName);
         }
 
         private static object ReadArg(BinaryReader r, char cType)
