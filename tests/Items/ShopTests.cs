@@ -56,5 +56,23 @@ namespace Tests.Items
                 Assert.DoesNotContain(s.f_server.f_lstRecv, rpc => rpc.Key == "DoBuyItem");
             });
         }
+
+        [Fact]
+        public void TheShopsHeroButtonOpensTheHeroStateWindowInItsPlace()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                OpenFromActivityPanel();
+                s.Step();
+                s.Click("ShopWnd(Clone)/CloseBtn");
+                OpenFromActivityPanel();
+                s.Step();
+                s.Click("ShopWnd(Clone)/HeroFetterBtn");
+                s.Step();
+                Assert.NotNull(Session.Find("HeroCurStateWnd(Clone)"));
+                Assert.Null(GameObject.Find("ShopWnd(Clone)"));
+            });
+        }
     }
 }
