@@ -13,6 +13,7 @@ namespace Tests.Items
             s.Pump(() => !UnityHost.InputBusy);
             s.Expect("GetRandomCard");
             s.Pump(() => GameObject.Find(Wnd + "HelpBtn") != null);
+            s.Step();
         }
 
         [Fact]
@@ -72,6 +73,27 @@ namespace Tests.Items
                 Assert.Equal("钻石不足时可以充值获得，是否前往充值？", Session.Label("ConfirmWnd(Clone)/TipLabel"));
                 s.Click("ConfirmWnd(Clone)/OkBtn");
                 s.Pump(() => GameObject.Find("RechargeWnd(Clone)/Grid") != null);
+            });
+        }
+
+        // the reward icons (AwardItem with CommonBaseItem) show ItemTips while pressed
+        [Fact]
+        public void APressedRewardIconShowsItsTipsUntilReleased()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                OpenSalvage(s);
+                s.Click(Wnd + "TenTimesBtn");
+                s.Click("PromptBoxWnd(Clone)/Child/OkBtn");
+                s.Pump(() => GameObject.Find("DrawCardTenTimes(Clone)/Grid/AwardItem(Clone)/Item/Name") != null);
+                Assert.Equal("小体力药水", Session.Label("DrawCardTenTimes(Clone)/Grid/AwardItem(Clone)/Item/Name"));
+                GameObject goIcon = Session.Find("DrawCardTenTimes(Clone)/Grid/AwardItem(Clone)/Item/ItemParent/CommonBaseItem(Clone)/Icon");
+                Assert.True(NGUIHost.Press(goIcon, true));
+                Assert.Equal("恢复20点体力", Session.Label("ItemTips(Clone)/Desc"));
+                Assert.True(NGUIHost.Press(goIcon, false));
+                s.Step();
+                Assert.Null(GameObject.Find("ItemTips(Clone)"));
             });
         }
     }
