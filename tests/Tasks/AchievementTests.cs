@@ -62,8 +62,6 @@ namespace Tests.Tasks
             MainThread.Run(() =>
             {
                 using Session s = new Session(sScript);
-                s.f_server.SendLine("UpdateAchievementValue 兵种技能等级 5 1");
-                s.Wait(1);
                 s.Click("MainLineMenu/AchievementBtn");
                 s.Step();
                 s.Click(GetBtn("兵种技能等级5"));
