@@ -18,7 +18,7 @@ namespace Tests.Tasks
             s.Step();
         }
 
-        // the building's activity with its levels: two done, the third open, the rest and the box locked (a tap shows their rewards)
+        // the building's activity with its levels: two done, the third open, the rest and the box locked (a tap shows their rewards); the shop link
         [Fact]
         public void ABuildingOpensItsActivityPanel()
         {
@@ -32,6 +32,10 @@ namespace Tests.Tasks
                 Assert.NotNull(GameObject.Find(Grid + "threeMinutesBox1/Locked"));
                 s.Click(Grid + "threeMinutes4/Locked");
                 Assert.Equal("2000", Session.Label("ActiviesPanel(Clone)/ActivityBoxBubble(Clone)/Child/Grid/AwardItem(Clone)/Item/Name"));
+                // the play-points shop link
+                s.Click("ActiviesPanel(Clone)/IntegralShop");
+                Assert.Equal("50", Session.Label("ShopWnd(Clone)/TotalIntegral"));
+                s.Click("ShopWnd(Clone)/CloseBtn");
                 s.Click("ActiviesPanel(Clone)/CloseBtn");
                 s.Step();
                 Assert.Null(GameObject.Find("ActiviesPanel(Clone)"));
