@@ -67,5 +67,23 @@ namespace Tests.Tasks
             });
             File.Delete(sScript);
         }
+
+        // the open level enters through the line-up (SelectHero "ACTIVITY") into its field
+        [Fact]
+        public void AnOpenLevelEntersThroughTheLineUp()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                Open(s, "ActivesTwo", "threeMinutes");
+                s.Click(Grid + "threeMinutes3/UnLocked");
+                s.Pump(() => GameObject.Find("SelectHero(Clone)/Unlocked/Grid/U0") != null);
+                s.Step();
+                Assert.Null(GameObject.Find("ActiviesPanel(Clone)"));
+                s.Click("SelectHero(Clone)/Unlocked/Grid/U0");
+                s.Click("SelectHero(Clone)/FightBtn");
+                Assert.Equal("threeMinutes3", s.Expect("EnterLevelScene").Value[0]);
+            });
+        }
     }
 }
