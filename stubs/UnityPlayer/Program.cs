@@ -72,7 +72,7 @@ public static class Program
             if (Time.realtimeSinceStartup < fWaitUntil && sUntil == null) continue;
             if (sUntil != null)
             {
-                if (Screen(sUntil).Count > 0) sUntil = null;
+                if (Screen(sUntil).Count > 0) { sUntil = null; fWaitUntil = 0; }
                 else if (Time.realtimeSinceStartup >= fWaitUntil) { Console.WriteLine("until: timed out"); sUntil = null; }
                 else continue;
             }
