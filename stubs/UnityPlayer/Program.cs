@@ -14,7 +14,8 @@ using Object = UnityEngine.Object;
 public static class Program
 {
     const string Help =
-        "ls [text]          active objects with label texts, sprite names, inputs (only lines holding text)\n" +
+        "ls [text]          active objects with label texts, sprite names, inputs, sliders, list choices (only lines holding text);\n" +
+        "                   then \"sound <clip>\" for each sound started since the last ls\n" +
         "tree [path]        every active object under path\n" +
         "click <path|name>  click an object (its NGUI handlers fire)\n" +
         "type <path|name> <text>   type text into a UIInput (and submit)\n" +
@@ -93,7 +94,10 @@ public static class Program
                 switch (w[0])
                 {
                     case "help": Console.WriteLine(Help); break;
-                    case "ls": foreach (string s in Screen(arg)) Console.WriteLine(s); break;
+                    case "ls":
+                        foreach (string s in Screen(arg)) Console.WriteLine(s);
+                        foreach (string s in UnityHost.TakeSounds()) if (("sound " + s).Contains(arg)) Console.WriteLine("sound " + s);
+                        break;
                     case "tree": Tree(arg); break;
                     case "click": Click(arg); break;
                     case "type": TypeInto(arg); break;
@@ -191,7 +195,7 @@ public static class Program
         return s;
     }
 
-    // what an object shows: label text, sprite name, input value, button state
+    // what an object shows: label text, sprite name, input value, slider position, list choice, button state
     static string Shows(GameObject go)
     {
         List<string> parts = new List<string>();
@@ -202,6 +206,8 @@ public static class Program
             if (c is UILabel) parts.Add("label \"" + ((UILabel)c).text.Replace("\n", "\\n") + "\"");
             else if (c is UISprite && !string.IsNullOrEmpty(((UISprite)c).spriteName)) parts.Add("sprite " + ((UISprite)c).spriteName);
             else if (c is UIInput) parts.Add("input \"" + ((UIInput)c).value + "\"");
+            else if (c is UISlider) parts.Add("slider " + ((UISlider)c).value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+            else if (c is UIPopupList) parts.Add("choice \"" + ((UIPopupList)c).value + "\"");
         }
         // NGUI sends OnClick to every script of the object that was hit
         foreach (Component c in go.GetComponents<Component>())
