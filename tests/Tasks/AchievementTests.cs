@@ -63,7 +63,10 @@ namespace Tests.Tasks
             {
                 using Session s = new Session(sScript);
                 s.f_server.SendLine("UpdateAchievementValue 兵种技能等级 5 1");
-                s.Wait(1);
+                // the value has landed once the client answers a later message (the bag's end asks for the runes)
+                s.f_server.f_lstRecv.Clear();
+                s.f_server.SendLine("InitPlayerBagEnd \"\"");
+                s.Expect("InitRuneMsg");
                 s.Click("MainLineMenu/AchievementBtn");
                 s.Step();
                 s.Click(GetBtn("兵种技能等级5"));
