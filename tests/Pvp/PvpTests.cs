@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -35,9 +37,12 @@ namespace Tests.Pvp
         [Fact]
         public void WithoutStaminaTheArenaRefusesToMatch()
         {
+            // the top bar asks for stamina again whenever it shows; unanswered here, so the 0 below stays
+            string sScript = Path.GetTempFileName();
+            File.WriteAllLines(sScript, File.ReadAllLines(Session.ms_sAccount).Where(l => !l.StartsWith("on GetStamina:")));
             MainThread.Run(() =>
             {
-                using Session s = new Session();
+                using Session s = new Session(sScript);
                 s.f_server.SendLine("ReturnStamina 600 0 0");
                 s.Pump(() => Session.Label("PlayerInfo/Stamina/Label") == "0/20");
                 OpenArena(s);
@@ -46,6 +51,7 @@ namespace Tests.Pvp
                 Assert.DoesNotContain(s.f_server.f_lstRecv, rpc => rpc.Key == "CheckPVPEnemy");
                 Assert.StartsWith("耐力不足", Session.Label("TipsLabel(Clone)/TipLabel"));
             });
+            File.Delete(sScript);
         }
     }
 }
