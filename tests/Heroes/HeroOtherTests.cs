@@ -30,6 +30,9 @@ namespace Tests.Heroes
             MainThread.Run(() =>
             {
                 using Session s = HeroSession.Start();
+                // the main city asks for the seats; their answer handled before the window opens
+                s.Expect("SendToGetSoliderSetData");
+                HeroSession.Sync(s);
                 s.Click("MainLineMenu/FetterBtn");
                 Assert.Equal("原型兵", Session.Label("HeroCurStateWnd(Clone)/Seats/Seat1/Name"));
                 Assert.Equal("1 级 ", Session.Label("HeroCurStateWnd(Clone)/HeroLeaderShip(Clone)/Grade"));
