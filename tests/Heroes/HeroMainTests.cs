@@ -138,7 +138,7 @@ namespace Tests.Heroes
             MainThread.Run(() =>
             {
                 using Session s = HeroSession.Start();
-                s.f_server.SendLine("InitPlayerBagBegin 2 4 木剑 1");
+                s.f_server.SendLine("InitPlayerBagBegin 102 4 木剑 1");
                 HeroSession.Sync(s);
                 HeroSession.OpenHeroMain(s);
                 s.Click("HeroMainWnd(Clone)/Equip4");
