@@ -19,7 +19,7 @@ namespace Tests.Pvp
                 Fields.Fight(s, "threeMinutes3");
                 // the timed kill runs for ActivitiesValueCfg threeMinutes (60 s) and ends by time
                 Assert.StartsWith("00:", Session.Label("UIRootBattle/Timer"));
-                for (int i = 0; i < 30 && GameObject.Find("UIRootBattle/GameOverFail") == null; i++) s.Wait(5f);
+                Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverFail") != null, 150f);
                 Assert.Equal("threeMinutes3", (string)s.Expect("FbGameOverFail").Value[0]);
             });
         }

@@ -31,11 +31,24 @@ namespace Tests.Pvp
             AnswerEnterLevelScene(s, sField);
             s.Click("SelectHero(Clone)/FightBtn");
             Xunit.Assert.Equal(sAsked, (string)s.Expect("EnterLevelScene").Value[0]);
-            for (int i = 0; i < 12 && !(Started && Soldiers(false).Count > 0); i++)
+            WaitFor(s, () => Started && Soldiers(false).Count > 0);
+        }
+
+        // lets up to fSeconds of game time pass until done (a battle's pace, not the network's)
+        public static void WaitFor(Session s, System.Func<bool> done, float fSeconds = 60f)
+        {
+            for (float f = 0; f < fSeconds && !done(); f += 0.5f)
             {
-                s.Wait(5f);
+                s.Wait(0.5f);
             }
-            Xunit.Assert.True(Started && Soldiers(false).Count > 0, "no enemy soldier in " + sField);
+            Xunit.Assert.True(done(), "not within " + fSeconds + " s of game time");
+        }
+
+        // the next RPC of that name once the battle has sent it
+        public static object[] Sent(Session s, string sName)
+        {
+            WaitFor(s, () => s.f_server.f_lstRecv.Exists(r => r.Key == sName));
+            return s.Expect(sName).Value;
         }
 
         public static object Get(object target, string sName)

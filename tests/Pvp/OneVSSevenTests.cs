@@ -32,10 +32,10 @@ namespace Tests.Pvp
                 // the MP carried from the last fight counts up before the battle starts
                 s.Pump(() => GameObject.Find("OneVSSevenShowMp(Clone)/ResidueMp") != null);
                 Assert.Equal("30", Session.Label("OneVSSevenShowMp(Clone)/ResidueMp"));
-                for (int i = 0; i < 12 && !(Fields.Started && Fields.Soldiers(false).Count > 0); i++) s.Wait(5f);
+                Fields.WaitFor(s, () => Fields.Started && Fields.Soldiers(false).Count > 0);
                 Fields.KillSoldiers(false);
-                Assert.Equal(true, s.Expect("OneVSSevenFightWin").Value[10]);
-                s.Pump(() => GameObject.Find("UIRootBattle/GameOverWin/GameOverBtn") != null);
+                Assert.Equal(true, Fields.Sent(s, "OneVSSevenFightWin")[10]);
+                Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverWin/GameOverBtn") != null);
                 s.Wait(1f);
                 Assert.DoesNotContain(s.f_server.f_lstRecv, rpc => rpc.Key == "OneVSSevenFightWin");
                 s.Click("UIRootBattle/GameOverWin/GameOverBtn");

@@ -36,9 +36,9 @@ namespace Tests.Pvp
                 // the server's population limit of the match (10), not the field's (30)
                 Assert.EndsWith("/10", Session.Label("UIRootBattle/Population/Enemy"));
                 Fields.KillSoldiers(false);
-                Assert.Equal(true, s.Expect("SetPVPGuideTime").Value[0]);
+                Assert.Equal(true, Fields.Sent(s, "SetPVPGuideTime")[0]);
                 s.f_server.SendLine("ReturnPVPEvent 1 true 15 对手 1 6 1234 -1 false");
-                s.Pump(() => GameObject.Find("UIRootBattle/GameOverWin/AniWin") != null);
+                Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverWin/AniWin") != null);
                 s.Wait(1f);
                 s.Click("UIRootBattle/GameOverWin/GameOverBtn");
                 // back in the city the arena asks for its state again

@@ -40,11 +40,11 @@ namespace Tests.Pvp
                 Assert.Equal(new object[] { "1001", "食物" }, fight);
                 Fields.Fight(s, "Snatch");
                 Fields.KillSoldiers(false);
-                object[] end = s.Expect("SnatchFightEnd").Value;
+                object[] end = Fields.Sent(s, "SnatchFightEnd");
                 Assert.Equal("1001", end[0]);
                 Assert.Equal(true, end[3]);
                 s.f_server.SendLine("ReturnSnatchFightEnd true 1001 30 食物 true 1");
-                s.Pump(() => GameObject.Find("UIRootBattle/GameOverWin/AniWin") != null);
+                Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverWin/AniWin") != null);
             });
         }
 
