@@ -596,8 +596,6 @@ namespace GameLogic.ConcretEntity.Building.Fort
             GameLogic.Scene.BattleScene.CSBattleMgr.f_instance.UnRegisterTick(m_timeScaleEndTick);
             m_timeScaleEndTick = null;
             SCR_GameMain.SetTimeScale(1f);
-            // The fallen fort's side has lost: the battle's result follows.
-            SCR_BattleDuration.f_instance.TimeGameOver(!m_bIsPlayer);
         }
     }
 }
