@@ -205,5 +205,23 @@ namespace Tests.Heroes
                 Assert.Equal("1", arrArgs[1]);
             });
         }
+
+        [Fact]
+        public void WithoutPointsTheUpgradeOffersToBuyThem()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                HeroSession.OpenHeroMain(s);
+                HeroSession.Sync(s);
+                s.f_server.SendLine("ReturnSkillPointNum 0 60");
+                s.Pump(() => Session.Label("HeroMainWnd(Clone)/Skill/Points") == "剩余魔法树叶:0");
+                s.Click("HeroMainWnd(Clone)/Skill/Skill1/Upgrade");
+                Assert.True(HeroSession.NotSent(s, "UpgradeHeroSkillLevel"));
+                s.Click("BuyTokenWnd(Clone)/BuyBtn");
+                s.Expect("BuySkillPointNum");
+                s.Pump(() => Session.Label("HeroMainWnd(Clone)/Skill/Points") == "剩余魔法树叶:5");
+            });
+        }
     }
 }
