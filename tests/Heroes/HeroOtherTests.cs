@@ -62,5 +62,28 @@ namespace Tests.Heroes
                 Assert.Equal("切磋", Session.Label("ShowCounsellor(Clone)/FightBtn/Label"));
             });
         }
+
+        [Fact]
+        public void PickingTwoHeroesOfOneRaceForTheLineUpShowsTheirYoke()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                s.f_server.SendLine("InitHeroMsgBegin 弓箭手 1 1 0 1 0");
+                HeroSession.Sync(s);
+                s.Click("MainLineMenu/MainlineBtn");
+                s.Pump(() => GameObject.Find("selectLevelScene/SelectLevel/Normal/Field/Fight") != null);
+                s.Click("selectLevelScene/SelectLevel/Normal/Field/Fight");
+                s.Pump(() => GameObject.Find("SelectHero(Clone)/FightBtn") != null);
+                s.Wait(0.5f);
+                s.Click("SelectHero(Clone)/Unlocked/Grid/U0");
+                Assert.Null(GameObject.Find("ShowYokeWnd(Clone)"));
+                s.Click("SelectHero(Clone)/Unlocked/Grid/U1");
+                Assert.Equal("激活人族羁绊", Session.Label("ShowYokeWnd(Clone)/Grid/YokeItem(Clone)/Title"));
+                Assert.StartsWith("攻击+10%", Session.Label("ShowYokeWnd(Clone)/Grid/YokeItem(Clone)/Des"));
+                s.Click("ShowYokeWnd(Clone)");
+                Assert.Null(GameObject.Find("ShowYokeWnd(Clone)"));
+            });
+        }
     }
 }
