@@ -21,6 +21,8 @@ namespace Tests.Heroes
                 s.Pump(() => Session.Label("HeroExp(Clone)/HeroPic/HeroPicture(Clone)/LevelBg/Level") == "4");
                 Assert.Equal("17", Session.Label("HeroAddExpWnd(Clone)/FoodNum"));
                 Assert.Equal("4", Session.Label("HeroExp(Clone)/ItemNum"));
+                s.Click("HeroAddExpWnd(Clone)/ExitBtn");
+                Assert.NotNull(Session.Find("FightValueUpWnd(Clone)"));
             });
         }
 
