@@ -21,6 +21,11 @@ namespace Tests.Heroes
                 Assert.Null(GameObject.Find("HeroMainWnd(Clone)/Stars/Gold2"));
                 Assert.True(GameObject.Find("HeroMainWnd(Clone)/Equip1/Item/CommonBaseItem(Clone)") != null);
                 Assert.True(SCR_ShowSpot.ms_goShowSpot.activeSelf);
+                s.f_server.SendLine("InitHeroMsgBegin 弓箭手 1 1 0 1 0");
+                HeroSession.Sync(s);
+                s.Click("HeroMainWnd(Clone)/RightBtn");
+                Assert.Equal("弓箭手", Session.Label("HeroMainWnd(Clone)/Name"));
+                Assert.Equal("1", Session.Label("HeroMainWnd(Clone)/Level"));
             });
         }
 
