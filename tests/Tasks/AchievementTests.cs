@@ -63,7 +63,9 @@ namespace Tests.Tasks
             {
                 using Session s = new Session(sScript);
                 s.f_server.SendLine("UpdateAchievementValue 兵种技能等级 5 1");
-                s.Wait(1);
+                // half a second of real time for the value to arrive (frames alone may run ahead of the network)
+                System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+                s.Pump(() => watch.ElapsedMilliseconds > 500);
                 s.Click("MainLineMenu/AchievementBtn");
                 s.Step();
                 s.Click(GetBtn("兵种技能等级5"));
