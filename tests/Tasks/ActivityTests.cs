@@ -18,7 +18,7 @@ namespace Tests.Tasks
             s.Step();
         }
 
-        // the building's activity with its levels: two done, the third open, the rest and the box locked (a tap shows their rewards)
+        // the building's activity with its levels: two done, the third open, the rest and the box locked (a tap shows their rewards); the shop link
         [Fact]
         public void ABuildingOpensItsActivityPanel()
         {
@@ -32,6 +32,10 @@ namespace Tests.Tasks
                 Assert.NotNull(GameObject.Find(Grid + "threeMinutesBox1/Locked"));
                 s.Click(Grid + "threeMinutes4/Locked");
                 Assert.Equal("2000", Session.Label("ActiviesPanel(Clone)/ActivityBoxBubble(Clone)/Child/Grid/AwardItem(Clone)/Item/Name"));
+                // the play-points shop link
+                s.Click("ActiviesPanel(Clone)/IntegralShop");
+                Assert.Equal("50", Session.Label("ShopWnd(Clone)/TotalIntegral"));
+                s.Click("ShopWnd(Clone)/CloseBtn");
                 s.Click("ActiviesPanel(Clone)/CloseBtn");
                 s.Step();
                 Assert.Null(GameObject.Find("ActiviesPanel(Clone)"));
@@ -62,6 +66,24 @@ namespace Tests.Tasks
                 s.Click("ActiviesPanel(Clone)/CloseBtn");
             });
             File.Delete(sScript);
+        }
+
+        // the open level enters through the line-up (SelectHero "ACTIVITY") into its field
+        [Fact]
+        public void AnOpenLevelEntersThroughTheLineUp()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                Open(s, "ActivesTwo", "threeMinutes");
+                s.Click(Grid + "threeMinutes3/UnLocked");
+                s.Pump(() => GameObject.Find("SelectHero(Clone)/Unlocked/Grid/U0") != null);
+                s.Step();
+                Assert.Null(GameObject.Find("ActiviesPanel(Clone)"));
+                s.Click("SelectHero(Clone)/Unlocked/Grid/U0");
+                s.Click("SelectHero(Clone)/FightBtn");
+                Assert.Equal("threeMinutes3", s.Expect("EnterLevelScene").Value[0]);
+            });
         }
     }
 }
