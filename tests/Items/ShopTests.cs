@@ -7,13 +7,14 @@ namespace Tests.Items
     {
         const string Row = "ShopWnd(Clone)/Grid/ShopWndItem(Clone)";
 
-        // the activity panel's shop button (SCR_ActivityPanel._goIntegralShop) and the PVP window's
-        // (SCR_PVPMgr._goIntegralShop) call these; their panels are the tasks and PVP areas'
-        static void OpenFromActivityPanel()
+        // the play-points shop: a building's activity panel (ActivesTwo), its shop button
+        static void OpenFromActivityPanel(Session s)
         {
-            GameObject go = new GameObject("ActivityPanel");
-            go.SetActive(false);
-            go.AddComponent<SCR_ActivityPanel>().DoOpenIntegralShop(null);
+            Assert.True(UnityHost.Tap(GameObject.FindGameObjectWithTag("ActivesTwo")));
+            s.Pump(() => !UnityHost.InputBusy);
+            s.Pump(() => GameObject.Find("ActiviesPanel(Clone)/IntegralShop") != null);
+            s.Step();
+            s.Click("ActiviesPanel(Clone)/IntegralShop");
         }
 
         [Fact]
@@ -22,8 +23,7 @@ namespace Tests.Items
             MainThread.Run(() =>
             {
                 using Session s = new Session();
-                OpenFromActivityPanel();
-                s.Step();
+                OpenFromActivityPanel(s);
                 Assert.Equal("50", Session.Label("ShopWnd(Clone)/TotalIntegral"));
                 Assert.Equal("小体力药水", Session.Label(Row + "/Name"));
                 Assert.Equal("30", Session.Label(Row + "/Cost"));
@@ -42,10 +42,13 @@ namespace Tests.Items
             MainThread.Run(() =>
             {
                 using Session s = new Session();
-                GameObject go = new GameObject("PVP");
-                go.SetActive(false);
-                go.AddComponent<SCR_PVPMgr>().DoOpenIntegralShop(null);
+                // the PVP shop: the arena's shop button
+                s.Click("MainLineMenu/PVPBtn");
+                s.Expect("EnterPVP");
+                s.f_server.SendLine("ReturnEnterPVP 3 1234 1 7 1,2 甲,乙 900,800 2 0 0 0 true 0 0 true 15 3 2");
+                s.Pump(() => GameObject.Find("PVP3DUI(Clone)/PVPPanel/goIntegralShop") != null);
                 s.Step();
+                s.Click("PVP3DUI(Clone)/PVPPanel/goIntegralShop");
                 Assert.Equal("60", Session.Label("ShopWnd(Clone)/TotalIntegral"));
                 GameObject row2 = ((Transform)Session.Find("ShopWnd(Clone)/Grid").transform.GetChild(1)).gameObject;
                 Assert.Equal("攻击符文", row2.transform.FindChild("Name").GetComponent<UILabel>().text);
@@ -63,11 +66,9 @@ namespace Tests.Items
             MainThread.Run(() =>
             {
                 using Session s = new Session();
-                OpenFromActivityPanel();
-                s.Step();
+                OpenFromActivityPanel(s);
                 s.Click("ShopWnd(Clone)/CloseBtn");
-                OpenFromActivityPanel();
-                s.Step();
+                s.Click("ActiviesPanel(Clone)/IntegralShop");
                 s.Click("ShopWnd(Clone)/HeroFetterBtn");
                 s.Step();
                 Assert.NotNull(Session.Find("HeroCurStateWnd(Clone)"));
