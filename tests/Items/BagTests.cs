@@ -23,15 +23,15 @@ namespace Tests.Items
                 Assert.Equal("小体力药水", s.Expect("UsePhysicalItem").Value[0]);
                 s.Pump(() => Session.Label(Bag + "ItemShow/Num") == "4");
 
-                // the tab of type 4: the swords; sell 2 of 3
+                // the tab of type 4: the caps; sell 2 of 3
                 s.Click(Bag + "Menu/Tab2");
                 s.Click(Bag + "ScrollView/Grid/0");
-                Assert.Equal("木剑", Session.Label(Bag + "ItemShow/Name"));
+                Assert.Equal("布帽", Session.Label(Bag + "ItemShow/Name"));
                 s.Click(Bag + "ItemShow/SellBtn");
                 NGUIHost.Type(Session.Find(Bag + "Sell/Input"), "2");
                 Assert.Equal("20", Session.Label(Bag + "Sell/Price"));
                 s.Click(Bag + "Sell/SellBtn");
-                Assert.Equal(new object[] { "木剑", 2 }, s.Expect("SellItem").Value);
+                Assert.Equal(new object[] { "布帽", 2 }, s.Expect("SellItem").Value);
                 s.Pump(() => Session.Label(Bag + "ScrollView/Grid/0/Count") == "1");
                 s.Click(Bag + "ReturnBtn");
                 Assert.NotNull(Session.Find("MainLineMenu/BagBtn"));
