@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -25,6 +27,29 @@ namespace Tests.Tasks
                 s.Click("AddupLoginWnd(Clone)/CloseBtn");
                 Assert.Null(GameObject.Find("AddupLoginWnd(Clone)"));
             });
+        }
+
+        // a failed claim shows the server's text and lets the day be claimed again
+        [Fact]
+        public void AFailedClaimShowsTheTextAndEnablesTheButtonAgain()
+        {
+            string sScript = Path.GetTempFileName();
+            File.WriteAllLines(sScript, File.ReadAllLines(Session.ms_sAccount).Where(l => !l.StartsWith("on AddupLoginCollect"))
+                .Append("on AddupLoginCollect: RetCollectInfo false 奖励领取失败 \"\" \"\""));
+            MainThread.Run(() =>
+            {
+                using Session s = new Session(sScript);
+                s.Click("MainLineMenu/AddupLoginBtn");
+                s.Step();
+                s.Click("AddupLoginWnd(Clone)/CollectBtn");
+                Assert.False(NGUIHost.Click(Session.Find("AddupLoginWnd(Clone)/CollectBtn")));
+                s.Expect("AddupLoginCollect");
+                s.Pump(() => GameObject.Find("WaveLabel(Clone)/Child") != null);
+                Assert.Equal("奖励领取失败", Session.Label("WaveLabel(Clone)/Child"));
+                s.Pump(() => Session.Find("AddupLoginWnd(Clone)/CollectBtn").GetComponent<UIButton>().isEnabled);
+                s.Click("AddupLoginWnd(Clone)/CloseBtn");
+            });
+            File.Delete(sScript);
         }
     }
 }
