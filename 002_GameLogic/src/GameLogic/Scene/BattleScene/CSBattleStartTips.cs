@@ -61,6 +61,7 @@ namespace GameLogic.Scene.BattleScene
 
             // 开始操作按钮可以使用
             CSDll2Unity.OnBattleStart();
+            CSDll2Unity.ShowAutoFightBtn();
 
             SCR_EnemyBattleSoldiersMgr.f_instance.Init();
 

@@ -139,9 +139,11 @@ namespace GameLogic.ConcretEntity.Building.Fort
         /// </summary>
         public void TechUpgrade()
         {
+            // the last level has no level after it, nor a next cost to show
+            if (m_uCurTechLevel >= CSFortLevelRelationMagicCfg.f_uMaxLevel)
+                return;
             m_uCurTechLevel++;
             m_fortMp.TechUpgrade(m_uCurTechLevel);
-            // the last level has no next cost to show
             if (m_uCurTechLevel < CSFortLevelRelationMagicCfg.f_uMaxLevel)
                 m_fortMp.RefreshUpConsumeMP(CSFortLevelRelationMagicCfg.GetData(m_uCurTechLevel + 1).f_uConsumeValue);
         }

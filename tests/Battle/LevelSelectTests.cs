@@ -1,0 +1,211 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Battle
+{
+    /// <summary>
+    /// Level select and the PVE battle from the main city, through the real scenes and views, with the
+    /// FakeServer playing account.txt (passed: 普通1_1; entering: 普通1_2, the last level of chapter 1).
+    /// </summary>
+    public class LevelSelectTests
+    {
+        const string Field = "SelectLevel/Normal/Field/";
+
+        // main city → level select (GetFinishLevel → ReturnFinishLevel)
+        static void OpenLevelSelect(Session s)
+        {
+            s.Click("MainLineMenu/MainlineBtn");
+            Assert.Equal("Init", s.Expect("GetFinishLevel").Value[0]);
+            // the answer comes in over the network: frames go on until it has been read
+            s.Pump(() => GameObject.Find(Field + "Scroll/Grid/1_1") != null);
+            s.Step();
+        }
+
+        // level 1_2 → line-up with the hero → EnterLevelScene → the battle scene after its start sequence
+        static void EnterBattle(Session s)
+        {
+            OpenLevelSelect(s);
+            s.Click(Field + "Scroll/Grid/1_2/Child/FieldBtn");
+            s.Click(Field + "Fight");
+            s.Click("SelectHero(Clone)/Unlocked/Grid/U0");
+            s.Click("SelectHero(Clone)/FightBtn");
+            Assert.Equal(new object[] { "普通1_2", "原型兵", false }, s.Expect("EnterLevelScene").Value);
+            s.Pump(() => Application.loadedLevelName == "battleScene" && GameObject.Find("UIRootBattle/Timer") != null);
+            s.Pump(() => GameObject.Find("UIRootBattle/CloseGameBtn") != null);
+        }
+
+        static bool CSBattleOver()
+        {
+            return (bool)typeof(SCR_GameMain).Assembly.GetType("GameLogic.Scene.BattleScene.CSBattleMgr").GetProperty("f_bGameOver").GetValue(
+                typeof(SCR_GameMain).Assembly.GetType("GameLogic.Scene.BattleScene.CSBattleMgr").GetProperty("f_instance").GetValue(null));
+        }
+
+        // game seconds pass (recruiting with the player's card for a win) until the result window shows
+        static void FightToTheEnd(Session s, string sResult)
+        {
+            for (int i = 0; i < 400 && !CSBattleOver(); i++)
+            {
+                GameObject card = GameObject.Find("PlayerArms/A0/Self");
+                if (card != null && sResult == "GameOverWin")
+                {
+                    NGUIHost.Click(card);
+                }
+                s.Wait(1f);
+            }
+            // the award's answer comes in over the network
+            for (int k = 0; k < 4000 && GameObject.Find(sResult) == null; k++)
+            {
+                s.Step();
+                System.Threading.Thread.Sleep(5);
+            }
+            Session.Find(sResult);
+            s.Step();
+        }
+
+        [Fact]
+        public void LevelSelectMarksThePassedLevelsPagesChaptersAndALockedLevelRefuses()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                OpenLevelSelect(s);
+                // the normal tab (the tab shown last stays chosen while the game runs)
+                s.Click("ShiftBtn/NormalBtn");
+                Assert.True(Session.Find(Field + "Scroll/Grid/1_1/Child/Complete").activeSelf);
+                Assert.Equal("第二关", Session.Label(Field + "Scroll/Grid/1_2/Child/FieldBtn/Desc"));
+                s.Click(Field + "Scroll/Grid/1_2/Child/FieldBtn");
+                Assert.Equal("第二关", Session.Label(Field + "LevelName"));
+
+                // nothing passed: 1_2 is locked and says which level comes first
+                s.f_server.SendLine("ReturnFinishLevel \"\" Init");
+                s.Pump(() => GameObject.Find(Field + "Scroll/Grid/1_2/Child/Complete") == null);
+                s.Step();
+                s.Click(Field + "Scroll/Grid/1_2/Child/FieldBtn");
+                Assert.Equal("要先获得 第一关 赛胜利！", Session.Label("WaveLabel(Clone)/Child"));
+
+                // chapter 1 passed: chapter 2 shows, the previous page goes back to chapter 1
+                s.f_server.SendLine("ReturnFinishLevel 1,2 Init");
+                s.Pump(() => Session.Label(Field + "ChapterName") == "第二章");
+                Assert.NotNull(GameObject.Find(Field + "Scroll/Grid/2_1"));
+                s.Step();
+                s.Click(Field + "PreChap");
+                Assert.Equal("第一章", Session.Label(Field + "ChapterName"));
+                Assert.NotNull(GameObject.Find(Field + "Scroll/Grid/1_2"));
+            });
+        }
+
+        [Fact]
+        public void EliteChaptersShowTheirLevelAndAFightWithoutCountsAsksToBuyOne()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                OpenLevelSelect(s);
+                s.Click("ShiftBtn/EliteBtn");
+                Assert.Equal("精英第一关", Session.Label("SelectLevel/Elite/Field/Scroll/Grid/1_1/Child/FieldBtn/Desc"));
+                s.Click("SelectLevel/Elite/Field/Scroll/Grid/1_1/Child/FieldBtn");
+                s.Click("SelectLevel/Elite/Field/Fight");
+                s.Expect("PrepareBuyEliteCount");
+            });
+        }
+
+        [Fact]
+        public void LineUpRefusesWithNoHeroAndShowsTheServersRefusal()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                OpenLevelSelect(s);
+                s.Click(Field + "Scroll/Grid/1_2/Child/FieldBtn");
+                s.Click(Field + "Fight");
+                Assert.Equal("6", Session.Label("SelectHero(Clone)/FightBtn/Magic"));
+                s.Click("SelectHero(Clone)/FightBtn");
+                Assert.NotNull(GameObject.Find("TipsWnd(Clone)"));
+                Assert.DoesNotContain(s.f_server.f_lstRecv, rpc => rpc.Key == "EnterLevelScene");
+                s.f_server.SendLine("ReturnLevelSceneFailed 体力不足");
+                s.Pump(() => GameObject.Find("WaveLabel(Clone)/Child") != null && Session.Label("WaveLabel(Clone)/Child") == "体力不足");
+                Assert.Equal("体力不足", Session.Label("WaveLabel(Clone)/Child"));
+            });
+        }
+
+        [Fact]
+        public void PauseStopsTheBattleResumeGoesOnAndExitReturnsToLevelSelect()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                EnterBattle(s);
+                s.Click("UIRootBattle/CloseGameBtn");
+                Assert.Equal(0f, Time.timeScale);
+                s.Click("PauseGame(Clone)/LoadGame");
+                Assert.Equal(1f, Time.timeScale);
+                s.Click("UIRootBattle/CloseGameBtn");
+                s.Click("PauseGame(Clone)/ExitGame");
+                s.Expect("GetFinishLevel");
+                s.Pump(() => GameObject.Find("selectLevel/selectLevelScene") != null);
+            });
+        }
+
+        [Fact]
+        public void TheBattleStartsRecruitsUpgradesTheFortAndAWinAsksForItsAwardShowsStarsItemsAndDamageAndReturns()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                EnterBattle(s);
+                // the start sequence: camera, task goal, the fort bars, the cards; the timer runs
+                Assert.Equal("MainCamera", Session.Find("MainCamera").tag);
+                Assert.Equal("150秒内胜利", Session.Label("UIRootBattle/TaskGoal(Clone)/Name"));
+                Assert.True(Session.Find("MonsterHpSlider(Clone)").GetComponent<UISlider>().value > 0f);
+                string sTime = Session.Label("UIRootBattle/Timer");
+                // a card recruits soldiers (the population grows)
+                string sPop = Session.Label("Population/Player");
+                for (int i = 0; i < 30 && Session.Label("Population/Player") == sPop; i++)
+                {
+                    s.Click("PlayerArms/A0/Self");
+                    s.Wait(1f);
+                }
+                Assert.NotEqual(sPop, Session.Label("Population/Player"));
+                Assert.NotEqual(sTime, Session.Label("UIRootBattle/Timer"));
+                // the fort's tech up to its last level and once more (CSFortProperty: no next level to show)
+                for (int i = 0; i < 4; i++)
+                {
+                    s.Click("FortIcon/Btn");
+                }
+                // auto fight is not owned yet: the disabled button says why
+                s.Click("AutoFight/Disabled");
+                Assert.Equal("通关更多关卡并拥有自动战斗后才能使用", Session.Label("WaveLabel(Clone)/Child"));
+                FightToTheEnd(s, "GameOverWin");
+                Assert.Equal(new object[] { "普通1_2", "", 1 }, s.Expect("FbWinAward").Value);
+                s.Expect("ChapterAward");
+                s.Expect("FbWinHeroAward");
+                s.Expect("SaveCurLevelStar");
+                s.Click("GameOverWin/AniWin");
+                s.Wait(2f);
+                Assert.NotNull(GameObject.Find("GameOverWin/Award/Items/AwardItem(Clone)"));
+                Assert.NotNull(GameObject.Find("GameOverWin/DamageBgGrid/DamageStatistic(Clone)"));
+                Assert.NotNull(GameObject.Find("GameOverWin/StarWin/StarWin(Clone)"));
+                s.Click("GameOverWin/GameOverBtn");
+                s.Expect("GetFinishLevel");
+                // the server now counts 1_2 as passed: the last level of chapter 1 shows the chapter award
+                s.f_server.SendLine("ReturnFinishLevel 1,2 Init");
+                s.Pump(() => GameObject.Find("ChapterAward(Clone)") != null);
+                Assert.Equal("章节奖励普通1_2", s.Expect("SaveFirstFinish").Value[0]);
+            });
+        }
+
+        [Fact]
+        public void WhenThePlayersFortFallsTheBattleIsLostAndTheFailWindowShows()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                EnterBattle(s);
+                FightToTheEnd(s, "GameOverFail");
+                Assert.Equal("普通1_2", s.Expect("FbGameOverFail").Value[0]);
+                s.Click("GameOverFail/GameOverBtn");
+                s.Expect("GetFinishLevel");
+            });
+        }
+    }
+}
