@@ -110,6 +110,37 @@ namespace Tests.Battle
         }
 
         [Fact]
+        public void AThreeStarLevelSweepsShowsItsAwardAndRefusesWithoutStamina()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                s.f_server.SendLine("SetAccountLevelStar 1,3*");
+                s.f_server.SendLine("InitUserOwnItem 解锁扫荡1 解锁扫荡");
+                OpenLevelSelect(s);
+                s.Click(Field + "Scroll/Grid/1_1/Child/FieldBtn");
+                Assert.Equal("6", Session.Label(Field + "Fight/Sweep/Physical"));
+                s.Click(Field + "Fight");
+                Assert.Equal(new object[] { "普通1_1", "扫荡", 0 }, s.Expect("FbWinAward").Value);
+                s.f_server.SendLine("ReturnFbAwardBegin 普通1_1");
+                s.f_server.SendLine("ReturnFbAward 1 木剑 1");
+                s.f_server.SendLine("ReturnFbAwardEnd true 普通1_1 扫荡");
+                s.Pump(() => GameObject.Find("SweepPanel(Clone)/Items/AwardItem(Clone)") != null);
+                s.Wait(1f);
+                s.Click("SweepPanel(Clone)/Ok");
+                s.Pump(() => GameObject.Find("SweepPanel(Clone)") == null);
+                // no stamina left: the sweep is refused
+                s.f_server.SendLine("RetAddIntegral 3 0");
+                s.Wait(0.5f);
+                s.f_server.f_lstRecv.Clear();
+                s.Click(Field + "Fight");
+                s.Wait(0.5f);
+                Assert.DoesNotContain(s.f_server.f_lstRecv, rpc => rpc.Key == "FbWinAward");
+                Assert.NotNull(GameObject.Find("TipsLabel(Clone)"));
+            });
+        }
+
+        [Fact]
         public void LineUpRefusesWithNoHeroAndShowsTheServersRefusal()
         {
             MainThread.Run(() =>
