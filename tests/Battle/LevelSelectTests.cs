@@ -95,7 +95,7 @@ namespace Tests.Battle
         }
 
         [Fact]
-        public void EliteChaptersShowTheirLevelAndAFightWithoutCountsAsksToBuyOne()
+        public void EliteChaptersShowTheirLevelAFightWithoutCountsAsksToBuyOneAndWithCountsGoesToTheLineUp()
         {
             MainThread.Run(() =>
             {
@@ -106,6 +106,15 @@ namespace Tests.Battle
                 s.Click("SelectLevel/Elite/Field/Scroll/Grid/1_1/Child/FieldBtn");
                 s.Click("SelectLevel/Elite/Field/Fight");
                 s.Expect("PrepareBuyEliteCount");
+                // with three fights a day the fight goes on to the line-up
+                s.f_server.SendLine("RetEliteCount 3");
+                s.Wait(0.2f);
+                s.Pump(() =>
+                {
+                    NGUIHost.Click(Session.Find("SelectLevel/Elite/Field/Fight"));
+                    s.Wait(0.2f);
+                    return GameObject.Find("SelectHero(Clone)/FightBtn") != null;
+                });
             });
         }
 
