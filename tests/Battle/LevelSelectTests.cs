@@ -231,6 +231,12 @@ namespace Tests.Battle
                 s.f_server.SendLine("ReturnFinishLevel 1,2 Init");
                 s.Pump(() => GameObject.Find("ChapterAward(Clone)") != null);
                 Assert.Equal("章节奖励普通1_2", s.Expect("SaveFirstFinish").Value[0]);
+                s.Wait(2f);
+                s.Click("ChapterAward(Clone)/ClickBg");
+                s.Wait(1f);
+                s.Click("ChapterAward(Clone)/Exit");
+                s.Wait(10f);
+                Assert.Null(GameObject.Find("ChapterAward(Clone)"));
             });
         }
 
