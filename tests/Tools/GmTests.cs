@@ -77,5 +77,39 @@ namespace Tests.Tools
                 }
             });
         }
+
+        // the battle-info window (RetBIsOpenDebugMsg: fight messages) opens beside the GM button and logs after 开启
+        [Fact]
+        public void TheBattleInfoWindowOpensAndLogsOnceStarted()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                try
+                {
+                    s.f_server.SendLine("RetBIsOpenDebugMsg");
+                    s.Pump(() => CSGacConfig.f_Inst.f_bIsOpenFightMsg);
+                    OpenGmWindow(s);
+                    UnityHost.PressButton("关闭");
+                    s.Step();
+                    UnityHost.PressButton("战斗信息");
+                    s.Step();
+                    s.Step();
+                    Assert.True(Drawn("Window", "战斗信息 工具"));
+                    SCR_GMTools.SetBattleEvent("弓箭手", "原型兵", 10, 90);
+                    UnityHost.PressButton("开启");
+                    s.Step();
+                    SCR_GMTools.SetBattleEvent("弓箭手", "原型兵", 10, 80);
+                    s.Step();
+                    Assert.True(UnityHost.GuiDrawn.Any(kv => kv.Key == "TextArea" && kv.Value == "1:   原型兵遭到弓箭手攻击，所受伤害为10，当前血量为80\r\n"));
+                    UnityHost.PressButton("清屏");
+                    s.Step();
+                }
+                finally
+                {
+                    DebugSwitches.Off();
+                }
+            });
+        }
     }
 }
