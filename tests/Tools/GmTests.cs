@@ -111,5 +111,33 @@ namespace Tests.Tools
                 }
             });
         }
+
+        // in the level select the chapter and item tools send their RPCs
+        [Fact]
+        public void InTheLevelSelectTheChapterAndItemToolsSend()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                try
+                {
+                    s.Click("MainLineMenu/MainlineBtn");
+                    s.Pump(() => SCR_InitGame.LoadedLevelName == "selectLevelScene" && GameObject.Find("selectLevel") != null);
+                    OpenGmWindow(s);
+                    UnityHost.PressButton("通关章节");
+                    s.Step();
+                    UnityHost.PressButton("确定");
+                    Assert.Equal(new object[] { 0, -1 }, s.Expect("GM_SetChapter").Value);
+                    UnityHost.PressButton("增加物品");
+                    s.Step();
+                    UnityHost.PressButton("确定");
+                    Assert.Equal(new object[] { "0", 1 }, s.Expect("GM_AddItem").Value);
+                }
+                finally
+                {
+                    DebugSwitches.Off();
+                }
+            });
+        }
     }
 }
