@@ -24,15 +24,11 @@ namespace Tests.Tools
                 {
                     s.f_server.SendLine("RetBIsOpenDebugMsg");
                     s.Pump(() => CSGacConfig.f_Inst.f_bIsGasRetOpenDebugToolsMsg);
-                    s.Wait(1.5f);
-                    Assert.True(Drawn("Label", "Texture: "));
-                    Assert.True(Drawn("Label", "[Log] "));
+                    s.Pump(() => Drawn("Label", "Texture: ") && Drawn("Label", "[Log] "));
                     s.f_server.SendCore(new CGas2GacGC_Tell_Error { strError = "类型：空引用 堆栈：at Foo.Bar()" });
                     s.Pump(() => Drawn("Button", "Gas"));
                     UnityHost.PressButton("Gas");
-                    s.Wait(0.1f);
-                    Assert.True(Drawn("Window", "服务端报错"));
-                    Assert.True(Drawn("Button", "1. 空引用"));
+                    s.Pump(() => Drawn("Window", "服务端报错") && Drawn("Button", "1. 空引用"));
                     UnityHost.PressButton("清\n理\n信\n息");
                     s.Wait(0.1f);
                 }
