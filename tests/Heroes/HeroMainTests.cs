@@ -21,6 +21,11 @@ namespace Tests.Heroes
                 Assert.Null(GameObject.Find("HeroMainWnd(Clone)/Stars/Gold2"));
                 Assert.True(GameObject.Find("HeroMainWnd(Clone)/Equip1/Item/CommonBaseItem(Clone)") != null);
                 Assert.True(SCR_ShowSpot.ms_goShowSpot.activeSelf);
+                s.f_server.SendLine("InitHeroMsgBegin 弓箭手 1 1 0 1 0");
+                HeroSession.Sync(s);
+                s.Click("HeroMainWnd(Clone)/RightBtn");
+                Assert.Equal("弓箭手", Session.Label("HeroMainWnd(Clone)/Name"));
+                Assert.Equal("1", Session.Label("HeroMainWnd(Clone)/Level"));
             });
         }
 
@@ -203,6 +208,24 @@ namespace Tests.Heroes
                 string[] arrArgs = HeroSession.Args(s.Expect("HeroUnLoadRune"));
                 Assert.Equal("原型兵", arrArgs[0]);
                 Assert.Equal("1", arrArgs[1]);
+            });
+        }
+
+        [Fact]
+        public void WithoutPointsTheUpgradeOffersToBuyThem()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                HeroSession.OpenHeroMain(s);
+                HeroSession.Sync(s);
+                s.f_server.SendLine("ReturnSkillPointNum 0 60");
+                s.Pump(() => Session.Label("HeroMainWnd(Clone)/Skill/Points") == "剩余魔法树叶:0");
+                s.Click("HeroMainWnd(Clone)/Skill/Skill1/Upgrade");
+                Assert.True(HeroSession.NotSent(s, "UpgradeHeroSkillLevel"));
+                s.Click("BuyTokenWnd(Clone)/BuyBtn");
+                s.Expect("BuySkillPointNum");
+                s.Pump(() => Session.Label("HeroMainWnd(Clone)/Skill/Points") == "剩余魔法树叶:5");
             });
         }
     }
