@@ -26,16 +26,16 @@ namespace UnityEngine
         // force (F / mass * dt) and gravity into its velocity and moves by it
         internal static void Simulate(float dt)
         {
-            foreach (GameObject go in UnityHost.SceneObjects())
+            Rigidbody.ms_lstBodies.RemoveAll(rb => rb == null);
+            foreach (Rigidbody rb in Rigidbody.ms_lstBodies.ToArray())
             {
-                Rigidbody rb = go.activeInHierarchy ? go.GetComponent<Rigidbody>() : null;
-                if (rb == null || rb.isKinematic)
+                if (rb.isKinematic || !rb.gameObject.m_bInScene || !rb.gameObject.activeInHierarchy)
                 {
                     continue;
                 }
                 rb.velocity += rb.m_vecForce / rb.mass * dt + (rb.useGravity ? ms_vecGravity * dt : Vector3.zero);
                 rb.m_vecForce = Vector3.zero;
-                go.transform.position += rb.velocity * dt;
+                rb.transform.position += rb.velocity * dt;
             }
         }
     }

@@ -12,6 +12,11 @@ namespace UnityEngine
         // the force applied over the next physics step (ForceMode.Force)
         internal Vector3 m_vecForce;
 
+        // every body made, for the physics step (destroyed ones are dropped there)
+        internal static readonly System.Collections.Generic.List<Rigidbody> ms_lstBodies = new System.Collections.Generic.List<Rigidbody>();
+
+        public Rigidbody() { ms_lstBodies.Add(this); }
+
         public void AddForce(Vector3 force) { m_vecForce += force; }
     }
 }
