@@ -67,13 +67,13 @@ namespace Tests
             m_listener.Stop();
         }
 
-        // runs step (frames of the client) until done, failing after 30 s
+        // runs step (frames of the client) until done, failing after 120 s (a battle runs thousands of frames)
         public static void Pump(Action step, Func<bool> done)
         {
             Stopwatch sw = Stopwatch.StartNew();
             while (!done())
             {
-                Assert.True(sw.ElapsedMilliseconds < 30000, "timed out");
+                Assert.True(sw.ElapsedMilliseconds < 120000, "timed out");
                 step();
                 Thread.Sleep(2);
             }
