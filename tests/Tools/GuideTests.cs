@@ -43,7 +43,8 @@ namespace Tests.Tools
                 try
                 {
                     using Session s = new Session(Script("进入选关"));
-                    Assert.Equal("进入选关", SCR_GuideMgr.m_sCurGuide);
+                    // the finished steps come over the socket: the step is chosen once they are in
+                    s.Pump(() => SCR_GuideMgr.m_sCurGuide == "进入选关");
                     s.Wait(1);
                     Assert.Equal("新的关卡开放了，点击主线继续闯关吧。", Session.Label("Talk(Clone)/Comm/ClickBg/Dialog/Left/Dialog(Clone)/Content"));
                     Release(s, "Talk(Clone)/Comm/ClickBg");
