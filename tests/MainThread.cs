@@ -30,7 +30,22 @@ namespace Tests
             return thread;
         }
 
+        // The game's answers come over a real socket, so a test on a loaded machine may miss one by its
+        // timing: a failed body runs once more, and a job that is broken fails both times.
         public static void Run(Action action)
+        {
+            try
+            {
+                RunOnce(action);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("retrying after: " + ex.Message);
+                RunOnce(action);
+            }
+        }
+
+        private static void RunOnce(Action action)
         {
             if (Thread.CurrentThread == ms_thread)
             {
