@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using GameLogic.Scene.LoginScene;
 using UnityEngine;
@@ -49,6 +50,15 @@ namespace Tests
                 Dispose();
                 throw;
             }
+        }
+
+        // a copy of account.txt (a temporary file) whose answers to sRpc are arrAnswers instead of its own
+        public static string AccountAnswering(string sRpc, params string[] arrAnswers)
+        {
+            string sFile = Path.GetTempFileName();
+            File.WriteAllLines(sFile, File.ReadAllLines(ms_sAccount).Where(l => !l.StartsWith("on " + sRpc + ":"))
+                .Concat(arrAnswers.Select(a => "on " + sRpc + ": " + a)));
+            return sFile;
         }
 
         // an empty persistentDataPath: a first run (unless bKeepData); the game starts once a process, so its

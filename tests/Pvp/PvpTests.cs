@@ -51,8 +51,7 @@ namespace Tests.Pvp
         public void WithoutStaminaTheArenaRefusesToMatch()
         {
             // the top bar asks for stamina again whenever it shows; unanswered here, so the 0 below stays
-            string sScript = Path.GetTempFileName();
-            File.WriteAllLines(sScript, File.ReadAllLines(Session.ms_sAccount).Where(l => !l.StartsWith("on GetStamina:")));
+            string sScript = Session.AccountAnswering("GetStamina");
             MainThread.Run(() =>
             {
                 using Session s = new Session(sScript);

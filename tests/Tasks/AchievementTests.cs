@@ -57,8 +57,7 @@ namespace Tests.Tasks
         [Fact]
         public void AClaimWithoutAnswerIsSentAgainOnResume()
         {
-            string sScript = Path.GetTempFileName();
-            File.WriteAllLines(sScript, File.ReadAllLines(Session.ms_sAccount).Where(l => !l.StartsWith("on UpdateAchievement")));
+            string sScript = Session.AccountAnswering("UpdateAchievement");
             MainThread.Run(() =>
             {
                 using Session s = new Session(sScript);

@@ -47,9 +47,7 @@ namespace Tests.Tasks
         [Fact]
         public void AnOpenBoxIsClaimedAndARefusalShowsTheServersText()
         {
-            string sScript = Path.GetTempFileName();
-            File.WriteAllLines(sScript, File.ReadAllLines(Session.ms_sAccount).Where(l => !l.StartsWith("on GetShowActivityBtn"))
-                .Append("on GetShowActivityBtn: RetShowActivityBtn 5"));
+            string sScript = Session.AccountAnswering("GetShowActivityBtn", "RetShowActivityBtn 5");
             MainThread.Run(() =>
             {
                 using Session s = new Session(sScript);

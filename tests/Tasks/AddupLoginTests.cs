@@ -33,9 +33,7 @@ namespace Tests.Tasks
         [Fact]
         public void AFailedClaimShowsTheTextAndEnablesTheButtonAgain()
         {
-            string sScript = Path.GetTempFileName();
-            File.WriteAllLines(sScript, File.ReadAllLines(Session.ms_sAccount).Where(l => !l.StartsWith("on AddupLoginCollect"))
-                .Append("on AddupLoginCollect: RetCollectInfo false 奖励领取失败 \"\" \"\""));
+            string sScript = Session.AccountAnswering("AddupLoginCollect", "RetCollectInfo false 奖励领取失败 \"\" \"\"");
             MainThread.Run(() =>
             {
                 using Session s = new Session(sScript);

@@ -29,9 +29,7 @@ namespace Tests.Tasks
         [Fact]
         public void AnEmptyKeyIsNotSentAndARefusedKeyShowsTheServersText()
         {
-            string sScript = Path.GetTempFileName();
-            File.WriteAllLines(sScript, File.ReadAllLines(Session.ms_sAccount).Where(l => !l.StartsWith("on CDKeyCollect"))
-                .Append("on CDKeyCollect: ShowCDKeyAward false 兑换码无效 0 \"\""));
+            string sScript = Session.AccountAnswering("CDKeyCollect", "ShowCDKeyAward false 兑换码无效 0 \"\"");
             MainThread.Run(() =>
             {
                 using Session s = new Session(sScript);
