@@ -56,5 +56,35 @@ namespace Tests.Heroes
                 Assert.Equal("50/400", Session.Label("HeroMainWnd(Clone)/Exp"));
             });
         }
+
+        [Fact]
+        public void AfterAWonBattleTheResultWindowShowsTheHeroesLevelUp()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = HeroSession.Start();
+                // level 1_2 with the hero, as the battle tests enter it; the player's card recruits until the enemy fort falls
+                s.Click("MainLineMenu/MainlineBtn");
+                s.Pump(() => GameObject.Find("SelectLevel/Normal/Field/Scroll/Grid/1_2") != null);
+                s.Step();
+                s.Click("SelectLevel/Normal/Field/Scroll/Grid/1_2/Child/FieldBtn");
+                s.Click("SelectLevel/Normal/Field/Fight");
+                s.Click("SelectHero(Clone)/Unlocked/Grid/U0");
+                s.Click("SelectHero(Clone)/FightBtn");
+                s.Pump(() => GameObject.Find("UIRootBattle/CloseGameBtn") != null);
+                for (int i = 0; i < 400 && GameObject.Find("GameOverWin") == null; i++)
+                {
+                    GameObject card = GameObject.Find("PlayerArms/A0/Self");
+                    if (card != null) NGUIHost.Click(card);
+                    s.Wait(1f);
+                }
+                s.Expect("FbWinHeroAward");
+                s.Pump(() => GameObject.Find("GameOverWin/AllHero/UpgradeHero(Clone)") != null);
+                Assert.Equal("EXP +300", Session.Label("GameOverWin/AllHero/UpgradeHero(Clone)/Exp"));
+                // UpDateHeroMsgEnd fills the bar past level 3 and shows level 4 with the level-up tip
+                s.Pump(() => Session.Label("GameOverWin/AllHero/UpgradeHero(Clone)/Level") == "4");
+                Assert.True(Session.Find("GameOverWin/AllHero/UpgradeHero(Clone)/Tips").activeSelf);
+            });
+        }
     }
 }
