@@ -25,7 +25,7 @@ namespace Tests.Heroes
         }
 
         [Fact]
-        public void TheFetterWindowShowsTheSeatsAHerosFettersAndSavesOnReturn()
+        public void TheFetterWindowShowsTheSeatsAHerosFettersADragToASeatAndSavesOnReturn()
         {
             MainThread.Run(() =>
             {
@@ -37,8 +37,15 @@ namespace Tests.Heroes
                 s.Click("HeroCurStateWnd(Clone)/Heroes/Grid/HeroPicture(Clone)");
                 Assert.Equal("原型兵", Session.Label("HeroFetterLabel(Clone)/Name"));
                 Assert.Equal("触发效果: 领导力+10%", Session.Label("HeroFetterLabel(Clone)/Grid/HeroFetterListSmallWnd(Clone)/Effect"));
+                // the hero pressed and dragged (the mouse from the screen's middle) onto seat 2 leaves seat 1
+                NGUIHost.Press(Session.Find("HeroCurStateWnd(Clone)/Heroes/Grid/HeroPicture(Clone)"), true);
+                UnityHost.Drag(new Vector2(-216, 90));
+                s.Pump(() => !UnityHost.InputBusy);
+                s.Step();
+                Assert.Equal("原型兵", Session.Label("HeroCurStateWnd(Clone)/Seats/Seat2/Name"));
+                Assert.Equal("", Session.Label("HeroCurStateWnd(Clone)/Seats/Seat1/Name"));
                 s.Click("HeroCurStateWnd(Clone)/ReturnBtn");
-                Assert.Equal(new[] { "0", "原型兵" }, HeroSession.Args(s.Expect("SaveHeroFetterSetData")));
+                Assert.Equal(new[] { "1", "原型兵" }, HeroSession.Args(s.Expect("SaveHeroFetterSetData")));
                 Assert.Null(GameObject.Find("HeroCurStateWnd(Clone)"));
             });
         }
