@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -5,7 +6,7 @@ namespace Tests.Battle
 {
     /// <summary>
     /// Level select and the PVE battle from the main city, through the real scenes and views, with the
-    /// FakeServer playing account.txt (passed: 普通1_1; entering: 普通1_2, the last level of chapter 1).
+    /// FakeServer playing account.txt (passed: 普通1_1; entering: 普通1_2; chapter 1 runs to its boss level 普通1_5).
     /// </summary>
     public class LevelSelectTests
     {
@@ -27,11 +28,33 @@ namespace Tests.Battle
             OpenLevelSelect(s);
             s.Click(Field + "Scroll/Grid/1_2/Child/FieldBtn");
             s.Click(Field + "Fight");
+            EnterFromLineUp(s, "普通1_2");
+        }
+
+        static void EnterFromLineUp(Session s, string sField)
+        {
             s.Click("SelectHero(Clone)/Unlocked/Grid/U0");
             s.Click("SelectHero(Clone)/FightBtn");
-            Assert.Equal(new object[] { "普通1_2", "原型兵", false }, s.Expect("EnterLevelScene").Value);
+            Assert.Equal(new object[] { sField, "原型兵", false }, s.Expect("EnterLevelScene").Value);
             s.Pump(() => Application.loadedLevelName == "battleScene" && GameObject.Find("UIRootBattle/Timer") != null);
             s.Pump(() => GameObject.Find("UIRootBattle/CloseGameBtn") != null);
+        }
+
+        // account.txt for a player who has passed 普通1_1 to 普通1_4, has not seen the boss display of
+        // 普通1_5 and is let into 普通1_5 (its award and chapter award named after it)
+        static string LastLevelOfChapter1()
+        {
+            string sFile = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllLines(sFile, System.IO.File.ReadAllLines(Session.ms_sAccount)
+                .Where(l => l != "on LoginGame: ReturnFirstFinish Boss展示普通1_5")
+                .Select(l => l.StartsWith("on GetFinishLevel:") ? "on GetFinishLevel: ReturnFinishLevel 1,2,3,4 Init"
+                    : l.StartsWith("on EnterLevelScene:") || l.StartsWith("on FbWinAward:") || l.StartsWith("on ChapterAward:") ? l.Replace("普通1_2", "普通1_5") : l));
+            return sFile;
+        }
+
+        static void ForgetGuideSteps()
+        {
+            typeof(SCR_GameMain).Assembly.GetType("GameLogic.Common.CSGuide").GetMethod("Clear").Invoke(null, null);
         }
 
         static bool CSBattleOver()
@@ -84,7 +107,7 @@ namespace Tests.Battle
                 Assert.Equal("要先获得 第一关 赛胜利！", Session.Label("WaveLabel(Clone)/Child"));
 
                 // chapter 1 passed: chapter 2 shows, the previous page goes back to chapter 1
-                s.f_server.SendLine("ReturnFinishLevel 1,2 Init");
+                s.f_server.SendLine("ReturnFinishLevel 1,2,3,4,5 Init");
                 s.Pump(() => Session.Label(Field + "ChapterName") == "第二章");
                 Assert.NotNull(GameObject.Find(Field + "Scroll/Grid/2_1"));
                 s.Step();
@@ -191,8 +214,18 @@ namespace Tests.Battle
         {
             MainThread.Run(() =>
             {
-                using Session s = new Session();
-                EnterBattle(s);
+                // the guide steps seen are kept while the game runs: this player has not seen the boss yet
+                ForgetGuideSteps();
+                using Session s = new Session(LastLevelOfChapter1());
+                OpenLevelSelect(s);
+                // 普通1_5, the chapter's boss level: the boss display comes before the line-up (seen once)
+                s.Click(Field + "Scroll/Grid/1_5/Child/FieldBtn");
+                s.Click(Field + "Fight");
+                Assert.Equal("Boss展示普通1_5", s.Expect("SaveFirstFinish").Value[0]);
+                s.Wait(2f);
+                Assert.Equal("巨龙", Session.Label("BossDisplay(Clone)/Name"));
+                s.Click("BossDisplay(Clone)/Background");
+                EnterFromLineUp(s, "普通1_5");
                 // the start sequence: camera, task goal, the fort bars, the cards; the timer runs
                 Assert.Equal("MainCamera", Session.Find("MainCamera").tag);
                 Assert.Equal("150秒内胜利", Session.Label("UIRootBattle/TaskGoal(Clone)/Name"));
@@ -215,8 +248,18 @@ namespace Tests.Battle
                 // auto fight is not owned yet: the disabled button says why
                 s.Click("AutoFight/Disabled");
                 Assert.Equal("通关更多关卡并拥有自动战斗后才能使用", Session.Label("WaveLabel(Clone)/Child"));
+                // the enemy soldiers killed charge battery II (its first meter fills); its button, pressed, shows the charge
+                for (int i = 0; i < 90 && Session.Find("UIRootBattle/BatteryII/Meter1").GetComponent<UISprite>().fillAmount == 0f; i++)
+                {
+                    s.Click("PlayerArms/A0/Self");
+                    s.Wait(1f);
+                }
+                NGUIHost.Press(Session.Find("UIRootBattle/BatteryII/ShowTip"), true);
+                Assert.StartsWith("杀敌充电，充满后向上拖动卡牌放兵 进度 ", Session.Label("UIRootBattle/BatteryII/Tip"));
+                Assert.NotEqual("杀敌充电，充满后向上拖动卡牌放兵 进度 0 / 100", Session.Label("UIRootBattle/BatteryII/Tip"));
+                NGUIHost.Press(Session.Find("UIRootBattle/BatteryII/ShowTip"), false);
                 FightToTheEnd(s, "GameOverWin");
-                Assert.Equal(new object[] { "普通1_2", "", 1 }, s.Expect("FbWinAward").Value);
+                Assert.Equal(new object[] { "普通1_5", "", 1 }, s.Expect("FbWinAward").Value);
                 s.Expect("ChapterAward");
                 s.Expect("FbWinHeroAward");
                 s.Expect("SaveCurLevelStar");
@@ -227,16 +270,17 @@ namespace Tests.Battle
                 Assert.NotNull(GameObject.Find("GameOverWin/StarWin/StarWin(Clone)"));
                 s.Click("GameOverWin/GameOverBtn");
                 s.Expect("GetFinishLevel");
-                // the server now counts 1_2 as passed: the last level of chapter 1 shows the chapter award
-                s.f_server.SendLine("ReturnFinishLevel 1,2 Init");
+                // the server now counts 1_5 as passed: the last level of chapter 1 shows the chapter award
+                s.f_server.SendLine("ReturnFinishLevel 1,2,3,4,5 Init");
                 s.Pump(() => GameObject.Find("ChapterAward(Clone)") != null);
-                Assert.Equal("章节奖励普通1_2", s.Expect("SaveFirstFinish").Value[0]);
+                Assert.Equal("章节奖励普通1_5", s.Expect("SaveFirstFinish").Value[0]);
                 s.Wait(2f);
                 s.Click("ChapterAward(Clone)/ClickBg");
                 s.Wait(1f);
                 s.Click("ChapterAward(Clone)/Exit");
                 s.Wait(10f);
                 Assert.Null(GameObject.Find("ChapterAward(Clone)"));
+                ForgetGuideSteps();
             });
         }
 
