@@ -262,12 +262,14 @@ namespace Tests.Battle
                 Assert.Equal(new object[] { "普通1_5", "", 1 }, s.Expect("FbWinAward").Value);
                 s.Expect("ChapterAward");
                 s.Expect("FbWinHeroAward");
-                s.Expect("SaveCurLevelStar");
+                object uStars = s.Expect("SaveCurLevelStar").Value[0];
                 s.Click("GameOverWin/AniWin");
                 s.Wait(2f);
                 Assert.NotNull(GameObject.Find("GameOverWin/Award/Items/AwardItem(Clone)"));
                 Assert.NotNull(GameObject.Find("GameOverWin/DamageBgGrid/DamageStatistic(Clone)"));
                 Assert.NotNull(GameObject.Find("GameOverWin/StarWin/StarWin(Clone)"));
+                // the stars shown (win, time, wall) are the stars saved
+                Assert.Equal(uStars, new[] { "StarWin", "StarTime", "StarHp" }.Count(n => GameObject.Find("GameOverWin/" + n + "/StarWin(Clone)") != null));
                 s.Click("GameOverWin/GameOverBtn");
                 s.Expect("GetFinishLevel");
                 // the server now counts 1_5 as passed: the last level of chapter 1 shows the chapter award
