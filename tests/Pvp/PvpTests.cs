@@ -47,6 +47,28 @@ namespace Tests.Pvp
             });
         }
 
+        // no placement played yet (0 of 定级赛场数 3): the instructor's line-up (PVPValue 教官士兵) on field pvp1
+        [Fact]
+        public void TheFirstPlacementMatchFightsTheInstructorOnPvp1()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                s.Click("MainLineMenu/PVPBtn");
+                s.Expect("EnterPVP");
+                s.f_server.SendLine("ReturnEnterPVP 0 0 1 0 \"\" \"\" \"\" 0 0 0 0 false 0 0 true 0 0 0");
+                s.Pump(() => GameObject.Find("PVP3DUI(Clone)/PVPPanel") != null);
+                s.Step();
+                s.Click("PVP3DUI(Clone)/PVPPanel/Fight");
+                Assert.Equal("教官", Session.Label("PVPCheckPanel(Clone)/enemyName"));
+                s.Click("PVPCheckPanel(Clone)/Fight");
+                Fields.Fight(s, "pvp1");
+                Fields.KillSoldiers(false);
+                Assert.Equal(true, Fields.Sent(s, "SetPVPGuideTime")[0]);
+                Assert.DoesNotContain(s.f_server.f_lstRecv, rpc => rpc.Key == "CheckPVPEnemy");
+            });
+        }
+
         [Fact]
         public void WithoutStaminaTheArenaRefusesToMatch()
         {

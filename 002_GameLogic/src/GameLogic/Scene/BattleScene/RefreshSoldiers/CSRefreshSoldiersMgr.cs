@@ -93,6 +93,14 @@ namespace GameLogic.Scene.BattleScene.RefreshSoldiers
             m_bPlayerAutoFight = false;
             m_dictPlayerSoliderCDEnd.Clear();
             m_dictEnemySoliderCDEnd.Clear();
+            // a placement match (pvp1..) fights the instructor: PVPValue 教官士兵 {name/level/star/stage,...}
+            if (sFieldId.StartsWith("pvp") && sFieldId != "pvp0")
+            {
+                string sGuide = CSPVPValueCfg.GetData("教官士兵").s_sPVPValue;
+                _isRobot = false;
+                _pvpPlayerSoldierInfo = sGuide.Substring(1, sGuide.Length - 2);
+                SetEnemyPvpInfo("", "教官");
+            }
         }
 
         /// <summary>
