@@ -24,6 +24,54 @@ namespace Tests.Pvp
             });
         }
 
+        // the training hall's gold hill ends by time (ActivitiesValueCfg FightGoldHill); back in the city its panel reopens
+        [Fact]
+        public void TheGoldHillEndsByTimeAndItsPanelReopens()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                MainCity.MainCityTests.Tap(s, "ActivesThree");
+                Assert.Equal("FightGoldHill", (string)s.Expect("GetShowActivityBtn").Value[0]);
+                s.Pump(() => GameObject.Find("ActiviesPanel(Clone)/Grid/FightGoldHill3/UnLocked") != null);
+                s.Step();
+                s.Click("ActiviesPanel(Clone)/Grid/FightGoldHill3/UnLocked");
+                // the player's fort starts at level 8 (FortLevelCfg)
+                Fields.Fight(s, "FightGoldHill3");
+                Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverFail/GameOverBtn") != null, 150f);
+                Assert.Equal("FightGoldHill3", (string)s.Expect("FbGameOverFail").Value[0]);
+                s.Wait(1f);
+                s.Click("UIRootBattle/GameOverFail/GameOverBtn");
+                Assert.Equal("FightGoldHill", (string)s.Expect("GetShowActivityBtn").Value[0]);
+                s.Pump(() => GameObject.Find("ActiviesPanel(Clone)/Grid/FightGoldHill3/UnLocked") != null);
+            });
+        }
+
+        // the games hall's boss battle: the enemy fort's fall wins it and the stage award shows
+        [Fact]
+        public void TheBossBattleIsWonByTheEnemyFortsFallAndShowsItsAward()
+        {
+            string sScript = Session.AccountAnswering("FbWinAward", "ReturnFbAwardBegin NewGamingType3",
+                "ReturnFbAward 1 木剑 2", "ReturnFbAwardEnd true NewGamingType3 \"\"");
+            MainThread.Run(() =>
+            {
+                using Session s = new Session(sScript);
+                MainCity.MainCityTests.Tap(s, "ActivesOne");
+                s.Pump(() => GameObject.Find("ActiviesPanel(Clone)/Grid/NewGamingType3/UnLocked") != null);
+                s.Step();
+                s.Click("ActiviesPanel(Clone)/Grid/NewGamingType3/UnLocked");
+                Fields.Fight(s, "NewGamingType3");
+                Fields.Kill(Fields.Get(Fields.Team(false), "f_fort"));
+                Assert.Equal("NewGamingType3", (string)Fields.Sent(s, "FbWinAward")[0]);
+                Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverWin/AniWin") != null);
+                s.Wait(1f);
+                s.Click("UIRootBattle/GameOverWin/AniWin");
+                s.Wait(2f);
+                Assert.NotNull(GameObject.Find("GameOverWin/Award/Items/AwardItem(Clone)"));
+            });
+            System.IO.File.Delete(sScript);
+        }
+
         // the dragon's first wave comes from the row of its field (FightThreeHeadsDragonSoldierCfg)
         [Fact]
         public void TheDragonsFirstWaveSpawns()
