@@ -72,5 +72,36 @@ namespace Tests.Pvp
                 }
             });
         }
+
+        // a defence log's detail (its battle's line-ups) and a reply to the raider, which closes the message window
+        [Fact]
+        public void ADefenceLogShowsItsDetailAndTakesAReply()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                OpenSnatch(s);
+                s.Click(Panel + "/goSnatchLog");
+                const string Item = "SnatchLog(Clone)/goDefenceLogPanel/Grid/SnatchLogItem(Clone)";
+                s.Pump(() => GameObject.Find(Item + "/goReply") != null);
+                s.Step();
+                s.Click(Item + "/goDetailed");
+                Assert.Equal(new object[] { "1001", "tester", 1 }, s.Expect("GetFightDetailedLog").Value);
+                const string Detail = "SnatchLogDetailed(Clone)/goGrid/SnatchDetailedItem(Clone)";
+                s.Pump(() => GameObject.Find(Detail + "/goDefenceGrid/SnatchDefenceIcon(Clone)") != null);
+                Assert.Equal("tester/5", Session.Label("SnatchLogDetailed(Clone)/labelSnatchInfo"));
+                Assert.Equal("阵容1", Session.Label(Detail + "/labelResType"));
+                Assert.Equal("1", Session.Label(Detail + "/goDefenceGrid/SnatchDefenceIcon(Clone)/labelHeroLevel"));
+                s.Click("SnatchLogDetailed(Clone)/goExit");
+                s.Step();
+                s.Click(Item + "/goReply");
+                s.Step();
+                NGUIHost.Type(Session.Find("SnatchMessagePanel(Clone)/inputMessage"), "你好");
+                s.Click("SnatchMessagePanel(Clone)/goOkBtn");
+                Assert.Equal(new object[] { "1001", "tester", 1, "你好", true }, s.Expect("SnatchMessage").Value);
+                s.Pump(() => GameObject.Find("SnatchMessagePanel(Clone)") == null);
+                Assert.Null(GameObject.Find(Item + "/goReply"));
+            });
+        }
     }
 }
