@@ -5,12 +5,15 @@ namespace Tests.Pvp
 {
     public class CounsellorTests
     {
+        // the challenge's line-up, the pvc battle won by the enemy fort's fall, its award and the way back to the city
         [Fact]
-        public void TheCounsellorsChallengeLeadsToThePvcBattle()
+        public void TheCounsellorsChallengeLeadsToThePvcBattleAndBack()
         {
+            string sScript = Session.AccountAnswering("FbWinAward", "ReturnFbAwardBegin pvc",
+                "ReturnFbAward 1 木剑 2", "ReturnFbAwardEnd true pvc \"\"");
             MainThread.Run(() =>
             {
-                using Session s = new Session();
+                using Session s = new Session(sScript);
                 s.Click("MainLineMenu/CounsellorBtn");
                 s.Expect("GetCounsellorFightTimes");
                 s.f_server.SendLine("GetCounsellorFightTimes 3");
@@ -23,7 +26,17 @@ namespace Tests.Pvp
                     && GameObject.Find("ShowCounsellor(Clone)/FightBtn").GetComponent<BoxCollider>().enabled);
                 s.Click("ShowCounsellor(Clone)/FightBtn");
                 Fields.Fight(s, "pvc");
+                Fields.Kill(Fields.Get(Fields.Team(false), "f_fort"));
+                Assert.Equal("pvc", (string)Fields.Sent(s, "FbWinAward")[0]);
+                Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverWin/AniWin") != null);
+                s.Wait(1f);
+                s.Click("UIRootBattle/GameOverWin/AniWin");
+                s.Wait(2f);
+                Assert.NotNull(GameObject.Find("GameOverWin/Award/Items/AwardItem(Clone)"));
+                s.Click("UIRootBattle/GameOverWin/GameOverBtn");
+                s.Pump(() => Application.loadedLevelName == "mainlineScene" && GameObject.Find("MainLineMenu/CounsellorBtn") != null);
             });
+            System.IO.File.Delete(sScript);
         }
     }
 }
