@@ -51,11 +51,9 @@ namespace Tests.Pvp
         [Fact]
         public void TheBossBattleIsWonByTheEnemyFortsFallAndShowsItsAward()
         {
-            string sScript = Session.AccountAnswering("FbWinAward", "ReturnFbAwardBegin NewGamingType3",
-                "ReturnFbAward 1 木剑 2", "ReturnFbAwardEnd true NewGamingType3 \"\"");
             MainThread.Run(() =>
             {
-                using Session s = new Session(sScript);
+                using Session s = new Session();
                 MainCity.MainCityTests.Tap(s, "ActivesOne");
                 s.Pump(() => GameObject.Find("ActiviesPanel(Clone)/Grid/NewGamingType3/UnLocked") != null);
                 s.Step();
@@ -69,7 +67,6 @@ namespace Tests.Pvp
                 s.Wait(2f);
                 Assert.NotNull(GameObject.Find("GameOverWin/Award/Items/AwardItem(Clone)"));
             });
-            System.IO.File.Delete(sScript);
         }
 
         // the dragon's first wave comes from the row of its field (FightThreeHeadsDragonSoldierCfg)

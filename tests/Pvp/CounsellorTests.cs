@@ -9,11 +9,9 @@ namespace Tests.Pvp
         [Fact]
         public void TheCounsellorsChallengeLeadsToThePvcBattleAndBack()
         {
-            string sScript = Session.AccountAnswering("FbWinAward", "ReturnFbAwardBegin pvc",
-                "ReturnFbAward 1 木剑 2", "ReturnFbAwardEnd true pvc \"\"");
             MainThread.Run(() =>
             {
-                using Session s = new Session(sScript);
+                using Session s = new Session();
                 s.Click("MainLineMenu/CounsellorBtn");
                 s.Expect("GetCounsellorFightTimes");
                 s.f_server.SendLine("GetCounsellorFightTimes 3");
@@ -36,7 +34,6 @@ namespace Tests.Pvp
                 s.Click("UIRootBattle/GameOverWin/GameOverBtn");
                 s.Pump(() => Application.loadedLevelName == "mainlineScene" && GameObject.Find("MainLineMenu/CounsellorBtn") != null);
             });
-            System.IO.File.Delete(sScript);
         }
     }
 }
