@@ -5,8 +5,9 @@ namespace Tests.Pvp
 {
     public class CounsellorTests
     {
+        // the challenge's line-up, the pvc battle won by the enemy fort's fall, its award and the way back to the city
         [Fact]
-        public void TheCounsellorsChallengeLeadsToThePvcBattle()
+        public void TheCounsellorsChallengeLeadsToThePvcBattleAndBack()
         {
             MainThread.Run(() =>
             {
@@ -23,6 +24,15 @@ namespace Tests.Pvp
                     && GameObject.Find("ShowCounsellor(Clone)/FightBtn").GetComponent<BoxCollider>().enabled);
                 s.Click("ShowCounsellor(Clone)/FightBtn");
                 Fields.Fight(s, "pvc");
+                Fields.Kill(Fields.Get(Fields.Team(false), "f_fort"));
+                Assert.Equal("pvc", (string)Fields.Sent(s, "FbWinAward")[0]);
+                Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverWin/AniWin") != null);
+                s.Wait(1f);
+                s.Click("UIRootBattle/GameOverWin/AniWin");
+                s.Wait(2f);
+                Assert.NotNull(GameObject.Find("GameOverWin/Award/Items/AwardItem(Clone)"));
+                s.Click("UIRootBattle/GameOverWin/GameOverBtn");
+                s.Pump(() => Application.loadedLevelName == "mainlineScene" && GameObject.Find("MainLineMenu/CounsellorBtn") != null);
             });
         }
     }
