@@ -62,11 +62,17 @@ namespace Tests
         }
 
         // an empty persistentDataPath: a first run (unless bKeepData); the game starts once a process, so its
-        // scene set-up (CSPrefabMgr.Init) is let run again for this start, and its saved data is read again
+        // scene set-up (CSPrefabMgr.Init) and guide table (SCR_GuideMgr.Init) are let run again for this
+        // start, its saved data is read again and the finished steps come from this login alone
         public static void FreshData(bool bKeepData = false)
         {
             typeof(SCR_GameMain).Assembly.GetType("GameLogic.Common.CSPrefabMgr").GetField("ms_bInitialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
             ((System.Collections.IDictionary)typeof(GameEngine.SaveData.CSSaveData).GetField("ms_dicFiles", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+            // the guide's event table, which SCR_GuideMgr.Start fills as a new process finds it: empty
+            ((System.Collections.IDictionary)typeof(SCR_GuideMgr).GetField("m_dictTriggerGuide", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+            ((System.Collections.IList)typeof(SCR_GuideMgr).GetField("battleGuideNameList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+            // the finished guide steps and windows: the server gives them at each login (ReturnFirstFinish)
+            typeof(SCR_GameMain).Assembly.GetType("GameLogic.Common.CSGuide").GetMethod("Clear").Invoke(null, null);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", ms_data.FullName);
             foreach (FileInfo file in ms_data.GetFiles("*", SearchOption.AllDirectories))
             {

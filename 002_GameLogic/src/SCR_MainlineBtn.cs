@@ -206,18 +206,18 @@ public class SCR_MainlineBtn : MonoBehaviour
                         SCR_GuideMgr.DestroyGuideMark();
                         SCR_GuideMgr.CanFinishGuide();
                         SCR_GuideMgr.TriggerEvent("选关界面");
-                        I_Unity2Dll.LoadSelectLevelScene(_sFbType);
+                        I_Unity2Dll.LoadSelectLevelScene("主线普通");
                         break;
                     case "普通2_1":
-                        I_Unity2Dll.LoadSelectLevelScene(_sFbType);
+                        I_Unity2Dll.LoadSelectLevelScene("主线普通");
                         break;
                     case "进入选关":
                         SCR_GuideMgr.CanFinishGuide();
                         SCR_GuideMgr.FinishedGuide();
-                        I_Unity2Dll.LoadSelectLevelScene(_sFbType);
+                        I_Unity2Dll.LoadSelectLevelScene("主线普通");
                         break;
                     default:
-                        I_Unity2Dll.LoadSelectLevelScene(_sFbType);
+                        I_Unity2Dll.LoadSelectLevelScene("主线普通");
                         // After loading, the sweep guide takes priority over the elite guide; both
                         // need no other guide active.
                         if (SCR_GuideMgr.m_sCurGuide == "" && !I_Unity2Dll.CheckFinished("扫荡") && CSEquipInlayState.CanTriggerSweepGuide())
@@ -245,7 +245,7 @@ public class SCR_MainlineBtn : MonoBehaviour
         {
             case "主线":
                 I_Unity2Dll.PlaySound("点击界面正确响应");
-                I_Unity2Dll.LoadSelectLevelScene(_sFbType);
+                I_Unity2Dll.LoadSelectLevelScene("主线普通");
                 break;
             default:
                 break;

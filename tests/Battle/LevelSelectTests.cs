@@ -11,14 +11,24 @@ namespace Tests.Battle
     {
         const string Field = "SelectLevel/Normal/Field/";
 
-        // main city → level select (GetFinishLevel → ReturnFinishLevel)
+        // main city → level select (GetFinishLevel → ReturnFinishLevel) → chapter 1
         static void OpenLevelSelect(Session s)
         {
             s.Click("MainLineMenu/MainlineBtn");
             Assert.Equal("Init", s.Expect("GetFinishLevel").Value[0]);
-            // the answer comes in over the network: frames go on until it has been read
+            // the answer comes in over the network: frames go on until it has been read; the entry shows the
+            // chapter list, whose chapter 1 opens its levels
+            OpenChapter(s, 1);
             s.Pump(() => GameObject.Find(Field + "Scroll/Grid/1_1") != null);
             s.Step();
+        }
+
+        // the chapter list (once ReturnFinishLevel is in) → chapter uChapter's levels
+        static void OpenChapter(Session s, int uChapter)
+        {
+            s.Pump(() => GameObject.Find("SelectLevel/Normal/Chapter/Panel/Grid/" + uChapter) != null);
+            s.Wait(0.2f);
+            s.Click("SelectLevel/Normal/Chapter/Panel/Grid/" + uChapter);
         }
 
         // level 1_2 → line-up with the hero → EnterLevelScene → the battle scene after its start sequence
@@ -69,15 +79,15 @@ namespace Tests.Battle
             {
                 using Session s = new Session();
                 OpenLevelSelect(s);
-                // the normal tab (the tab shown last stays chosen while the game runs)
-                s.Click("ShiftBtn/NormalBtn");
                 Assert.True(Session.Find(Field + "Scroll/Grid/1_1/Child/Complete").activeSelf);
                 Assert.Equal("第二关", Session.Label(Field + "Scroll/Grid/1_2/Child/FieldBtn/Desc"));
                 s.Click(Field + "Scroll/Grid/1_2/Child/FieldBtn");
                 Assert.Equal("第二关", Session.Label(Field + "LevelName"));
 
                 // nothing passed: 1_2 is locked and says which level comes first
+                // (the level select entered from the main city shows the chapter list on each ReturnFinishLevel)
                 s.f_server.SendLine("ReturnFinishLevel \"\" Init");
+                OpenChapter(s, 1);
                 s.Pump(() => GameObject.Find(Field + "Scroll/Grid/1_2/Child/Complete") == null);
                 s.Step();
                 s.Click(Field + "Scroll/Grid/1_2/Child/FieldBtn");
@@ -85,6 +95,7 @@ namespace Tests.Battle
 
                 // chapter 1 passed: chapter 2 shows, the previous page goes back to chapter 1
                 s.f_server.SendLine("ReturnFinishLevel 1,2 Init");
+                OpenChapter(s, 2);
                 s.Pump(() => Session.Label(Field + "ChapterName") == "第二章");
                 Assert.NotNull(GameObject.Find(Field + "Scroll/Grid/2_1"));
                 s.Step();

@@ -72,6 +72,9 @@ namespace Tests.Heroes
                 s.f_server.SendLine("InitHeroMsgBegin 弓箭手 1 1 0 1 0");
                 HeroSession.Sync(s);
                 s.Click("MainLineMenu/MainlineBtn");
+                s.Pump(() => GameObject.Find("selectLevelScene/SelectLevel/Normal/Chapter/Panel/Grid/1") != null);
+                s.Wait(0.2f);
+                s.Click("selectLevelScene/SelectLevel/Normal/Chapter/Panel/Grid/1");
                 s.Pump(() => GameObject.Find("selectLevelScene/SelectLevel/Normal/Field/Fight") != null);
                 s.Click("selectLevelScene/SelectLevel/Normal/Field/Fight");
                 s.Pump(() => GameObject.Find("SelectHero(Clone)/FightBtn") != null);

@@ -95,6 +95,61 @@ namespace Tests.Tools
             });
         }
 
+        const string Content = "Talk(Clone)/Comm/ClickBg/Dialog/Left/Dialog(Clone)/Content";
+
+        // a first-time player past the comic: the main-line click leads into the chapter list (its frame on
+        // chapter 1), the level's dialog and the frame on 出战, the line-up's two steps; 出战 saves them all
+        [Fact]
+        public void AFirstTimePlayerIsLedIntoLevelSelectAndTheLineUp()
+        {
+            MainThread.Run(() =>
+            {
+                Forget();
+                try
+                {
+                    string sScript = Script("*");
+                    File.AppendAllLines(sScript, new[] { "on LoginGame: ReturnFirstFinish 串场漫画世界观" });
+                    using Session s = new Session(sScript);
+                    s.Pump(() => SCR_GuideMgr.m_sCurGuide == "普通1_1");
+                    s.Wait(1);
+                    Release(s, "Talk(Clone)/Comm/ClickBg");
+                    s.Click("MainLineMenu/MainlineBtn");
+                    Assert.Equal("选择第一章", SCR_GuideMgr.m_sCurGuide);
+                    // the request's blocker goes when ReturnFinishLevel is in; the chapter list shows its frame
+                    s.Pump(() => GameObject.Find("WireFrame(Clone)/TipBg/Tip") != null);
+                    s.Wait(0.5f);
+                    Assert.Equal("选择章节", Session.Label("WireFrame(Clone)/TipBg/Tip"));
+                    Assert.Null(GameObject.Find("DebugToolBackground(Clone)"));
+                    s.Click("SelectLevel/Normal/Chapter/Panel/Grid/1");
+                    s.Wait(1);
+                    Assert.Equal("点击出战，参加海选比赛。", Session.Label(Content));
+                    Release(s, "Talk(Clone)/Comm/ClickBg");
+                    Assert.Equal("参加海选比赛", Session.Label("WireFrame(Clone)/TipBg/Tip"));
+                    s.Click("SelectLevel/Normal/Field/Fight");
+                    s.Wait(1);
+                    Assert.Equal("这些是你的士兵。", Session.Label(Content));
+                    Release(s, "Talk(Clone)/Comm/ClickBg");
+                    s.Click("HeroShow(Clone)/Exit");
+                    Assert.Equal("选择兵种上阵", Session.Label("WireFrame(Clone)/TipBg/Tip"));
+                    s.Click("SelectHero(Clone)/Unlocked/Grid/U0");
+                    s.Wait(1);
+                    Assert.Equal("选好士兵，让他们上阵吧。", Session.Label(Content));
+                    Assert.Equal("开始战斗吧", Session.Label("WireFrame(Clone)/TipBg/Tip"));
+                    s.Click("SelectHero(Clone)/FightBtn");
+                    foreach (string sStep in new[] { "普通1_1", "选择第一章", "进入普通1_1", "普通1_1士兵展示", "普通1_1士兵上阵" })
+                    {
+                        Assert.Equal(sStep, s.Expect("SaveFirstFinish").Value[0]);
+                    }
+                    s.Expect("EnterLevelScene");
+                    s.Pump(() => Application.loadedLevelName == "battleScene" && GameObject.Find("UIRootBattle/Timer") != null);
+                }
+                finally
+                {
+                    Forget();
+                }
+            });
+        }
+
         // the returning player of account.txt: every step finished, no comic, dialog or frame
         [Fact]
         public void AReturningPlayerSeesNoGuide()
