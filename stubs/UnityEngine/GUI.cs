@@ -1,8 +1,9 @@
 // Stands in for UnityEngine.GUI: immediate-mode GUI, recorded for the host, pressed by the host.
 namespace UnityEngine
 {
-    // Immediate-mode GUI. Nothing is drawn; each control is recorded for the host (UnityHost.GuiDrawn) and a
-    // button answers true when the host has pressed its caption (UnityHost.PressButton).
+    // Immediate-mode GUI. Nothing is drawn; each control is recorded for the host (UnityHost.GuiDrawn), a
+    // button answers true when the host has pressed its caption (UnityHost.PressButton), and a text field
+    // answers the text the host typed into it (UnityHost.TypeGui).
     public static class GUI
     {
         public delegate void WindowFunction(int id);
@@ -19,6 +20,11 @@ namespace UnityEngine
 
         public static string TextField(Rect position, string text, int maxLength)
         {
+            string typed = UnityHost.GuiTakeText(text);
+            if (typed != null)
+            {
+                text = typed.Length > maxLength ? typed.Substring(0, maxLength) : typed;
+            }
             UnityHost.GuiDraw("TextField", text);
             return text;
         }

@@ -25,6 +25,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> ms_lstDestroy = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<(Type, string, int), MethodInfo> ms_dicMethods = new Dictionary<(Type, string, int), MethodInfo>();
         static readonly List<string> ms_lstPresses = new List<string>();
+        static readonly List<KeyValuePair<string, string>> ms_lstTyped = new List<KeyValuePair<string, string>>();
         static readonly List<KeyValuePair<string, string>> ms_lstGui = new List<KeyValuePair<string, string>>();
         static string ms_sPendingLevel;
         static readonly List<Action> ms_lstPosted = new List<Action>();
@@ -60,6 +61,9 @@ namespace UnityEngine
 
         // queue a press: the next GUI.Button / GUILayout.Button drawn with this caption returns true
         public static void PressButton(string caption) { ms_lstPresses.Add(caption); }
+
+        // the OnGUI text field that shows sShown takes sText when it is next drawn (as if typed over its text)
+        public static void TypeGui(string sShown, string sText) { ms_lstTyped.Add(new KeyValuePair<string, string>(sShown, sText)); }
 
         // ---- input (see Input) ----
 
@@ -161,6 +165,7 @@ namespace UnityEngine
             ms_lstCoroutines.Clear();
             ms_lstDestroy.Clear();
             ms_lstPresses.Clear();
+            ms_lstTyped.Clear();
             ms_lstGui.Clear();
             ms_lstSounds.Clear();
             ms_lstPosted.Clear();
@@ -564,6 +569,15 @@ namespace UnityEngine
             if (i < 0) return false;
             ms_lstPresses.RemoveAt(i);
             return true;
+        }
+
+        internal static string GuiTakeText(string shown)
+        {
+            int i = ms_lstTyped.FindIndex(kv => kv.Key == shown);
+            if (i < 0) return null;
+            string text = ms_lstTyped[i].Value;
+            ms_lstTyped.RemoveAt(i);
+            return text;
         }
 
         // ---- Instantiate ----

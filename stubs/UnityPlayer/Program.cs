@@ -20,6 +20,7 @@ public static class Program
         "click <path|name>  click an object (its NGUI handlers fire)\n" +
         "type <path|name> <text>   type text into a UIInput (and submit)\n" +
         "gui                what OnGUI drew last frame\n" +
+        "gui <shown> <text> type text over the OnGUI text field that shows <shown> (its text now)\n" +
         "press <path|name>  NGUI press on an object (OnPress true); with no such object, press the OnGUI button <caption> (<caption>#2: the second one of that caption)\n" +
         "release <path|name>   lift the finger from it (OnPress false; no click)\n" +
         "slide <path|name> <0..1>   drag a UISlider (of the object or its parents) to the value: press, value, release\n" +
@@ -102,6 +103,12 @@ public static class Program
                     case "click": Click(arg); break;
                     case "type": TypeInto(arg); break;
                     case "gui":
+                        if (arg.Length > 0)
+                        {
+                            int sp = arg.IndexOf(' ');
+                            UnityHost.TypeGui(sp < 0 ? arg : arg.Substring(0, sp), sp < 0 ? "" : arg.Substring(sp + 1));
+                            break;
+                        }
                         foreach (KeyValuePair<string, string> kv in UnityHost.GuiDrawn) Console.WriteLine(kv.Key + ": " + kv.Value);
                         break;
                     case "press": Press(arg); break;

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using GameLogic.Config;
 using GameLogic.Gm;
 using UnityEngine;
@@ -78,9 +80,32 @@ namespace Tests.Tools
             });
         }
 
-        // the battle-info window (RetBIsOpenDebugMsg: fight messages) opens beside the GM button and logs after 开启
+        // the hit points now of the battle's sufferers (both teams' members and forts) named sName
+        static IEnumerable<string> HpOf(string sName)
+        {
+            System.Type mgr = typeof(SCR_GameMain).Assembly.GetType("GameLogic.Scene.BattleScene.CSBattleMgr");
+            object battle = mgr.GetProperty("f_instance").GetValue(null);
+            foreach (string sTeam in new[] { "f_playerTeam", "f_enemyTeam" })
+            {
+                object team = mgr.GetProperty(sTeam).GetValue(battle);
+                List<object> lstSufferer = new List<object> { team.GetType().GetProperty("f_fort").GetValue(team) };
+                foreach (string sList in new[] { "f_lstFloorMembers", "f_lstSkyMembers", "f_lstGatherMembers", "f_lstUnderMembers" })
+                {
+                    lstSufferer.AddRange(((System.Collections.IEnumerable)team.GetType().GetProperty(sList).GetValue(team)).Cast<object>());
+                }
+                foreach (object sufferer in lstSufferer.Where(o => o != null && (string)o.GetType().GetMethod("GetModelName").Invoke(o, null) == sName))
+                {
+                    System.Type tSufferer = mgr.Assembly.GetType("GameLogic.Fight.Sufferer.CSBaseSufferer");
+                    object property = tSufferer.GetProperty("f_Property", BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly).GetValue(sufferer);
+                    yield return string.Format("{0}", mgr.Assembly.GetType("GameLogic.Fight.Sufferer.CSBaseSuffererProperty").GetField("m_fCurHP").GetValue(property));
+                }
+            }
+        }
+
+        // the battle-info window (RetBIsOpenDebugMsg: fight messages) in a battle from the start: after 开启 it
+        // lists the battle's hits, the newest first, with the hit points the sufferer has now
         [Fact]
-        public void TheBattleInfoWindowOpensAndLogsOnceStarted()
+        public void TheBattleInfoWindowListsTheHitsOfTheBattle()
         {
             MainThread.Run(() =>
             {
@@ -89,6 +114,18 @@ namespace Tests.Tools
                 {
                     s.f_server.SendLine("RetBIsOpenDebugMsg");
                     s.Pump(() => CSGacConfig.f_Inst.f_bIsOpenFightMsg);
+                    s.Click("MainLineMenu/MainlineBtn");
+                    s.Pump(() => GameObject.Find("SelectLevel/Normal/Chapter/Panel/Grid/1") != null);
+                    s.Wait(0.2f);
+                    s.Click("SelectLevel/Normal/Chapter/Panel/Grid/1");
+                    s.Pump(() => GameObject.Find("SelectLevel/Normal/Field/Scroll/Grid/1_2") != null);
+                    s.Step();
+                    s.Click("SelectLevel/Normal/Field/Scroll/Grid/1_2/Child/FieldBtn");
+                    s.Click("SelectLevel/Normal/Field/Fight");
+                    s.Click("SelectHero(Clone)/Unlocked/Grid/U0");
+                    s.Click("SelectHero(Clone)/FightBtn");
+                    s.Expect("EnterLevelScene");
+                    s.Pump(() => Application.loadedLevelName == "battleScene" && GameObject.Find("UIRootBattle/CloseGameBtn") != null);
                     OpenGmWindow(s);
                     UnityHost.PressButton("关闭");
                     s.Step();
@@ -96,14 +133,22 @@ namespace Tests.Tools
                     s.Step();
                     s.Step();
                     Assert.True(Drawn("Window", "战斗信息 工具"));
-                    SCR_GMTools.SetBattleEvent("弓箭手", "原型兵", 10, 90);
                     UnityHost.PressButton("开启");
-                    s.Step();
-                    SCR_GMTools.SetBattleEvent("弓箭手", "原型兵", 10, 80);
-                    s.Step();
-                    Assert.True(UnityHost.GuiDrawn.Any(kv => kv.Key == "TextArea" && kv.Value == "1:   原型兵遭到弓箭手攻击，所受伤害为10，当前血量为80\r\n"));
-                    UnityHost.PressButton("清屏");
-                    s.Step();
+                    // soldiers recruited until the fighting has begun and the newest hit left its sufferer alive
+                    System.Text.RegularExpressions.Match hit = null;
+                    for (int i = 0; i < 1200 && (hit == null || !hit.Success || hit.Groups[4].Value == "0"); i++)
+                    {
+                        if (i % 30 == 0 && GameObject.Find("PlayerArms/A0/Self") != null)
+                        {
+                            NGUIHost.Click(GameObject.Find("PlayerArms/A0/Self"));
+                        }
+                        s.Step();
+                        string sText = UnityHost.GuiDrawn.LastOrDefault(kv => kv.Key == "TextArea").Value ?? "";
+                        hit = System.Text.RegularExpressions.Regex.Match(sText, "^1:   (.+)遭到(.+)攻击，所受伤害为(.+)，当前血量为(.+)\r\n");
+                    }
+                    Assert.True(hit.Success);
+                    Assert.Contains(hit.Groups[4].Value, HpOf(hit.Groups[1].Value));
+                    Assert.NotEmpty(HpOf(hit.Groups[2].Value));
                 }
                 finally
                 {
@@ -112,7 +157,7 @@ namespace Tests.Tools
             });
         }
 
-        // in the level select the chapter and item tools send their RPCs
+        // in the level select the chapter and item tools send their RPCs (the item and count typed into the field)
         [Fact]
         public void InTheLevelSelectTheChapterAndItemToolsSend()
         {
@@ -130,8 +175,12 @@ namespace Tests.Tools
                     Assert.Equal(new object[] { 0, -1 }, s.Expect("GM_SetChapter").Value);
                     UnityHost.PressButton("增加物品");
                     s.Step();
+                    // typed over the text field's 0: an item and its count
+                    UnityHost.TypeGui("0", "小饲料,5");
+                    s.Step();
+                    Assert.Contains(new KeyValuePair<string, string>("TextField", "小饲料,5"), UnityHost.GuiDrawn);
                     UnityHost.PressButton("确定");
-                    Assert.Equal(new object[] { "0", 1 }, s.Expect("GM_AddItem").Value);
+                    Assert.Equal(new object[] { "小饲料", 5 }, s.Expect("GM_AddItem").Value);
                 }
                 finally
                 {
