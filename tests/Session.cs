@@ -73,6 +73,9 @@ namespace Tests
             ((System.Collections.IList)typeof(SCR_GuideMgr).GetField("battleGuideNameList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
             // the finished guide steps and windows: the server gives them at each login (ReturnFirstFinish)
             typeof(SCR_GameMain).Assembly.GetType("GameLogic.Common.CSGuide").GetMethod("Clear").Invoke(null, null);
+            // no hero card shown yet (a card left open by an earlier start keeps the next from showing)
+            GameLogic.Item.Hero.CSShowHero.ms_bControlShowHero = false;
+            GameLogic.Item.Hero.CSShowHero.f_instance.m_lstShowCardName.Clear();
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", ms_data.FullName);
             foreach (FileInfo file in ms_data.GetFiles("*", SearchOption.AllDirectories))
             {

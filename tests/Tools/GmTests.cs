@@ -114,6 +114,14 @@ namespace Tests.Tools
                 {
                     s.f_server.SendLine("RetBIsOpenDebugMsg");
                     s.Pump(() => CSGacConfig.f_Inst.f_bIsOpenFightMsg);
+                    // the window is opened in the main city (the debug tool is the first scene's: it stays open)
+                    OpenGmWindow(s);
+                    UnityHost.PressButton("关闭");
+                    s.Step();
+                    UnityHost.PressButton("战斗信息");
+                    s.Step();
+                    s.Step();
+                    Assert.True(Drawn("Window", "战斗信息 工具"), string.Join("; ", UnityHost.GuiDrawn));
                     s.Click("MainLineMenu/MainlineBtn");
                     s.Pump(() => GameObject.Find("SelectLevel/Normal/Chapter/Panel/Grid/1") != null);
                     s.Wait(0.2f);
@@ -126,12 +134,6 @@ namespace Tests.Tools
                     s.Click("SelectHero(Clone)/FightBtn");
                     s.Expect("EnterLevelScene");
                     s.Pump(() => Application.loadedLevelName == "battleScene" && GameObject.Find("UIRootBattle/CloseGameBtn") != null);
-                    OpenGmWindow(s);
-                    UnityHost.PressButton("关闭");
-                    s.Step();
-                    UnityHost.PressButton("战斗信息");
-                    s.Step();
-                    s.Step();
                     Assert.True(Drawn("Window", "战斗信息 工具"));
                     UnityHost.PressButton("开启");
                     // soldiers recruited until the fighting has begun and the newest hit left its sufferer alive
