@@ -65,6 +65,9 @@ namespace Tests.Heroes
                 using Session s = HeroSession.Start();
                 // level 1_2 with the hero, as the battle tests enter it; the player's card recruits until the enemy fort falls
                 s.Click("MainLineMenu/MainlineBtn");
+                s.Pump(() => GameObject.Find("SelectLevel/Normal/Chapter/Panel/Grid/1") != null);
+                s.Wait(0.2f);
+                s.Click("SelectLevel/Normal/Chapter/Panel/Grid/1");
                 s.Pump(() => GameObject.Find("SelectLevel/Normal/Field/Scroll/Grid/1_2") != null);
                 s.Step();
                 s.Click("SelectLevel/Normal/Field/Scroll/Grid/1_2/Child/FieldBtn");
