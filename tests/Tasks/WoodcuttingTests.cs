@@ -6,8 +6,8 @@ namespace Tests.Tasks
     public class WoodcuttingTests
     {
         // the notice (ReturnWoodCDTime: level 1, 30 wood, 1 of 5 fights used) → WoodcuttingInfo → Fight: ActionEvent 伐木 → the
-        // line-up → field Woodcutting1 (the server names it): soldiers cut logs until time runs out, UpdateWoodcutting with the
-        // logs cut, account.txt's ReturnWoodHero (not won: the next level's hero greyed, its star) → the wood result → the city
+        // line-up → field Woodcutting1 (the server names it): the soldiers cut the 99 logs and the ice, UpdateWoodcutting 100,
+        // account.txt's ReturnWoodHero (the next level's hero won, one star) → the hero comes out of the ice → the result → the city
         [Fact]
         public void TheNoticeOpensWoodcuttingAndItsFightCutsWoodUntilTheResult()
         {
@@ -29,22 +29,23 @@ namespace Tests.Tasks
                 s.Click("SelectHero(Clone)/FightBtn");
                 Assert.Equal("Woodcutting1", (string)s.Expect("EnterLevelScene").Value[0]);
                 // the timer starts at BattleValueCfg 伐木时间
-                Pvp.Fields.WaitFor(s, () => Pvp.Fields.Started && Session.Label("UIRootBattle/Timer") == "01:00");
-                for (int i = 0; i < 10; i++)
+                Pvp.Fields.WaitFor(s, () => Pvp.Fields.Started && Session.Label("UIRootBattle/Timer") == "01:30");
+                for (int i = 0; i < 20; i++)
                 {
                     NGUIHost.Click(Session.Find("PlayerArms/A0/Self"));
-                    s.Wait(2f);
+                    s.Wait(1f);
                 }
-                // logs fall as they are cut (WoodPropertyCfg level 1)
-                Assert.NotEqual("", Session.Label("UIRootBattle/Timer/Woodcutting"));
-                int uCut = (int)Pvp.Fields.Sent(s, "UpdateWoodcutting")[0];
+                // the stack falls as its logs are cut (WoodPropertyCfg level 1)
+                Assert.EndsWith(" / 100", Session.Label("UIRootBattle/Timer/Woodcutting"));
+                Assert.Equal(100, (int)Pvp.Fields.Sent(s, "UpdateWoodcutting")[0]);
+                Assert.True(Session.Label("UIRootBattle/Timer") != "00:00");
                 s.Pump(() => GameObject.Find("GameOverWin/AniWin") != null);
                 s.Click("GameOverWin/AniWin");
-                Assert.Equal(uCut + " / 100", Session.Label("GameOverWin/WoodNum"));
+                Assert.Equal("100 / 100", Session.Label("GameOverWin/WoodNum"));
                 Assert.Equal("X 5", Session.Label("GameOverWin/AddNum"));
-                Assert.Equal("弓箭手", Session.Label("GameOverWin/HeroLabelHui"));
-                Assert.True(Session.Find("GameOverWin/WoodAwardShowHui/Star1").activeSelf);
-                Assert.Null(GameObject.Find("GameOverWin/WoodAwardShowHui/Star2"));
+                Assert.Equal("弓箭手", Session.Label("GameOverWin/WoodHeroName"));
+                Assert.NotNull(GameObject.Find("GameOverWin/WoodHero/Star1"));
+                Assert.Null(GameObject.Find("GameOverWin/WoodHero/Star2"));
                 s.Click("GameOverWin/GameOverBtn");
                 s.Pump(() => Application.loadedLevelName == "mainlineScene" && GameObject.Find("MainLineMenu/Guide_Woodcutting") != null);
             });
