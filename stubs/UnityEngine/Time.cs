@@ -29,9 +29,11 @@ namespace UnityEngine
             ms_fRealtime += dt;
         }
 
+        // a new start in the same process: realtimeSinceStartup goes on (as in Unity, it never goes back;
+        // the game's statics keep stamps of it)
         internal static void Reset()
         {
-            ms_fTime = ms_fDeltaTime = ms_fRealtime = m_fFixedTime = 0f;
+            ms_fTime = ms_fDeltaTime = m_fFixedTime = 0f;
             ms_iFrameCount = 0;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
