@@ -76,6 +76,8 @@ namespace Tests
             // no hero card shown yet (a card left open by an earlier start keeps the next from showing)
             GameLogic.Item.Hero.CSShowHero.ms_bControlShowHero = false;
             GameLogic.Item.Hero.CSShowHero.f_instance.m_lstShowCardName.Clear();
+            // no counsellor fought yet (its window opens by itself at each main city after a fight)
+            typeof(SCR_GameMain).Assembly.GetType("GameLogic.Item.Counsellor.CSCounsellor").GetField("_sFigthNikename").SetValue(null, null);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", ms_data.FullName);
             foreach (FileInfo file in ms_data.GetFiles("*", SearchOption.AllDirectories))
             {

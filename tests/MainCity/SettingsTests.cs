@@ -26,7 +26,7 @@ namespace Tests.MainCity
                     s.Click("SetWnd(Clone)/CloseBtn");
                     s.Click("PlayerInfo(Clone)/ExitBtn");
                     Assert.Null(GameObject.Find("PlayerInfo(Clone)"));
-                    Session.Find("UIRootMainline/MainLineMenu");
+                    Session.Find("UIRootMainline/MainlineWnd/MainLineMenu");
                 }
                 // a new process would read the effect level from the saved data again
                 CSMultiLevelMatEffect.ms_bFirstRun = false;
@@ -46,7 +46,7 @@ namespace Tests.MainCity
 
         static void OpenSettings(Session s)
         {
-            s.Click("UIRootMainline/PlayerInfo/PlayerBtn");
+            s.Click("UIRootMainline/MainlineWnd/PlayerInfo/PlayerBtn");
             s.Step();
             s.Click("PlayerInfo(Clone)/SetBtn");
             s.Step();

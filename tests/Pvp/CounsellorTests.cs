@@ -23,6 +23,11 @@ namespace Tests.Pvp
                 s.Pump(() => GameObject.Find("ShowCounsellor(Clone)/FightBtn") != null
                     && GameObject.Find("ShowCounsellor(Clone)/FightBtn").GetComponent<BoxCollider>().enabled);
                 s.Click("ShowCounsellor(Clone)/FightBtn");
+                // the line-up hides the main-line window's top bar and menu; the counsellor window is gone
+                Assert.Null(GameObject.Find("MainLineMenu"));
+                Assert.Null(GameObject.Find("MainlineWnd/PlayerInfo"));
+                s.Step();
+                Assert.Null(GameObject.Find("ShowCounsellor(Clone)"));
                 Fields.Fight(s, "pvc");
                 Fields.Kill(Fields.Get(Fields.Team(false), "f_fort"));
                 Assert.Equal("pvc", (string)Fields.Sent(s, "FbWinAward")[0]);
@@ -32,7 +37,8 @@ namespace Tests.Pvp
                 s.Wait(2f);
                 Assert.NotNull(GameObject.Find("GameOverWin/Award/Items/AwardItem(Clone)"));
                 s.Click("UIRootBattle/GameOverWin/GameOverBtn");
-                s.Pump(() => Application.loadedLevelName == "mainlineScene" && GameObject.Find("MainLineMenu/CounsellorBtn") != null);
+                // back in the city the counsellor window opens again by itself
+                s.Pump(() => Application.loadedLevelName == "mainlineScene" && GameObject.Find("ShowCounsellor(Clone)/FightBtn") != null);
             });
         }
     }
