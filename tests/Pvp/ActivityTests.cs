@@ -38,6 +38,9 @@ namespace Tests.Pvp
                 s.Click("ActiviesPanel(Clone)/Grid/FightGoldHill3/UnLocked");
                 // the player's fort starts at level 8 (FortLevelCfg)
                 Fields.Fight(s, "FightGoldHill3");
+                // the task goal of the activity's type (BattleTaskGaolCfg FightGoldHill)
+                Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/TaskGoal(Clone)/Name") != null);
+                Assert.Equal("180秒内胜利", Session.Label("UIRootBattle/TaskGoal(Clone)/Name"));
                 Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverFail/GameOverBtn") != null, 150f);
                 Assert.Equal("FightGoldHill3", (string)s.Expect("FbGameOverFail").Value[0]);
                 s.Wait(1f);
