@@ -297,6 +297,82 @@ namespace Tests.Battle
             });
         }
 
+        static int EnemiesOnTheGround()
+        {
+            System.Type tMgr = typeof(SCR_GameMain).Assembly.GetType("GameLogic.Scene.BattleScene.CSBattleMgr");
+            object enemy = tMgr.GetProperty("f_enemyTeam").GetValue(tMgr.GetProperty("f_instance").GetValue(null));
+            return (int)enemy.GetType().GetMethod("GetMemberCountByType").Invoke(enemy, new object[] { "地面" });
+        }
+
+        [Fact]
+        public void TheSystemHeroGoesIntoTheLineUpAndItsSkillButtonCastsAndCoolsDown()
+        {
+            MainThread.Run(() =>
+            {
+                try
+                {
+                    SystemHeroBattle();
+                }
+                finally
+                {
+                    ForgetTheSystemHero();
+                }
+            });
+        }
+
+        // the hero data lives in statics that each login adds to: the next start (as a new process) has no 英雄,
+        // its skill or its place in the line-up
+        static void ForgetTheSystemHero()
+        {
+            System.Reflection.Assembly game = typeof(SCR_GameMain).Assembly;
+            System.Reflection.BindingFlags eStatic = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+            game.GetType("GameLogic.Scene.BattleScene.CSBattleMgr").GetProperty("f_sSystemHeroName").SetValue(null, "");
+            System.Reflection.FieldInfo names = game.GetType("GameLogic.InitData.CSInitHeroData").GetField("m_sAllUnlockedHeroNameStr", eStatic);
+            names.SetValue(null, ((string)names.GetValue(null)).Replace("英雄,", ""));
+            ((System.Collections.IDictionary)game.GetType("GameLogic.InitData.CSHeroData").GetField("ms_HeroData", eStatic).GetValue(null)).Remove("英雄");
+            ((System.Collections.IDictionary)game.GetType("GameLogic.InitData.CSHeroSkillData").GetField("ms_HeroSkillData", eStatic).GetValue(null)).Remove("英雄1");
+        }
+
+        static void SystemHeroBattle()
+        {
+            using Session s = new Session();
+            // the server gives the system hero 英雄 and its skill 英雄1 (as README's job 6 types them)
+            s.f_server.SendLine("InitHeroMsgBegin 英雄 1 1 0 1 0");
+            s.f_server.SendLine("InitHeroSkillMsgBegin 英雄1 英雄1 x 1");
+            OpenLevelSelect(s);
+            s.Click(Field + "Scroll/Grid/1_2/Child/FieldBtn");
+            s.Click(Field + "Fight");
+            // 英雄 (SoldierCfg 系统兵种) goes to the line-up's system-hero place and into the battle after the heroes
+            s.Click("SelectHero(Clone)/Unlocked/Grid/U1");
+            s.Click("SelectHero(Clone)/Unlocked/Grid/U0");
+            s.Click("SelectHero(Clone)/FightBtn");
+            Assert.Equal(new object[] { "普通1_2", "原型兵,英雄", false }, s.Expect("EnterLevelScene").Value);
+            s.Pump(() => Application.loadedLevelName == "battleScene" && GameObject.Find("UIRootBattle/CloseGameBtn") != null);
+            // its card comes first; its skill's button (HeroPassiveSkillCfg 攻击翻倍) waits grey for a battery charge
+            Assert.Equal("英雄", Session.Find("PlayerArms/A0").GetComponent<SCR_ArmsBtn>().f_sSoldierName);
+            GameObject btn = Session.Find("PassiveSkills/Slot1/PassiveSkillBtn(Clone)");
+            GameObject skill = btn.transform.Find("Skill").gameObject;
+            Assert.False(skill.GetComponent<BoxCollider>().enabled);
+            s.Click("PlayerArms/A0/Self");
+            // the enemy soldiers killed charge the battery (a 原型兵 killed: 125%)
+            for (int i = 0; i < 90 && !skill.GetComponent<BoxCollider>().enabled; i++)
+            {
+                s.Click("PlayerArms/A1/Self");
+                s.Wait(1f);
+            }
+            Assert.Equal("skill_n", skill.GetComponent<UISprite>().spriteName);
+            // pressed while an enemy stands on the ground: the hero's attack doubles (its effect shows), the cooldown runs
+            s.Pump(() => EnemiesOnTheGround() > 0);
+            Assert.True(NGUIHost.Click(skill));
+            Assert.NotNull(GameObject.Find("PressiveSkillFx(Clone)"));
+            Assert.True(btn.transform.Find("CD").gameObject.activeSelf);
+            Assert.Equal("skill_g", skill.GetComponent<UISprite>().spriteName);
+            Assert.False(NGUIHost.Click(skill));
+            // 10 s later (HeroFightSkillCfg 英雄1 间隔时间) the cooldown is over
+            s.Wait(11f);
+            Assert.False(btn.transform.Find("CD").gameObject.activeSelf);
+        }
+
         [Fact]
         public void WhenThePlayersFortFallsTheBattleIsLostAndTheFailWindowShows()
         {
