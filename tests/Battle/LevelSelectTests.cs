@@ -33,7 +33,7 @@ namespace Tests.Battle
         }
 
         // level 1_2 → line-up with the hero → EnterLevelScene → the battle scene after its start sequence
-        static void EnterBattle(Session s)
+        internal static void EnterBattle(Session s)
         {
             OpenLevelSelect(s);
             s.Click(Field + "Scroll/Grid/1_2/Child/FieldBtn");

@@ -64,17 +64,7 @@ namespace Tests.Heroes
             {
                 using Session s = HeroSession.Start();
                 // level 1_2 with the hero, as the battle tests enter it; the player's card recruits until the enemy fort falls
-                s.Click("MainLineMenu/MainlineBtn");
-                s.Pump(() => GameObject.Find("SelectLevel/Normal/Chapter/Panel/Grid/1") != null);
-                s.Wait(0.2f);
-                s.Click("SelectLevel/Normal/Chapter/Panel/Grid/1");
-                s.Pump(() => GameObject.Find("SelectLevel/Normal/Field/Scroll/Grid/1_2") != null);
-                s.Step();
-                s.Click("SelectLevel/Normal/Field/Scroll/Grid/1_2/Child/FieldBtn");
-                s.Click("SelectLevel/Normal/Field/Fight");
-                s.Click("SelectHero(Clone)/Unlocked/Grid/U0");
-                s.Click("SelectHero(Clone)/FightBtn");
-                s.Pump(() => GameObject.Find("UIRootBattle/CloseGameBtn") != null);
+                Battle.LevelSelectTests.EnterBattle(s);
                 for (int i = 0; i < 400 && GameObject.Find("GameOverWin") == null; i++)
                 {
                     GameObject card = GameObject.Find("PlayerArms/A0/Self");

@@ -29,8 +29,6 @@ namespace Tests.Heroes
                 Assert.True(t != null, sType);
                 t.GetMethod("ClearData", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
             }
-            // a hero card left open by an earlier session would keep the next one from showing
-            GameLogic.Item.Hero.CSShowHero.ms_bControlShowHero = false;
             return new Session(sScript);
         }
 

@@ -122,18 +122,7 @@ namespace Tests.Tools
                     s.Step();
                     s.Step();
                     Assert.True(Drawn("Window", "战斗信息 工具"), string.Join("; ", UnityHost.GuiDrawn));
-                    s.Click("MainLineMenu/MainlineBtn");
-                    s.Pump(() => GameObject.Find("SelectLevel/Normal/Chapter/Panel/Grid/1") != null);
-                    s.Wait(0.2f);
-                    s.Click("SelectLevel/Normal/Chapter/Panel/Grid/1");
-                    s.Pump(() => GameObject.Find("SelectLevel/Normal/Field/Scroll/Grid/1_2") != null);
-                    s.Step();
-                    s.Click("SelectLevel/Normal/Field/Scroll/Grid/1_2/Child/FieldBtn");
-                    s.Click("SelectLevel/Normal/Field/Fight");
-                    s.Click("SelectHero(Clone)/Unlocked/Grid/U0");
-                    s.Click("SelectHero(Clone)/FightBtn");
-                    s.Expect("EnterLevelScene");
-                    s.Pump(() => Application.loadedLevelName == "battleScene" && GameObject.Find("UIRootBattle/CloseGameBtn") != null);
+                    Battle.LevelSelectTests.EnterBattle(s);
                     Assert.True(Drawn("Window", "战斗信息 工具"));
                     UnityHost.PressButton("开启");
                     // soldiers recruited until the fighting has begun and the newest hit left its sufferer alive
