@@ -62,11 +62,6 @@ namespace Tests.Battle
             return sFile;
         }
 
-        static void ForgetGuideSteps()
-        {
-            typeof(SCR_GameMain).Assembly.GetType("GameLogic.Common.CSGuide").GetMethod("Clear").Invoke(null, null);
-        }
-
         static bool CSBattleOver()
         {
             return (bool)typeof(SCR_GameMain).Assembly.GetType("GameLogic.Scene.BattleScene.CSBattleMgr").GetProperty("f_bGameOver").GetValue(
@@ -225,8 +220,6 @@ namespace Tests.Battle
         {
             MainThread.Run(() =>
             {
-                // the guide steps seen are kept while the game runs: this player has not seen the boss yet
-                ForgetGuideSteps();
                 using Session s = new Session(LastLevelOfChapter1());
                 OpenLevelSelect(s);
                 // 普通1_5, the chapter's boss level: the boss display comes before the line-up (seen once)
@@ -293,7 +286,6 @@ namespace Tests.Battle
                 s.Click("ChapterAward(Clone)/Exit");
                 s.Wait(10f);
                 Assert.Null(GameObject.Find("ChapterAward(Clone)"));
-                ForgetGuideSteps();
             });
         }
 
