@@ -225,7 +225,7 @@ public class SCR_HeroAdvanceSucceed : MonoBehaviour
 
             switch (kv.Key)
             {
-                case "生命":
+                case "生命值":
                     _labelPreHpValue.text = fPreHp.ToString("#0.0");
                     _labelPreHpValue.color = m_colorPre;
                     _labelCurHpValue.text = cSHeroProperyData.f_fMaxHP.ToString("#0.0");

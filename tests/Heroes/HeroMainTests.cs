@@ -44,6 +44,10 @@ namespace Tests.Heroes
                 s.Pump(() => Session.Label("HeroMainWnd(Clone)/AdvanceSucceed/CurName") != "");
                 Assert.Equal("1阶·白色品质+0", Session.Label("HeroMainWnd(Clone)/AdvanceSucceed/PreName"));
                 Assert.Equal("2阶·绿色品质+1", Session.Label("HeroMainWnd(Clone)/AdvanceSucceed/CurName"));
+                // the HP row: before, after and the rise
+                Assert.Equal("310.0", Session.Label("HeroMainWnd(Clone)/AdvanceSucceed/PreHpValue"));
+                Assert.Equal("320.0", Session.Label("HeroMainWnd(Clone)/AdvanceSucceed/CurHpValue"));
+                Assert.Equal("( + 10.0 )", Session.Label("HeroMainWnd(Clone)/AdvanceSucceed/HpChangeValue"));
             });
         }
 
@@ -57,6 +61,7 @@ namespace Tests.Heroes
                 s.Click("HeroMainWnd(Clone)/AdvanceBtn");
                 Assert.Null(GameObject.Find("HeroMainWnd(Clone)/Advanced/AdvanceBtn"));
                 s.Click("HeroMainWnd(Clone)/Advanced/GreyBtn");
+                Assert.Equal("装备未集齐，无法进阶", Session.Label("WaveLabel(Clone)/Child"));
                 Assert.True(HeroSession.NotSent(s, "HeroAdvance"));
             });
         }
@@ -123,6 +128,8 @@ namespace Tests.Heroes
                 HeroSession.OpenHeroMain(s);
                 s.Click("HeroMainWnd(Clone)/Equip4");
                 Assert.Equal("铁剑", Session.Label("EquipWnd(Clone)/Chip/Name"));
+                // a part with no rune: no button to take a rune off
+                Assert.Null(GameObject.Find("EquipWnd(Clone)/Chip/RuneWnd/ClearBtn"));
                 s.Click("EquipWnd(Clone)/Chip/ObtainBtn");
                 s.Wait(1);
                 Assert.Equal("3/2", Session.Label("ComplexMidWnd(Clone)/Chips/ComplexItem(Clone)/Label"));
