@@ -73,6 +73,8 @@ namespace Tests
             ((System.Collections.IList)typeof(SCR_GuideMgr).GetField("battleGuideNameList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
             // the finished guide steps and windows: the server gives them at each login (ReturnFirstFinish)
             typeof(SCR_GameMain).Assembly.GetType("GameLogic.Common.CSGuide").GetMethod("Clear").Invoke(null, null);
+            // no elite count told yet (a static the server's RetEliteCount sets)
+            GameLogic.Map.CSMapInfo.f_uEliteCount = -1;
             // no hero card shown yet (a card left open by an earlier start keeps the next from showing)
             GameLogic.Item.Hero.CSShowHero.ms_bControlShowHero = false;
             GameLogic.Item.Hero.CSShowHero.f_instance.m_lstShowCardName.Clear();

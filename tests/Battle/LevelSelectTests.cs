@@ -165,6 +165,18 @@ namespace Tests.Battle
                 s.f_server.SendLine("ReturnFbAwardEnd true 普通1_1 扫荡");
                 s.Pump(() => GameObject.Find("SweepPanel(Clone)/Items/AwardItem(Clone)") != null);
                 s.Wait(1f);
+                // Continue sweeps again (once the server has told the elite count, which it checks for
+                // every level): the same request, its award in a new window
+                s.f_server.SendLine("RetEliteCount 3");
+                s.Wait(0.2f);
+                s.Click("SweepPanel(Clone)/Continue");
+                Assert.Equal(new object[] { "普通1_1", "扫荡", 0 }, s.Expect("FbWinAward").Value);
+                s.f_server.SendLine("ReturnFbAwardBegin 普通1_1");
+                s.f_server.SendLine("ReturnFbAward 1 木剑 1");
+                s.f_server.SendLine("ReturnFbAwardEnd true 普通1_1 扫荡");
+                s.Pump(() => GameObject.Find("SweepPanel(Clone)/Items/AwardItem(Clone)") != null);
+                Assert.True(Session.Find("SweepPanel(Clone)/Continue").GetComponent<UIButton>().isEnabled);
+                s.Wait(1f);
                 s.Click("SweepPanel(Clone)/Ok");
                 s.Pump(() => GameObject.Find("SweepPanel(Clone)") == null);
                 // no stamina left: the sweep is refused
@@ -216,7 +228,7 @@ namespace Tests.Battle
         }
 
         [Fact]
-        public void TheBattleStartsRecruitsUpgradesTheFortAndAWinAsksForItsAwardShowsStarsItemsAndDamageAndReturns()
+        public void TheBattleStartsRecruitsAndAWinAsksForItsAwardShowsStarsItemsAndDamageAndReturns()
         {
             MainThread.Run(() =>
             {
@@ -244,11 +256,6 @@ namespace Tests.Battle
                 }
                 Assert.NotEqual(sPop, Session.Label("Population/Player"));
                 Assert.NotEqual(sTime, Session.Label("UIRootBattle/Timer"));
-                // the fort's tech up to its last level and once more (CSFortProperty: no next level to show)
-                for (int i = 0; i < 4; i++)
-                {
-                    s.Click("FortIcon/Btn");
-                }
                 // auto fight is not owned yet: the disabled button says why
                 s.Click("AutoFight/Disabled");
                 Assert.Equal("通关更多关卡并拥有自动战斗后才能使用", Session.Label("WaveLabel(Clone)/Child"));
@@ -286,6 +293,39 @@ namespace Tests.Battle
                 s.Click("ChapterAward(Clone)/Exit");
                 s.Wait(10f);
                 Assert.Null(GameObject.Find("ChapterAward(Clone)"));
+            });
+        }
+
+        // the fort button: the click pays the cost shown, the tech level rises and a miner comes out
+        static void UpgradeTheFort(Session s, int uCost)
+        {
+            s.Pump(() => Session.Find("FortIcon/Btn").GetComponent<UIButton>().isEnabled);
+            Assert.Equal(uCost.ToString(), Session.Label("FortIcon/Consume"));
+            int uMp = GameLogic.Framework.I_Unity2Dll.GetPlayerCurMp();
+            int uLevel = GameLogic.Framework.I_Unity2Dll.GetEconomyTechLevel();
+            string sPop = Session.Label("Population/Player");
+            Assert.True(NGUIHost.Click(Session.Find("FortIcon/Btn")));
+            Assert.Equal(uMp - uCost, GameLogic.Framework.I_Unity2Dll.GetPlayerCurMp());
+            Assert.Equal(System.Math.Min(uLevel + 1, 3), GameLogic.Framework.I_Unity2Dll.GetEconomyTechLevel());
+            s.Step();
+            Assert.Equal(int.Parse(sPop.Split('/')[0]) + 1, int.Parse(Session.Label("Population/Player").Split('/')[0]));
+        }
+
+        [Fact]
+        public void TheFortsTechUpgradePaysTheCostShownWaitsForTheMagicAndPastItsLastLevelStillAddsAMiner()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                EnterBattle(s);
+                // FortTechRelationMPCfg: levels 1..3 cost 30, 50, 80 (the magic starts at 100)
+                UpgradeTheFort(s, 30);
+                UpgradeTheFort(s, 50);
+                // 20 magic left: the button takes no click until the magic has grown to the cost
+                Assert.False(NGUIHost.Click(Session.Find("FortIcon/Btn")));
+                UpgradeTheFort(s, 80);
+                // past the last level the cost shown stays, is paid, and a miner still comes out
+                UpgradeTheFort(s, 80);
             });
         }
 
