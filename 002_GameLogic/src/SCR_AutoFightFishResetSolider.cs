@@ -142,6 +142,8 @@ public class SCR_AutoFightFishResetSolider : MonoBehaviour
         }
 
 
+        // the markers' weights go to the recruiting now: the first population update may have come before the cards
+        RefreshWeight();
         AutoFightBegin();
     }
 

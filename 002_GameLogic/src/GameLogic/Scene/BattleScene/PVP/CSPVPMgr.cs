@@ -150,6 +150,7 @@ namespace GameLogic.Scene.BattleScene.PVP
             if (CSSceneMgr.f_bPVPRefreshStyle)
             {
                 SCR_AutoFishFightBtn.f_bAutoFightState = true;
+                Framework.I_Unity2Dll.ChangeAutoFightState(true);
             }
         }
 
