@@ -44,10 +44,10 @@ namespace Tests.Pvp
             Xunit.Assert.True(done(), "not within " + fSeconds + " s of game time");
         }
 
-        // the next RPC of that name once the battle has sent it
+        // the next RPC of that name once the battle has sent it (within a battle's 180 s)
         public static object[] Sent(Session s, string sName)
         {
-            WaitFor(s, () => s.f_server.f_lstRecv.Exists(r => r.Key == sName));
+            WaitFor(s, () => s.f_server.f_lstRecv.Exists(r => r.Key == sName), 180f);
             return s.Expect(sName).Value;
         }
 
@@ -90,15 +90,6 @@ namespace Tests.Pvp
                 if (character.IsInstanceOfType(o) && !(bool)Get(o, "f_bIsDie")) lst.Add(o);
             }
             return lst;
-        }
-
-        // each of the team's soldiers takes a blow above its health
-        public static void KillSoldiers(bool bPlayer)
-        {
-            foreach (object o in Soldiers(bPlayer))
-            {
-                Kill(o);
-            }
         }
 
         // a soldier or a fort takes a blow above its health

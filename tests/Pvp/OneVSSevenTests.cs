@@ -33,25 +33,27 @@ namespace Tests.Pvp
                 s.Pump(() => GameObject.Find("OneVSSevenShowMp(Clone)/ResidueMp") != null);
                 Assert.Equal("30", Session.Label("OneVSSevenShowMp(Clone)/ResidueMp"));
                 Fields.WaitFor(s, () => Fields.Started && Fields.Soldiers(false).Count > 0);
-                Fields.KillSoldiers(false);
                 Assert.Equal(true, Fields.Sent(s, "OneVSSevenFightWin")[10]);
                 Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverWin/GameOverBtn") != null);
                 s.Wait(1f);
                 Assert.DoesNotContain(s.f_server.f_lstRecv, rpc => rpc.Key == "OneVSSevenFightWin");
                 s.Click("UIRootBattle/GameOverWin/GameOverBtn");
-                // back in the city the panel opens again with the server's state
+                // back in the city the panel opens again with the server's state: the next field after the win
                 s.Expect("EnterOneVSSeven");
                 s.Pump(() => GameObject.Find("OneVSSevenPanel(Clone)") != null);
+                s.f_server.SendLine("ReturnEnterOneVSSeven 1 0 原型兵 1 30 1000 500 0 \"\" 0 0 1000 30 0 \"\" \"\"");
+                s.Pump(() => Session.Label("OneVSSevenPanel(Clone)/labelFieldName") == "第2关");
             });
         }
 
-        // a time-out loses: the player's fort falls and the result is sent once, as a loss
+        // an enemy of level 10 outlasts the player's level-3 soldiers: the result is sent once, as a loss
         [Fact]
-        public void ATimeOutIsReportedOnceAsALoss()
+        public void AStrongerEnemyWinsAndTheLossIsReportedOnce()
         {
+            string sScript = Session.AccountAnswering("OneVSSevenFight", "ReturnOneVSSevenFight 1 10 10 1 50 对手1");
             MainThread.Run(() =>
             {
-                using Session s = new Session();
+                using Session s = new Session(sScript);
                 OpenOneVSSeven(s);
                 s.Click("OneVSSevenPanel(Clone)/goFightBtn");
                 Fields.Fight(s, "OneVSSeven");
@@ -61,6 +63,7 @@ namespace Tests.Pvp
                 Assert.Single(lst);
                 Assert.Equal(false, lst[0].Value[10]);
             });
+            System.IO.File.Delete(sScript);
         }
     }
 }

@@ -17,8 +17,9 @@ namespace Tests.Pvp
             s.Step();
         }
 
+        // the arena's match: robot 1 (account.txt, level 3) against the player's automatic soldiers
         [Fact]
-        public void TheArenaMatchesARobotAndItsLastSoldiersDeathWinsTheArenaBattle()
+        public void TheArenaMatchesARobotWhichThePlayersAutomaticSoldiersBeat()
         {
             MainThread.Run(() =>
             {
@@ -35,8 +36,9 @@ namespace Tests.Pvp
                 Fields.Fight(s, "pvp0");
                 // the server's population limit of the match (10), not the field's (30)
                 Assert.EndsWith("/10", Session.Label("UIRootBattle/Population/Enemy"));
-                Fields.KillSoldiers(false);
                 Assert.Equal(true, Fields.Sent(s, "SetPVPGuideTime")[0]);
+                // the player's cards take no click here: the soldiers on the field came by themselves
+                Assert.DoesNotMatch("^0/", Session.Label("UIRootBattle/Population/Player"));
                 s.f_server.SendLine("ReturnPVPEvent 1 true 15 对手 1 6 1234 -1 false");
                 Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverWin/AniWin") != null);
                 s.Wait(1f);
@@ -63,10 +65,35 @@ namespace Tests.Pvp
                 Assert.Equal("教官", Session.Label("PVPCheckPanel(Clone)/enemyName"));
                 s.Click("PVPCheckPanel(Clone)/Fight");
                 Fields.Fight(s, "pvp1");
-                Fields.KillSoldiers(false);
                 Assert.Equal(true, Fields.Sent(s, "SetPVPGuideTime")[0]);
                 Assert.DoesNotContain(s.f_server.f_lstRecv, rpc => rpc.Key == "CheckPVPEnemy");
             });
+        }
+
+        // a robot of level 10 outlasts the player's level-3 soldiers: the lost result's details show on a click
+        [Fact]
+        public void AStrongerRobotWinsAndTheLostResultShowsTheArenaExp()
+        {
+            string sScript = Session.AccountAnswering("CheckPVPEnemy", "ReturnPVPEnemyHero 1 5 对手 10 1200 x 2 1000 10 tester 对手 6 false 1 50");
+            MainThread.Run(() =>
+            {
+                using Session s = new Session(sScript);
+                OpenArena(s);
+                s.Click("PVP3DUI(Clone)/PVPPanel/Fight");
+                s.Pump(() => Session.Label("PVPCheckPanel(Clone)/enemyName") != "");
+                s.Click("PVPCheckPanel(Clone)/Fight");
+                Fields.Fight(s, "pvp0");
+                Assert.Equal(false, Fields.Sent(s, "SetPVPGuideTime")[0]);
+                s.f_server.SendLine("ReturnPVPEvent 0 false 15 对手 1 8 1234 -1 false");
+                Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverWin/AniFail") != null);
+                Assert.Null(GameObject.Find("UIRootBattle/GameOverWin/AniWin"));
+                s.Click("UIRootBattle/GameOverWin/AniFail");
+                s.Wait(2f);
+                Assert.NotNull(GameObject.Find("UIRootBattle/GameOverWin/PVP"));
+                // the arena exp level of the score after the loss (1234 - 15)
+                Assert.Equal("2", Session.Label("UIRootBattle/GameOverWin/PVPExpLevelNum"));
+            });
+            File.Delete(sScript);
         }
 
         [Fact]

@@ -16,7 +16,7 @@ namespace Tests.Pvp
         }
 
         [Fact]
-        public void TheSnatchBuildingShowsEnemiesAndCaptivesAndAPlayersLineUpsLeadToTheSnatchBattle()
+        public void TheSnatchBuildingShowsEnemiesAndCaptivesAndTheBattleIsWonByThePlayersAutomaticSoldiers()
         {
             MainThread.Run(() =>
             {
@@ -39,12 +39,14 @@ namespace Tests.Pvp
                 object[] fight = s.Expect("SnatchFight").Value;
                 Assert.Equal(new object[] { "1001", "食物" }, fight);
                 Fields.Fight(s, "Snatch");
-                Fields.KillSoldiers(false);
                 object[] end = Fields.Sent(s, "SnatchFightEnd");
                 Assert.Equal("1001", end[0]);
                 Assert.Equal(true, end[3]);
-                s.f_server.SendLine("ReturnSnatchFightEnd true 1001 30 食物 true 1");
+                // snatched, the enemy, the fight's id, the enemy before, won, the line-up's resource
+                s.f_server.SendLine("ReturnSnatchFightEnd true 1001 1 1001 true 食物");
                 Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverWin/AniWin") != null);
+                s.Click("UIRootBattle/GameOverWin/AniWin");
+                Assert.Equal("成功摧毁对方防守1阵容", Session.Label("UIRootBattle/GameOverWin/SnatchPanel/SnatchNoAward"));
             });
         }
 
