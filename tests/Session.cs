@@ -78,6 +78,9 @@ namespace Tests
             GameLogic.Item.Hero.CSShowHero.f_instance.m_lstShowCardName.Clear();
             // no counsellor fought yet (its window opens by itself at each main city after a fight)
             typeof(SCR_GameMain).Assembly.GetType("GameLogic.Item.Counsellor.CSCounsellor").GetField("_sFigthNikename").SetValue(null, null);
+            // no owned items (开启自动战斗 ...) and auto fight off, as the game clears them for the next account
+            GameLogic.Scene.SCR_AccountDataMgr.ClearData();
+            typeof(SCR_GameMain).Assembly.GetType("GameLogic.InitData.CSAutoFightData").GetMethod("ClearCurAutoFightSetData").Invoke(null, null);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", ms_data.FullName);
             foreach (FileInfo file in ms_data.GetFiles("*", SearchOption.AllDirectories))
             {
