@@ -16,6 +16,7 @@ namespace UnityEngine
             public string m_sMethod;
             public float m_fDue;
             public float m_fRate;
+            public int m_iFrame;    // the frame it was made in: it runs in a later one, as Unity runs it
         }
 
         static readonly List<GameObject> ms_lstObjects = new List<GameObject>();
@@ -330,7 +331,7 @@ namespace UnityEngine
 
         internal static void AddInvoke(MonoBehaviour mb, string name, float time, float rate)
         {
-            ms_lstInvokes.Add(new Invocation { m_mb = mb, m_sMethod = name, m_fDue = Time.time + time, m_fRate = rate });
+            ms_lstInvokes.Add(new Invocation { m_mb = mb, m_sMethod = name, m_fDue = Time.time + time, m_fRate = rate, m_iFrame = Time.frameCount });
         }
 
         internal static void CancelInvoke(MonoBehaviour mb, string name)
@@ -353,7 +354,7 @@ namespace UnityEngine
                     ms_lstInvokes.Remove(inv);
                     continue;
                 }
-                if (Time.time < inv.m_fDue) continue;
+                if (Time.time < inv.m_fDue || Time.frameCount == inv.m_iFrame) continue;
                 if (inv.m_fRate < 0f) ms_lstInvokes.Remove(inv);
                 else inv.m_fDue += inv.m_fRate;
                 if (FindMethod(inv.m_mb.GetType(), inv.m_sMethod, 0) == null)

@@ -68,7 +68,9 @@ namespace Tests.Items
                 Assert.Equal("1.每日可购买体力2次", Session.Label("VIPWnd(Clone)/ScrollView/Grid/VIPDescItem(Clone)"));
                 s.Click("VIPWnd(Clone)/CloseBtn");
                 s.f_server.SendLine("RetPlayerLevel 5 30 1");
-                s.Pump(() => GameObject.Find("VIPUpgradeWnd(Clone)/Center/NewLevel") != null);
+                s.Pump(() => GameObject.Find("VIPUpgradeWnd(Clone)") != null);
+                s.Wait(0.5f);
+                Assert.Equal("0", Session.Label("VIPUpgradeWnd(Clone)/Center/OldLevel"));
                 Assert.Equal("1", Session.Label("VIPUpgradeWnd(Clone)/Center/NewLevel"));
             });
         }
