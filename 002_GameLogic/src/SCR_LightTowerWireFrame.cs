@@ -110,7 +110,7 @@ public class SCR_LightTowerWireFrame : MonoBehaviour
         goName.transform.localScale = Vector3.one * 22;
         goName.transform.position = transBubble.transform.position;
         goName.transform.rotation = Camera.main.transform.rotation;
-        // The award component sits on a child, so it is looked up in children. Its type must be
+        // The award component sits on the registered root (its Init shows or hides that object). Its type must be
         // set before Init.
         var scrMainCityName = goName.GetComponentInChildren<SCR_BuildStudyAward>();
         scrMainCityName.f_sActibityType = m_sActivityType;

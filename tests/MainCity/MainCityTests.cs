@@ -55,17 +55,20 @@ namespace Tests.MainCity
             });
         }
 
-        // the award bubble the server reports over 游戏厅: a tap asks for it, the amount rises over the building
+        // an award bubble that becomes ready in the city (游戏厅's taken, 科研所's ready): a tap asks for
+        // it, the amount rises over the building
         [Fact]
         public void TappingTheAwardBubbleGetsTheAward()
         {
             MainThread.Run(() =>
             {
                 using Session s = new Session();
-                GameObject bubble = Session.Find("UIRootMainline/ActivitiesAwardBubble(Clone)/Bubble");
-                Assert.True(UnityHost.Tap(bubble));
-                Assert.Equal("NewGamingType", s.Expect("GetAward").Value[0]);
-                s.f_server.SendLine("ShowGetAwardInfo true 金币 100 NewGamingType");
+                s.f_server.SendLine("RetResidueTime NewGamingType 0 false");
+                s.f_server.SendLine("RetResidueTime threeMinutes 0 true");
+                s.Wait(0.2f);
+                Assert.True(UnityHost.Tap(Session.Find("UIRootMainline/ActivitiesAwardBubble(Clone)")));
+                Assert.Equal("threeMinutes", s.Expect("GetAward").Value[0]);
+                s.f_server.SendLine("ShowGetAwardInfo true 金币 100 threeMinutes");
                 s.Pump(() => GameObject.Find("UIRootMainline/FlyLabel(Clone)") != null);
                 Assert.Equal("100", Session.Label("UIRootMainline/FlyLabel(Clone)"));
             });
