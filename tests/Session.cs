@@ -37,9 +37,9 @@ namespace Tests
                 Click("Down/OpenServerList");
                 Click("ServerListWnd/Grid/server0");
                 Click("ColiderBg");
-                NGUIHost.Type(Find("LoginBg/UserNameInput"), "tester");
-                NGUIHost.Type(Find("LoginBg/PasswordInput"), "secret");
-                Click("LoginBg/LoginGameBtn");
+                NGUIHost.Type(Find("Down/UserNameInput"), "tester");
+                NGUIHost.Type(Find("Down/PasswordInput"), "secret");
+                Click("Down/LoginGameBtn");
                 f_server.Accept(Program.Frame);
                 Expect("LoginGame");
                 Pump(() => Application.loadedLevelName == "mainlineScene" && SCR_MainLineRoot.f_instance != null && GameObject.Find("loadingScene(Clone)") == null);

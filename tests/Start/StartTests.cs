@@ -31,9 +31,9 @@ namespace Tests.Start
 
         private static void Login(string sName, string sPassword)
         {
-            NGUIHost.Type(Find("LoginBg/UserNameInput"), sName);
-            NGUIHost.Type(Find("LoginBg/PasswordInput"), sPassword);
-            Assert.True(NGUIHost.Click(Find("LoginBg/LoginGameBtn")));
+            NGUIHost.Type(Find("Down/UserNameInput"), sName);
+            NGUIHost.Type(Find("Down/PasswordInput"), sPassword);
+            Assert.True(NGUIHost.Click(Find("Down/LoginGameBtn")));
         }
 
         [Fact]
@@ -56,7 +56,7 @@ namespace Tests.Start
                     Assert.True(NGUIHost.Click(Find("ServerListWnd/Grid/server0")));
                     Assert.Equal("当前服：测试服", Label("Down/CurrentServer"));
 
-                    // tapping the screen opens the account panel; an over-long name is refused there
+                    // tapping the screen fades the login panel in; an over-long name is refused
                     Assert.True(NGUIHost.Click(Find("ColiderBg")));
                     Login(new string('a', 21), "secret");
                     Program.Frame();
