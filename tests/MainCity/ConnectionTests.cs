@@ -21,6 +21,7 @@ namespace Tests.MainCity
                 Assert.Equal(false, login[login.Length - 2]);
                 s.f_server.SendLine("ResumeGame ok");
                 Assert.Equal("ResumeGame", s.Expect("GetFinishLevel").Value[0]);
+                Assert.Null(GameObject.Find("DisConnectionPromptWnd"));
                 s.f_server.SendLine("ReturnFinishLevel \"\" ResumeGame");
                 s.Wait(1f);
                 Assert.Null(GameObject.Find("DisConnectionPromptWnd"));
