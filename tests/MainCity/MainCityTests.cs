@@ -64,8 +64,9 @@ namespace Tests.MainCity
             {
                 using Session s = new Session();
                 s.f_server.SendLine("RetResidueTime NewGamingType 0 false");
+                s.Pump(() => GameObject.Find("UIRootMainline/ActivitiesAwardBubble(Clone)") == null);
                 s.f_server.SendLine("RetResidueTime threeMinutes 0 true");
-                s.Wait(0.2f);
+                s.Pump(() => GameObject.Find("UIRootMainline/ActivitiesAwardBubble(Clone)") != null);
                 Assert.True(UnityHost.Tap(Session.Find("UIRootMainline/ActivitiesAwardBubble(Clone)")));
                 Assert.Equal("threeMinutes", s.Expect("GetAward").Value[0]);
                 s.f_server.SendLine("ShowGetAwardInfo true 金币 100 threeMinutes");
