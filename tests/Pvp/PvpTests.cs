@@ -107,5 +107,76 @@ namespace Tests.Pvp
                 s.Pump(() => GameObject.Find("PVPStatePanel(Clone)") != null);
             });
         }
+
+        // the day award's end opens RewardWnd with the items the server sent
+        [Fact]
+        public void TheDayAwardShowsTheServersItems()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                OpenArena(s);
+                s.Click("PVP3DUI(Clone)/PVPPanel/DayAwardBox/DayAward");
+                s.Expect("PVPDayAward");
+                s.f_server.SendLine("ReturnPVPDayAwardBegin x");
+                s.f_server.SendLine("ReturnPVPDayAward 木剑 3");
+                s.f_server.SendLine("ReturnPVPDayAwardEnd x");
+                s.Pump(() => GameObject.Find("RewardWnd(Clone)/Grid/AwardItem(Clone)/Item/Num") != null);
+                Assert.Equal("3", Session.Label("RewardWnd(Clone)/Grid/AwardItem(Clone)/Item/Num"));
+            });
+        }
+
+        // the members shown disable Fight and Member; hidden, both work again and a match is sought
+        [Fact]
+        public void AfterTheMembersAreHiddenTheArenaMatches()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session();
+                OpenArena(s);
+                s.Click("PVP3DUI(Clone)/PVPPanel/Member");
+                Assert.Equal("甲", Session.Label("PVP3DUI(Clone)/PosGrid/PVPItem(Clone)/Name"));
+                Assert.False(NGUIHost.Click(Session.Find("PVP3DUI(Clone)/PVPPanel/Fight")));
+                s.Click("PVP3DUI(Clone)/PVPPanel/goHideMembersBtn");
+                Assert.Equal(0, Session.Find("PVP3DUI(Clone)/PVPPanel/goHideMembersBtn").GetComponent<UISprite>().depth);
+                s.Click("PVP3DUI(Clone)/PVPPanel/Fight");
+                s.Expect("CheckPVPEnemy");
+                s.Pump(() => Session.Label("PVPCheckPanel(Clone)/enemyName") == "对手");
+            });
+        }
+
+        // the team profile offers PlayTeamCfg's pictures and teams; the arena then shows the team chosen
+        [Fact]
+        public void TheTeamProfileOffersTheTablesTeamsAndTheArenaShowsTheChosenOne()
+        {
+            // the saved team is answered below, as the server saved it
+            string sScript = Session.AccountAnswering("SendToGetPlayerTeamData");
+            MainThread.Run(() =>
+            {
+                using Session s = new Session(sScript);
+                s.f_server.SendLine("ReturnClearPlayerTeamData");
+                s.Step();
+                OpenArena(s);
+                s.Pump(() => GameObject.Find("PlayerTeamWnd(Clone)/goPlayerEnSureBtn") != null);
+                s.Step();
+                Transform pictures = Session.Find("PlayerTeamWnd(Clone)/goPlayerPictureScrollView/Grid").transform;
+                Transform teams = Session.Find("PlayerTeamWnd(Clone)/goPlayerTeamScrollView/Grid").transform;
+                Assert.Equal(new[] { "head_1", "head_2", "head_3" }, Enumerable.Range(0, pictures.childCount)
+                    .Select(i => pictures.GetChild(i).Find("goPlayerPictureObj").GetComponent<UISprite>().spriteName));
+                Assert.Equal(new[] { "猛虎队", "雄鹰队", "蛟龙队" }, Enumerable.Range(0, teams.childCount)
+                    .Select(i => teams.GetChild(i).GetComponentInChildren<UILabel>().text));
+                Assert.True(NGUIHost.Click(pictures.GetChild(1).gameObject));
+                s.Click("PlayerTeamWnd(Clone)/goPlayerTeamLeftTag");
+                NGUIHost.Type(Session.Find("PlayerTeamWnd(Clone)/InputArea"), "新队长");
+                s.Click("PlayerTeamWnd(Clone)/goPlayerEnSureBtn");
+                Assert.Equal(new object[] { "新队长", "head_2", "雄鹰队" }, s.Expect("SendToSavePlayerTeamData").Value);
+                s.Expect("SendToGetPlayerTeamData");
+                s.f_server.SendLine("ReturnPlayerTeamDataContent 新队长 head_2 雄鹰队");
+                s.Expect("EnterPVP");
+                s.f_server.SendLine("ReturnEnterPVP 3 1234 1 7 1,2 甲,乙 900,800 2 0 0 0 true 0 0 true 15 3 2");
+                s.Pump(() => Session.Label("PVP3DUI(Clone)/PVPPanel/PVPTitle") == "雄鹰队");
+            });
+            File.Delete(sScript);
+        }
     }
 }

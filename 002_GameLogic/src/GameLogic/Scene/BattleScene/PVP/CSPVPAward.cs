@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using UnityEngine;
+using GameLogic.Common;
 
 namespace GameLogic.Scene.BattleScene.PVP
 {
@@ -26,6 +28,7 @@ namespace GameLogic.Scene.BattleScene.PVP
         public static void ReturnPVPAwardEnd()
         {
             CSPVPMgr.ms_bCanAward = false;
+            OpenRewardWnd();
         }
 
         public static void ReturnPVPDayAwardBegin()
@@ -44,6 +47,21 @@ namespace GameLogic.Scene.BattleScene.PVP
         public static void ReturnPVPDayAwardEnd()
         {
             CSPVPMgr.ms_bCanDayAward = false;
+            OpenRewardWnd();
+        }
+
+        /// <summary>
+        /// RewardWnd marked as the arena's: shown, its Start has CSPVPMgr.ShowPVPAward show the items
+        /// collected here.
+        /// </summary>
+        private static void OpenRewardWnd()
+        {
+            GameObject goRewardWnd = CSPrefabMgr.CreateGameObject("RewardWnd");
+            goRewardWnd.transform.parent = SCR_MainLineRoot.GetTransformParent();
+            goRewardWnd.transform.localPosition = Vector3.zero;
+            goRewardWnd.transform.localScale = Vector3.one;
+            goRewardWnd.GetComponent<SCR_RewardMgr>().PVPSetOKBtnState();
+            goRewardWnd.SetActive(true);
         }
 
         private static void AddAward(string sName, int uNum)
