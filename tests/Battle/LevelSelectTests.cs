@@ -69,7 +69,7 @@ namespace Tests.Battle
         }
 
         // game seconds pass (recruiting with the player's card for a win) until the result window shows
-        static void FightToTheEnd(Session s, string sResult)
+        internal static void FightToTheEnd(Session s, string sResult)
         {
             for (int i = 0; i < 400 && !CSBattleOver(); i++)
             {

@@ -62,7 +62,8 @@ namespace Tests.Pvp
                 s.Step();
                 s.Click("ActiviesPanel(Clone)/Grid/NewGamingType3/UnLocked");
                 Fields.Fight(s, "NewGamingType3");
-                Fields.Kill(Fields.Get(Fields.Team(false), "f_fort"));
+                // the player recruits with the card until the enemy fort falls
+                Battle.LevelSelectTests.FightToTheEnd(s, "GameOverWin");
                 Assert.Equal("NewGamingType3", (string)Fields.Sent(s, "FbWinAward")[0]);
                 Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverWin/AniWin") != null);
                 s.Wait(1f);

@@ -29,7 +29,8 @@ namespace Tests.Pvp
                 s.Step();
                 Assert.Null(GameObject.Find("ShowCounsellor(Clone)"));
                 Fields.Fight(s, "pvc");
-                Fields.Kill(Fields.Get(Fields.Team(false), "f_fort"));
+                // the player recruits with the card until the enemy fort falls
+                Battle.LevelSelectTests.FightToTheEnd(s, "GameOverWin");
                 Assert.Equal("pvc", (string)Fields.Sent(s, "FbWinAward")[0]);
                 Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverWin/AniWin") != null);
                 s.Wait(1f);

@@ -91,16 +91,5 @@ namespace Tests.Pvp
             }
             return lst;
         }
-
-        // a soldier or a fort takes a blow above its health
-        public static void Kill(object o)
-        {
-            MethodInfo hurt = o.GetType().GetMethod("Hurt", All);
-            object[] args = new object[hurt.GetParameters().Length];
-            ParameterInfo[] pars = hurt.GetParameters();
-            for (int i = 0; i < args.Length; i++) args[i] = pars[i].HasDefaultValue ? pars[i].DefaultValue : null;
-            args[1] = Vector3.zero; args[2] = Vector3.zero; args[4] = true; args[5] = 100000f;
-            hurt.Invoke(o, args);
-        }
     }
 }
