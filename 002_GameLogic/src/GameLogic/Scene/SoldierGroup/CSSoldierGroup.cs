@@ -60,7 +60,8 @@ namespace GameLogic.Scene.SoldierGroup
             {
                 sSaveName = "FightGoldHill上阵英雄";
             }
-            else if (sFieldID.Contains("NewGamingType"))
+            // the dragon's field is named by the server for a games-hall level, whose line-up it reads
+            else if (sFieldID.Contains("NewGamingType") || sFieldID.Contains("FightThreeHeadsDragon"))
             {
                 sSaveName = "NewGamingType上阵英雄";
             }

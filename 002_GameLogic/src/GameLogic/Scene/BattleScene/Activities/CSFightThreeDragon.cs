@@ -44,8 +44,7 @@ namespace GameLogic.Scene.BattleScene.Activities
             // Clears the award flag so each new wave can grant its award again.
             CSFbItemAward.ms_bHasGiveAward = false;
             fieldType = "";
-            // The table is keyed by the field: the field id for wave 1, with the wave number after it from wave 2.
-            fieldType = CSSceneMgr.f_sCurFieldId + (vaveNum > 1 ? vaveNum.ToString() : "");
+            fieldType = vaveNum + "Wave";
             waveCount = vaveNum;
             if (!CSFightThreeHeadsDragonSoldierCfg.DictTextData.ContainsKey(fieldType))
             {

@@ -1,0 +1,53 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Pvp
+{
+    public class DragonTests
+    {
+        // the games hall's level, named the dragon's field by the server: the player's card (the line-up
+        // saved for the level) fights the dragon's four waves; each cleared wave is reported and its award shows
+        [Fact]
+        public void TheDragonsWavesAreFoughtToTheirAwardWindow()
+        {
+            MainThread.Run(() =>
+            {
+                using Session s = new Session(Session.AccountAnswering("EnterLevelScene", "ReturnEnterLevelScene FightThreeHeadsDragon 1"));
+                MainCity.MainCityTests.Tap(s, "ActivesOne");
+                s.Pump(() => GameObject.Find("ActiviesPanel(Clone)/Grid/NewGamingType3/UnLocked") != null);
+                s.Step();
+                s.Click("ActiviesPanel(Clone)/Grid/NewGamingType3/UnLocked");
+                s.Pump(() => GameObject.Find("SelectHero(Clone)/Unlocked/Grid/U0") != null);
+                s.Step();
+                s.Click("SelectHero(Clone)/Unlocked/Grid/U0");
+                s.Click("SelectHero(Clone)/FightBtn");
+                Assert.Equal("NewGamingType3", (string)s.Expect("EnterLevelScene").Value[0]);
+                s.Pump(() => GameObject.Find("PlayerArms/A0/Self") != null);
+                for (int uWave = 1; uWave <= 4; uWave++)
+                {
+                    // the card recruits until the wave's last soldier dies
+                    for (int i = 0; i < 120 && !s.f_server.f_lstRecv.Exists(r => r.Key == "ThreeHeadsDragon"); i++)
+                    {
+                        if (GameObject.Find("PlayerArms/A0/Self") != null)
+                        {
+                            NGUIHost.Click(GameObject.Find("PlayerArms/A0/Self"));
+                        }
+                        s.Wait(1f);
+                    }
+                    Assert.Equal(uWave + "Wave", (string)s.Expect("ThreeHeadsDragon").Value[0]);
+                    // the server's award for the wave (FightThreeHeadsDragonAwardCfg: its money and experience) and its items
+                    s.f_server.SendLine("ThreeHeadsDragonDef " + uWave + " 木剑/ 2/");
+                    s.Pump(() => GameObject.Find("ThreeHeadsDragonAward(Clone)/grid/AwardItem(Clone)") != null);
+                    s.Wait(1f);
+                    string[] arrShown = Session.Find("ThreeHeadsDragonAward(Clone)/grid").GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
+                    Assert.Equal(new[] { 100 * uWave + "", 10 * uWave + "", "木剑", "2" }, arrShown.Where(t => t != "").ToArray());
+                    if (uWave < 4)
+                    {
+                        s.Click("ThreeHeadsDragonAward(Clone)/btn_OK");
+                    }
+                }
+            });
+        }
+    }
+}
