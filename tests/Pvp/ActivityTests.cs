@@ -71,21 +71,5 @@ namespace Tests.Pvp
                 Assert.NotNull(GameObject.Find("GameOverWin/Award/Items/AwardItem(Clone)"));
             });
         }
-
-        // the dragon's first wave comes from the row of its field (FightThreeHeadsDragonSoldierCfg)
-        [Fact]
-        public void TheDragonsFirstWaveSpawns()
-        {
-            MainThread.Run(() =>
-            {
-                using Session s = new Session();
-                MainCity.MainCityTests.Tap(s, "ActivesOne");
-                s.Pump(() => GameObject.Find("ActiviesPanel(Clone)/Grid/NewGamingType3/UnLocked") != null);
-                s.Step();
-                s.Click("ActiviesPanel(Clone)/Grid/NewGamingType3/UnLocked");
-                // the server chooses the dragon for this level; Fight waits for its first wave
-                Fields.Fight(s, "NewGamingType3", "FightThreeHeadsDragon");
-            });
-        }
     }
 }

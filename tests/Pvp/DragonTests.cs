@@ -36,6 +36,8 @@ namespace Tests.Pvp
                         s.Wait(1f);
                     }
                     Assert.Equal(uWave + "Wave", (string)s.Expect("ThreeHeadsDragon").Value[0]);
+                    // the pause button (tag CloseGameBtn) takes no click until the award comes
+                    Assert.False(NGUIHost.Click(Session.Find("UIRootBattle/CloseGameBtn")));
                     // the server's award for the wave (FightThreeHeadsDragonAwardCfg: its money and experience) and its items
                     s.f_server.SendLine("ThreeHeadsDragonDef " + uWave + " 木剑/ 2/");
                     s.Pump(() => GameObject.Find("ThreeHeadsDragonAward(Clone)/grid/AwardItem(Clone)") != null);
@@ -47,6 +49,10 @@ namespace Tests.Pvp
                         s.Click("ThreeHeadsDragonAward(Clone)/btn_OK");
                     }
                 }
+                // after the last award the pause window leads back to the games hall's panel
+                s.Click("UIRootBattle/CloseGameBtn");
+                s.Click("PauseGame(Clone)/ExitGame");
+                Assert.Equal("NewGamingType", (string)s.Expect("GetShowActivityBtn").Value[0]);
             });
         }
     }
