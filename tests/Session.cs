@@ -83,6 +83,11 @@ namespace Tests
             // no owned items (开启自动战斗 ...) and auto fight off, as the game clears them for the next account
             GameLogic.Scene.SCR_AccountDataMgr.ClearData();
             typeof(SCR_GameMain).Assembly.GetType("GameLogic.InitData.CSAutoFightData").GetMethod("ClearCurAutoFightSetData").Invoke(null, null);
+            // no heroes, hero skills or unlocked hero names (each login adds to them), as the game clears them for the next account
+            foreach (string sType in new[] { "CSHeroData", "CSHeroSkillData", "CSInitHeroData" })
+            {
+                typeof(SCR_GameMain).Assembly.GetType("GameLogic.InitData." + sType).GetMethod("ClearData").Invoke(null, null);
+            }
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", ms_data.FullName);
             foreach (FileInfo file in ms_data.GetFiles("*", SearchOption.AllDirectories))
             {

@@ -352,17 +352,11 @@ namespace Tests.Battle
             });
         }
 
-        // the hero data lives in statics that each login adds to: the next start (as a new process) has no 英雄,
-        // its skill or its place in the line-up
+        // the system hero's place in the line-up is a static that no login clears: the next start (as a new process)
+        // has none
         static void ForgetTheSystemHero()
         {
-            System.Reflection.Assembly game = typeof(SCR_GameMain).Assembly;
-            System.Reflection.BindingFlags eStatic = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
-            game.GetType("GameLogic.Scene.BattleScene.CSBattleMgr").GetProperty("f_sSystemHeroName").SetValue(null, "");
-            System.Reflection.FieldInfo names = game.GetType("GameLogic.InitData.CSInitHeroData").GetField("m_sAllUnlockedHeroNameStr", eStatic);
-            names.SetValue(null, ((string)names.GetValue(null)).Replace("英雄,", ""));
-            ((System.Collections.IDictionary)game.GetType("GameLogic.InitData.CSHeroData").GetField("ms_HeroData", eStatic).GetValue(null)).Remove("英雄");
-            ((System.Collections.IDictionary)game.GetType("GameLogic.InitData.CSHeroSkillData").GetField("ms_HeroSkillData", eStatic).GetValue(null)).Remove("英雄1");
+            typeof(SCR_GameMain).Assembly.GetType("GameLogic.Scene.BattleScene.CSBattleMgr").GetProperty("f_sSystemHeroName").SetValue(null, "");
         }
 
         static void SystemHeroBattle()
