@@ -1,5 +1,4 @@
 using System.IO;
-using UnityEngine;
 using Xunit;
 
 namespace Tests.Pvp
@@ -18,10 +17,7 @@ namespace Tests.Pvp
             MainThread.Run(() =>
             {
                 using Session s = new Session(sScript);
-                MainCity.MainCityTests.Tap(s, "ActivesOne");
-                s.Pump(() => GameObject.Find("ActiviesPanel(Clone)/Grid/" + sLevel + "/UnLocked") != null);
-                s.Step();
-                s.Click("ActiviesPanel(Clone)/Grid/" + sLevel + "/UnLocked");
+                Fields.OpenActivityLevel(s, "ActivesOne", sLevel);
                 Fields.Fight(s, sLevel);
             });
             File.Delete(sScript);

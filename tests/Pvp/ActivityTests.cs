@@ -11,11 +11,8 @@ namespace Tests.Pvp
             MainThread.Run(() =>
             {
                 using Session s = new Session();
-                MainCity.MainCityTests.Tap(s, "ActivesTwo");
+                Fields.OpenActivityLevel(s, "ActivesTwo", "threeMinutes3");
                 Assert.Equal("threeMinutes", (string)s.Expect("GetShowActivityBtn").Value[0]);
-                s.Pump(() => GameObject.Find("ActiviesPanel(Clone)") != null);
-                s.Step();
-                s.Click("ActiviesPanel(Clone)/Grid/threeMinutes3/UnLocked");
                 Fields.Fight(s, "threeMinutes3");
                 // the timed kill runs for ActivitiesValueCfg threeMinutes (60 s) and ends by time
                 Assert.StartsWith("00:", Session.Label("UIRootBattle/Timer"));
@@ -31,11 +28,8 @@ namespace Tests.Pvp
             MainThread.Run(() =>
             {
                 using Session s = new Session();
-                MainCity.MainCityTests.Tap(s, "ActivesThree");
+                Fields.OpenActivityLevel(s, "ActivesThree", "FightGoldHill3");
                 Assert.Equal("FightGoldHill", (string)s.Expect("GetShowActivityBtn").Value[0]);
-                s.Pump(() => GameObject.Find("ActiviesPanel(Clone)/Grid/FightGoldHill3/UnLocked") != null);
-                s.Step();
-                s.Click("ActiviesPanel(Clone)/Grid/FightGoldHill3/UnLocked");
                 // the player's fort starts at level 8 (FortLevelCfg)
                 Fields.Fight(s, "FightGoldHill3");
                 // the task goal of the activity's type (BattleTaskGaolCfg FightGoldHill)
@@ -57,10 +51,7 @@ namespace Tests.Pvp
             MainThread.Run(() =>
             {
                 using Session s = new Session();
-                MainCity.MainCityTests.Tap(s, "ActivesOne");
-                s.Pump(() => GameObject.Find("ActiviesPanel(Clone)/Grid/NewGamingType3/UnLocked") != null);
-                s.Step();
-                s.Click("ActiviesPanel(Clone)/Grid/NewGamingType3/UnLocked");
+                Fields.OpenActivityLevel(s, "ActivesOne", "NewGamingType3");
                 Fields.Fight(s, "NewGamingType3");
                 // the player recruits with the card until the enemy fort falls
                 Battle.LevelSelectTests.FightToTheEnd(s, "GameOverWin");

@@ -13,16 +13,10 @@ namespace Tests.Pvp
         {
             MainThread.Run(() =>
             {
-                using Session s = new Session(Session.AccountAnswering("EnterLevelScene", "ReturnEnterLevelScene FightThreeHeadsDragon 1"));
-                MainCity.MainCityTests.Tap(s, "ActivesOne");
-                s.Pump(() => GameObject.Find("ActiviesPanel(Clone)/Grid/NewGamingType3/UnLocked") != null);
-                s.Step();
-                s.Click("ActiviesPanel(Clone)/Grid/NewGamingType3/UnLocked");
-                s.Pump(() => GameObject.Find("SelectHero(Clone)/Unlocked/Grid/U0") != null);
-                s.Step();
-                s.Click("SelectHero(Clone)/Unlocked/Grid/U0");
-                s.Click("SelectHero(Clone)/FightBtn");
-                Assert.Equal("NewGamingType3", (string)s.Expect("EnterLevelScene").Value[0]);
+                using Session s = new Session();
+                Fields.OpenActivityLevel(s, "ActivesOne", "NewGamingType3");
+                // the line-up saved for the games hall's level; the server names the dragon's field
+                Fields.Fight(s, "NewGamingType3", "FightThreeHeadsDragon");
                 s.Pump(() => GameObject.Find("PlayerArms/A0/Self") != null);
                 for (int uWave = 1; uWave <= 4; uWave++)
                 {

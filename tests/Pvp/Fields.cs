@@ -20,6 +20,15 @@ namespace Tests.Pvp
             dic["EnterLevelScene"] = new List<string> { "ReturnEnterLevelScene " + sField + " 1" };
         }
 
+        // the activity panel of the building tapped in the city, then its level's entry: the line-up opens
+        public static void OpenActivityLevel(Session s, string sBuilding, string sLevel)
+        {
+            MainCity.MainCityTests.Tap(s, sBuilding);
+            s.Pump(() => GameObject.Find("ActiviesPanel(Clone)/Grid/" + sLevel + "/UnLocked") != null);
+            s.Step();
+            s.Click("ActiviesPanel(Clone)/Grid/" + sLevel + "/UnLocked");
+        }
+
         // the line-up window: one hero chosen, fight for sAsked; the server names the field (sAsked
         // unless given); the battle runs until the enemy has a soldier on the field
         public static void Fight(Session s, string sAsked, string sField = null)
