@@ -321,6 +321,8 @@ namespace Tests.Battle
                 // FortTechRelationMPCfg: levels 1..3 cost 30, 50, 80 (the magic starts at 100)
                 UpgradeTheFort(s, 30);
                 UpgradeTheFort(s, 50);
+                // the magic bar shows the 20 left of its 100 (BattleValueCfg: five cells of 20)
+                Assert.InRange(Session.Find("UIRootBattle/Magic/Slider").GetComponent<UISlider>().value, 0.19f, 0.25f);
                 // 20 magic left: the button takes no click until the magic has grown to the cost
                 Assert.False(NGUIHost.Click(Session.Find("FortIcon/Btn")));
                 UpgradeTheFort(s, 80);
