@@ -29,7 +29,7 @@ namespace Tests.Pvp
                 s.Step();
                 s.Click("SelectHero(Clone)/Unlocked/Grid/U0");
                 s.Click("SelectHero(Clone)/FightBtn");
-                // the MP carried from the last fight counts up before the battle starts
+                // the MP carried from the last fight counts down on its label before the battle starts
                 s.Pump(() => GameObject.Find("OneVSSevenShowMp(Clone)/ResidueMp") != null);
                 Assert.Equal("30", Session.Label("OneVSSevenShowMp(Clone)/ResidueMp"));
                 Fields.WaitFor(s, () => Fields.Started && Fields.Soldiers(false).Count > 0);
