@@ -14,9 +14,9 @@ namespace Tests.Pvp
                 Fields.OpenActivityLevel(s, "ActivesTwo", "threeMinutes3");
                 Assert.Equal("threeMinutes", (string)s.Expect("GetShowActivityBtn").Value[0]);
                 Fields.Fight(s, "threeMinutes3");
-                // the timed kill runs for ActivitiesValueCfg threeMinutes (60 s) and ends by time
-                Assert.StartsWith("00:", Session.Label("UIRootBattle/Timer"));
-                Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverFail") != null, 150f);
+                // the timed kill runs for ActivitiesValueCfg threeMinutes (180 s, its goal's) and ends by time
+                Assert.StartsWith("02:5", Session.Label("UIRootBattle/Timer"));
+                Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverFail") != null, 200f);
                 Assert.Equal("threeMinutes3", (string)s.Expect("FbGameOverFail").Value[0]);
             });
         }
@@ -35,7 +35,7 @@ namespace Tests.Pvp
                 // the task goal of the activity's type (BattleTaskGaolCfg FightGoldHill)
                 Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/TaskGoal(Clone)/Name") != null);
                 Assert.Equal("180秒内胜利", Session.Label("UIRootBattle/TaskGoal(Clone)/Name"));
-                Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverFail/GameOverBtn") != null, 150f);
+                Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverFail/GameOverBtn") != null, 200f);
                 Assert.Equal("FightGoldHill3", (string)s.Expect("FbGameOverFail").Value[0]);
                 s.Wait(1f);
                 s.Click("UIRootBattle/GameOverFail/GameOverBtn");
