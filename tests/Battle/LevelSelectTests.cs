@@ -137,7 +137,7 @@ namespace Tests.Battle
                 s.Expect("PrepareBuyEliteCount");
                 // with three fights a day the fight goes on to the line-up
                 s.f_server.SendLine("RetEliteCount 3");
-                s.Wait(0.2f);
+                s.Pump(() => GameLogic.Map.CSMapInfo.f_uEliteCount == 3);
                 s.Pump(() =>
                 {
                     NGUIHost.Click(Session.Find("SelectLevel/Elite/Field/Fight"));
@@ -168,7 +168,7 @@ namespace Tests.Battle
                 // Continue sweeps again (once the server has told the elite count, which it checks for
                 // every level): the same request, its award in a new window
                 s.f_server.SendLine("RetEliteCount 3");
-                s.Wait(0.2f);
+                s.Pump(() => GameLogic.Map.CSMapInfo.f_uEliteCount == 3);
                 s.Click("SweepPanel(Clone)/Continue");
                 Assert.Equal(new object[] { "普通1_1", "扫荡", 0 }, s.Expect("FbWinAward").Value);
                 s.f_server.SendLine("ReturnFbAwardBegin 普通1_1");
@@ -181,7 +181,7 @@ namespace Tests.Battle
                 s.Pump(() => GameObject.Find("SweepPanel(Clone)") == null);
                 // no stamina left: the sweep is refused
                 s.f_server.SendLine("RetAddIntegral 3 0");
-                s.Wait(0.5f);
+                s.Pump(() => GameLogic.InitData.CSInitIntegral.f_uPhysical == 0);
                 s.f_server.f_lstRecv.Clear();
                 s.Click(Field + "Fight");
                 s.Wait(0.5f);
