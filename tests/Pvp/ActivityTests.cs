@@ -16,7 +16,9 @@ namespace Tests.Pvp
                 Fields.Fight(s, "threeMinutes3");
                 // the timed kill runs for ActivitiesValueCfg threeMinutes (180 s, its goal's) and ends by time
                 Assert.StartsWith("02:5", Session.Label("UIRootBattle/Timer"));
-                Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverFail") != null, 200f);
+                Fields.WaitFor(s, () => (string)Fields.Get(Fields.Battle, "f_sBattleAccountState") == "Fail", 200f);
+                // the server's ReturnFbFail opens the fail window
+                s.Pump(() => GameObject.Find("UIRootBattle/GameOverFail") != null);
                 Assert.Equal("threeMinutes3", (string)s.Expect("FbGameOverFail").Value[0]);
             });
         }
@@ -35,7 +37,9 @@ namespace Tests.Pvp
                 // the task goal of the activity's type (BattleTaskGaolCfg FightGoldHill)
                 Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/TaskGoal(Clone)/Name") != null);
                 Assert.Equal("180秒内胜利", Session.Label("UIRootBattle/TaskGoal(Clone)/Name"));
-                Fields.WaitFor(s, () => GameObject.Find("UIRootBattle/GameOverFail/GameOverBtn") != null, 200f);
+                Fields.WaitFor(s, () => (string)Fields.Get(Fields.Battle, "f_sBattleAccountState") == "Fail", 200f);
+                // the server's ReturnFbFail opens the fail window
+                s.Pump(() => GameObject.Find("UIRootBattle/GameOverFail/GameOverBtn") != null);
                 Assert.Equal("FightGoldHill3", (string)s.Expect("FbGameOverFail").Value[0]);
                 s.Wait(1f);
                 s.Click("UIRootBattle/GameOverFail/GameOverBtn");

@@ -19,6 +19,8 @@ namespace Tests.Pvp
                 s.Wait(0.5f);
                 s.Click("ShowCounsellor(Clone)/CloseBtn");
                 s.Wait(0.5f);
+                // the fight times told (the window's first frame reads them for its FightBtn)
+                s.Pump(() => (int)Fields.Get(typeof(SCR_PVPBtn).Assembly.GetType("GameLogic.Item.Counsellor.CSCounsellor", true), "_uFightTimes") == 3);
                 s.Click("MainLineMenu/CounsellorBtn");
                 s.Pump(() => GameObject.Find("ShowCounsellor(Clone)/FightBtn") != null
                     && GameObject.Find("ShowCounsellor(Clone)/FightBtn").GetComponent<BoxCollider>().enabled);

@@ -59,6 +59,8 @@ namespace Tests.Pvp
                 Fields.Fight(s, "OneVSSeven");
                 s.f_server.f_lstRecv.Clear();
                 s.Wait(190f);
+                // the result sent near the 180 s limit, read by the server
+                s.Pump(() => s.f_server.f_lstRecv.Exists(r => r.Key == "OneVSSevenFightWin"));
                 var lst = s.f_server.f_lstRecv.FindAll(r => r.Key == "OneVSSevenFightWin");
                 Assert.Single(lst);
                 Assert.Equal(false, lst[0].Value[10]);
