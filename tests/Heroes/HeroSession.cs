@@ -40,14 +40,16 @@ namespace Tests.Heroes
             s.Wait(0.5f);
         }
 
-        // waits until the client has handled what the server sent before: the end of the parts' states,
-        // which the client answers by asking for its skill points
+        // waits until the client has handled what the server sent before: RetEliteCount 0, then -1 (not told,
+        // as FreshData leaves it; no hero test reads it), each read back; the answers to what the client asked
+        // before come in between. (RetSkillPointNum is no sign: the main city and hero windows ask it too.)
         public static void Sync(Session s)
         {
             s.f_server.f_lstRecv.Clear();
-            s.f_server.SendLine("InitEquipMsgGuideEnd \"\"");
-            s.Expect("RetSkillPointNum");
-            s.Step();
+            s.f_server.SendLine("RetEliteCount 0");
+            s.Pump(() => GameLogic.Map.CSMapInfo.f_uEliteCount == 0);
+            s.f_server.SendLine("RetEliteCount -1");
+            s.Pump(() => GameLogic.Map.CSMapInfo.f_uEliteCount == -1);
         }
 
         // true when the client sent no RPC of that name in the frames waited
