@@ -14,8 +14,9 @@ namespace Tests.Pvp
                 Fields.OpenActivityLevel(s, "ActivesTwo", "threeMinutes3");
                 Assert.Equal("threeMinutes", (string)s.Expect("GetShowActivityBtn").Value[0]);
                 Fields.Fight(s, "threeMinutes3");
-                // the timed kill runs for ActivitiesValueCfg threeMinutes (180 s, its goal's) and ends by time
-                Assert.StartsWith("02:5", Session.Label("UIRootBattle/Timer"));
+                // the timed kill runs for ActivitiesValueCfg threeMinutes (180 s, its goal's) and ends by time; the
+                // first enemy soldier comes about 10 s in, at 02:50 or 02:49 by the frame the battle starts
+                Assert.StartsWith("02:", Session.Label("UIRootBattle/Timer"));
                 Fields.WaitFor(s, () => (string)Fields.Get(Fields.Battle, "f_sBattleAccountState") == "Fail", 200f);
                 // the server's ReturnFbFail opens the fail window
                 s.Pump(() => GameObject.Find("UIRootBattle/GameOverFail") != null);

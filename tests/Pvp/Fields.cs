@@ -40,6 +40,8 @@ namespace Tests.Pvp
             AnswerEnterLevelScene(s, sField);
             s.Click("SelectHero(Clone)/FightBtn");
             Xunit.Assert.Equal(sAsked, (string)s.Expect("EnterLevelScene").Value[0]);
+            // the server's answer loads the battle scene
+            s.Pump(() => Application.loadedLevelName == "battleScene");
             WaitFor(s, () => Started && Soldiers(false).Count > 0);
         }
 
