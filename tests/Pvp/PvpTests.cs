@@ -10,6 +10,8 @@ namespace Tests.Pvp
         // after login: the arena button, EnterPVP and the server's arena state (placement done: 3 of 3)
         private static void OpenArena(Session s)
         {
+            // the stamina that the arena's Fight checks comes with the answer to the top bar's GetStamina
+            s.Pump(() => Session.Label("PlayerInfo/Stamina/Label") != "");
             s.Click("MainLineMenu/PVPBtn");
             Assert.Equal("tester", (string)s.Expect("EnterPVP").Value[0]);
             s.f_server.SendLine("ReturnEnterPVP 3 1234 1 7 1,2 甲,乙 900,800 2 0 0 0 true 0 0 true 15 3 2");
