@@ -90,7 +90,7 @@ namespace Tests.Heroes
                 HeroSession.OpenHeroMain(s);
                 Assert.Equal("1", Session.Label("HeroMainWnd(Clone)/Skill/Skill1/Index"));
                 s.Click("HeroMainWnd(Clone)/Skill/Skill1/Upgrade");
-                Assert.Equal(new[] { "原型兵", "原型兵1", "原型兵1", "x", "1" }, HeroSession.Args(s.Expect("UpgradeHeroSkillLevel")));
+                Assert.Equal(new[] { "原型兵", "原型兵1", "原型兵1", "白", "1" }, HeroSession.Args(s.Expect("UpgradeHeroSkillLevel")));
                 s.Pump(() => Session.Label("HeroMainWnd(Clone)/Skill/Skill1/Index") == "2");
             });
         }
