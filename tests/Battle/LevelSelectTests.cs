@@ -366,7 +366,7 @@ namespace Tests.Battle
             using Session s = new Session();
             // the server gives the system hero 英雄 and its skill 英雄1 (as README's job 6 types them)
             s.f_server.SendLine("InitHeroMsgBegin 英雄 1 1 0 1 0");
-            s.f_server.SendLine("InitHeroSkillMsgBegin 英雄1 英雄1 x 1");
+            s.f_server.SendLine("InitHeroSkillMsgBegin 英雄1 英雄1 白 1");
             OpenLevelSelect(s);
             s.Click(Field + "Scroll/Grid/1_2/Child/FieldBtn");
             s.Click(Field + "Fight");
