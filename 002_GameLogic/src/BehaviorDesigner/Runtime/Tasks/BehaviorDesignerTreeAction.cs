@@ -30,7 +30,10 @@ namespace BehaviorDesigner.Runtime.Tasks
         public override TaskStatus OnUpdate()
         {
             // Turns on full troop production for the team's fort. It always reports success.
-            m_team.f_fort.SetBestRefreshState(true);
+            if (m_team.f_fort != null)
+            {
+                m_team.f_fort.SetBestRefreshState(true);
+            }
 
             return TaskStatus.Success;
         }
