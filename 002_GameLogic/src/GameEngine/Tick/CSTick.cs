@@ -71,6 +71,10 @@ namespace GameEngine.Tick
         /// <returns></returns>
         public static CSTick CreateTickTmp(TickDelegate func, int uInterval)
         {
+            if (ms_lstTickCache == null)
+            {
+                ms_lstTickCache = new Queue<CSTick>();
+            }
             //如果没有就create一个
             if (ms_lstTickCache.Count == 0)
             {
@@ -188,6 +192,10 @@ namespace GameEngine.Tick
             // instead of calling the null callback.
             m_bInvalid = true;
             m_tickFunc = null;
+            if (ms_lstTickCache == null)
+            {
+                ms_lstTickCache = new Queue<CSTick>();
+            }
             ms_lstTickCache.Enqueue(this);
         }
     }
