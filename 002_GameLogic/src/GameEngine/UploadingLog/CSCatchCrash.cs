@@ -176,7 +176,7 @@ namespace GameEngine.UploadingLog
             {
                 uFinishUploadNum++;
                 // After every upload has succeeded, every .info and .comm file in the folder is
-                // deleted, including ones written since the upload started.
+                // deleted, except the current session's pair, which is still being written to.
                 if (uFinishUploadNum >= uNeedUploadNum)
                 {
                     DeleteFile();
@@ -191,11 +191,13 @@ namespace GameEngine.UploadingLog
             uNeedUploadNum = myWords.Length + myWords2.Length;
             for (int i = 0; i < myWords.Length; i++)
             {              
-                File.Delete(myWords[i]);
+                if (!Path.GetFileName(myWords[i]).Contains(m_sGUID))
+                    File.Delete(myWords[i]);
             }
             for (int j = 0; j < myWords2.Length; ++j)
             {
-                File.Delete(myWords2[j]);
+                if (!Path.GetFileName(myWords2[j]).Contains(m_sGUID))
+                    File.Delete(myWords2[j]);
             }
         }
 
