@@ -338,7 +338,7 @@ namespace GameLogic.AI.BulletAI
 			
 			//目标周围伤害
 			CSCheckTarget.CheckNormalHurtTarget
-				(m_bullet.target.f_position, 
+				(m_bullet.target != null ? m_bullet.target.f_position : m_bullet.f_position, 
                  "地面天空",
                  CSSkillValueCfg.GetData("蛋壳溅射范围").f_fNum, 
                  HurtTargets,
