@@ -207,6 +207,11 @@ namespace GameLogic.AI
         protected override void ReadyAttack(GameLogic.ConcretEntity.Character.CSCharacter character)
         {
             m_bCanMove = false;
+            if (m_tickMove != null)
+            {
+                CSBattleMgr.f_instance.UnRegisterTick(m_tickMove);
+                m_tickMove = null;
+            }
             character.DoStopMove();
             m_character.PlayAnimation(EActionState.eAS_close, false);
             float clipLength = character.GetClipLength(EActionState.eAS_close);
@@ -219,6 +224,11 @@ namespace GameLogic.AI
         protected override void ReadyMove(GameLogic.ConcretEntity.Character.CSCharacter character)
         {
             m_bReadyAttack = false;
+            if (m_tickAttack != null)
+            {
+                CSBattleMgr.f_instance.UnRegisterTick(m_tickAttack);
+                m_tickAttack = null;
+            }
             character.DoStopMove();
             m_character.PlayAnimation(EActionState.eAS_open, false);
             float clipLength = character.GetClipLength(EActionState.eAS_open);
@@ -233,6 +243,13 @@ namespace GameLogic.AI
             {
                 CSBattleMgr.f_instance.UnRegisterTick(m_tickDoTaunt);
                 m_tickDoTaunt = null;
+            }
+            if (m_tickRepair != null)
+            {
+                CSBattleMgr.f_instance.UnRegisterTick(m_tickRepair);
+                m_tickRepair = null;
+                m_uCurRepairCount = 0;
+                m_Repair.gameObject.SetActive(false);
             }
             // Explosion waits for the full die clip in milliseconds.
             int length = (int)(m_character.GetClipLength(EActionState.eAS_Die01) * 1000);
