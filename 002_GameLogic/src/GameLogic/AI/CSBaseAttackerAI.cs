@@ -285,6 +285,7 @@ namespace GameLogic.AI
                         // left for the enemy.
                         m_selfCharacter.DoMoveByPos(m_selfCharacter.f_position + (m_selfCharacter.f_bIsPlayer ? Vector3.right : Vector3.left));
                         m_selfCharacter.DoActionState(EActionState.eAS_Run01, false);
+                        m_timeCheckPoint.SetCheckPoint();
                     }
                     else
                     {
@@ -909,12 +910,13 @@ namespace GameLogic.AI
             // The horizontal speed is 5 times the move speed along the flight direction.
             m_fSpeedX = m_selfCharacter.f_fMoveSpeed * m_FlyDir.x * 5;
             m_fSpeedZ = m_selfCharacter.f_fMoveSpeed * m_FlyDir.z * 5;
-            m_fTopX = (startPos.x + endPos.x) / 2;
+            bool bAlongZ = m_FlyDir.x == 0f;
+            m_fTopX = bAlongZ ? (startPos.z + endPos.z) / 2 : (startPos.x + endPos.x) / 2;
             m_fTopY = 2f;
-            // The arc is fitted on x only. Its vertex is halfway along x at height 2. For example,
-            // starting at x=0, y=0 and ending at x=4 puts the top at x=2, so k = -2/4 = -0.5. A
-            // start point whose x equals the top x divides by zero.
-            m_fK = (startPos.y - m_fTopY) / Mathf.Pow(startPos.x - m_fTopX, 2);
+            // The arc is fitted on x, or on z when the flight has no x component. Its vertex is
+            // halfway along that axis at height 2. For example, starting at x=0, y=0 and ending
+            // at x=4 puts the top at x=2, so k = -2/4 = -0.5.
+            m_fK = (startPos.y - m_fTopY) / Mathf.Pow((bAlongZ ? startPos.z : startPos.x) - m_fTopX, 2);
         }
 
         private Vector3 SetFlyEndPos()
@@ -971,9 +973,9 @@ namespace GameLogic.AI
             // 计算当前位置
             float x = m_selfCharacter.f_position.x + m_fSpeedX * m_timeCheckPoint.GetElapse();
             float z = m_selfCharacter.f_position.z + m_fSpeedZ * m_timeCheckPoint.GetElapse();
-            // Height comes from the arc at the new x. With flight purely along z, x never changes
-            // and y stays at the start height.
-            float y = m_fK * Mathf.Pow(x - m_fTopX, 2) + m_fTopY;  //因为y轴有一个初速度,运动方向为先向上再向下的抛物线
+            // Height comes from the arc at the new x, or at the new z when the flight is purely
+            // along z.
+            float y = m_fK * Mathf.Pow((m_FlyDir.x == 0f ? z : x) - m_fTopX, 2) + m_fTopY;  //因为y轴有一个初速度,运动方向为先向上再向下的抛物线
             Vector3 pos = new Vector3(x, y, z);
             m_selfCharacter.f_position = pos;
             // Adding 10 times up to the facing tilts the model upward while it is in the air.
