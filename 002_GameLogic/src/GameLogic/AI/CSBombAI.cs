@@ -65,10 +65,10 @@ namespace GameLogic.AI {
                 if (m_bJump) {
                     float x = m_character.f_position.x + m_fSpeedX * Time.deltaTime;
                     float z = m_character.f_position.z + m_fSpeedZ * Time.deltaTime;
-                    // Height follows the parabola in x only, so a jump straight along z keeps x
-                    // fixed and y stays at the apex; landing then depends on the descending flag
+                    // Height follows the parabola along the horizontal jump direction, so a jump
+                    // straight along z also rises and falls; landing depends on the descending flag
                     // and floor height.
-                    float y = fK * Mathf.Pow(x - fTopX, 2) + fTopY;
+                    float y = fK * Mathf.Pow(x * m_JumpDir.x + z * m_JumpDir.z - fTopX, 2) + fTopY;
                     Vector3 v3 = new Vector3(x, y, z);
                     Vector3 dir = (v3 - m_character.f_position).normalized;
                     m_character.f_position = v3;
@@ -175,12 +175,12 @@ namespace GameLogic.AI {
             m_fSpeedZ = m_JumpDir.z * 6f * ratio;
 
             //固定抛物线方程y = k(x-fTopX)2+fTopY的参数
-            fTopX = (startPos.x + endPos.x) / 2;
+            fTopX = ((startPos.x + endPos.x) * m_JumpDir.x + (startPos.z + endPos.z) * m_JumpDir.z) / 2;
             fTopY = 3;
-            // Solves k so the curve passes through the start: start y 0, apex 3, start x 0, apex x
-            // 3 gives k = -3/9. If the jump has no x component start x equals apex x and this
-            // divides by zero.
-            fK = (startPos.y - fTopY) / Mathf.Pow(startPos.x - fTopX, 2);
+            // Solves k so the curve passes through the start: start y 0, apex 3, start 0, apex 3
+            // along the jump direction gives k = -3/9. Positions are measured along the jump
+            // direction, so a jump with no x component still has a distance to the apex.
+            fK = (startPos.y - fTopY) / Mathf.Pow(startPos.x * m_JumpDir.x + startPos.z * m_JumpDir.z - fTopX, 2);
         }
 
         Vector3 SetJumpEndPos() {
