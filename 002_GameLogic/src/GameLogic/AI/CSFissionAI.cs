@@ -55,7 +55,7 @@ namespace GameLogic.AI
             m_nCount = m_lstFissionChar.Count - 1;
 
             //小兵站到队伍外时停止瞬移
-            if (!m_character.f_ownTeam.f_lstFloorMembers.Contains(m_lstFissionChar[m_nCount]))
+            if (m_nCount < 0 || !m_character.f_ownTeam.f_lstFloorMembers.Contains(m_lstFissionChar[m_nCount]))
             {
                 CSBattleMgr.f_instance.UnRegisterTick(m_tick);
                 m_tick = null;
