@@ -190,14 +190,15 @@ namespace GameLogic.AI
                     }
 
                     float fCheckMaxValue = m_fRepaireMaxLimit * fMaxHp / 100;
+                    float fAddHp = m_fAddHp;
                     // Clamps the heal so HP lands exactly on the cap percentage, e.g. cap 100, max
                     // 1000, cur 980 gives 20.
                     if (m_fAddHp + fCurHp >= fCheckMaxValue)
                     {
-                        m_fAddHp = fCheckMaxValue - fCurHp;
+                        fAddHp = fCheckMaxValue - fCurHp;
                     }
 
-                    m_character.f_Property.m_fCurHP = Mathf.Min(m_character.f_Property.m_fCurHP + m_fAddHp, m_character.f_Property.m_fMaxHP);
+                    m_character.f_Property.m_fCurHP = Mathf.Min(m_character.f_Property.m_fCurHP + fAddHp, m_character.f_Property.m_fMaxHP);
                     m_Repair.gameObject.SetActive(true);
 
                     m_character.SufferShowHpBar();
@@ -291,7 +292,6 @@ namespace GameLogic.AI
 
             if (m_LineBD != null)
             {
-                CSPoolManager.Despawn(m_LineBD);
                 m_LineBD.SetActive(false);
             }
 
@@ -395,7 +395,7 @@ namespace GameLogic.AI
 
         void OnTickReadyAttack()
         {
-            m_bReadyAttack = true;
+            m_bReadyAttack = false;
             m_bCanMove = false;
         }
     }
