@@ -135,6 +135,11 @@ namespace GameLogic.AI
         public override void OnDie()
         {
             base.OnDie();
+            if (m_tickRecovery != null)
+            {
+                CSBattleMgr.f_instance.UnRegisterTick(m_tickRecovery);
+                m_tickRecovery = null;
+            }
             if (m_tickResetAvoidedSkillHurtCD != null)
             {
                 CSBattleMgr.f_instance.UnRegisterTick(m_tickResetAvoidedSkillHurtCD);
@@ -155,6 +160,10 @@ namespace GameLogic.AI
 
         private void DoRecovery()
         {
+            if (!CSSceneMgr.f_sCurFieldId.Contains("battleShow"))
+            {
+                SCR_HpBarMgr.ms_dictHpBar[m_character.f_uEntityId].gameObject.SetActive(true);
+            }
             m_character.f_gModel.SetActive(true);
             m_character.ReAddToLayer();
             if (m_character._characterMapSign != null)
