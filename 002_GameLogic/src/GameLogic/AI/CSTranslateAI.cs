@@ -29,6 +29,11 @@ namespace GameLogic.AI
             // Movement is locked at the start of the open clip and stays locked until a close clip
             // finishes in OnTickMove.
             m_bCanMove = false;
+            if (m_tickMove != null)
+            {
+                CSBattleMgr.f_instance.UnRegisterTick(m_tickMove);
+                m_tickMove = null;
+            }
             character.DoStopMove();
             character.DoActionState(EActionState.eAS_open, false);
             float fDelay = character.GetClipLength(EActionState.eAS_open);
@@ -46,6 +51,11 @@ namespace GameLogic.AI
             // Attacks are locked as soon as closing starts, so going back in range replays the
             // open clip.
             m_bReadyAttack = false;
+            if (m_tickAttack != null)
+            {
+                CSBattleMgr.f_instance.UnRegisterTick(m_tickAttack);
+                m_tickAttack = null;
+            }
             character.DoStopMove();
             character.DoActionState(EActionState.eAS_close, false);
             float fDelay = character.GetClipLength(EActionState.eAS_close);
