@@ -818,7 +818,7 @@ namespace GameLogic.AI.CheckTarget
                         {
                             vlListLong.Add(view[i] as CSBaseSufferer);
                         }
-                        else if (tarDis < minDis)
+                        else if (tarDis != -1 && tarDis < minDis)
                         {
                             minDis = tarDis;
                             minIndex = i;
@@ -1319,14 +1319,14 @@ namespace GameLogic.AI.CheckTarget
             if (ms_bCheckFort)
             {
                 #region 查找敌军附属建筑
-                if (attacker.f_enemyTeam.f_wall != null)
+                if (enemyTeam.f_wall != null)
                 {
-                    Vector3 vlForWard = (attacker.f_enemyTeam.f_wall.GetNearestPos(HurtInfo) - HurtInfo);
-                    if (vlForWard.magnitude <= Range + attacker.f_enemyTeam.f_wall.f_fRadius + attacker.f_fRadius)
+                    Vector3 vlForWard = (enemyTeam.f_wall.GetNearestPos(HurtInfo) - HurtInfo);
+                    if (vlForWard.magnitude <= Range + enemyTeam.f_wall.f_fRadius + attacker.f_fRadius)
                     {
                         if (Vector3.Dot(ForWard, vlForWard) > vlHurtAngle)
                         {
-                            float lengh = vlForWard.magnitude - attacker.f_enemyTeam.f_wall.f_fRadius - attacker.f_fRadius - 0.2f;
+                            float lengh = vlForWard.magnitude - enemyTeam.f_wall.f_fRadius - attacker.f_fRadius - 0.2f;
 
                             if (lengh <= 0f)
                             {
@@ -1337,19 +1337,19 @@ namespace GameLogic.AI.CheckTarget
                             // attacker position.
                             if (!checkPhy || (!Physics.Raycast(attacker.f_position, vlForWard, lengh, ms_layer.value)))
                             {
-                                callback(attacker.f_enemyTeam.f_wall);
+                                callback(enemyTeam.f_wall);
                             }
                         }
                     }
                 }
-                if (attacker.f_enemyTeam.f_Boss != null)
+                if (enemyTeam.f_Boss != null)
                 {
-                    Vector3 vlForWard = (attacker.f_enemyTeam.f_Boss.GetNearestPos(HurtInfo) - HurtInfo);
-                    if (vlForWard.magnitude <= Range + attacker.f_enemyTeam.f_Boss.f_fRadius + attacker.f_fRadius)
+                    Vector3 vlForWard = (enemyTeam.f_Boss.GetNearestPos(HurtInfo) - HurtInfo);
+                    if (vlForWard.magnitude <= Range + enemyTeam.f_Boss.f_fRadius + attacker.f_fRadius)
                     {
                         if (Vector3.Dot(ForWard, vlForWard) > vlHurtAngle)
                         {
-                            float lengh = vlForWard.magnitude - attacker.f_enemyTeam.f_Boss.f_fRadius - attacker.f_fRadius - 0.2f;
+                            float lengh = vlForWard.magnitude - enemyTeam.f_Boss.f_fRadius - attacker.f_fRadius - 0.2f;
 
                             if (lengh <= 0f)
                             {
@@ -1358,23 +1358,23 @@ namespace GameLogic.AI.CheckTarget
 
                             if (!checkPhy || (!Physics.Raycast(attacker.f_position, vlForWard, lengh, ms_layer.value)))
                             {
-                                callback(attacker.f_enemyTeam.f_Boss);
+                                callback(enemyTeam.f_Boss);
                             }
                         }
                     }
 
                 }
 
-                if (attacker.f_enemyTeam.f_fort != null)
+                if (enemyTeam.f_fort != null)
                 {
                     // The fort is measured from its centre, while the wall and Boss use their
                     // nearest point.
-                    Vector3 vlForWard = (attacker.f_enemyTeam.f_fort.f_position - HurtInfo);
-                    if (vlForWard.magnitude <= Range + attacker.f_enemyTeam.f_fort.f_fRadius + attacker.f_fRadius)
+                    Vector3 vlForWard = (enemyTeam.f_fort.f_position - HurtInfo);
+                    if (vlForWard.magnitude <= Range + enemyTeam.f_fort.f_fRadius + attacker.f_fRadius)
                     {
                         if (Vector3.Dot(ForWard, vlForWard) > vlHurtAngle)
                         {
-                            float lengh = vlForWard.magnitude - attacker.f_enemyTeam.f_fort.f_fRadius - attacker.f_fRadius - 0.2f;
+                            float lengh = vlForWard.magnitude - enemyTeam.f_fort.f_fRadius - attacker.f_fRadius - 0.2f;
                             if (lengh <= 0f)
                             {
                                 checkPhy = false;
@@ -1382,7 +1382,7 @@ namespace GameLogic.AI.CheckTarget
 
                             if (!checkPhy || (!Physics.Raycast(attacker.f_position, vlForWard, lengh, ms_layer.value)))
                             {
-                                callback(attacker.f_enemyTeam.f_fort);
+                                callback(enemyTeam.f_fort);
                             }
                         }
                     }
@@ -1483,15 +1483,16 @@ namespace GameLogic.AI.CheckTarget
             List<CSBaseSufferer> lstAir = new List<CSBaseSufferer>();
             for (int i = 0; i < lstSuffer.Count; i++)
             {
-                // Every floor and sky member is cast to CSCharacter and looked up in the soldier
+                // Floor and sky members that are live characters are looked up in the soldier
                 // config.
                 CSCharacter vlCha = lstSuffer[i] as CSCharacter;
+                if (vlCha == null || vlCha.f_bIsDie) continue;
                 CSSoldierCfgInfo vlConfig = CSSoldierCfg.GetData(vlCha.GetModelName());
                 string SpecificDef = vlConfig.f_sSpecificDefense;
                 if (SpecificDef == "空军")
                 {
                     float dis = vlCha.GetBattleDistance(attacker.f_position, attacker.f_fRadius);
-                    if (dis <= fSkillRange + attacker.f_fRadius + vlCha.f_fRadius)
+                    if (dis != -1 && dis <= fSkillRange + attacker.f_fRadius + vlCha.f_fRadius)
                     {
                         lstAir.Add(vlCha);
                     }
