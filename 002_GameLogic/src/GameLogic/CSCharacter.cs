@@ -770,6 +770,10 @@ namespace GameLogic
 
                         }
                     }
+                    else if (f_uDieShowModel == 2)
+                    {
+                        m_character.DestroyPlayer(0);
+                    }
 
                     if (f_uDieShowModel == 1)
                     {
@@ -914,6 +918,7 @@ namespace GameLogic
             {
                 if (f_target != null && m_bCanMove && !f_bIsDie && !m_bIsRun && m_target != null)
                 {
+                    m_bIsRun = true;
                     m_character.DoResumeMove();
                     m_attackRule.DoAttack(false);
                 }
