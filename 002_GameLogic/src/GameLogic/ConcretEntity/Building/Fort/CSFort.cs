@@ -380,6 +380,7 @@ namespace GameLogic.ConcretEntity.Building.Fort
             }
             if (m_lstTarget.Count == 0)
             {
+                base.f_lstTarget = null;
                 return false;
             }
             // Loads one bullet per target, then launches them one at a time in target order.
