@@ -442,7 +442,7 @@ namespace GameLogic.ConcretEntity.Building.Fort
                         }
                     }
                 }
-                else if (m_sFieldType.Contains("FightThreeHeadsDragon"))
+                if (m_sFieldType.Contains("FightThreeHeadsDragon"))
                 {
                     uDmg = 0;
                 }
@@ -501,16 +501,22 @@ namespace GameLogic.ConcretEntity.Building.Fort
         }
 
         /// <summary>
-        /// Adds one point across the pools each tick, with no stop and no cap check, and shows the
+        /// Adds up to one point across the pools each tick and stops at the cap, and shows the
         /// total from before the add; the total shown stops at the cap.
         /// </summary>
         void OnTickMpBounce()
         {
             float curMp = m_StrategyMp.f_fMp + m_ProsperousMp.f_fMp + m_UpFortMp.f_fMp;
+            if (curMp >= m_fMaxMP)
+            {
+                UnRegisterBounceTick();
+                return;
+            }
+            float fAdd = Mathf.Min(1f, m_fMaxMP - curMp);
             //常态增加魔法值
-            m_StrategyMp.AddMp(m_fStrategyScale * 1);
-            m_ProsperousMp.AddMp(m_fProsperousScale * 1);
-            m_UpFortMp.AddMp(m_fUpFortScal * 1);
+            m_StrategyMp.AddMp(m_fStrategyScale * fAdd);
+            m_ProsperousMp.AddMp(m_fProsperousScale * fAdd);
+            m_UpFortMp.AddMp(m_fUpFortScal * fAdd);
 
             if (m_fMaxMP - curMp > 1)
             {
