@@ -55,6 +55,9 @@ namespace GameLogic.ConcretEntity.Character.AttackImpact
                 case "降低攻击速度":
                     m_attackImpact = new CSSlowAttackSpeedImpact(sNeedPro);
                     break;
+                default:
+                    m_attackImpact = null;
+                    break;
             }
             // Unknown types store null, so they are never applied and never re-created.
             m_dictImpact.Add(sImpactType, m_attackImpact);
