@@ -113,7 +113,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
             {
                 // Units with this AI type keep their current pose instead of going back to the
                 // stand state.
-                if (m_character.f_sAIType != "嘲讽脸")
+                if (m_character == null || m_character.f_sAIType != "嘲讽脸")
                 {
                     m_attacker.DoActionState(EActionState.eAS_Stand01, false);
                 }
@@ -128,7 +128,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
                 m_fAttackTime = 0.0f;
                 m_bIsAttack = false;
                 m_fAttackTargetTime = 0.0f;
-                if (m_character.f_sAIType != "嘲讽脸")
+                if (m_character == null || m_character.f_sAIType != "嘲讽脸")
                 {
                     m_attacker.DoActionState(EActionState.eAS_Stand01, false);
                 }
