@@ -64,6 +64,9 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
                     CSPoolManager.Despawn(m_goYanwuEffect);
                     m_goYanwuEffect = null;
                 }
+                m_fLastTime = 0f;
+                m_uUpdateStage = 1;
+                m_uCurStage = 1;
                 return;
             }
 
