@@ -111,7 +111,8 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
                 if (m_timer <= 0)
                 {
                     //重置外挂状态
-                    CSSuperMan.ms_Instance.SetSuperManState();
+                    if (CSSuperMan.ms_Instance != null)
+                        CSSuperMan.ms_Instance.SetSuperManState();
                     // Marks the death as immediate, so Death below skips the normal dying
                     // sequence.
                     bg.f_bIsImmediately = true;
