@@ -108,7 +108,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
             do
             {
                 uCount++;
-                float x = UnityEngine.Random.Range(characterPos.x, characterPos.x + m_fHurtRange);
+                float x = UnityEngine.Random.Range(characterPos.x - m_fHurtRange, characterPos.x);
                 float z = UnityEngine.Random.Range(characterPos.z - 3, characterPos.z + 3);
                 Vector3 vecPoint = new Vector3(x, 0.15f, z);
 
