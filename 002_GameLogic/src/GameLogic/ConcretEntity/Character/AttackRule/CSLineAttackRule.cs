@@ -62,10 +62,10 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
         /// </summary>
         public void CreateLighting()
         {
-            // Only f_target is checked, yet m_LightingTarget is used below and must already be
-            // set.
+            // The current f_target becomes m_LightingTarget, the centre of the chain.
             if (m_character.f_target != null)
             {
+                m_LightingTarget = m_character.f_target;
                 CSCheckTarget.CheckSectorHurtTarget(m_character, CheckTarget, false, true, false, false, m_LightingTarget.f_position, "天空", false);
                 CSEffectControler.CreateParticleEffect("Lighting", m_LightingTarget.f_position, 1.0f, 1.0f, false);
                 for (int i = 0; i < m_lstTarget.Count; i++)
