@@ -14,6 +14,7 @@ namespace UnityEngine
         public static int targetFrameRate = -1;
 
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static bool isEditor { get { return false; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.Chinese; } }
         public static string loadedLevelName { get { return m_sLoadedLevelName; } }

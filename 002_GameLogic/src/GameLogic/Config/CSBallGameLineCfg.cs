@@ -13,10 +13,10 @@ namespace GameLogic.Config
     {
         static CSBallGameLineCfg()
         {
-            // The table loads only if its source .txt exists under Application.dataPath. Otherwise
-            // m_dicTextData stays null.
+            // In the editor the table loads only if its source .txt exists under Application.dataPath,
+            // otherwise m_dicTextData stays null. Built players always load it.
             FileInfo fileInfo = new FileInfo(Application.dataPath + "//Resources//Cfg//Src//Scene//Award//BallGameLineCfg.txt");
-            if (fileInfo.Exists == true)
+            if (fileInfo.Exists == true || !Application.isEditor)
             {
                 Load("Scene/Award/BallGameLineCfg");
             }
