@@ -105,7 +105,7 @@ namespace GameLogic.Config
                     {
                         // The last row is added and stored here only when it belongs to the
                         // current wave. If it starts a new wave, the branch above handles it
-                        // instead, so that final wave is never stored.
+                        // instead, so that final wave is stored after the loop.
                         if (i == data.Count - 1)
                         {
                             iType += data[i]["ItemType"] + "/";
@@ -130,6 +130,19 @@ namespace GameLogic.Config
                         }
                     }
                 }
+            }
+
+            if (currWave != "")
+            {
+                cfg.m_sWaveType = currWave;
+                cfg.m_sMoney = money;
+                cfg.m_sEXP = exp;
+
+                cfg.m_sItemType = iType.Remove(iType.Length - 1, 1);
+                cfg.m_sMaxNum = iNum.Remove(iNum.Length - 1, 1);
+                cfg.m_sProbability = probability.Remove(probability.Length - 1, 1);
+
+                m_dictTextData[currWave] = cfg;
             }
 
            
