@@ -100,8 +100,8 @@ namespace GameLogic.Config
                     }
                     else
                     {
-                        // The final row is stored only if it continues the current stage. A final
-                        // row that starts a new stage is collected but never saved.
+                        // The final row is stored here if it continues the current stage. A final
+                        // row that starts a new stage is stored after the loop.
                         if (i == data.Count - 1)
                         {
                             curField = data[i]["FieldType"];
@@ -137,6 +137,15 @@ namespace GameLogic.Config
                         }
                     }
                 }
+			}
+
+			if (curField != "")
+			{
+				cfg.m_sSoldierType = sType.Remove(sType.Length - 1, 1);
+				cfg.m_uSoldierGrade = sGrade.Remove(sGrade.Length - 1, 1);
+				cfg.m_uSoldierNum = sNum.Remove(sNum.Length - 1, 1);
+				cfg.m_uCreateDelayTime = sDelay.Remove(sDelay.Length - 1, 1);
+				m_dictTextData[cfg.m_sFleidType] = cfg;
 			}
         }
 		
