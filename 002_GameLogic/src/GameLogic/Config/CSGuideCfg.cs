@@ -106,6 +106,10 @@ namespace GameLogic.Config
                        else if(j == jLen - 1 && arrayNextGuideName[j] == "X")
                        {
                            string strNextGuide = "";
+                           if (i + 1 <= data.Count - 1)
+                           {
+                               strNextGuide = DynamicGetGuide(data[i + 1]["指引名称"], true);
+                           }
                            cfg.m_sPreGuideName = arrayPreGuideName[j];
                            cfg.m_sNextGuideName = strNextGuide;
                        }
