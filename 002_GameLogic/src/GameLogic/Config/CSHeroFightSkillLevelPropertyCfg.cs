@@ -58,7 +58,7 @@ class CSHeroFightSkillLevelPropertyCfg
             cCfg.m_fThreeHpUpValue = float.Parse(list_dict[i]["三技能提升生命固定值"]);
             cCfg.m_fSkillFourUpValue = float.Parse(list_dict[i]["四技能提升百分比"]);
             cCfg.m_fFourAtkUpValue = float.Parse(list_dict[i]["四技能提升攻击固定值"]);
-            cCfg.m_fFourHPUpValue = float.Parse(list_dict[i]["三技能提升生命固定值"]);
+            cCfg.m_fFourHPUpValue = float.Parse(list_dict[i]["四技能提升生命固定值"]);
             cCfg.m_fSkillLevelValue = float.Parse(list_dict[i]["技能战斗力"]);
             cCfg.m_fFightSkillValueTwo = float.Parse(list_dict[i]["二技能战斗力"]);
             cCfg.m_fFightSkillValueThree = float.Parse(list_dict[i]["三技能战斗力"]);
