@@ -9,8 +9,8 @@ namespace GameLogic.Config {
 class CSHeroFightSkillStageCfg
 {
     /// <summary>
-    /// Carries across every row read, including rows of different heroes. Each row's minimum is the
-    /// previous row's maximum plus 1, so row order in the file defines the ranges.
+    /// Carries across every row read. Each row's minimum is the previous row's maximum plus 1, except
+    /// a hero's first row, which starts at 1, so row order in the file defines the ranges.
     /// </summary>
     private static int m_uLevel = 1;
     private static Dictionary<string, List<CSHeroFightSkillStageCfg>> m_dictTextData;
@@ -31,8 +31,8 @@ class CSHeroFightSkillStageCfg
             CSHeroFightSkillStageCfg cCfg = new CSHeroFightSkillStageCfg();
             cCfg.m_sHeroName = list_dict[i]["英雄名"];
             cCfg.m_uStage = int.Parse(list_dict[i]["阶段"]);
-            // The first row read starts at level 1.
-            cCfg.m_uMinLevel = m_uLevel;
+            // The first row of each hero starts at level 1.
+            cCfg.m_uMinLevel = m_dictTextData.ContainsKey(cCfg.m_sHeroName) ? m_uLevel : 1;
             cCfg.m_uMaxLevel = int.Parse(list_dict[i]["最大等级"]);
 
             if (!m_dictTextData.ContainsKey(cCfg.m_sHeroName)) {
