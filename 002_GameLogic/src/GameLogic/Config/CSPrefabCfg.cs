@@ -602,8 +602,8 @@ namespace GameLogic.Config
                 SCR_ResourcesLoad.ResourcesLoadCallback callback = delegate(UnityEngine.Object objPre)
                 {
                     // The load counter is bumped before the null check, so a failed load still
-                    // counts toward uNewPrefabCount. However, it returns before the final check
-                    // and cannot be the one that finishes the preload.
+                    // counts toward uNewPrefabCount. It skips registration but still reaches the
+                    // final check, so it can be the one that finishes the preload.
                     uLoadedCount++;
 
                     if (objPre == null || objPre.name == null || objPre.name == "")
@@ -617,11 +617,10 @@ namespace GameLogic.Config
                     if (gameObjectPrefab == null)
                     {
                         Debug.Log("找不到预设资源：" + sResPath);
-                        return;
                     }
                     // A name already registered is skipped, so a repeated callback for the same
                     // name adds nothing twice.
-                    if (!m_lstAlreadlyLoadFile.Contains(sName))
+                    if (gameObjectPrefab != null && !m_lstAlreadlyLoadFile.Contains(sName))
                     {                        
                         m_lstAlreadlyLoadFile.Add(sName);
                         switch (sType)
