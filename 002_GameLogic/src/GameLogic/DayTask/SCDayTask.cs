@@ -258,9 +258,11 @@ namespace GameLogic.DayTask
                 {
                     RetReceiveAwardBubble();
                 }
-                // Unlike SCR_DayTask, f_instance is not null-checked here, so this throws if the
-                // manager screen is gone.
-                SCR_DayTaskMgr.f_instance.ResetMemo(sTaskName);
+                // As with SCR_DayTask, the manager screen may not exist.
+                if (SCR_DayTaskMgr.f_instance != null)
+                {
+                    SCR_DayTaskMgr.f_instance.ResetMemo(sTaskName);
+                }
             }
         }
 
@@ -272,8 +274,11 @@ namespace GameLogic.DayTask
             if (bSuc)
             {
                 RetCanReceiveAward();
-                // f_instance is not null-checked here either.
-                SCR_DayTaskMgr.f_instance.ResetTaskItem(uAwardNum);
+                // The manager screen may not exist here either.
+                if (SCR_DayTaskMgr.f_instance != null)
+                {
+                    SCR_DayTaskMgr.f_instance.ResetTaskItem(uAwardNum);
+                }
             }
         }
     }
