@@ -156,12 +156,11 @@ namespace GameLogic.Fight.Attacker{
             }
         }
         /// <summary>
-        /// RemoveBullet shifts the list while i moves forward, so each pass skips the next bullet;
-        /// roughly every second bullet stays in the list.
+        /// Walks the list from the end, so RemoveBullet shifting the list skips no bullet.
         /// </summary>
         public void ClearBullet()
         {
-            for (int i = 0; i < m_arrBullet.Count; i++)
+            for (int i = m_arrBullet.Count - 1; i >= 0; i--)
             {
                 m_arrBullet[i].DestroyBullet(true);
                 this.RemoveBullet(m_arrBullet[i]);
