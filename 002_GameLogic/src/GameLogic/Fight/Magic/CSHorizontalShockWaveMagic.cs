@@ -69,8 +69,8 @@ namespace GameLogic.Fight.Magic
             float fSpeedTime = m_fRange / m_fSpeed;
             // Vertical acceleration is chosen so the wave reaches y = 0 at the end, with a
             // starting vertical speed equal to m_fSpeed. For example, y 2, speed 10 and flight
-            // time 1 give (2-10)*2/1 = -16.
-            m_fAccelerationY = (startPos.y - m_fSpeed * fSpeedTime) * 2 / (fSpeedTime * fSpeedTime);
+            // time 1 give (-2-10)*2/1 = -24.
+            m_fAccelerationY = (-startPos.y - m_fSpeed * fSpeedTime) * 2 / (fSpeedTime * fSpeedTime);
             float fZ = fEndZ;
             // Constant z speed so the wave has moved fEndZ by the end of the flight.
             m_fSpeedZ = fZ / fSpeedTime;
