@@ -48,6 +48,7 @@ using UnityEngine;
             m_vecCurPos = firstPos;
             m_vecSecondPos = secondPos;
             m_LaunchDir = (secondPos-firstPos).normalized;
+            m_bFirstToSecond = true;
             m_lstHitEnemy = new List<CSBaseSufferer>();
             m_moveDir = dir;
 
