@@ -93,11 +93,13 @@ namespace GameLogic.Fight.MagicOp
                     this.m_character.f_bDrag = false;
                     this.m_character.f_DragSufferer = null;
                     this.m_character = null;
+                    this.m_bDown = false;
                     CSBattleMgr.f_instance.UnRegisterTick(this.m_tick);
                 }
             }
             else
             {
+                this.m_bDown = false;
                 this.m_character = null;
                 CSBattleMgr.f_instance.UnRegisterTick(this.m_tick);
             }
