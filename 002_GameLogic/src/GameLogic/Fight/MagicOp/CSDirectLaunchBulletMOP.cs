@@ -277,6 +277,12 @@ namespace GameLogic.Fight.MagicOp
         private void OnTick()
         {
             CSCharacter chara = m_character;
+            if (chara.f_bIsDie)
+            {
+                CSBattleMgr.f_instance.UnRegisterTick(m_tick);
+                m_tick = null;
+                return;
+            }
             Vector3 distance = tarPos - chara.f_position;
             // Moves toward the position the target had at the start, not its current one; the
             // charge ends once within one step.
