@@ -22,10 +22,10 @@ namespace GameLogic.Fight.MagicOp
             CSCharacter tmpCharacter 
                 = MagicEffectObject.transform.parent.parent.GetComponent<SCR_Character>().f_character;
             CSCharacter bBulletMaster = tmpCharacter as CSCharacter;
-            // Called before the null check, so the check below never guards this call.
-            bBulletMaster.AddAttackEffect(null);
+            // Called only after the null check, so the check guards this call.
             if (bBulletMaster != null )
             {
+                bBulletMaster.AddAttackEffect(null);
                 if (m_lstTargets == null)
                 {
                     m_lstTargets = new List<CSBaseSufferer>();
@@ -38,8 +38,10 @@ namespace GameLogic.Fight.MagicOp
                 for (int i = 0; i < m_lstTargets.Count; i++)
                 {
                     // Every victim is pushed along the direction to the main target, not the
-                    // direction to itself, so this needs f_target to be set.
-                    Vector3 beatDir = tmpCharacter.f_target.GetNearestPos(tmpCharacter.f_position) - tmpCharacter.f_position;
+                    // direction to itself; with no main target, the direction to the victim is used.
+                    Vector3 beatDir = tmpCharacter.f_target != null
+                        ? tmpCharacter.f_target.GetNearestPos(tmpCharacter.f_position) - tmpCharacter.f_position
+                        : m_lstTargets[i].f_position - tmpCharacter.f_position;
                     // Edge-to-edge gap: centre distance minus both radii, e.g. 5 apart with radii
                     // 1 and 0.5 gives 3.5.
                     float dis = Vector3.Distance(m_lstTargets[i].f_position, tmpCharacter.f_position) - bBulletMaster.f_fRadius - m_lstTargets[i].f_fRadius;
