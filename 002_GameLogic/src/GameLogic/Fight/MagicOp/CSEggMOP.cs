@@ -10,6 +10,10 @@ namespace GameLogic.Fight.MagicOp
         public override void Do(GameObject MagicEffectObject)
         {
             CSCharacter f_character = MagicEffectObject.transform.parent.parent.GetComponent<SCR_Character>().f_character;
+            if (f_character.f_target == null)
+            {
+                return;
+            }
             f_character.LoadBullet(1, "臭鸡蛋", " ", " ", false, 1f, 1f, -1f, "热气球2");
             // Horizontal unit direction from caster to target.
             Vector3 vector = f_character.f_target.f_position - f_character.f_position;
