@@ -99,11 +99,11 @@ namespace GameLogic.Fight.MagicOp
                     if (m_uBulletNum <= 0)
                     {
                         m_character.f_Pocket.SetActive(false);
+                        break;
                     }
                 }
-                // Exact equality: if more targets than bullets drive the count below zero, the
-                // charge flag and target list are left as they are.
-                if(m_uBulletNum == 0)
+                // Once the bullets run out, the charge flag and target list are cleared.
+                if(m_uBulletNum <= 0)
                 {
                     m_character.playChargeSkill = false;
                     lstBaseSufferer.Clear();
