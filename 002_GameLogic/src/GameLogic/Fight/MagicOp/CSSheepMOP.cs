@@ -44,7 +44,7 @@ namespace GameLogic.Fight.MagicOp
                 return;
             }
             SCsoldier soldier = CSSoldierCfg.GetData(target.f_sModelName);
-            string type = soldier.f_sSystemSoldierType;
+            string type = soldier != null ? soldier.f_sSystemSoldierType : null;
             // Targets with these two model names or of the system soldier type are never affected.
             if (target.f_sModelName == "木头" || target.f_sModelName == "羊羊羊" || type == "系统兵种")
             {
