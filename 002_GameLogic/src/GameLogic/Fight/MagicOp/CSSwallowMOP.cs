@@ -32,8 +32,12 @@ namespace GameLogic.Fight.MagicOp
             }
             if (realityCharacter != null)
             {
-                // f_target is read here before the later null check, so a target is required on
-                // entry.
+                // f_target is read here before the later null check; with no target nothing is
+                // done.
+                if (realityCharacter.f_target == null)
+                {
+                    return;
+                }
                 string modelName = realityCharacter.f_target.GetModelName();
                 // When the model is hidden or the target has the excluded name, nothing is
                 // swallowed and the skill cooldown is reset.
