@@ -60,10 +60,10 @@ namespace GameLogic.Fight.MagicOp.MOP
             else
             {
                 // Counts members within 1 unit of each start x; the first start with the highest
-                // count wins. Stops once the span to the largest x is under 1.
+                // count wins. Stops after a start whose span to the largest x is under 1.
                 for (int m = 0; m < values.Length; m++)
                 {
-                    if ((values[values.Length - 1] - values[m]) < 1f)
+                    if ((m > 0) && ((values[values.Length - 1] - values[m - 1]) < 1f))
                     {
                         break;
                     }
