@@ -87,6 +87,7 @@ namespace GameLogic.Fight.MagicOp.MOP
             scr.m_Parachute = goParachute;
             scr.sHeroName = m_sHeroName;
             scr.m_Model = goModel;
+            goModel.transform.position = m_vecBirthPos;
             scr.Init(false, m_bPlayer, m_bBatteryII);
 
             uCount--;
