@@ -54,6 +54,10 @@ namespace GameLogic.Fight.PassiveSkillOp.PSOP
                 character.f_quaRotation = Quaternion.LookRotation(Vector3.right);
                 new CSPassiveSkillAction(character, EActionState.eAS_Skill03, true);
             }
+            else
+            {
+                m_bIsSkilling = false;
+            }
         }
 
         public override void DoPress(string sHeroName)
