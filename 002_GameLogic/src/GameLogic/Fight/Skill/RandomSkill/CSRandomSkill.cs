@@ -88,7 +88,7 @@ namespace GameLogic.Fight.Skill.RandomSkill
         /// </summary>
         protected override bool OnSkillBegin()
         {
-            m_attacker.f_AttackRule.OnSkillEnd(m_sName, m_eSkillType);
+            m_attacker.f_AttackRule.OnSkillBegin(m_sName, m_eSkillType);
             DoSkillBeginUnit();
             if (m_uIntervalTime > 0)
             {
