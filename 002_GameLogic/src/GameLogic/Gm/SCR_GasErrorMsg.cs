@@ -122,6 +122,7 @@ namespace GameLogic.Gm
                             // Clearing also resets the numbering, because the next key's number is
                             // taken from the count.
                             ms_dicErrorMsg.Clear();
+                            m_bIsShowRetMsg = false;
                         }
                     }
                 }
@@ -152,16 +153,16 @@ namespace GameLogic.Gm
             // report is ignored until the list is cleared.
             if (m_uShowLogLineNumber > ms_dicErrorMsg.Count)
             {
-                m_bIsHaveNewMsg = true;
                 string sTmp = sMsg;
                 int index1 = sTmp.IndexOf("类型：");
                 int index2 = sTmp.IndexOf("堆栈：");
                 string sTypeTmp = "类型：";
-                // The format check only logs an error. Substring still runs afterwards and throws
-                // when a marker is missing or the markers are out of order.
-                if ((index2 - index1 - sTypeTmp.Length - 1) < (index1 + sTypeTmp.Length) || (index1 + sTypeTmp.Length) <= 0)
+                // The format check logs an error and drops the report when a marker is missing or
+                // the markers are out of order.
+                if (index1 < 0 || (index2 - index1 - sTypeTmp.Length - 1) < 0)
                 {
                     Debug.LogError("---" + sMsg + "-----服务端发回报错信息格式不正确");
+                    return;
                 }
                 // The title is the text between "类型：" and one character before "堆栈：", which skips
                 // the separator between them.
@@ -170,6 +171,7 @@ namespace GameLogic.Gm
                 // The key is prefixed with a 1-based sequence number, so identical titles still
                 // get separate entries, for example "3. X".
                 ms_dicErrorMsg[(uNumber+1)+". "+ sKeyTitle] = sMsg;
+                m_bIsHaveNewMsg = true;
 
             }
 
