@@ -183,10 +183,18 @@ namespace GameLogic.InitData
             //升级
             else
             {
-                if (ms_dictLevelNum.ContainsKey(level))
+                List<int> lstRmove = new List<int>();
+                foreach (var item in ms_dictLevelNum)
                 {
-                    ms_dictLevelNum[level] += 1;
-                    CSAchievementMgr.f_instance.UpdateAchievementValue("兵种等级", level, ms_dictLevelNum[level]);
+                    if (item.Key > preLevel && item.Key <= level)
+                    {
+                        lstRmove.Add(item.Key);
+                    }
+                }
+                for (int i = 0; i < lstRmove.Count; i++)
+                {
+                    ms_dictLevelNum[lstRmove[i]] += 1;
+                    CSAchievementMgr.f_instance.UpdateAchievementValue("兵种等级", lstRmove[i], ms_dictLevelNum[lstRmove[i]]);
                 }
             }
 
