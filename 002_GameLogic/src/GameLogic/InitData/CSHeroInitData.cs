@@ -47,9 +47,9 @@ namespace GameLogic.InitData
             }
             else
             {
-                // This is a substring check, so a name contained in an already listed name is not
+                // Names are matched whole between commas, so a name already listed is not
                 // added again.
-                if (!m_sAllUnlockedHeroNameStr.Contains(sHeroName))
+                if (!("," + m_sAllUnlockedHeroNameStr).Contains("," + sHeroName + ","))
                 {
                     m_sAllUnlockedHeroNameStr += (sHeroName + ",");
                 }
