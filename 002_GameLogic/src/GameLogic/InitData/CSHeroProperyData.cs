@@ -160,8 +160,8 @@ namespace GameLogic.InitData
             }
             else
             {
-                // These defaults hold only when the field has no scene config. Later, cfg1 is read
-                // for the HP and attack multipliers without a null check.
+                // These defaults hold only when the field has no scene config. Later, the HP and
+                // attack multipliers also default to 1 without it.
                 int uLevel = 1;
                 int uStarLevel = 1;
                 int uStage = 1;
@@ -197,8 +197,8 @@ namespace GameLogic.InitData
                 CSHeroLevelBasePropertyCfg szSoldier = (CSSceneMgr.f_sCurFieldId == "test") ? CSHeroLevelBasePropertyCfg.GetData(uLevel) : CSHeroLevelBasePropertyCfg.GetEnemyData(uLevel);
                 CSHeroPropertyProportionCfg proportionCfg = bUseProtoTypeHero ? CSHeroPropertyProportionCfg.GetData("原型兵") : CSHeroPropertyProportionCfg.GetData(m_sHeroName);
 
-                float hpMutil = cfg1.f_fEnemyFortHP;
-                float atkMutil = cfg1.f_fEnemyFortATK;
+                float hpMutil = (cfg1 != null) ? cfg1.f_fEnemyFortHP : 1;
+                float atkMutil = (cfg1 != null) ? cfg1.f_fEnemyFortATK : 1;
                 float arvdioMutil = 1;
 
                 float StarRate = proportionCfg.GetRisingStarRadio(uStarLevel);
