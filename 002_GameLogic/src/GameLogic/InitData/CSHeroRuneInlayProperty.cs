@@ -23,8 +23,8 @@ namespace GameLogic.InitData
         {
             CSHeroRuneData HRD = CSHeroRuneData.GetData(m_sHeroName);
             EProperty eP = EProperty.eP_ATK;
-            // Keys are overwritten, never cleared, so a value from an earlier Update stays until
-            // the same property is written again.
+            // Cleared first, so no value from an earlier Update stays.
+            m_dicProperty.Clear();
             if (HRD != null)
             {
                 //取得套装信息
