@@ -140,7 +140,8 @@ namespace GameLogic.InitData
 
                 if (!m_bPlayer)
                 {
-                    float fEnemyFortATK = CSBattlefieldSceneCfg.GetData(CSSceneMgr.f_sCurFieldId).f_fEnemyFortATK;
+                    CSBattlefieldSceneCfg sceneCfg = CSBattlefieldSceneCfg.GetData(CSSceneMgr.f_sCurFieldId);
+                    float fEnemyFortATK = (sceneCfg != null) ? sceneCfg.f_fEnemyFortATK : 1;
                     // The "test" field takes its enemy attack factor from the test table instead
                     // of the battlefield config.
                     if (CSSceneMgr.f_sCurFieldId == "test")
@@ -254,7 +255,7 @@ namespace GameLogic.InitData
 
                 for (int i = 0; i < shareSolides.Count; ++i)
                 {
-                    UpdatePlayerHeroSkillInfo(shareSolides[i] + 1, uSkillLevel);
+                    UpdatePlayerHeroSkillInfo(shareSolides[i] + uSkillIndex, uSkillLevel);
                 }
             }
 
