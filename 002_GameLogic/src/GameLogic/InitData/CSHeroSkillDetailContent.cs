@@ -124,9 +124,11 @@ namespace GameLogic.InitData
             {
                 //属性名
                 string PropertyName = SkillBeginPropertyInfo.Key;
-                // Every line looks up the value under "攻击" with the quality and value type of that
-                // entry. The property name is used only for display.
-                float trValue = CSHeroSkillUpgradeValueCfg.GetData(uSkillLevel).GetFloatValue("攻击", strQualityName, SkillBeginPropertyInfo.Value["数值类型"]);
+                // Every line looks up the value under its own property name with the quality and
+                // value type of that entry; the attack-speed units share the "攻速" row, as in
+                // CSSkillUnitFactory.
+                string sValueName = PropertyName.EndsWith("攻速") ? "攻速" : PropertyName;
+                float trValue = CSHeroSkillUpgradeValueCfg.GetData(uSkillLevel).GetFloatValue(sValueName, strQualityName, SkillBeginPropertyInfo.Value["数值类型"]);
                 string operand = SkillBeginPropertyInfo.Value["操作符"];
                 // Any operator other than "加" is shown as a minus.
                 if (operand == "加")
