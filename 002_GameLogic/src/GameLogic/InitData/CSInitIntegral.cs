@@ -187,7 +187,7 @@ namespace GameLogic.InitData
         }
 
         /// <summary>
-        /// uNextCount is used directly as the row index, with no cap, and the panel is given
+        /// uNextCount, capped at the configured maximum, is used as the row index, and the panel is given
         /// uNextCount - 1 as the count already bought.
         /// </summary>
         public static void RetBuyGold(bool bSuc, string sMsg, int uNextCount)
@@ -195,7 +195,9 @@ namespace GameLogic.InitData
             CSShowWaveLabel.ShowWaveLabel(sMsg, Vector3.zero, bSuc, 1);
             if (bSuc)
             {
-                 int uTicket = CSUserBuyGoldCfg.GetData(uNextCount).f_uTicket;
+                 int nMaxCount = CSUserValueCfg.GetData("兑换金币次数变化上限").f_uNum;          //ini中配置的购买次数上限
+                 int uMaxIndex = uNextCount > nMaxCount ? nMaxCount : uNextCount;
+                 int uTicket = CSUserBuyGoldCfg.GetData(uMaxIndex).f_uTicket;
                  int uLevel = CSUserData.f_uLevel;
                  float fCoefficient = CSMainLineValueCfg.GetData("钻石兑换金币的种子系数").f_fNum;
                  float fAttack = CSHeroLevelBasePropertyCfg.GetData(uLevel).GetProperty(GameLogic.ConcretEntity.Character.Property.EProperty.eP_ATK);
