@@ -31,8 +31,8 @@ namespace GameLogic.InitData
         {
             if (ms_bIsBeginTime)
             {
-                    // ms_flastFixedTime starts at 0, so the first tick after Init subtracts all
-                    // fixed time since startup.
+                    // ms_flastFixedTime is set in Init, so the first tick after Init subtracts only
+                    // the fixed time since Init.
                     float fdeltaTime = Time.fixedTime - ms_flastFixedTime;//运行时间
                     ms_flastFixedTime = Time.fixedTime;//记录当前运行的时间
                     ms_fSurplusTime -= fdeltaTime;//减去运行所消耗的时间
@@ -48,6 +48,7 @@ namespace GameLogic.InitData
 
         public static void Init()
         {
+            ms_flastFixedTime = Time.fixedTime;
             ms_bIsBeginTime = true;
         }
 
