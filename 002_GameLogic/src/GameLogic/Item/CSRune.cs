@@ -211,9 +211,8 @@ namespace GameLogic.Item
                 sDes = bic.f_sItemDes;
             }
             string sSuit = "";
-            // The suit lookup uses the display name set above when base config exists, not the
-            // internal rune name.
-            CSRuneSuitCfg data1 = CSRuneSuitCfg.GetDataByRuneName(sNameCh);
+            // The suit lookup uses the internal rune name, not the display name set above.
+            CSRuneSuitCfg data1 = CSRuneSuitCfg.GetDataByRuneName(sName);
             if (data1 != null)
             {
                 sSuit = data1.f_sDisPlayName;
