@@ -229,8 +229,9 @@ namespace GameLogic.Item.Hero
                 for (int i = 0; i < arrHeroName.Length; i++)
                 {
                     CSHeroData data = CSHeroData.GetHeroData(arrHeroName[i]);
-                    // Every unlocked hero is expected to have hero data here; data is used without
-                    // a null check.
+                    // An unlocked hero without hero data is skipped.
+                    if (data == null)
+                        continue;
                     int uheroStage = data.f_uHeroStage;
                     int uRecEquipState = 0;
                     //判断装备是否可强化
