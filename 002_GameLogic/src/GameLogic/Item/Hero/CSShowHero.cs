@@ -220,7 +220,7 @@ namespace GameLogic.Item.Hero
             }
 
             int nLastIndex = lstGuideName.Count - 1 >= 0 ? lstGuideName.Count - 1 : 0;   //安全处理，避免下标为-1
-            if (name == lstGuideName[nLastIndex])
+            if (lstGuideName.Count > 0 && name == lstGuideName[nLastIndex])
             {
                 for (int i = 0; i < m_SelectHero.Count; i++)
                 {
