@@ -157,6 +157,7 @@ namespace GameLogic.Load
             else
             {
                 Debug.Log(e.Error);
+                m_bIsLoadComplete = true;
             }
         }
 
@@ -199,6 +200,11 @@ namespace GameLogic.Load
             else
             {
                 Debug.Log(e.Error);
+                if (File.Exists(m_sFilePath))
+                {
+                    File.Delete(m_sFilePath);
+                }
+                m_bIsLoadComplete = true;
             }
         }
 
