@@ -45,8 +45,13 @@ namespace GameLogic.Movement
             fTopX = (m_moveableEntiy.f_position.x + m_moveableEntiy.f_targetPosition.x) / 2;
             fTopY = CSBulletCfg.GetData(m_moveableEntiy.f_sName).f_fHeight;
             // Dividing by the squared X gap means a target straight along Z (same X as the start)
-            // gives a zero denominator and a non-finite K.
-            fK = (m_moveableEntiy.f_position.y - fTopY) / Mathf.Pow((m_moveableEntiy.f_position.x - fTopX), 2);
+            // would give a zero denominator, so that case keeps the start height with a K of zero.
+            float fGapXSq = Mathf.Pow((m_moveableEntiy.f_position.x - fTopX), 2);
+            if (fGapXSq == 0)
+            {
+                fTopY = m_moveableEntiy.f_position.y;
+            }
+            fK = fGapXSq == 0 ? 0 : (m_moveableEntiy.f_position.y - fTopY) / fGapXSq;
         }
 
         #region CSBaseMovement 成员
