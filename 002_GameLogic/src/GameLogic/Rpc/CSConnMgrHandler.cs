@@ -195,13 +195,15 @@ namespace GameLogic.Rpc
         /// </summary>
         private void ReConnectToServer()
         {
-            // Retries every endpoint that dropped, splitting its text form at ':' into host and
-            // port.
+            // Retries every endpoint that dropped, splitting its text form at the last ':' into
+            // host and port.
             foreach (KeyValuePair<ushort, EndPoint> kv in m_dicDisConnServerList)
             {
                 ushort id = kv.Key;
-                string sIP = kv.Value.ToString().Split(':')[0];
-                int nPort = int.Parse(kv.Value.ToString().Split(':')[1]);
+                string sEP = kv.Value.ToString();
+                int nSep = sEP.LastIndexOf(':');
+                string sIP = sEP.Substring(0, nSep).Trim('[', ']');
+                int nPort = int.Parse(sEP.Substring(nSep + 1));
 
                 if (CSGacConfig.f_Inst.f_bStressTest)
                 {
