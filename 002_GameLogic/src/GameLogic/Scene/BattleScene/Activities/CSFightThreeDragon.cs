@@ -13,6 +13,9 @@ namespace GameLogic.Scene.BattleScene.Activities
     {
         public static CSFightThreeDragon _instace = new CSFightThreeDragon();
         CSTick m_tick;
+        // m_tick's index at registration: the battle's tick reset pools the tick, and a reused one
+        // gets a new index
+        long m_uTickIndex = 0;
         /// <summary>
         /// 每波兵领分小波加兵
         /// </summary>
@@ -69,13 +72,18 @@ namespace GameLogic.Scene.BattleScene.Activities
                     amountWaveNum += waveNum;
                 }
 
-                // Dropping the handle without UnRegisterTick leaves any tick from a previous wave
-                // registered.
+                // Any tick still pending from a previous wave is unregistered before the new one
+                // starts; a handle left from an earlier battle is not ours any more.
+                if (m_tick != null && m_tick.m_uIndex == m_uTickIndex)
+                {
+                    CSBattleMgr.f_instance.UnRegisterTick(m_tick);
+                }
                 m_tick = null;
 
                 if (m_tick == null)
                 {
                     m_tick = CSBattleMgr.f_instance.RegisterTick(CreateWaveSoldier, (int)(fMaxDelayTime * 1000));
+                    m_uTickIndex = m_tick.m_uIndex;
                 }
             }
         }
@@ -122,6 +130,7 @@ namespace GameLogic.Scene.BattleScene.Activities
             m_tick = null;
 
             m_tick = CSBattleMgr.f_instance.RegisterTick(CreateWaveSoldier, (int)(fDelayTime * 1000));
+            m_uTickIndex = m_tick.m_uIndex;
         }
     }
 }
