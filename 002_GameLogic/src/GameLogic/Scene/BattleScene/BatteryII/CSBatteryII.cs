@@ -39,9 +39,9 @@ namespace GameLogic.Scene.BattleScene.BatteryII
             }
             m_fAddBatteryQuotiety = CSBattleValueCfg.GetData("杀敌恢复电量值").f_fNum;
             m_uBatteryMaxNum = CSBattleValueCfg.GetData("电池最大个数").f_uNum;
-            // This call overwrites the initial count read above with 0, or with the saved 1v7
+            // This call keeps the initial count read above, or replaces it with the saved 1v7
             // values when in a 1v7 field.
-            SetBatteryData();
+            SetBatteryData(m_uBatteryNum);
         }
 
         public void SetBatteryData(int uBatteryNum = 0)
