@@ -1029,11 +1029,11 @@ namespace GameLogic.Scene.BattleScene
                     break;
             }
 
-            // Cactus and gatherer AI types are also removed from their own lists. The flag holds
-            // the result of the last removal only.
+            // Cactus and gatherer AI types are also removed from their own lists. The cactus
+            // removal keeps an earlier match, while the gatherer removal's result replaces the flag.
             if (battler.f_sAIType == "仙人掌")
             {
-                isContainsMember = m_lstUnderMembers.Remove(battler);
+                isContainsMember |= m_lstUnderMembers.Remove(battler);
             }
 
             if (battler.f_sAIType == "采集")
@@ -1754,7 +1754,7 @@ namespace GameLogic.Scene.BattleScene
                     {
 
                         var member = m_lstFloorMembers[i] as CSCharacter;
-                        if (bResetPos)
+                        if (bResetPos && member != null)
                         {
                             // With bSetSuperHero false, the player's hero keeps its current spot
                             // and is not moved to its rest slot.
@@ -1770,7 +1770,10 @@ namespace GameLogic.Scene.BattleScene
                                 }
                             }
                         }
-                        member.ResetTarget();
+                        if (member != null)
+                        {
+                            member.ResetTarget();
+                        }
                         m_lstFloorMembers[i].ReseumSoliderAI();
 
 
@@ -1840,8 +1843,8 @@ namespace GameLogic.Scene.BattleScene
             switch (sType)
             {
                 case "前排":
-                    // Front-row units stand half a unit past the stored middle position, and air
-                    // units and heroes half a unit past the back position. Each type sits one band
+                    // Front-row units stand half a unit past the stored middle position, and
+                    // middle-row, air and hero units half a unit past the back position. Each type sits one band
                     // behind the name it carries.
                     fx = m_fMiddlePos + 0.5f;
                     uNum = m_uPVPRestFront;
@@ -1853,6 +1856,7 @@ namespace GameLogic.Scene.BattleScene
                         m_uPVPRestFront = 0;
                     }
                     break;
+                case "中排":
                 case "空军":
                 case "英雄":
                     fx = m_fBackPos + 0.5f;
@@ -1937,7 +1941,10 @@ namespace GameLogic.Scene.BattleScene
                         var member = m_lstFloorMembers[i] as CSCharacter;
                         // In PVP, rest targets are the current positions, so resuming does not
                         // move anyone.
-                        member.f_RestMovePos = member.f_position;
+                        if (member != null)
+                        {
+                            member.f_RestMovePos = member.f_position;
+                        }
                     }
                 }
             }
@@ -2105,8 +2112,8 @@ namespace GameLogic.Scene.BattleScene
             var model = character.f_sModelName;
             var cfg = CSSoldierCfg.GetData(model);
 
-            // "空军" and "英雄" went into the middle band on spawn but match no case here. They stay
-            // in that list, and their model count is never lowered.
+            // "空军" and "英雄" went into the middle band on spawn and are removed from it here
+            // as well.
             switch (cfg.f_sType)
             {
                 case "前排":
@@ -2116,6 +2123,8 @@ namespace GameLogic.Scene.BattleScene
                         break;
                     }
                 case "中排":
+                case "空军":
+                case "英雄":
                     {
                         m_lstMiddleMembers.Remove(character);
                         ResetSameModelRvoRadius(m_lstMiddleMembers, character, false);
