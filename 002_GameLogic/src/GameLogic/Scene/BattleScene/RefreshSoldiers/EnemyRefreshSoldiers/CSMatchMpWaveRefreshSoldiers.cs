@@ -215,6 +215,11 @@ namespace GameLogic.Scene.BattleScene.RefreshSoldiers.EnemyRefreshSoldiers
                     matchMpWaveRefreshSolider.Value.OnStopRefreshSolider();
                 }
             }
+            if (m_tickCheckNextWave != null)
+            {
+                CSBattleMgr.f_instance.UnRegisterTick(m_tickCheckNextWave);
+                m_tickCheckNextWave = null;
+            }
         }
 
         public static void WaveSoliderDie(int uIndex)
