@@ -927,7 +927,7 @@ namespace GameLogic.Scene.BattleScene
                 for (int j = 0; j < listOfSufferers.Count; j++)
                 {
                     var soldier = listOfSufferers[j] as Character.CSCharacter;
-                    if (soldier != null && soldier.f_bIsBreakFront && soldier.f_position.x <= minPosX.f_position.x + fMaxWidth && !soldier.f_bDrag)
+                    if (soldier != null && soldier.f_bIsBreakFront && soldier.f_position.x >= minPosX.f_position.x - fMaxWidth && !soldier.f_bDrag)
                     {
                         soldier.f_bIsBreakFront = false;
                     }
@@ -966,10 +966,10 @@ namespace GameLogic.Scene.BattleScene
             var _uiRootObj = UnityEngine.GameObject.FindGameObjectWithTag("UIRoot");
             var _uiRoot = _uiRootObj.GetComponent<UIRoot>();
 
-            // Converts a screen pixel into NGUI virtual pixels. Example: an active height of 720
-            // on a 1080-pixel screen gives 0.667, so a width of 1920 becomes 1280.
+            // The ratio of NGUI virtual pixels to screen pixels. Example: an active height of 720
+            // on a 1080-pixel screen gives 0.667. Unit positions are compared in screen pixels.
             float fScreenHeight = (float)_uiRoot.activeHeight / UnityEngine.Screen.height;
-            float fScreenWidth = UnityEngine.Screen.width * fScreenHeight;
+            float fScreenWidth = UnityEngine.Screen.width;
 
             m_lstPlayerSpecialSol.Clear();
             m_lstEnemySpecialSol.Clear();
