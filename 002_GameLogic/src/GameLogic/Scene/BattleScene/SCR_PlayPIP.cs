@@ -39,11 +39,11 @@ namespace GameLogic.Scene.BattleScene
                 // speed even while the game is paused.
                 ms_aniPIP[ms_sPIPAniName].time = fCurrtenTime;
                 ms_aniPIP.Sample();
-                // Past the mask time, time scale goes back to 1 and the mask hides; the flag stays
-                // true, so sampling and this branch keep running every later frame.
+                // Past the mask time, time scale goes back to 1 and the mask hides; the flag clears,
+                // so sampling and this branch stop until the next playback.
                 if (fCurrtenTime > ms_fTime)
                 {
-                    ms_bIsBeaginPIP = true;
+                    ms_bIsBeaginPIP = false;
                     SCR_GameMain.SetTimeScale(1.0f);
                     HideMask();
                 }
