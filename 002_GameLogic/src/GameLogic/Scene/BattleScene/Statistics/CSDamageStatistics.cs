@@ -99,7 +99,8 @@ namespace GameLogic.Scene.BattleScene.Statistics
             _goDamageBgGrid.repositionNow = true;
 
             // Clears the inputs so the next fight starts empty. ms_HeroNameListNext is kept.
-            SCR_ArmsBtnMgr.InstancePlayer.f_ListBuildArmsHero.Clear();
+            if (SCR_ArmsBtnMgr.InstancePlayer != null)
+                SCR_ArmsBtnMgr.InstancePlayer.f_ListBuildArmsHero.Clear();
             ms_HeroNameList.Clear();
             ms_dicHeroDamage.Clear();
             ms_CheckBeginStatistic = false;
