@@ -263,17 +263,17 @@ namespace GameLogic.Scene.BattleScene.Team
             // Works off the caller-supplied cell, which is expected to be the current one.
             if (curViewRange > lastViewRange)
             {
-                AddGridInfo(member, lastPos.x - curViewRange, lastPos.y, curViewRange - lastViewRange, curConut);
-                AddGridInfo(member, lastPos.x + curViewRange + 1, lastPos.y, curViewRange - lastViewRange, curConut);
-                AddGridInfo(member, lastPos.x, lastPos.y - curViewRange, curConut, curViewRange - lastViewRange);
-                AddGridInfo(member, lastPos.x, lastPos.y + curViewRange + 1, curConut, curViewRange - lastViewRange);
+                AddGridInfo(member, lastPos.x - curViewRange, lastPos.y - curViewRange, curViewRange - lastViewRange, curConut);
+                AddGridInfo(member, lastPos.x + lastViewRange + 1, lastPos.y - curViewRange, curViewRange - lastViewRange, curConut);
+                AddGridInfo(member, lastPos.x - lastViewRange, lastPos.y - curViewRange, lastCount, curViewRange - lastViewRange);
+                AddGridInfo(member, lastPos.x - lastViewRange, lastPos.y + lastViewRange + 1, lastCount, curViewRange - lastViewRange);
             }
             else if (curViewRange < lastViewRange)
             {
-                RemoveGridInfo(member, lastPos.x - curViewRange, lastPos.y, curViewRange - lastViewRange, lastCount);
-                RemoveGridInfo(member, lastPos.x + curViewRange + 1, lastPos.y, curViewRange - lastViewRange, lastCount);
-                RemoveGridInfo(member, lastPos.x, lastPos.y - curViewRange, lastCount, curViewRange - lastViewRange);
-                RemoveGridInfo(member, lastPos.x, lastPos.y + curViewRange + 1, lastCount, curViewRange - lastViewRange);
+                RemoveGridInfo(member, lastPos.x - lastViewRange, lastPos.y - lastViewRange, lastViewRange - curViewRange, lastCount);
+                RemoveGridInfo(member, lastPos.x + curViewRange + 1, lastPos.y - lastViewRange, lastViewRange - curViewRange, lastCount);
+                RemoveGridInfo(member, lastPos.x - curViewRange, lastPos.y - lastViewRange, curConut, lastViewRange - curViewRange);
+                RemoveGridInfo(member, lastPos.x - curViewRange, lastPos.y + curViewRange + 1, curConut, lastViewRange - curViewRange);
             }
         }
         /// <summary>
@@ -294,8 +294,8 @@ namespace GameLogic.Scene.BattleScene.Team
                 if (lastPos.x == curPos.x && lastPos.y == curPos.y)
                     return;
 
-                int xSub = Mathf.Abs(curPos.x - lastPos.x);
-                int ySub = Mathf.Abs(curPos.y - lastPos.y);
+                int xSub = Mathf.Min(Mathf.Abs(curPos.x - lastPos.x), count);
+                int ySub = Mathf.Min(Mathf.Abs(curPos.y - lastPos.y), count);
 
                 int curY = curPos.y - viewRange;
                 int lastY = lastPos.y - viewRange;
@@ -305,7 +305,7 @@ namespace GameLogic.Scene.BattleScene.Team
                 // tall.
                 if (lastPos.x > curPos.x)
                 {
-                    RemoveGridInfo(member, curPos.x + viewRange + 1, lastY, xSub, count);
+                    RemoveGridInfo(member, lastPos.x + viewRange - xSub + 1, lastY, xSub, count);
                     AddGridInfo(member, curPos.x - viewRange, curY, xSub, count);
                 }
                 else if (lastPos.x < curPos.x)
@@ -314,20 +314,20 @@ namespace GameLogic.Scene.BattleScene.Team
                     // they start at the x origin both squares share and are count - xSub wide.
                     lastX = curPos.x - viewRange;
                     RemoveGridInfo(member, lastPos.x - viewRange, lastY, xSub, count);
-                    AddGridInfo(member, lastPos.x + viewRange + 1, curY, xSub, count);
+                    AddGridInfo(member, curPos.x + viewRange - xSub + 1, curY, xSub, count);
                 }
 
                 // Moves along y add or remove rows. The diagonal cells were already covered by the
                 // x step, so they are not counted twice.
                 if (lastPos.y > curPos.y)
                 {
-                    RemoveGridInfo(member, lastX, curPos.y + viewRange + 1, count - xSub, ySub);
+                    RemoveGridInfo(member, lastX, lastPos.y + viewRange - ySub + 1, count - xSub, ySub);
                     AddGridInfo(member, lastX, curY, count - xSub, ySub);
                 }
                 else if (lastPos.y < curPos.y)
                 {
                     RemoveGridInfo(member, lastX, lastY, count - xSub, ySub);
-                    AddGridInfo(member, lastX, lastPos.y + viewRange + 1, count - xSub, ySub);
+                    AddGridInfo(member, lastX, curPos.y + viewRange - ySub + 1, count - xSub, ySub);
                 }
             }
         }
