@@ -30,6 +30,7 @@ namespace GameLogic.Scene.BattleScene.Tech
         private bool DoStudy()
         {
             m_techState = EFortTechState.efts_Study;
+            StudyFinish();
             return true;
         }
 
@@ -83,7 +84,7 @@ namespace GameLogic.Scene.BattleScene.Tech
                 CSBaseFortTech mBaseTech = null;
                 switch (studyType)
                 {
-                    // Types not listed here store a null entry, so the later state read throws.
+                    // Types not listed here store no entry.
                     case TaskTechStudyType.出农民:
                         mBaseTech = new CSFarmerTech("出农民", bPlayer);
                         break;
@@ -104,11 +105,11 @@ namespace GameLogic.Scene.BattleScene.Tech
                         break;
                 }
 
-                if (bPlayer)
+                if (mBaseTech != null && bPlayer)
                 {
                     ms_dictPlayerFortTech[(int)studyType] = mBaseTech;
                 }
-                else
+                else if (mBaseTech != null)
                 {
                     ms_dictEnemyFortTech[(int)studyType] = mBaseTech;
                 }
