@@ -86,7 +86,7 @@ namespace GameLogic.Scene.Mainline
             // sized so clicks land on the base.
             GameObject baseObj = CSPrefabMgr.CreateGameObject("Base");
             baseObj.transform.localPosition = new Vector3(-23.87f, 3, -33.6f);
-            baseObj.transform.localRotation = new Quaternion(0, 140, 0, 0);
+            baseObj.transform.localRotation = Quaternion.Euler(0, 140, 0);
             baseObj.transform.localScale = new Vector3(2, 2, 2);
 
             baseObj.AddComponent<BoxCollider>();
