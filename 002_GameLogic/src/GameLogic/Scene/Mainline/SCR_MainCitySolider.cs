@@ -193,7 +193,7 @@ namespace GameLogic.Scene.Mainline
             string sAniName = m_aniName[uANum];
 
             //避免动画打断
-            if (m_animation.IsPlaying(m_aniName[m_DataPrefabAniNum[(int)eActionState]]))
+            if (m_animation.IsPlaying(sAniName))
             {
                 return;
             }
@@ -271,7 +271,7 @@ namespace GameLogic.Scene.Mainline
             CSHeroSoulStoneCfg heroSoulStoneCfg = CSHeroSoulStoneCfg.GetData(m_sSoliderName, uHeroStarLevel);
             int uCurHasStoneNum = heroSoulStoneCfg != null ? CSBagItemData.GetItemCount(heroSoulStoneCfg.f_sRisingStarNeedStoneName) : 0;
             int uNeedStoneNum = heroSoulStoneCfg != null ? heroSoulStoneCfg.f_sRisingStarNeedStoneNum : 0;
-            if (uNeedStoneNum <= uCurHasStoneNum)
+            if (heroSoulStoneCfg != null && uNeedStoneNum <= uCurHasStoneNum)
             {
                 m_lstBubbleDes.Add(CSMainLineStrValueCfg.GetData("升星气泡").SContent);
             } 
