@@ -159,12 +159,16 @@ namespace GameLogic.Scene.MainlineScene.MainCity
                 return;
             }
 
-            // The building for sActivityType must be in f_dicBuildObj with an "AwardParent" child,
-            // because the label is placed from it.
+            // The label is placed from the "AwardParent" child of the building for sActivityType;
+            // without that building or child no label shows.
             Transform _goAwardParent = null;
             if (f_dicBuildObj.ContainsKey(sActivityType) && f_dicBuildObj[sActivityType] != null)
             {
                 _goAwardParent = f_dicBuildObj[sActivityType].transform.FindChild("AwardParent");
+            }
+            if (_goAwardParent == null)
+            {
+                return;
             }
             GameObject _goFlyLabel = CSPrefabMgr.CreateGameObject("FlyLabel");
             _goFlyLabel.transform.parent = GameObject.FindGameObjectWithTag("UIRoot").transform;
