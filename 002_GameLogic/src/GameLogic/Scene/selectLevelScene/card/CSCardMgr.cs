@@ -168,7 +168,9 @@ namespace GameLogic.Scene.selectLevelScene.card
                     list.Add(i);
                 }
             }
-            // If no project has a longer time, the list is empty and indexing it throws.
+            // If no project has a longer time, the winner's project is used.
+            if (list.Count == 0)
+                return uWinnerPoject;
             num = UnityEngine.Random.Range(0, list.Count);
             index = list[num];
             return index;
