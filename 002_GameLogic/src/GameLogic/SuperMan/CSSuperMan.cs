@@ -229,9 +229,9 @@ namespace GameLogic.SuperMan
                         m_bOutWall = true;
                     }
 
-                    // The move ends within 0.5 units of the point. Each step is speed × elapsed
-                    // time, e.g. speed 4 over 0.02 s moves 0.08.
-                    if (Vector3.Distance(m_SuperMan.f_position, m_MovePos) > 0.5f)
+                    // The move ends within 0.5 units of the point on the ground plane. Each step is
+                    // speed × elapsed time, e.g. speed 4 over 0.02 s moves 0.08.
+                    if (Vector3.Distance(new Vector3(m_SuperMan.f_position.x, 0, m_SuperMan.f_position.z), new Vector3(m_MovePos.x, 0, m_MovePos.z)) > 0.5f)
                     {
                         Vector3 pDir = m_MovePos - m_SuperMan.f_position;
                         // Zeroing y keeps turning and moving on the ground plane.
