@@ -87,12 +87,9 @@ namespace GameLogic.UI.MainlineScene.PVP
                 }
                 else
                 {
-                    // Expects exactly three names joined by '/', as built below; fewer segments
-                    // throw an index error.
+                    // Expects up to three names joined by '/', as built below.
                     string[] arrStr = CSCounsellor._RandomCounsellorNames.Split('/');
-                    lstTempName.Add(arrStr[0]);
-                    lstTempName.Add(arrStr[1]);
-                    lstTempName.Add(arrStr[2]);
+                    lstTempName.AddRange(arrStr);
                 }
 
                 string[] arrSCounsellorName = lstTempName.ToArray();
@@ -101,9 +98,8 @@ namespace GameLogic.UI.MainlineScene.PVP
 
                 if (CSCounsellor._RandomCounsellorNames == "not exist")
                 {
-                    // Draws three distinct indexes; with fewer than three owned adjutants this
-                    // loop never ends.
-                    while (lstCounsellorRancom.Count < 3)
+                    // Draws three distinct indexes, or as many as there are owned adjutants.
+                    while (lstCounsellorRancom.Count < Math.Min(3, arrSCounsellorName.Length))
                     {
                         int nRandom = UnityEngine.Random.Range(0, arrSCounsellorName.Length);
                         if (!lstCounsellorRancom.Contains(nRandom))
@@ -112,9 +108,8 @@ namespace GameLogic.UI.MainlineScene.PVP
                 }
                 else
                 {
-                    lstCounsellorRancom.Add(0);
-                    lstCounsellorRancom.Add(1);
-                    lstCounsellorRancom.Add(2);
+                    for (int n = 0; n < arrSCounsellorName.Length; n++)
+                        lstCounsellorRancom.Add(n);
                 }
                 // Cleared here and rebuilt below as "a/b/c/", so the same three names are offered
                 // next time.
