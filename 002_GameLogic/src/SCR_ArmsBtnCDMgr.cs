@@ -134,7 +134,7 @@ public class SCR_ArmsBtnCDMgr : MonoBehaviour
                 // empties in 2.5 s. A cooldown of zero divides to infinity and clears at once.
                 m_lstArmsBtnCD[i].f_fCDFillAmount -= (1f / (m_lstArmsBtnCD[i].f_fCDTime) / m_lstArmsBtnCD[i].f_fCDFactor) * t;
 
-                if (m_lstArmsBtnCD[i].f_fCDFillAmount <= 0)
+                if (!(m_lstArmsBtnCD[i].f_fCDFillAmount > 0))
                 {
                     ClearCD(i);
                 }
