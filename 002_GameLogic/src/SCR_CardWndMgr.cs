@@ -130,6 +130,7 @@ public class SCR_CardWndMgr : MonoBehaviour
         this.m_fCryLaterTimer = m_fCryLater;
 
         m_aniJack = _Jack.GetComponent<Animation>();
+        m_fClickInterval = m_aniJack["Jack_attack01"].length;
         m_tenTimesBtn = _goTenTimesBtn.GetComponent<UIButton>();
 
         SCR_Dll2Unity.DrawCardDisconnectionEvent += ConnectionInterrupt;        // 断开时刷新界面
@@ -162,6 +163,7 @@ public class SCR_CardWndMgr : MonoBehaviour
         SCR_GuideMgr.DestroyGuideMark();
         I_Unity2Dll.StopUIBgAudioSound();
         m_bFlag = false;
+        m_bIsClickSkipBtn = false; // 解除点击跳过的锁定
         Clear();
 
         CSSceneMgr.ShowMainCity(true);
