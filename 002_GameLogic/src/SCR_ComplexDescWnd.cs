@@ -620,7 +620,10 @@ public class SCR_ComplexDescWnd : MonoBehaviour
 
     void OnDestroy()
     {
-        ms_instance = null;
+        if (ms_instance == this)
+        {
+            ms_instance = null;
+        }
         SCR_Dll2Unity.RetEquipInlayResEvent -= RetEquipInlayRes;
     }
 }
