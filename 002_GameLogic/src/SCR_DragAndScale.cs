@@ -187,6 +187,7 @@ public class SCR_DragAndScale : MonoBehaviour
         // along the view ray; a pitch of 0 would give an infinite distance.
         float fRotationAngle = transform.localEulerAngles.x * Mathf.PI / 180;
         m_fMathSinX = Mathf.Sin(fRotationAngle);
+        m_bNewPivot = true;
 
 
         GlowEffect glowEffect = GetComponent<GlowEffect>();
@@ -311,11 +312,10 @@ public class SCR_DragAndScale : MonoBehaviour
         //指导用
         m_bIsTouchStart = false;
         m_fStartTimeCount = 0;
-        // A drag sets m_bCanMove false, and this release only clears it without issuing a move
-        // order.
+        // A drag sets m_bCanMove false, and this release returns without issuing a move order;
+        // the next touch start clears it.
         if (m_bCanMove == false)
         {
-            m_bCanMove = true;
             return;
         }
         if (CSSuperMan.ms_Instance.f_bCanControl == false)
@@ -557,8 +557,8 @@ public class SCR_DragAndScale : MonoBehaviour
 
     private Vector3 GetWorldPos(Vector2 screenPos)
     {
-        // The ray distance is worked out once, then cached until m_bNewPivot is set again; in the
-        // code shown it is only set in Start.
+        // The ray distance is worked out once, then cached until m_bNewPivot is set again; it is
+        // set in Start and whenever the pitch is reset.
         if (m_bNewPivot == true)
         {
             m_fPosZ = m_transCamera.position.y / m_fMathSinX;
@@ -575,6 +575,8 @@ public class SCR_DragAndScale : MonoBehaviour
         m_fTouchTime = Time.realtimeSinceStartup;
         m_bIsTouchStart = true;
         m_vecFingerMoveStartPos = Input.mousePosition;
+        m_bCanMove = true;
+        m_bIsDragEnd = false;
 
         CSBubble.DestoryBubble();
 
