@@ -15,11 +15,17 @@ public class SCR_FortIconMgr : MonoBehaviour
 
     void Awake()
     {
-        // Level and upgrade cost arrive through static events; these handlers are never removed
-        // here.
+        // Level and upgrade cost arrive through static events; these handlers are removed in
+        // OnDestroy.
         SCR_Dll2Unity.RefreshFortLevelEvent += RefreshFortLevel;
         SCR_Dll2Unity.SetUpConsumeValueEvent += SetUpConsumeValue;
 
+    }
+
+    void OnDestroy()
+    {
+        SCR_Dll2Unity.RefreshFortLevelEvent -= RefreshFortLevel;
+        SCR_Dll2Unity.SetUpConsumeValueEvent -= SetUpConsumeValue;
     }
 
     void RefreshFortLevel(int uCurLevel, int uMaxLevel)
