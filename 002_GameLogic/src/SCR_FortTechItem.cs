@@ -185,8 +185,7 @@ public class SCR_FortTechItem : MonoBehaviour
                 m_uTime = I_Unity2Dll.GetStudyTechCD(m_sTechName);
                 _countdownLebel.gameObject.SetActive(true);
                 _countdownLebel.text = GetTime(m_uTime);
-                // Countdown repeats each second and is never cancelled here, so the label keeps
-                // counting after the study ends.
+                // Countdown repeats each second until TechStuied cancels it.
                 InvokeRepeating("Countdown", 1.0f, 1.0f);
             }
             else
@@ -271,6 +270,7 @@ public class SCR_FortTechItem : MonoBehaviour
                         _techLevel.gameObject.SetActive(true);
 
                         _study.SetActive(true);
+                        m_bIsStuding = false;
                     }
                     else
                     {
@@ -308,6 +308,7 @@ public class SCR_FortTechItem : MonoBehaviour
         }
 
         _countdownLebel.gameObject.SetActive(false);
+        CancelInvoke("Countdown");
     }
 
     private string GetTime(int allsScond)
