@@ -60,7 +60,7 @@ public class SCR_Heatwave : MonoBehaviour
         }
         else if (base.transform.parent != null)
         {
-            this.m_objHeatwave = base.transform.parent.FindChild("Heatwave").gameObject;
+            this.m_objHeatwave = base.transform.FindChild("Heatwave").gameObject;
         }
         this.m_objHeatwave.renderer.material = this.m_material;
     }
