@@ -330,6 +330,7 @@ public class SCR_HeroAddExpMgr : MonoBehaviour
         for (int i = 0; i < m_lstAddExpHero.Count;i++ )
         {
             m_lstAddExpHero[m_dicHeroCount[i]].transform.parent = m_grid.transform;
+            m_lstAddExpHero[m_dicHeroCount[i]].transform.SetAsLastSibling();
 
             if (m_lstAddExpHero[m_dicHeroCount[i]] == m_goHeroAddExpRefreshObj)
             {

@@ -125,6 +125,13 @@ namespace UnityEngine
 
         public int childCount { get { return m_lstChildren.Count; } }
 
+        public void SetAsLastSibling()
+        {
+            if (m_parent == null) return;
+            m_parent.m_lstChildren.Remove(this);
+            m_parent.m_lstChildren.Add(this);
+        }
+
         public Transform GetChild(int index) { return m_lstChildren[index]; }
 
         // by name or path "a/b" below this transform (inactive children too)
