@@ -119,10 +119,10 @@ public class SCR_HeroRuneReturnWnd : MonoBehaviour
         dicRuneStage.Clear();
         for (int i = 0; i < 4; i++)
         {
-            // Only the first Count slots stay visible under the grid, not the slots whose indexes
-            // are in m_uRunedexlst. The rest are moved to the UI root.
-            _arrgoRune[i].SetActive(i < m_uRunedexlst.Count ? true : false);
-            _arrgoRune[i].transform.parent = i < m_uRunedexlst.Count ? _goRune.transform : m_UItransform;
+            // Only the slots whose indexes are in m_uRunedexlst stay visible under the grid.
+            // The rest are moved to the UI root.
+            _arrgoRune[i].SetActive(m_uRunedexlst.Contains(i) ? true : false);
+            _arrgoRune[i].transform.parent = m_uRunedexlst.Contains(i) ? _goRune.transform : m_UItransform;
             int uState = GameLogic.Item.Hero.CSHeroMain.RetRuneState(m_sHeroName, i + 1);
             //0:已洗练  1：已解锁  2：未解锁
             dicRuneStage.Add(i, uState);
