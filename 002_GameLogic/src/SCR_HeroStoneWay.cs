@@ -38,6 +38,8 @@ public class SCR_HeroStoneWay : MonoBehaviour {
 
     private GameObject m_commonBaseItemObj;
 
+    private Vector3 m_v3GridPos;
+
     public static SCR_HeroStoneWay f_instance
     {
         get
@@ -51,6 +53,7 @@ public class SCR_HeroStoneWay : MonoBehaviour {
         ms_instance = this;
 
         m_bFromHeroMain = false;
+        m_v3GridPos = _gridWayList.transform.localPosition;
     }
 
     void Start()
@@ -147,6 +150,12 @@ public class SCR_HeroStoneWay : MonoBehaviour {
     {
         // No award list means no way items are created and the list position is left unchanged.
         List<string> lstFbName = CSInitFbItemAward.RetItemAwardFbList(m_sStoneName);
+        for (int i = 0; i < m_lstWayItem.Count; i++)
+        {
+            m_lstWayItem[i].transform.parent = null;
+            Destroy(m_lstWayItem[i].gameObject);
+        }
+        m_lstWayItem.Clear();
         if (lstFbName == null)
         {
             return;
@@ -185,6 +194,7 @@ public class SCR_HeroStoneWay : MonoBehaviour {
         // Only unlocked entries count toward the content height. For example, 5 unlocked rows of
         // height 100 in a 400-high view give 100, so the grid is moved up by 100.
         float fValue = iUnLockNum * _gridWayList.cellHeight - _panelWayList.GetViewSize().y;
+        _gridWayList.transform.localPosition = m_v3GridPos;
 
         if (fValue > 0)
         {
