@@ -77,7 +77,8 @@ public class SCR_Init : MonoBehaviour
         if (m_arrRecentUser != null && m_arrRecentUser.Count >= 1)
         {
             m_sRecentServerStr = m_arrRecentUser[0].ToString();
-            m_sRecentUserName =  m_arrRecentUser[1].ToString();
+            if (m_arrRecentUser.Count >= 2)
+                m_sRecentUserName =  m_arrRecentUser[1].ToString();
         }
         _FLPCancelBtn.GetComponent<SCR_FLPCancelBtn>().f_ConnectingPanel = _ConnectingPanel;
         _FLPOkBtn.GetComponent<SCR_FLPOkBtn>().f_ConnectingPanel         = _ConnectingPanel;
