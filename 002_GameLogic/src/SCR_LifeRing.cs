@@ -101,11 +101,11 @@ public class SCR_LifeRing : MonoBehaviour
         m_csCardWndMgr = m_cardWndMgr.GetComponent<SCR_CardWndMgr>();
         // Acceleration is chosen so that after m_fTime the travelled distance equals the gap. With
         // a gap of 300, speed 500 and time 1.5: a = 2*(300-750)/2.25 = -400.
-        float fDistX = Mathf.Abs(m_gameObjTargetPos.x - m_sourcePos.x);
-        // Absolute distances are used, so the ring always travels toward +x and +y in its parent's
+        float fDistX = m_gameObjTargetPos.x - m_sourcePos.x;
+        // Signed distances are used, so the ring travels toward the target in its parent's
         // space, whatever side the target is on.
         m_fAccelerationX = GetAcceleration(fDistX, m_fInitialSpeedX, m_fTime);
-        float fDistY = Mathf.Abs(m_gameObjTargetPos.y - m_sourcePos.y);
+        float fDistY = m_gameObjTargetPos.y - m_sourcePos.y;
         m_fAccelerationY = GetAcceleration(fDistY, m_fInitialSpeedY, m_fTime);
         m_uStageLen = GameLogic.Framework.I_Unity2Dll.RetMainLineValueCfgNum("救人范围的单位格子数");
         m_bIsToMove = true;
