@@ -16,9 +16,10 @@ public class SCR_MapTypeBtn : MonoBehaviour
             GameObject goChild = transform.GetChild(i).gameObject;
             // m_nameLabel ends up as the last child that has a UILabel, or null if none does, and
             // OnClick would then throw.
-            m_nameLabel = goChild.GetComponent<UILabel>();
-            if (m_nameLabel != null)
+            UILabel label = goChild.GetComponent<UILabel>();
+            if (label != null)
             {
+                m_nameLabel = label;
                 m_nameLabel.text = "精英";
             }
         }
