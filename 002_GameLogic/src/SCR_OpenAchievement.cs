@@ -79,8 +79,8 @@ public class SCR_OpenAchievement : MonoBehaviour
             CSShowWaveLabel.ShowWaveLabel("成就系统尚未开启", Vector3.zero, false, 1);
             return;
         }
-        // During an active guide, the button does nothing until "加成就" is finished.
-        if (SCR_GuideMgr.m_bGuideState && !I_Unity2Dll.CheckFinished("加成就"))
+        // During an active guide, the button does nothing until "加成就" is the current step or is finished.
+        if (SCR_GuideMgr.m_bGuideState && SCR_GuideMgr.m_sCurGuide != "加成就" && !I_Unity2Dll.CheckFinished("加成就"))
         {
             CSAudioMgr.PlaySound("点击界面错误反馈");
             return;
