@@ -157,10 +157,9 @@ public class SCR_PVPCheckMgr : MonoBehaviour
 		// 625.
 		_PVPLevel.text = "胜利可获得" + m_uEnemyScore * m_uEnemyScore/1600 + "金币";
 
-		// A fight is only allowed once at least one enemy icon exists. Icons destroyed above may
-		// still count until the end of the frame.
-		if (_goHeroGrid.transform.childCount > 0)
-			m_bCanStart = true;
+		// A fight is only allowed once at least one enemy icon exists. Only icons created above
+		// are counted.
+		m_bCanStart = m_lstGoHeroIcon.Count > 0;
 		
 	}
 	
