@@ -488,14 +488,15 @@ public class SCR_PVPMgr : MonoBehaviour
             case 0: return "白银级";
             case 1: return "黄金级";
             case 2: return "钻石级";
-            // Index -1, meaning the level is above every threshold, falls to the default.
+            // Index -1, meaning the level is below every threshold, falls to the default.
             default: return "青铜级";
         }
     }
 
     /// <summary>
-    /// Returns the last index whose threshold is at or above the level, or -1 if the level exceeds
-    /// every threshold. With thresholds 10, 20, 30 and level 15, indices 1 and 2 match, giving 2.
+    /// Returns the number of thresholds at or below the level, less one, so -1 if the level is below
+    /// every threshold. The list is sorted high to low: with thresholds 30, 20, 10 and level 15, only
+    /// 10 matches, giving 0.
     /// </summary>
     private int GetLevelIndex(int uPVPLevel)
     {
@@ -504,9 +505,9 @@ public class SCR_PVPMgr : MonoBehaviour
         int iLevelIndex = -1;
         for (int i = 0; i < count; i++)
         {
-            if (uPVPLevel <= lstLevel[i])
+            if (uPVPLevel >= lstLevel[i])
             {
-                iLevelIndex = i;
+                iLevelIndex++;
             }
         }
         return iLevelIndex;
