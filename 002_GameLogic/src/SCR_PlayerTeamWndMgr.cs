@@ -116,9 +116,15 @@ public class SCR_PlayerTeamWndMgr : MonoBehaviour
     /// </summary>
     public void ShowPlayerPicture(List<int> PlayerTeamlst)
     {
-        // Only the lists are cleared; objects from an earlier call stay under the grids.
+        // Objects from an earlier call are destroyed before the lists are cleared.
+        foreach (GameObject goOld in m_goPlayerPicturelst) Destroy(goOld);
+        foreach (GameObject goOld in m_goPlayTeamNamelst) Destroy(goOld);
         m_goPlayerPicturelst.Clear();
         m_goPlayTeamNamelst.Clear();
+        m_fPlayerPictureClickNum = 0;
+        m_fPlayerTeamNameClickNum = 0;
+        _goPlayerPictureGridObj.transform.localPosition = m_vecPlayerPicture;
+        _goPlayerTeamGridObj.transform.localPosition = m_VecPlayerTeamName;
         for (int i = 0; i < PlayerTeamlst.Count; i++)
         {
             GameObject PlayerPctGo = CSPrefabMgr.CreateGameObject("PlayerPicture");
