@@ -39,8 +39,8 @@ public class SCR_SelectLevelBtn : MonoBehaviour
     {
         // Falls back to the inspector ID only when no ID has been assigned.
         m_sLevelBtnID = m_sLevelBtnID.Length == 0 ? _levelBtnID : m_sLevelBtnID;
-        // The field type is looked up with an empty ID, not this button's ID.
-        m_sFiledType = CSBattleMgr.f_instance.FieldType("");
+        // The field type is looked up with this button's ID.
+        m_sFiledType = CSBattleMgr.f_instance.FieldType(m_sLevelBtnID);
         m_labelLevelID.text = I_Unity2Dll.RetFieldShowName(m_sLevelBtnID);
         m_uChapter = I_Unity2Dll.RetChapter(m_sLevelBtnID);
     }
