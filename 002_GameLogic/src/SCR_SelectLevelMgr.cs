@@ -104,7 +104,7 @@ public class SCR_SelectLevelMgr : MonoBehaviour
 
     public void SweepAnimantionEnd(Dictionary<string, int> dicAwardItem)
     {
-        if (m_sEquipName != "" && dicAwardItem.ContainsKey(m_sEquipName))
+        if (!string.IsNullOrEmpty(m_sEquipName) && dicAwardItem.ContainsKey(m_sEquipName))
         {
             SCR_SweepMgr.f_instance.SetEquipCount(dicAwardItem[m_sEquipName], m_uNeedItemCount);
         }
