@@ -86,9 +86,9 @@ public class SCR_ShowCardWnd : MonoBehaviour
     /// <param name="go"></param>
     private void OnClickEnterGame(GameObject go)
     {
-        // Same guard as the help button: the first click always passes, and repeats within 0.1 s
-        // are dropped.
-        if (m_fOldStartTime != 0 && Time.realtimeSinceStartup - m_fOldStartTime < m_fClickInterval)
+        // Clicks while HideWnd is pending are dropped; otherwise the same guard as the help button:
+        // the first click always passes, and repeats within 0.1 s are dropped.
+        if (IsInvoking("HideWnd") || (m_fOldStartTime != 0 && Time.realtimeSinceStartup - m_fOldStartTime < m_fClickInterval))
         {
             return;
         }
