@@ -260,7 +260,7 @@ public class SCR_ShowHero : MonoBehaviour
                 return;
             }        
         }
-        else if(!ImmediatelyShowStar)
+        else
         {
             SetShowStarImmediately();
         }
