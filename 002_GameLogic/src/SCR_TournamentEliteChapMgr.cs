@@ -230,7 +230,7 @@ public class SCR_TournamentEliteChapMgr : MonoBehaviour
         
         // Only the guided item is tracked. Rewards that do not include it leave the count and the
         // exit button unchanged. An empty m_sEquipName means no item is being guided.
-        if (m_sEquipName != "" && dicAwardItem.ContainsKey(m_sEquipName))
+        if (!string.IsNullOrEmpty(m_sEquipName) && dicAwardItem.ContainsKey(m_sEquipName))
         {
             SCR_SweepMgr.f_instance.SetEquipCount(dicAwardItem[m_sEquipName], m_uNeedEquipCount);
             _goSweepExitBtn.SetActive(true);
