@@ -155,7 +155,7 @@ public class SCR_UpgradeHeroMgr : MonoBehaviour
             int _uSysLevelExp = GameLogic.InitData.CSHeroData.GetHeroData(_sSysName).f_uCurHeroLevelExp;
 
             // Same joining rule when the system list has one entry only and the loop never ran.
-            if (sHeroData != "")
+            if (sHeroData != "" && !sHeroData.EndsWith("@"))
                 sHeroData += "@" + _sSysName + "," + _uSysLevel + "," + _uSysLevelExp;
             else
                 sHeroData += _sSysName + "," + _uSysLevel + "," + _uSysLevelExp;
