@@ -102,7 +102,7 @@ internal class SCR_Wall : MonoBehaviour, IWall
         string strPlay = m_aniName[indexAni];
 
         // Returns early so a clip that is already playing is not restarted.
-        if (m_animation.IsPlaying(m_aniName[m_DataPrefabAniNum[(int)eActionState]]))
+        if (m_animation.IsPlaying(strPlay))
             return;
 
         if (eActionState == EActionState.eAS_Stand01 || eActionState == EActionState.eAS_UnderGround)
