@@ -35,6 +35,10 @@ namespace GameEngine.Tick
         /// </summary>
         public static CSTickList CreateTickList(int uRing)
         {
+            if (ms_lstTickListCache == null)
+            {
+                ms_lstTickListCache = new Queue<CSTickList>();
+            }
             if (ms_lstTickListCache.Count != 0)
             {
                 CSTickList cTickSlot = ms_lstTickListCache.Dequeue();
@@ -87,6 +91,10 @@ namespace GameEngine.Tick
         public void OnDestroy()
         {
             m_lstTickImp.Clear();
+            if (ms_lstTickListCache == null)
+            {
+                ms_lstTickListCache = new Queue<CSTickList>();
+            }
             ms_lstTickListCache.Enqueue(this);
         }
     }
