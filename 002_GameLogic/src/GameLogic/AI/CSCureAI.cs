@@ -110,6 +110,11 @@ namespace GameLogic.AI
         protected override void ReadyAttack(CSCharacter character)
         {
             m_bCanMove = false;
+            if (m_tickMove != null)
+            {
+                CSBattleMgr.f_instance.UnRegisterTick(m_tickMove);
+                m_tickMove = null;
+            }
             character.DoStopMove();
 
             // An enemy target is never healed; the unit just stands.
@@ -140,6 +145,11 @@ namespace GameLogic.AI
         protected override void ReadyMove(CSCharacter character)
         {
             bk = false;
+            if (m_tickAttack != null)
+            {
+                CSBattleMgr.f_instance.UnRegisterTick(m_tickAttack);
+                m_tickAttack = null;
+            }
 
             m_character.SetLineActive(false, m_LineRenderer);
             character.DoStopMove();
