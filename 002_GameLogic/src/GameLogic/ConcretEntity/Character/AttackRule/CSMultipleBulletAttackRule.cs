@@ -28,7 +28,10 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
             else 
                 return; 
             if (bf.f_lstTarget.Count == 0)
+            {
+                bf.f_lstTarget = null;
                 return;
+            }
             bf.LoadBullet(m_lstTarget.Count, " ", " ", " ", false);
             m_fAnilength = cSCharacter.GetClipLength(EActionState.eAS_Attack01);
         }
