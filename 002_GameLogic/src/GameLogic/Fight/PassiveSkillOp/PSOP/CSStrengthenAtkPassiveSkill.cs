@@ -85,6 +85,7 @@ namespace GameLogic.Fight.PassiveSkillOp.PSOP
                 m_fTimes = 0f;
 
                 CSUpdateMgr.UnRegisterUpdate(this);
+                m_csPassiveSkillOp.f_bIsSkilling = false;
                 if (m_goFx != null)
                 {
                     GameObject.Destroy(m_goFx);
