@@ -48,6 +48,11 @@ namespace Tests.MainCity
                 Assert.Equal("120,300", Session.Label("PlayerInfo/Gold/Label"));
                 Assert.Equal("290", Session.Label("PlayerInfo/Diamond/Label"));
                 Assert.Equal("20", Session.Label("BuyTokenWnd(Clone)/Ticket"));
+                // past the day's limit (10) the next price stays at the table's last row
+                s.Click("BuyTokenWnd(Clone)/BuyBtn");
+                s.Expect("BuyGold");
+                s.f_server.SendLine("RetBuyGold true 购买成功 11");
+                s.Pump(() => Session.Label("BuyTokenWnd(Clone)/Ticket") == "100");
             });
         }
 

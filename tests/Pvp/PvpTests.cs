@@ -29,6 +29,8 @@ namespace Tests.Pvp
                 OpenArena(s);
                 Assert.Equal("1234", Session.Label("PVP3DUI(Clone)/PVPPanel/Score"));
                 Assert.Equal("Win:3", Session.Label("PVP3DUI(Clone)/PVPPanel/PVPWinNum"));
+                // PVP level 2 is at or above the guide table's one level (1): the first line past the beginners'
+                Assert.Equal("三线队员", Session.Label("PVP3DUI(Clone)/PVPPanel/LevelLine"));
                 s.Click("PVP3DUI(Clone)/PVPPanel/Fight");
                 s.Expect("CheckPVPEnemy");
                 s.Pump(() => Session.Label("PVPCheckPanel(Clone)/enemyName") != "");
