@@ -12,7 +12,7 @@ namespace GameLogic.Config
         float m_fCurAttackPower;        //攻击能力
         float m_fMaxAttackPower;        //攻击能力最大值
         float m_fCurLifeValue;          //生命能力
-        float m_fMaxLifeSpeed;          //生命最大值
+        float m_fMaxLifeValue;          //生命最大值
         float m_fCurAttackRange;        //射程
         float m_fMaxAttackRange;        //射程最大值
         float m_fCurHurtRange;          //伤害范围
@@ -42,8 +42,7 @@ namespace GameLogic.Config
                 cfg.m_fCurAttackPower = float.Parse(data[i]["攻击能力"]);
                 cfg.m_fMaxAttackPower = float.Parse(data[i]["最大攻击能力"]);
                 cfg.m_fCurLifeValue = float.Parse(data[i]["生命值"]);
-                // This field and its getter are named for speed but hold the maximum life value.
-                cfg.m_fMaxLifeSpeed = float.Parse(data[i]["最大生命值"]);
+                cfg.m_fMaxLifeValue = float.Parse(data[i]["最大生命值"]);
                 cfg.m_fCurMoveSpeed = float.Parse(data[i]["移速"]);
                 cfg.m_fMaxMoveSpeed = float.Parse(data[i]["最大移速值"]);
                 cfg.m_fCurAttackRange = float.Parse(data[i]["射程"]);
@@ -84,9 +83,9 @@ namespace GameLogic.Config
         {
             get { return m_fCurLifeValue; }
         }
-        public float f_fMaxLifeSpeed
+        public float f_fMaxLifeValue
         {
-            get { return m_fMaxLifeSpeed; }
+            get { return m_fMaxLifeValue; }
         }
         public float f_fCurHurtRange
         {

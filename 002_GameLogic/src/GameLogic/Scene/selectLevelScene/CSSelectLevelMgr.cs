@@ -61,7 +61,7 @@ namespace GameLogic.Scene.selectLevelScene
             CSRadarPropertyCfg radarProperty = CSRadarPropertyCfg.GetData(sName);
             List<float> listScale = new List<float>();
             float fMaxAttackPower = radarProperty.f_fMaxAttackPower;
-            float fMaxLifeSpeed = radarProperty.f_fMaxLifeSpeed;
+            float fMaxLifeValue = radarProperty.f_fMaxLifeValue;
             float fMaxMoveSpeed = radarProperty.f_fMaxMoveSpeed;
             float fMaxAttackRange = radarProperty.f_fMaxAttackRange;
             float fMaxHurtRange = radarProperty.f_fMaxHurtRange;
@@ -74,9 +74,9 @@ namespace GameLogic.Scene.selectLevelScene
             {
                 listScale.Add(0);
             }
-            if(fMaxLifeSpeed != 0)
+            if(fMaxLifeValue != 0)
             {
-                listScale.Add(m_fCurLifeValue / fMaxLifeSpeed);
+                listScale.Add(m_fCurLifeValue / fMaxLifeValue);
             }
             else
             {
