@@ -47,13 +47,13 @@ namespace GameLogic.Config.HeroSkillRandom
         }
 
         /// <summary>
-        /// The parameter is a research count despite its name. A count not in the table returns
-        /// null, so callers must handle counts beyond the last row.
+        /// A research count not in the table returns null, so callers must handle counts beyond
+        /// the last row.
         /// </summary>
-        public static CSSkillResearchExpenseDiamondCfg GetData(int SkillName)
+        public static CSSkillResearchExpenseDiamondCfg GetData(int uResearchCount)
         {
-            if (m_dictTextData.ContainsKey(SkillName))
-                return m_dictTextData[SkillName];
+            if (m_dictTextData.ContainsKey(uResearchCount))
+                return m_dictTextData[uResearchCount];
 
             return null;
         }
