@@ -69,15 +69,15 @@ namespace GameLogic.Config.PassiveSkill
 			}	
 		}
 
-        public static CSHeroPassiveSKillValueCfg GetData(string sHeroName)
+        public static CSHeroPassiveSKillValueCfg GetData(string sSkillName)
         {
-            // Despite the parameter name, the key is the skill name. A miss logs and returns null.
-            if (m_dicPassiveSkillValue.ContainsKey(sHeroName))
+            // A miss logs and returns null.
+            if (m_dicPassiveSkillValue.ContainsKey(sSkillName))
             {
-                return m_dicPassiveSkillValue[sHeroName];
+                return m_dicPassiveSkillValue[sSkillName];
             }
 
-            Debug.LogError("HeroPassiveSkillValueCfg表中没有[" + sHeroName + "]此技能");
+            Debug.LogError("HeroPassiveSkillValueCfg表中没有[" + sSkillName + "]此技能");
 
             return null;
         }

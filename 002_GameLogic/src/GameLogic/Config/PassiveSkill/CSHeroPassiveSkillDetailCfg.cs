@@ -73,8 +73,7 @@ namespace GameLogic.Config.PassiveSkill
 				// whole table.
 				info.m_uCDTime = int.Parse(oneRecord["CD时间"]);
 
-				// Keyed by skill name, even though GetData's parameter is named for the hero. A
-				// repeated name keeps the last row.
+				// Keyed by skill name; a repeated name keeps the last row.
 				m_dicPassiveSkillDetail[info.m_sPassiveSkillName] = info;
 			}	
 		}
@@ -82,17 +81,17 @@ namespace GameLogic.Config.PassiveSkill
         /// <summary>
         /// 外部访问接口
         /// </summary>
-        /// <param name="sHeroName"></param>
+        /// <param name="sSkillName"></param>
         /// <returns></returns>
-        public static CSHeroPassiveSkillDetailCfg GetData(string sHeroName)
+        public static CSHeroPassiveSkillDetailCfg GetData(string sSkillName)
         {
             // A missing key is logged and returns null, so callers need a null check.
-            if (m_dicPassiveSkillDetail.ContainsKey(sHeroName))
+            if (m_dicPassiveSkillDetail.ContainsKey(sSkillName))
             {
-                return m_dicPassiveSkillDetail[sHeroName];
+                return m_dicPassiveSkillDetail[sSkillName];
             }
 
-            Debug.LogError("HeroPassiveSkillDetailCfg表中没有[" + sHeroName + "]此技能");
+            Debug.LogError("HeroPassiveSkillDetailCfg表中没有[" + sSkillName + "]此技能");
 
             return null;
         }
