@@ -376,16 +376,16 @@ public class SCR_SnatchSelectHeroMgr : MonoBehaviour
 
     private void SetSnatchHero(string sType)
     {
-        // Despite the name, true means the current lineup still has room: it has no entry yet or
-        // holds fewer than 5 soldiers.
-        bool bHeroFull = !m_dictQueueHero.ContainsKey(sType) || m_dictQueueHero[sType].Count < 5;
+        // True while the current lineup has room: it has no entry yet or holds fewer than 5
+        // soldiers.
+        bool bHasRoom = !m_dictQueueHero.ContainsKey(sType) || m_dictQueueHero[sType].Count < 5;
         for (int i = 1; i < m_UnlockedHeroArr.Length; i++)
         {
             for (int j = 0; j < m_UnlockedHeroArr[i].Count; j++)
             {
                 GameObject go = (GameObject)m_UnlockedHeroArr[i][j];
                 SCR_SnatchHero shSnatchHero = go.GetComponent<SCR_SnatchHero>();
-                if (bHeroFull)
+                if (bHasRoom)
                 {
                     // While there is room, soldiers already in this lineup or in no lineup stay
                     // selectable. Soldiers held by another lineup are greyed.
