@@ -144,15 +144,14 @@ class SCR_BattleStartEffect : MonoBehaviour
         else if (_sFieldName.Contains("Woodcutting"))
         {
             // The config value is read as a bracketed list. The first and last characters are
-            // stripped, then the comma-separated parts are used in order as x, y, z despite the
-            // local names.
+            // stripped, then the comma-separated parts are used in order as x, y, z.
             string _postion = CSBattleStrValueCfg.GetData("伐木固定镜头位置").Value;
             _postion = _postion.Substring(1,_postion.Length-2);
-            string[] _ = _postion.Split(',');
-            float _z = float.Parse(_[0]);
-            float _x = float.Parse(_[1]);
-            float _y = float.Parse(_[2]);
-            Camera.main.transform.position = new Vector3(_z,_x, _y);
+            string[] _arrPos = _postion.Split(',');
+            float _x = float.Parse(_arrPos[0]);
+            float _y = float.Parse(_arrPos[1]);
+            float _z = float.Parse(_arrPos[2]);
+            Camera.main.transform.position = new Vector3(_x,_y, _z);
 
             float _oAngle = CSBattleValueCfg.GetData("伐木固定镜头X旋转").f_fNum;
             Camera.main.transform.localEulerAngles =  Vector3.right * _oAngle;
