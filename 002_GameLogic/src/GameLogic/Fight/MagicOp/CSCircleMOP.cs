@@ -38,9 +38,9 @@ namespace GameLogic.Fight.MagicOp
                 {
                     // Centre distance minus both radii. Example: 5 apart with radii 1 and 0.5
                     // gives 3.5; it is negative when bodies overlap.
-                    float num2 = Vector3.Distance(this.lstTarget[i].f_position, f_character.f_position) - f_character.f_fRadius;
-                    num2 -= this.lstTarget[i].f_fRadius;
-                    this.lstTarget[i].Hurt(f_character, Vector3.zero, Vector3.zero, num2, false, 0f, false, " ", " ", 1f);
+                    float fBattleDis = Vector3.Distance(this.lstTarget[i].f_position, f_character.f_position) - f_character.f_fRadius;
+                    fBattleDis -= this.lstTarget[i].f_fRadius;
+                    this.lstTarget[i].Hurt(f_character, Vector3.zero, Vector3.zero, fBattleDis, false, 0f, false, " ", " ", 1f);
                     f_character.AddAttackEffect(this.lstTarget[i], false);
                 }
             }
