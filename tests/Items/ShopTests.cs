@@ -50,7 +50,7 @@ namespace Tests.Items
                 s.Step();
                 s.Click("PVP3DUI(Clone)/PVPPanel/goIntegralShop");
                 Assert.Equal("60", Session.Label("ShopWnd(Clone)/TotalIntegral"));
-                GameObject row2 = ((Transform)Session.Find("ShopWnd(Clone)/Grid").transform.GetChild(1)).gameObject;
+                GameObject row2 = Session.Find("ShopWnd(Clone)/Grid").transform.GetChild(1).gameObject;
                 Assert.Equal("攻击符文", row2.transform.FindChild("Name").GetComponent<UILabel>().text);
                 Assert.True(NGUIHost.Click(row2.transform.FindChild("BuyBtn").gameObject));
                 s.Pump(() => GameObject.Find("WaveLabel(Clone)/Child") != null);
