@@ -23,12 +23,12 @@ namespace GameLogic.Config
 
         /* 静态成员与方法 */
         // 文件数据字典 引索:木头等级
-        static private Dictionary<int, CSWoodLevelAwardHeroCfg> ms_dictActiviesPanelInfo;
+        static private Dictionary<int, CSWoodLevelAwardHeroCfg> ms_dictWoodLevelHero;
 
         // 静态构造初始化
         static CSWoodLevelAwardHeroCfg()
         {
-            ms_dictActiviesPanelInfo = new Dictionary<int, CSWoodLevelAwardHeroCfg>();
+            ms_dictWoodLevelHero = new Dictionary<int, CSWoodLevelAwardHeroCfg>();
 
             // 文本数据载入
             Load("Activities/WoodLevelAwardHeroCfg");
@@ -50,21 +50,21 @@ namespace GameLogic.Config
                 info.m_sHeroName = oneRecord["英雄名"];
                 info.m_uHeroStar = int.Parse(oneRecord["星级"]);
                 // A repeated level replaces the earlier row.
-                ms_dictActiviesPanelInfo[info.m_uWoodlevel] = info;
+                ms_dictWoodLevelHero[info.m_uWoodlevel] = info;
             }
         }
 
         /// <summary>
         /// 获得木头等级对应英雄信息
         /// </summary>
-        public static CSWoodLevelAwardHeroCfg GetData(int sType)
+        public static CSWoodLevelAwardHeroCfg GetData(int uWoodLevel)
         {
             // An unconfigured level returns null with no log, unlike CSWoodPropertyCfg.
-            if (!ms_dictActiviesPanelInfo.ContainsKey(sType))
+            if (!ms_dictWoodLevelHero.ContainsKey(uWoodLevel))
             {
                 return null;
             }
-            return ms_dictActiviesPanelInfo[sType];
+            return ms_dictWoodLevelHero[uWoodLevel];
         }
 
         /// <summary>
