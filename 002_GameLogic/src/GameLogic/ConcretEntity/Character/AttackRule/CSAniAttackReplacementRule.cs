@@ -25,25 +25,25 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
          /// </summary>
         public CSAniAttackReplacementRule(CSBaseAttacker character):base(character)
         {
-            m_sSkillName = bg.f_sSkillName;
+            m_sSkillName = m_character.f_sSkillName;
             m_SwallowedHurtRatio = CSBattleValueCfg.GetData("大头狗消化伤害系数").f_fNum;
-            m_mianju = bg.GetChildren("Hero13_mianju");
+            m_mianju = m_character.GetChildren("Hero13_mianju");
         }
 
 
         protected override void Attack()
         {
-            if (bg == null || bg.f_target == null)
+            if (m_character == null || m_character.f_target == null)
             {
                 return;
             }
             // Only enemy soldiers of non-system types that pass the skill check are swallowed; any
             // other target gets a normal attack.
-            CSSoldierCfg SoldierCfg = CSSoldierCfg.GetData(bg.f_target.GetModelName());
+            CSSoldierCfg SoldierCfg = CSSoldierCfg.GetData(m_character.f_target.GetModelName());
             if (SoldierCfg != null)
             {
-                string sSoldierType =  CSSoldierCfg.GetData(bg.f_target.GetModelName()).f_sSystemSoldierType;
-                if ((bg.f_target.f_suffererType == "敌人") && (sSoldierType != "系统兵种") && CSHeroSkillMgr.CheckPlaySkill(m_sSkillName, bg, bg.f_target))
+                string sSoldierType =  CSSoldierCfg.GetData(m_character.f_target.GetModelName()).f_sSystemSoldierType;
+                if ((m_character.f_target.f_suffererType == "敌人") && (sSoldierType != "系统兵种") && CSHeroSkillMgr.CheckPlaySkill(m_sSkillName, m_character, m_character.f_target))
                 {
                     // The mask child is hidden while the replacement model is shown, and shown
                     // again in OnDie.
@@ -57,14 +57,14 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
                     {
                         CharacterReplace = goCharacter1.AddComponent<SCR_CharacterReplace>();
                     }
-                    CharacterReplace.Init(bg, "Hero13A", 3);//大头狗吞噬兵模型
+                    CharacterReplace.Init(m_character, "Hero13A", 3);//大头狗吞噬兵模型
                     // The skill clip length sets how long this attack lasts.
-                    m_fAnilength = bg.GetClipLength(EActionState.eAS_Skill01);
+                    m_fAnilength = m_character.GetClipLength(EActionState.eAS_Skill01);
                     return;
                 }
             }
 
-            bf.DoActionState(EActionState.eAS_Attack01);
+            m_attacker.DoActionState(EActionState.eAS_Attack01);
         }
         protected override void PlayAction()
         {
@@ -81,13 +81,13 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
         /// </summary>
         public void OnHurt()
         {
-            CSCharacter pFriend = bg.f_AI.f_SwallowedTarget as CSCharacter;
+            CSCharacter pFriend = m_character.f_AI.f_SwallowedTarget as CSCharacter;
             float fMySelfHurt = pFriend.f_Property.m_fMaxHP * m_SwallowedHurtRatio;
             if (pFriend.f_Property.m_fCurHP <= fMySelfHurt)
             {
                 if (CSTaskGoalStar.ms_bSurvivalTask && CSTaskGoalStar.f_instance != null)
                 {
-                    CSCharacter character = bg.f_AI.f_SwallowedTarget as CSCharacter;
+                    CSCharacter character = m_character.f_AI.f_SwallowedTarget as CSCharacter;
                     if (!character.f_bIsPlayer)
                     {
                         CSTaskGoalStar.f_instance.SoldierDeath(character, character.GetModelName());
@@ -95,17 +95,17 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
                 }
                 // The unit goes back to its team's floor list before Death. Afterwards the swallow
                 // slot is cleared, the tick is stopped and the hero's AI resumes.
-                pFriend.f_ownTeam.f_lstFloorMembers.Add(bg.f_AI.f_SwallowedTarget);
+                pFriend.f_ownTeam.f_lstFloorMembers.Add(m_character.f_AI.f_SwallowedTarget);
                 pFriend.f_bIsImmediately = true;
                 pFriend.Death(Vector3.zero, Vector3.zero, false, true, false, null);
-                bg.f_AI.f_SwallowedTarget = null;
+                m_character.f_AI.f_SwallowedTarget = null;
                 CSBattleMgr.f_instance.UnRegisterTick(f_SwallowedHurtTick);
                 f_SwallowedHurtTick = null;
-                bg.ResumeAI();
+                m_character.ResumeAI();
                 return;
                 
             }
-            pFriend.f_Property.Damage(bf, fMySelfHurt, Vector3.zero, Vector3.zero, false, " ", 1f, " ");
+            pFriend.f_Property.Damage(m_attacker, fMySelfHurt, Vector3.zero, Vector3.zero, false, " ", 1f, " ");
 
         }
 
@@ -123,15 +123,15 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
 			}
             if (m_mianju != null)
                 m_mianju.SetActive(true);
-            if (bg.f_AI.f_SwallowedTarget != null)
+            if (m_character.f_AI.f_SwallowedTarget != null)
             {
-                CSCharacter character = bg.f_AI.f_SwallowedTarget as CSCharacter;
+                CSCharacter character = m_character.f_AI.f_SwallowedTarget as CSCharacter;
                 character.f_goModel.SetActive(true);
                 character.ResumeAI(true);
                 character.ReAddToLayer();
                 if (character._characterMapSign!=null)
                     character._characterMapSign.SetActive(true);
-                character.f_ownTeam.f_lstFloorMembers.Add(bg.f_AI.f_SwallowedTarget);
+                character.f_ownTeam.f_lstFloorMembers.Add(m_character.f_AI.f_SwallowedTarget);
             }
         }
     }

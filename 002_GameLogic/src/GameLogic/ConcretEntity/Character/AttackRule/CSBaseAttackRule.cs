@@ -33,12 +33,8 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
 
         protected CSCharacter m_character;
 
-        // Names the subclasses use for the attacker, the character, the skill name, and the
-        // cure rule's once-per-second heal lock.
-        protected CSBaseAttacker bf { get { return m_attacker; } }
-        protected CSCharacter bg { get { return m_character; } }
-        protected string bh { get { return m_sSkillName; } }
-        protected int bi;
+        // The cure rule's once-per-second heal lock.
+        protected int m_uCureLock;
 
         protected string m_sSkillName;
 

@@ -22,7 +22,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
         protected override void Attack()
         {
 			// Picks a random target in range and turns the unit toward it.
-			CSCheckTarget.CheckAttackTargetByAttackRandomRange(bf, false, CheckTarget);
+			CSCheckTarget.CheckAttackTargetByAttackRandomRange(m_attacker, false, CheckTarget);
         }
 		
 		protected void CheckTarget(CSBaseSufferer target)
@@ -32,16 +32,16 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
                 return;
             }
 
-			bg.f_AI.SetTarget(target);
+			m_character.f_AI.SetTarget(target);
 
-            Vector3 TargetPos = bf.f_target.f_position;
+            Vector3 TargetPos = m_attacker.f_target.f_position;
             // Direction is flattened to the ground plane; a zero vector keeps the previous facing
             // so the unit does not normalize to zero.
-            Vector3 dir = new Vector3(TargetPos.x,0,TargetPos.z) - new Vector3(bf.f_position.x,0,bf.f_position.z);
+            Vector3 dir = new Vector3(TargetPos.x,0,TargetPos.z) - new Vector3(m_attacker.f_position.x,0,m_attacker.f_position.z);
 			
 			if (dir != Vector3.zero)
 			{
-				bg.f_vecDir = dir.normalized;
+				m_character.f_vecDir = dir.normalized;
 			}
 		}
     }

@@ -44,7 +44,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
             if (m_character.f_bIsPlayer != m_character.f_target.f_bIsPlayer)
                 return;
 
-            // Starts a one-shot 1000 ms tick that clears bi, so a normal heal can land at most
+            // Starts a one-shot 1000 ms tick that clears m_uCureLock, so a normal heal can land at most
             // once per second.
             if (m_tick == null)
                 m_tick = CSBattleMgr.f_instance.RegisterTick(OnTickTime, 1000);
@@ -69,7 +69,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
         {
             // Clears the normal-heal lock and unregisters itself, so the next DoAttack can
             // register a new tick.
-            bi = 0;
+            m_uCureLock = 0;
             CSBattleMgr.f_instance.UnRegisterTick(m_tick);
             m_tick = null;
         }
@@ -111,7 +111,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
                 if (m_character.f_target == null)
                     return;
                 // Skips while the one-second lock from a previous heal is still set.
-                if (bi > 0)
+                if (m_uCureLock > 0)
                     return;
                 // Skips a target that already has a cure effect running, so heals do not stack on
                 // it.
@@ -121,7 +121,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
                 m_character.f_character.PlayAnimation(EActionState.eAS_Attack01, true);//播放动作
                 //播放特效
                 CSEffectControler.CreateParticleEffect("CuredEffect", m_character.f_target.f_position, 1, 1, false);
-                bi = 1;
+                m_uCureLock = 1;
                 // Heals through Hurt with the flag set to true, using the healer's ATK as the
                 // amount.
                 m_character.f_target.Hurt(m_character, Vector3.zero, Vector3.zero, 0, true, m_character.ATK);

@@ -27,15 +27,15 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
             {
                 // Spawns the projectile effect turned 100° about y from the chest's forward, with
                 // its first child raised to a local y of 0.6.
-                GameObject go = CSEffectControler.CreateParticleEffect("Hero24_zidan2", bf.f_position, 1, 1, false);
-                go.transform.forward = bg.f_goChest.transform.forward;
+                GameObject go = CSEffectControler.CreateParticleEffect("Hero24_zidan2", m_attacker.f_position, 1, 1, false);
+                go.transform.forward = m_character.f_goChest.transform.forward;
                 go.transform.eulerAngles = go.transform.eulerAngles + new Vector3(0, -100, 0);
                 Vector3 v= go.transform.GetChild(0).localPosition;
                 go.transform.GetChild(0).localPosition = new Vector3(v.x,0.6f,v.z);
                 base.PlayAction();
             }
             else
-                bg.PlayAni(EActionState.eAS_Stand01, true);
+                m_character.PlayAni(EActionState.eAS_Stand01, true);
         }
     }
 }

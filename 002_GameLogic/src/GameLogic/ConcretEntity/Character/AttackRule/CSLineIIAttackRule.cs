@@ -29,9 +29,9 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
 
         public CSLineIIAttackRule(CSBaseAttacker character): base(character)
         {
-            m_AI = bg.f_AI as CSLineIIAI;
-            m_AI.m_LineI = bg.AddLineRenderer(1);
-            m_AI.m_LineII = bg.AddLineRenderer(1);
+            m_AI = m_character.f_AI as CSLineIIAI;
+            m_AI.m_LineI = m_character.AddLineRenderer(1);
+            m_AI.m_LineII = m_character.AddLineRenderer(1);
             // Only the first line object is null-checked. Both beams are created together, so the
             // second is assumed present whenever the first is.
             if (null != m_AI.m_LineI)
@@ -52,8 +52,8 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
             m_uReadyAttakTime = (int)(CSSkillValueCfg.GetData("雷神普攻前摇时间").f_fNum * 1000.0f);
             m_vecTargetPos = Vector3.zero;
             m_vecSelfPos = Vector3.zero;
-            m_transGongji1 = bg.f_goGongji.transform;
-            m_transGongji2 = bg.f_goGongji1.transform;
+            m_transGongji1 = m_character.f_goGongji.transform;
+            m_transGongji2 = m_character.f_goGongji1.transform;
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
             {
                 // Targets are only appended here. The list is never cleared, so it grows on each
                 // call until the skill launches.
-                CSCheckTarget.CheckLineIILstTarget(bg, AddTarget);
+                CSCheckTarget.CheckLineIILstTarget(m_character, AddTarget);
                 if (m_lstSkillOneTarget.Count >= 1)
                 {
                     LauchBullets();
@@ -138,20 +138,20 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
             }
             // Each early return hides the beams. They stay visible only while attacking a live
             // target within reach.
-            if (CSBattleMgr.f_instance.f_bGameOver || m_bPlaySkill || !bg.f_bIsAttacking)
+            if (CSBattleMgr.f_instance.f_bGameOver || m_bPlaySkill || !m_character.f_bIsAttacking)
             {
                 SetActive(false, false);
                 return;
             }
 
-            if (null == bg.f_target || bg.f_target.f_bIsDie )
+            if (null == m_character.f_target || m_character.f_target.f_bIsDie )
             {
                 SetActive(false, false);
                 return;
             }
             // Reach is the attack range plus both radii plus 2 units of slack. With range 5 and
             // radii 0.5 and 1, the beam drops beyond 8.5.
-            if (Vector3.Distance(bg.f_position, bg.f_target.f_position) > bg.attackRange + bg.f_fRadius + bg.f_target.f_fRadius + 2f)
+            if (Vector3.Distance(m_character.f_position, m_character.f_target.f_position) > m_character.attackRange + m_character.f_fRadius + m_character.f_target.f_fRadius + 2f)
             {
                 SetActive(false, false);
                 return;
@@ -159,19 +159,19 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
 
             // Aim at the target's surface rather than its centre: lift by its radius and pull back
             // toward the attacker by its radius.
-            Vector3 vecTargetPos = bg.f_target.f_position + Vector3.up * bg.f_target.f_fRadius + (bg.f_position - bg.f_target.f_position).normalized * bg.f_target.f_fRadius;
+            Vector3 vecTargetPos = m_character.f_target.f_position + Vector3.up * m_character.f_target.f_fRadius + (m_character.f_position - m_character.f_target.f_position).normalized * m_character.f_target.f_fRadius;
             // Lines are rebuilt only when either end moved more than 0.01, which avoids resetting
             // renderers every frame.
-            if (Vector3.Distance(vecTargetPos, m_vecTargetPos) > 0.01f || Vector3.Distance(m_vecSelfPos, bg.f_position) > 0.01f)
+            if (Vector3.Distance(vecTargetPos, m_vecTargetPos) > 0.01f || Vector3.Distance(m_vecSelfPos, m_character.f_position) > 0.01f)
             {
                 m_vecTargetPos = vecTargetPos;
-                m_vecSelfPos = bg.f_position;
-                bg.SetLinePosition(m_transGongji1.position, vecTargetPos, null == m_AI.m_LineI ? null : m_LineRendererI);
-                bg.SetLinePosition(m_transGongji2.position, vecTargetPos, null == m_AI.m_LineII ? null : m_LineRendererII);
-                bg.SetLinePosition(m_transGongji1.position, vecTargetPos, null == m_AI.m_LineI ? null : m_LineRendererParticleI);
-                bg.SetLinePosition(m_transGongji2.position, vecTargetPos, null == m_AI.m_LineII ? null : m_LineRendererParticleII);
-                bg.SetParticlePos(m_AI.m_LineI, m_transGongji1.position, vecTargetPos);
-                bg.SetParticlePos(m_AI.m_LineII, m_transGongji2.position, vecTargetPos);
+                m_vecSelfPos = m_character.f_position;
+                m_character.SetLinePosition(m_transGongji1.position, vecTargetPos, null == m_AI.m_LineI ? null : m_LineRendererI);
+                m_character.SetLinePosition(m_transGongji2.position, vecTargetPos, null == m_AI.m_LineII ? null : m_LineRendererII);
+                m_character.SetLinePosition(m_transGongji1.position, vecTargetPos, null == m_AI.m_LineI ? null : m_LineRendererParticleI);
+                m_character.SetLinePosition(m_transGongji2.position, vecTargetPos, null == m_AI.m_LineII ? null : m_LineRendererParticleII);
+                m_character.SetParticlePos(m_AI.m_LineI, m_transGongji1.position, vecTargetPos);
+                m_character.SetParticlePos(m_AI.m_LineII, m_transGongji2.position, vecTargetPos);
                 SetLineBDPos(vecTargetPos);
             }
         }
@@ -182,7 +182,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
                 return;
             Transform transform = m_AI.m_LineBD.transform;
             // The end effect faces along the line from the chest to the hit point.
-            transform.rotation = Quaternion.LookRotation(vecPos - bg.f_goChest.transform.position);
+            transform.rotation = Quaternion.LookRotation(vecPos - m_character.f_goChest.transform.position);
             transform.position = vecPos;
         }
 
@@ -199,29 +199,29 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
         private void LauchBullets()
         {
             SetActive(false,false);
-            bg.playChargeSkill = true;
-            bg.PlayAnimation(EActionState.eAS_Skill01, false);
+            m_character.playChargeSkill = true;
+            m_character.PlayAnimation(EActionState.eAS_Skill01, false);
             m_bPlaySkill = true;
-            float chargingTime = bg.GetClipLength(EActionState.eAS_Skill01);
+            float chargingTime = m_character.GetClipLength(EActionState.eAS_Skill01);
             // Fires 100 ms before the clip ends, e.g. a 1.5 s clip gives a tick at 1400 ms.
             m_tick = CSBattleMgr.f_instance.RegisterTick(OnTickSkill, (int)(chargingTime * 1000 - 100));
         }
         void PlayAttackAni()
         {
-            bg.PlayAnimation(EActionState.eAS_Attack01, true);
+            m_character.PlayAnimation(EActionState.eAS_Attack01, true);
             SetActive(true);
-            if (null != bg.f_target)
+            if (null != m_character.f_target)
             {
                 if (m_bHurt)
                 {
                     // The main target is hurt directly, and then again if the sector check also
                     // returns it.
-                    bg.f_target.Hurt(bg, Vector3.one, Vector3.zero, 0, false, 0, false, " ", " ");
+                    m_character.f_target.Hurt(m_character, Vector3.one, Vector3.zero, 0, false, 0, false, " ", " ");
                     m_lstTarget.Clear();
-                    CSCheckTarget.CheckSectorHurtTarget((CSBaseAttacker)bg, CallBackCheckTarget, false, true, false);
+                    CSCheckTarget.CheckSectorHurtTarget((CSBaseAttacker)m_character, CallBackCheckTarget, false, true, false);
                     for (int i = 0; i < m_lstTarget.Count; i++)
                     {
-                        m_lstTarget[i].Hurt(bg, Vector3.one, Vector3.zero, 0, false, 0, false, " ", " ");
+                        m_lstTarget[i].Hurt(m_character, Vector3.one, Vector3.zero, 0, false, 0, false, " ", " ");
                     }
                 }
             }

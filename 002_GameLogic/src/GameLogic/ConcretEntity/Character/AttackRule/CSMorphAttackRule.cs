@@ -169,7 +169,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
 
         protected override void Attack()
         {
-            m_character = bf as CSCharacter;
+            m_character = m_attacker as CSCharacter;
             //重置父物体
             if (m_shadowPar == null)
             {

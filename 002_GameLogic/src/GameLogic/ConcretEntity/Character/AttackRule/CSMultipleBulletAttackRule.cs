@@ -16,23 +16,23 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
 
         protected override void Attack()
         {
-            CSCharacter cSCharacter = bf as CSCharacter;
-            // The shared list is cleared before each check, and bf.f_lstTarget may still hold a
+            CSCharacter cSCharacter = m_attacker as CSCharacter;
+            // The shared list is cleared before each check, and m_attacker.f_lstTarget may still hold a
             // reference to it.
             m_lstTarget.Clear();
-            CSCheckTarget.CheckSectorHurtTarget(bf, callBack, true);
+            CSCheckTarget.CheckSectorHurtTarget(m_attacker, callBack, true);
             // Proceeds only when the attacker has no pending target list. If one is still set, the
             // attack is skipped.
-            if (null == bf.f_lstTarget)
-                bf.f_lstTarget = m_lstTarget;
+            if (null == m_attacker.f_lstTarget)
+                m_attacker.f_lstTarget = m_lstTarget;
             else 
                 return; 
-            if (bf.f_lstTarget.Count == 0)
+            if (m_attacker.f_lstTarget.Count == 0)
             {
-                bf.f_lstTarget = null;
+                m_attacker.f_lstTarget = null;
                 return;
             }
-            bf.LoadBullet(m_lstTarget.Count, " ", " ", " ", false);
+            m_attacker.LoadBullet(m_lstTarget.Count, " ", " ", " ", false);
             m_fAnilength = cSCharacter.GetClipLength(EActionState.eAS_Attack01);
         }
 

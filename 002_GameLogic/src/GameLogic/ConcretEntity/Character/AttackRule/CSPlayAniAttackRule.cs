@@ -21,7 +21,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
         /// </summary>
         protected override void Attack()
         {
-            CSCharacter character = bf as CSCharacter;
+            CSCharacter character = m_attacker as CSCharacter;
             // The attack length comes from the attack clip.
             m_fAnilength = character.GetClipLength(EActionState.eAS_Attack01);
         }
@@ -31,7 +31,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
         /// </summary>
         protected override void PlayAction()
         {
-            bf.DoActionState(EActionState.eAS_Attack01, true);
+            m_attacker.DoActionState(EActionState.eAS_Attack01, true);
         }
     }
     /// <summary>
@@ -54,28 +54,28 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
         /// </summary>
         protected override void PlayAction()
         {
-            CSCharacter character = bf as CSCharacter;
+            CSCharacter character = m_attacker as CSCharacter;
             // The skill animation plays only when no bullet is in flight; otherwise the normal
             // attack plays.
             if (character.f_CharacterBullet == null || character.f_CharacterBullet.f_bIsDie)
                 if (m_bSkill)
                 {
-                    // Clip length is in milliseconds; it is 0 when bg is null.
-                    m_fSkillAniLength = bg != null ? bg.GetClipLength(EActionState.eAS_Skill01) * 1000f : 0;
-                    bf.DoActionState(EActionState.eAS_Skill01, false);
+                    // Clip length is in milliseconds; it is 0 when m_character is null.
+                    m_fSkillAniLength = m_character != null ? m_character.GetClipLength(EActionState.eAS_Skill01) * 1000f : 0;
+                    m_attacker.DoActionState(EActionState.eAS_Skill01, false);
                     return;
                 }
-            m_fSkillAniLength = bg != null ? bg.GetClipLength(EActionState.eAS_Attack01) * 1000f : 0;
-            bf.DoActionState(EActionState.eAS_Attack01, false);
+            m_fSkillAniLength = m_character != null ? m_character.GetClipLength(EActionState.eAS_Attack01) * 1000f : 0;
+            m_attacker.DoActionState(EActionState.eAS_Attack01, false);
         }
 
         protected override void Attack()
         {
-            CSCharacter character = bf as CSCharacter;
+            CSCharacter character = m_attacker as CSCharacter;
             //检查一次武器距离
             GameLogic.AI.CheckTarget.CSCheckTarget.CheckAttackTargetByAttackRange(character, false, CheckTarget);
             // A skill is used only if a target is in weapon range and CheckPlaySkill allows it.
-            if (m_target != null && CSHeroSkillMgr.CheckPlaySkill(bh, character, m_target, ""))
+            if (m_target != null && CSHeroSkillMgr.CheckPlaySkill(m_sSkillName, character, m_target, ""))
             {
                 m_bSkill = true;
             }
@@ -100,9 +100,9 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
                     //攻击动作过程中 未结束前
                     return;
                 }
-                if (m_target != null) bg.SetAim(m_target);
+                if (m_target != null) m_character.SetAim(m_target);
                 // Aims at the target when there is one and loads one skill bullet.
-                bg.LoadBullet(1, " ", " ", " ", true, 1, 1, -1, " ");
+                m_character.LoadBullet(1, " ", " ", " ", true, 1, 1, -1, " ");
             }
         }
 
@@ -133,9 +133,9 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
         /// </summary>
         protected override void Attack()
         {
-            CSCharacter character = bf as CSCharacter;
+            CSCharacter character = m_attacker as CSCharacter;
             // Loads one bullet with the "眩晕" effect each attack.
-            bf.LoadBullet(1, " ", " ", "眩晕", false, 1, 1, -1, " ");
+            m_attacker.LoadBullet(1, " ", " ", "眩晕", false, 1, 1, -1, " ");
             m_fAnilength = character.GetClipLength(EActionState.eAS_Attack01);
         }
     }
@@ -159,7 +159,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
         /// </summary>
         protected override void Attack()
         {
-            CSCharacter character = bf as CSCharacter;
+            CSCharacter character = m_attacker as CSCharacter;
             m_fAnilength = character.GetClipLength(EActionState.eAS_Attack01);
         }
     }
@@ -182,9 +182,9 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
         /// </summary>
         protected override void Attack()
         {
-            bf.LoadBullet(1, " ", " ", " ", false, 1, 1, -1, " ");
+            m_attacker.LoadBullet(1, " ", " ", " ", false, 1, 1, -1, " ");
             // Loads and launches at once, so no animation plays for this attack.
-            bf.LaunchBullet(-1, 1);
+            m_attacker.LaunchBullet(-1, 1);
         }
 
         protected override void PlayAction()

@@ -17,7 +17,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
 
         protected override void PlayAction()
         {
-            bf.DoActionState(EActionState.eAS_Stand01, true);
+            m_attacker.DoActionState(EActionState.eAS_Stand01, true);
         }
     }
 }

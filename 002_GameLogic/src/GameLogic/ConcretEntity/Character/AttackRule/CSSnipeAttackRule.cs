@@ -26,15 +26,15 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
         /// </summary>
         protected override void PlayAction()
         {
-            if (null != bf.f_target && bf.f_target.f_sSoliderType == "天空")
+            if (null != m_attacker.f_target && m_attacker.f_target.f_sSoliderType == "天空")
             {
-                float fixDamage = bg.ATK * m_fSkyDamageScal;
-                bg.LoadBullet(4, " ", " ", " ", false, 1f, 1f, fixDamage, " ");
-                bf.DoActionState(EActionState.eAS_Attack01, false);
+                float fixDamage = m_character.ATK * m_fSkyDamageScal;
+                m_character.LoadBullet(4, " ", " ", " ", false, 1f, 1f, fixDamage, " ");
+                m_attacker.DoActionState(EActionState.eAS_Attack01, false);
             }
             else
             {
-                bf.DoActionState(EActionState.eAS_Skill01, false);
+                m_attacker.DoActionState(EActionState.eAS_Skill01, false);
             }
         }
 

@@ -23,10 +23,10 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
         {
             if (m_bIsDoSkill)
             {
-                bf.DoActionState(EActionState.eAS_Skill01, false);
+                m_attacker.DoActionState(EActionState.eAS_Skill01, false);
                 return;
             }
-            bf.DoActionState(EActionState.eAS_Attack01,false);
+            m_attacker.DoActionState(EActionState.eAS_Attack01,false);
         }
     }
 }

@@ -36,7 +36,7 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
                 m_character.PlayAni(EActionState.eAS_Skill03, false);
                 return;
             }
-            bf.DoActionState(EActionState.eAS_Attack01, false);
+            m_attacker.DoActionState(EActionState.eAS_Attack01, false);
         }
 
         /// <summary>
@@ -65,11 +65,11 @@ namespace GameLogic.ConcretEntity.Character.AttackRule
         void OnHurtTargets()
         {
             m_lstTargets.Clear();
-            CSCheckTarget.CheckSectorHurtTarget(bf, CheckTarget, true);
+            CSCheckTarget.CheckSectorHurtTarget(m_attacker, CheckTarget, true);
             for (int i = 0; i < m_lstTargets.Count; i++)
             {
                 // The name passed is the model name with 1 appended, e.g. "X" becomes "X1".
-                m_lstTargets[i].Hurt(bf, Vector3.zero, Vector3.zero, 0, true, m_fSkillDmg, false,m_character.f_sModelName + 1, " ");
+                m_lstTargets[i].Hurt(m_attacker, Vector3.zero, Vector3.zero, 0, true, m_fSkillDmg, false,m_character.f_sModelName + 1, " ");
             }
         }
 
