@@ -125,9 +125,6 @@ namespace GameLogic.AI
         // 兵种名称
         protected string m_sSoliderName = "";
         protected CSCharacter m_selfCharacter;
-        // Names the subclasses use for the own character and the ready-to-attack flag.
-        protected CSCharacter bj { get { return m_selfCharacter; } set { m_selfCharacter = value; } }
-        protected bool bk { get { return m_bReadyAttack; } set { m_bReadyAttack = value; } }
         private CSTick m_tickDoMoveByGatherSoldiers;
         /// <summary>
         /// Distance moved on each 33 ms gather tick, and the most a single gather pull may cover.

@@ -37,7 +37,7 @@ namespace GameLogic.AI
             {
                 // The player's catapult measures from the enemy front, and the enemy's catapult
                 // measures from the player front.
-                if (bj.f_bIsPlayer && SCR_BattleCameraMove.f_instance != null)
+                if (m_selfCharacter.f_bIsPlayer && SCR_BattleCameraMove.f_instance != null)
                 {
                     m_fAddRange = Mathf.Abs(SCR_BattleCameraMove.f_instance.f_fEnemyFrontPosX - m_target.f_position.x);
                     return;

@@ -34,7 +34,7 @@ namespace GameLogic.AI
         {
 
             m_bIsCure = true;
-            bk = false;
+            m_bReadyAttack = false;
             m_bCanMove = true;
 
             m_Line = m_character.AddLineRenderer(1);
@@ -144,7 +144,7 @@ namespace GameLogic.AI
 
         protected override void ReadyMove(CSCharacter character)
         {
-            bk = false;
+            m_bReadyAttack = false;
             if (m_tickAttack != null)
             {
                 CSBattleMgr.f_instance.UnRegisterTick(m_tickAttack);
@@ -175,7 +175,7 @@ namespace GameLogic.AI
             CSBattleMgr.f_instance.UnRegisterTick(m_tickAttack);
             m_tickAttack = null;
             m_character.PlayAnimation(EActionState.eAS_Attack01, true);
-            bk = true;
+            m_bReadyAttack = true;
         }
 
 

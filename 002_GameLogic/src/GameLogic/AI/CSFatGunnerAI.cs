@@ -6,7 +6,7 @@ using GameLogic.Scene.BattleScene;
 namespace GameLogic.AI
 {
     /// <summary>
-    /// Starts undeployed, with bk and m_bCanMove false, and uses the translate deploy logic for
+    /// Starts undeployed, with m_bReadyAttack and m_bCanMove false, and uses the translate deploy logic for
     /// both attack and move.
     /// </summary>
     class CSFatGunnerAI : CSTranslateAI
@@ -14,7 +14,7 @@ namespace GameLogic.AI
         public CSFatGunnerAI(GameLogic.Fight.Attacker.CSBaseAttacker attacker)
             : base(attacker)
         {
-            bk = false;
+            m_bReadyAttack = false;
             m_bCanMove = false;
             m_bTransAttack = true;
             m_bTransMove = true;

@@ -85,7 +85,7 @@ namespace GameLogic.AI
             }
 
             m_bCanMove = true;
-            bk = false;
+            m_bReadyAttack = false;
 
             m_fRepaireMaxLimit = CSSkillValueCfg.GetData("雷神维修回复上限").f_fNum;
             m_fRepaireMinLimit = CSSkillValueCfg.GetData("雷神维修触发百分比").f_fNum;
@@ -308,7 +308,7 @@ namespace GameLogic.AI
 
         }
         /// <summary>
-        /// Plays the start clip and only sets bk once it finishes, so attacks wait for deployment.
+        /// Plays the start clip and only sets m_bReadyAttack once it finishes, so attacks wait for deployment.
         /// </summary>
         protected override void ReadyAttack(CSCharacter character)
         {
@@ -335,7 +335,7 @@ namespace GameLogic.AI
         void OnTickStart()
         {
             m_bReadyAttack = false;
-            bk = true;
+            m_bReadyAttack = true;
             CSBattleMgr.f_instance.UnRegisterTick(m_tickAttack);
             m_tickAttack = null;
         }
@@ -346,7 +346,7 @@ namespace GameLogic.AI
             {
                 return;
             }
-            bk = false;
+            m_bReadyAttack = false;
             m_bReadyMove = true;
             character.DoStopMove();
 

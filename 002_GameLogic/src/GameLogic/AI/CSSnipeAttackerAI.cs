@@ -34,7 +34,7 @@ namespace GameLogic.AI
             m_updateController = new CSUpdateController();
             m_timeCheckPoint = new GameEngine.TimeMgr.CSTimeCheckPoint();
             
-            bj = attacker as CSCharacter;
+            m_selfCharacter = attacker as CSCharacter;
             m_fCheckTargetTime = Engine.ActionLimit.CSActionLimits.fs_ActionLimits.f_CheckTargetLimit.f_fActionValue;
 
             // Extra range used both when searching for sky targets and when measuring attack
@@ -76,7 +76,7 @@ namespace GameLogic.AI
             {
                 // Time.timeScale of zero means paused; in that case nothing runs and only the
                 // checkpoint is reset at the end.
-                if (bj == null)
+                if (m_selfCharacter == null)
                 {
                     m_timeCheckPoint.SetCheckPoint();
                     return;
@@ -87,8 +87,8 @@ namespace GameLogic.AI
                 {
                     // Until the unit is out of the wall it only walks out and never attacks or
                     // searches.
-                    bj.DoMoveWall();
-                    bj.f_bIsAttacking = false;
+                    m_selfCharacter.DoMoveWall();
+                    m_selfCharacter.f_bIsAttacking = false;
                     m_timeCheckPoint.SetCheckPoint();
                     return;
                 }
@@ -99,8 +99,8 @@ namespace GameLogic.AI
                 }
 
                 //如果没有目标，或者需要重新选择目标
-                if (m_target == null || bj.f_target == null || m_target.f_bIsDie ||
-                    (m_target.f_suffererType != "敌人" && bj.f_bInView) ||
+                if (m_target == null || m_selfCharacter.f_target == null || m_target.f_bIsDie ||
+                    (m_target.f_suffererType != "敌人" && m_selfCharacter.f_bInView) ||
                     m_fCheckTargetTime <= 0)
                 {
                     // Retargeting runs when the target is gone or dead, when a non-enemy target is
@@ -108,7 +108,7 @@ namespace GameLogic.AI
                     // its current choice.
                     if (!m_bIsCure)
                     {
-                        bj.f_bIsAttacking = false;
+                        m_selfCharacter.f_bIsAttacking = false;
                         CSCheckTarget.CheckAttackTargetBySoliderTypeOrder(m_attacker, m_fSkyAddAttackRangde, "天空", false, false, new CSCheckTarget.OnChecktargetDelegate(SetTarget));
                         if (m_target != null)
                         {
@@ -122,29 +122,29 @@ namespace GameLogic.AI
                 //休息
                 if (m_target == null && !m_bIsCure)
                 {
-                    bj.DoStopMove();
-                    bj.DoActionState(EActionState.eAS_Stand01, false);
-                    bj.f_bIsAttacking = false;
+                    m_selfCharacter.DoStopMove();
+                    m_selfCharacter.DoActionState(EActionState.eAS_Stand01, false);
+                    m_selfCharacter.f_bIsAttacking = false;
                     m_timeCheckPoint.SetCheckPoint();
                     return;
                 }
                 else if(m_target == null)
                 {
-                    bj.f_bIsAttacking = false;
+                    m_selfCharacter.f_bIsAttacking = false;
                     m_timeCheckPoint.SetCheckPoint();
                     return;
                 }
 
                 //暂停攻击
-                if (bj.IsPauseAttack && !m_bIsCure)
+                if (m_selfCharacter.IsPauseAttack && !m_bIsCure)
                 {
-                    bj.DoActionState(EActionState.eAS_Stand01, false);
+                    m_selfCharacter.DoActionState(EActionState.eAS_Stand01, false);
                     m_timeCheckPoint.SetCheckPoint();
                     return;
                 }
 
                 //蓄力技能打断移动
-                if(bj.playChargeSkill)
+                if(m_selfCharacter.playChargeSkill)
                 {
                     // While a charge skill plays the unit keeps moving instead of attacking.
                     DoMove();
@@ -155,27 +155,27 @@ namespace GameLogic.AI
 
                 // Distance is taken to the nearest point of the target, flattened to the ground
                 // plane so height differences do not affect range.
-                Vector3 vecDis = m_target.GetNearestPos(bj.f_position);
+                Vector3 vecDis = m_target.GetNearestPos(m_selfCharacter.f_position);
 
                 //根据倍型面向目标
-                Vector3 vecMoveDir = new Vector3(vecDis.x, 0, vecDis.z) - new Vector3(bj.f_position.x, 0, bj.f_position.z);
+                Vector3 vecMoveDir = new Vector3(vecDis.x, 0, vecDis.z) - new Vector3(m_selfCharacter.f_position.x, 0, m_selfCharacter.f_position.z);
                 // A zero vector would normalize to zero and leave the unit with no facing, so the
                 // direction is kept unchanged then.
                 if (vecMoveDir != Vector3.zero && m_bCanSetDir)
                 {
-                    bj.f_vecDir = vecMoveDir.normalized;
+                    m_selfCharacter.f_vecDir = vecMoveDir.normalized;
                 }
 
                 // Example: attackRange 5, radii 0.5 and 0.5, sky bonus 2 gives an attack threshold
                 // of 8 against a sky target and 6 against a ground one.
                 m_fAddRange = m_target.f_sSoliderType == "天空" ? m_fSkyAddAttackRangde : 0;
                 //攻击状态
-                if (vecMoveDir.magnitude < bj.attackRange + m_target.f_fRadius + bj.f_fRadius + m_fAddRange)
+                if (vecMoveDir.magnitude < m_selfCharacter.attackRange + m_target.f_fRadius + m_selfCharacter.f_fRadius + m_fAddRange)
                 {
                     //如果间隔已到，或转攻击时
-                    if (bk)
+                    if (m_bReadyAttack)
                     {
-                        bj.f_bIsAttacking = true;
+                        m_selfCharacter.f_bIsAttacking = true;
                         m_fCheckTargetTime = Engine.ActionLimit.CSActionLimits.fs_ActionLimits.f_CheckTargetLimit.f_fActionValue;
 
                         // Leaving the transition-to-move flag set after attacking would make the
@@ -186,14 +186,14 @@ namespace GameLogic.AI
                         }
 
                         m_bAttacking = true;
-                        bj.Attack();
+                        m_selfCharacter.Attack();
                         m_timeCheckPoint.SetCheckPoint();
                         return;
                     }
                     else
                     {
                         //prepare
-                        ReadyAttack(bj);
+                        ReadyAttack(m_selfCharacter);
                         m_timeCheckPoint.SetCheckPoint();
                         return;
                     }
@@ -204,18 +204,18 @@ namespace GameLogic.AI
                 {
                     if (m_bTransAttack)
                     {
-                        bk = false;
+                        m_bReadyAttack = false;
                     }
 
-                    bj.f_bIsAttacking = false;
+                    m_selfCharacter.f_bIsAttacking = false;
                     DoMove();
                 }
                 else
                 {
-                    ReadyMove(bj as CSCharacter);
+                    ReadyMove(m_selfCharacter as CSCharacter);
                 }
                 //唯有在还没有攻击时，才减少时间
-                if(!bj.f_bIsAttacking)
+                if(!m_selfCharacter.f_bIsAttacking)
                 {
                     // The countdown only runs while moving, so a unit that is attacking is never
                     // pulled off its target by the timer.
@@ -229,31 +229,31 @@ namespace GameLogic.AI
 
         private void DoMove()
         {
-            if (bj == null)
+            if (m_selfCharacter == null)
                 return;
 
             if (m_target == null)
             {
                 //stand
-                bj.DoStopMove();
-                bj.DoActionState(EActionState.eAS_Stand01, false);
+                m_selfCharacter.DoStopMove();
+                m_selfCharacter.DoActionState(EActionState.eAS_Stand01, false);
                 return;
             }
-            bj.SetMoveTarget();
+            m_selfCharacter.SetMoveTarget();
 
             //如果怪物切换状态时播放待机，这里播放跑步给逻辑搞断了
-            if( bj.f_sAIType == "切换状态" )
+            if( m_selfCharacter.f_sAIType == "切换状态" )
             {
                 // Units of this AI type play the stand clip instead of the run clip while moving,
                 // so the state switch is not overridden by a run animation.
-                bj.PlayAnimation(EActionState.eAS_Stand01, false);   
+                m_selfCharacter.PlayAnimation(EActionState.eAS_Stand01, false);   
             }
             else
             {
-                bj.DoActionState(EActionState.eAS_Run01, false);
+                m_selfCharacter.DoActionState(EActionState.eAS_Run01, false);
             }
 
-            bj.DoMove();
+            m_selfCharacter.DoMove();
         }
     }
 }
