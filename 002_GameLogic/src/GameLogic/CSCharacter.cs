@@ -125,9 +125,9 @@ namespace GameLogic
                 m_bIsAttacking = false;
                 m_bWait = false;
                 m_bWaiting = false;
-                bm = bIsPlayer;
+                m_bIsPlayer = bIsPlayer;
                 m_sModelName = sModelName;
-                bn = team;
+                m_team = team;
                 m_bIsDie = false;
                 m_bIsRun = true;
                 m_bIsImmediately = false;
@@ -182,13 +182,13 @@ namespace GameLogic
                 m_lstBattlerObserver = new List<IBattlerObserver>();
                 // Resets the view with the player flag and scale before the team position logic
                 // below reads f_position.
-                m_character.Reset(pos, bm,fDataScale);
+                m_character.Reset(pos, m_bIsPlayer,fDataScale);
                 m_owner = owner;
                 m_CharacterBullet = null;
                 // Only one of f_fort or f_Boss is checked, and f_fort wins. Units on a fort team
                 // start outside the wall and aim at a target. Units on a boss team start inside
                 // and get a random start point to walk out to.
-                if (bn.f_fort != null)
+                if (m_team.f_fort != null)
                 {
                     m_ai.f_bIsOutWall = true;
                     ResetTarget();
@@ -196,10 +196,10 @@ namespace GameLogic
                     {
                         // Only ground units that do not gather are tracked as in-wall characters.
                         // DeleteInWallCharacter checks the ground type again when it removes them.
-                        bn.f_fort.AddInWallCharacter(this);
+                        m_team.f_fort.AddInWallCharacter(this);
                     }
                 }
-                else if (bn.f_Boss != null)
+                else if (m_team.f_Boss != null)
                 {
                     m_ai.f_bIsOutWall = false;
                     RandomStartMovePos();
@@ -226,12 +226,12 @@ namespace GameLogic
                 {
                     m_ai.StartAI();
                 }
-                if (CSTaskGoalStar.ms_bSurvivalTask && !bm && CSTaskGoalStar.f_instance != null)
+                if (CSTaskGoalStar.ms_bSurvivalTask && !m_bIsPlayer && CSTaskGoalStar.f_instance != null)
                 {
                     CSTaskGoalStar.f_instance.SoldierBirth(this, sModelName);
                 }
                 // Skills are created only for player units that are not the team's superman.
-                if (bm == true && this != bn.f_SuperMan)
+                if (m_bIsPlayer == true && this != m_team.f_SuperMan)
                 {
                     InitSkill();
                 }
@@ -248,7 +248,7 @@ namespace GameLogic
             /// </summary>
             private void SetLevel()
             {
-                if (bm)
+                if (m_bIsPlayer)
                 {
                     if (CSHeroData.GetHeroData(f_sModelName) != null)
                     {
@@ -322,7 +322,7 @@ namespace GameLogic
 
             public override void OnInitMeshInfo()
             {
-                if (bn.f_fort != null)
+                if (m_team.f_fort != null)
                 {
                     ResetTarget();
                 }
@@ -339,7 +339,7 @@ namespace GameLogic
             /// <param name="specifiedMaterialName">指定变换的材质名字</param>
             public void ChangeMaterial(string specifiedMaterialName, bool bForceChange = true)
             {
-                m_character.ChangeMaterial(bm, specifiedMaterialName, bForceChange);
+                m_character.ChangeMaterial(m_bIsPlayer, specifiedMaterialName, bForceChange);
             }
 
             /// <summary>
@@ -392,13 +392,13 @@ namespace GameLogic
                 m_character.AddGatherScriptBySkill();
                 StopAI();
                 m_ai = new CSNormalAI(this);
-                if (bn.f_fort != null)
+                if (m_team.f_fort != null)
                 {
                     m_ai.f_bIsOutWall = true;
                     ResetTarget();
-                    bn.f_fort.AddInWallCharacter(this);
+                    m_team.f_fort.AddInWallCharacter(this);
                 }
-                else if (bn.f_Boss != null)
+                else if (m_team.f_Boss != null)
                 {
                     m_ai.f_bIsOutWall = false;
                 }
@@ -627,10 +627,10 @@ namespace GameLogic
 
                 // The team soldier count and action limit are updated before the PVP game-over
                 // check, so the check sees this death.
-                this.bn.f_uSoldierNum -= 1;
+                this.m_team.f_uSoldierNum -= 1;
                 CSBattleMgr.f_instance.SetActionLimit();
 
-                CSPVPMgr.CheckPVPGameOver(bm);
+                CSPVPMgr.CheckPVPGameOver(m_bIsPlayer);
 
                 CSBaseAttacker oldSuperMan = CSBattleMgr.f_instance.f_playerTeam.f_SuperMan;
                 if (oldSuperMan != null && oldSuperMan as CSCharacter == this)
@@ -638,11 +638,11 @@ namespace GameLogic
                     CSSuperMan.ms_Instance.UnRegisterUpdate();
                 }
 
-                CSBattleMgr.f_instance.ResetDeath(m_sModelName, bm);
+                CSBattleMgr.f_instance.ResetDeath(m_sModelName, m_bIsPlayer);
 
                 if (m_bIsBattleShow)
                 {
-                    CSBattleShowMgr.RemoveCharacter(bm);
+                    CSBattleShowMgr.RemoveCharacter(m_bIsPlayer);
                 }
 
                 // Ticks and pooled effects are released before the base death logic unlinks
@@ -652,7 +652,7 @@ namespace GameLogic
                 // 移除关联的被击者，攻击者
                 base.OnDie(vecDir, vecPos, bPlayAction, bBattleShow, attacker);
                 // 给team同步信息
-                this.bn.OnSoliderDie(this);
+                this.m_team.OnSoliderDie(this);
 
 
                 // Stays 0, so the DeathImplact call further down always receives a zero vector.
@@ -672,7 +672,7 @@ namespace GameLogic
                     CSSoldierCfg cfgData = CSSoldierCfg.GetData(m_sModelName);
                     string sDieSound = cfgData.f_sDieSound;
                     string sParticleName;
-                    sParticleName = bm ? cfgData.f_sDieFx : cfgData.f_sDieFxEnemy;
+                    sParticleName = m_bIsPlayer ? cfgData.f_sDieFx : cfgData.f_sDieFxEnemy;
                     string sType = cfgData.f_sSoliderType;
                     float f_fDieFxShowTime = cfgData.f_fDieFxShowTime;
                     int f_uIsPlayDieAction = cfgData.f_uIsPlayDieAction;
@@ -790,7 +790,7 @@ namespace GameLogic
 
                 // Avoidance is turned off so the dying body no longer pushes living units.
                 m_character.SetRVOState(false);
-                if (!bm && m_bRefreshWave)
+                if (!m_bIsPlayer && m_bRefreshWave)
                 {
                     CSRefreshSoldiersMgr.instance.OnWaveSoldierDie(m_uWaveIndex, this);
                 }
@@ -988,7 +988,7 @@ namespace GameLogic
             {
 
 
-                if (this.bn.f_Boss.CheckInWall(this.f_position))
+                if (this.m_team.f_Boss.CheckInWall(this.f_position))
                 {
 
                     m_bCanMove = true;
@@ -1053,27 +1053,27 @@ namespace GameLogic
             public bool CheckInsideOfWall()
             {
 
-                if(bn == null)
+                if(m_team == null)
                 {
                     return true;
                 }
 
-                if (bn.f_fort != null)
+                if (m_team.f_fort != null)
                 {
-                    return bn.f_fort.CheckInWall(f_position);
+                    return m_team.f_fort.CheckInWall(f_position);
                 }
-                else if (bn.f_Boss != null)
+                else if (m_team.f_Boss != null)
                 {
-                    return bn.f_Boss.CheckInWall(f_position);
+                    return m_team.f_Boss.CheckInWall(f_position);
                 }
                 return true;
             }
 
             public void DeleteInWallCharacter()
             {
-                if (bn.f_fort != null && CSSoldierCfg.GetData(m_sModelName).f_sSoliderType == "地面")
+                if (m_team.f_fort != null && CSSoldierCfg.GetData(m_sModelName).f_sSoliderType == "地面")
                 {
-                    bn.f_fort.DeleteInWallCharacter(this);
+                    m_team.f_fort.DeleteInWallCharacter(this);
                 }
             }
 
@@ -1451,12 +1451,12 @@ namespace GameLogic
 
             public bool IsHaveEnoughFortMP(int uDam)
             {
-                return bn.f_fort.IsHaveEnoughMP(uDam, 1);
+                return m_team.f_fort.IsHaveEnoughMP(uDam, 1);
             }
 
             public void DamageFortMP(int uDam)
             {
-                bn.f_fort.UseMP(uDam, 1);
+                m_team.f_fort.UseMP(uDam, 1);
             }
 
             /// <summary>

@@ -13,7 +13,7 @@ namespace GameLogic.Entity
         /// <summary>
         /// The enemy fort is chosen from this flag in AddViewRange and RemoveViewRange.
         /// </summary>
-        protected bool bm = false;//判断是否为玩家，true为玩家，false为敌对
+        protected bool m_bIsPlayer = false;//判断是否为玩家，true为玩家，false为敌对
         private IBaseEntity m_entity;
         private CSBaseEntityProperty m_property;
 
@@ -86,7 +86,7 @@ namespace GameLogic.Entity
         {
             // Members standing inside their own fort's walls are ignored, both when added to and
             // removed from view.
-            CSFort fort = (member.bm ? CSBattleMgr.f_instance.f_playerTeam.f_fort : CSBattleMgr.f_instance.f_enemyTeam.f_fort);
+            CSFort fort = (member.m_bIsPlayer ? CSBattleMgr.f_instance.f_playerTeam.f_fort : CSBattleMgr.f_instance.f_enemyTeam.f_fort);
             if (fort != null && fort.CheckInWall(member.f_position))
             {
                 return;
@@ -109,7 +109,7 @@ namespace GameLogic.Entity
         /// </summary>
         public void RemoveViewRange(CSBaseEntity member)
         {
-            CSFort fort = (member.bm ? CSBattleMgr.f_instance.f_playerTeam.f_fort : CSBattleMgr.f_instance.f_enemyTeam.f_fort);
+            CSFort fort = (member.m_bIsPlayer ? CSBattleMgr.f_instance.f_playerTeam.f_fort : CSBattleMgr.f_instance.f_enemyTeam.f_fort);
             if (fort != null && fort.CheckInWall(member.f_position))
             {
                 return;

@@ -41,8 +41,8 @@ namespace GameLogic.ConcretEntity.Monster
         /// </summary>
         public void Init(bool bIsPlayer, string sMonsterName, Vector3 pos, CSTeam team)
         {
-            bm = bIsPlayer;
-            bn = team;
+            m_bIsPlayer = bIsPlayer;
+            m_team = team;
             m_bIsDie = false;
             m_lstBattlerObserver = new List<IBattlerObserver>();
 

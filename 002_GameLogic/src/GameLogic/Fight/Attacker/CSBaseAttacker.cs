@@ -81,7 +81,7 @@ namespace GameLogic.Fight.Attacker{
                 m_arrBullet.Clear();
             }
             m_bulletOP = null;
-            bn.RemoveMember(this);
+            m_team.RemoveMember(this);
             this.f_target = null;
             m_bIsLoadBullet = false;
         }

@@ -20,7 +20,7 @@ namespace GameLogic.Fight.Sufferer
         /// <summary>
         /// 所属队伍
         /// </summary>
-        protected CSTeam bn;
+        protected CSTeam m_team;
 
         protected bool m_bIsDie = false;
 
@@ -286,17 +286,17 @@ namespace GameLogic.Fight.Sufferer
 
         public bool f_bIsPlayer
         {
-            get { return bm; }
+            get { return m_bIsPlayer; }
         }
 
         public CSTeam f_ownTeam
         {
-            get { return bn; }
+            get { return m_team; }
         }
 
         public CSTeam f_enemyTeam
         {
-            get { return bn != null ? bn.f_targetTeam : null; }
+            get { return m_team != null ? m_team.f_targetTeam : null; }
         }
 
         public string f_suffererType

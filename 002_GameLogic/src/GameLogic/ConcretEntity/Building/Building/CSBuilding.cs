@@ -51,7 +51,7 @@ namespace GameLogic.ConcretEntity.Building.Building
             // its constructor already pushes HP to the building.
             m_property = new CSBuildingProperty(this, sBuildingName); 
             SetAttackerProperty(m_property); 
-            bn = team;
+            m_team = team;
             m_sBuildingName = sBuildingName;
             m_uState = uState;
             m_bCreateWall = bCreateWall;
@@ -68,8 +68,8 @@ namespace GameLogic.ConcretEntity.Building.Building
             m_sAIType = "建筑";
             m_sSoliderType = "地面";
             m_sAttackSolidersType = "地面";
-            // bm copies the team's player flag, so Init must run after the team is assigned in bn.
-            bm = bn.f_bIsPlayer;
+            // m_bIsPlayer copies the team's player flag, so Init must run after the team is assigned in m_team.
+            m_bIsPlayer = m_team.f_bIsPlayer;
             m_building.Reset(sBuildingName, m_uState);
             // The AI is created last, after the attack rule, impacts and types it reads are in
             // place.

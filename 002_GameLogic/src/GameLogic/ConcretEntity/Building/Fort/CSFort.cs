@@ -19,7 +19,7 @@ namespace GameLogic.ConcretEntity.Building.Fort
             m_lstTarget = new System.Collections.Generic.List<GameLogic.Fight.Sufferer.CSBaseSufferer>();
             m_suffererType = "箭塔";
             m_fort = fort;
-            bn = team;
+            m_team = team;
             // The property object gets this fort and is registered as the attacker property. It
             // must be created before the HP and MP accessors are used.
             m_property = new CSFortProperty(this);
@@ -94,8 +94,8 @@ namespace GameLogic.ConcretEntity.Building.Fort
         }
         public void Init(bool bIsPlayer, GameLogic.Scene.BattleScene.CSTeam team, bool bIsBattleShow = false)
         {
-            bm = bIsPlayer;
-            bn = team;
+            m_bIsPlayer = bIsPlayer;
+            m_team = team;
             // Init replaces the observer list and allocates a new entity id. Calling it again
             // orphans HP bars created under the old id.
             m_lstBattlerObserver = new System.Collections.Generic.List<GameLogic.ConcretEntity.Character.IBattlerObserver>();
@@ -107,9 +107,9 @@ namespace GameLogic.ConcretEntity.Building.Fort
             // Battle-show forts get no HP bars or slider, and no initial HP refresh.
             if (!bIsBattleShow)
             {
-                GameLogic.Framework.CSDll2Unity.CreateHpBar(m_uEntityId, goTitle.transform.position, bm, bIsFrenzy, "", false, false, "", 1f, "基地");
+                GameLogic.Framework.CSDll2Unity.CreateHpBar(m_uEntityId, goTitle.transform.position, m_bIsPlayer, bIsFrenzy, "", false, false, "", 1f, "基地");
                 new CSFortSlider(this);
-                if (bm)
+                if (m_bIsPlayer)
                 {
                     // Monster bar id -2 belongs to the player's fort and -1 to the enemy's.
                     // RefreshHP writes to the same ids.
@@ -161,7 +161,7 @@ namespace GameLogic.ConcretEntity.Building.Fort
         {
             get
             {
-                return bn;
+                return m_team;
             }
         }
         public bool IsHaveEnoughMP(int uMP, int uType = 1)
@@ -211,22 +211,22 @@ namespace GameLogic.ConcretEntity.Building.Fort
             GameLogic.Framework.CSDll2Unity.OnDie();
             // The death effect pans the camera and later calls CSBattleMgr.HideFort, which leads
             // to the team's OnFortDie through HideFort here.
-            new CSFortDeathEffect(m_fort.f_position, bn.f_bIsPlayer);
+            new CSFortDeathEffect(m_fort.f_position, m_team.f_bIsPlayer);
             saveCurLevel();
-            GameLogic.Scene.BattleScene.CSBattleMgr.f_instance.ReSetGatherNum(bn.f_bIsPlayer);
+            GameLogic.Scene.BattleScene.CSBattleMgr.f_instance.ReSetGatherNum(m_team.f_bIsPlayer);
             // The opposite team is reported as the winner, so a dying player fort means a loss;
             // the award (FbWinAward / FbGameOverFail) is asked for.
-            GameLogic.Scene.BattleScene.CSBattleMgr.f_instance.BattleFinish(!bn.f_bIsPlayer);
-            bn.f_bIsStudiedTech = false;
+            GameLogic.Scene.BattleScene.CSBattleMgr.f_instance.BattleFinish(!m_team.f_bIsPlayer);
+            m_team.f_bIsStudiedTech = false;
             if (GameLogic.Scene.CSSceneMgr.f_sCurFieldId == "OneVSSeven")
             {
-                GameLogic.Scene.BattleScene.OneVSSeven.CSOneVSSeven.SetOneVSSevenData(!bn.f_bIsPlayer);
+                GameLogic.Scene.BattleScene.OneVSSeven.CSOneVSSeven.SetOneVSSevenData(!m_team.f_bIsPlayer);
             }
         }
         public void HideFort()
         {
             m_fort.HideFort();
-            bn.OnFortDie();
+            m_team.OnFortDie();
         }
         private void saveCurLevel()
         {
@@ -293,27 +293,27 @@ namespace GameLogic.ConcretEntity.Building.Fort
         }
         public void RefreshHP(float fCurHP, float fMaxHP, bool bFirst = false)
         {
-            bn.RefreshHP(fCurHP, fMaxHP);
+            m_team.RefreshHP(fCurHP, fMaxHP);
             // Only the player's bar passes bFirst through. The enemy's bar always gets true, false
             // for those two flags.
-            if (bn.f_bIsPlayer)
+            if (m_team.f_bIsPlayer)
             {
-                GameLogic.Framework.CSDll2Unity.SetHpValue(m_uEntityId, fCurHP, fMaxHP, bn.f_bIsPlayer, false, bFirst);
+                GameLogic.Framework.CSDll2Unity.SetHpValue(m_uEntityId, fCurHP, fMaxHP, m_team.f_bIsPlayer, false, bFirst);
                 GameLogic.Framework.CSDll2Unity.SetMonsterHpValue(-2, fCurHP, fMaxHP, 3);
                 return;
             }
-            GameLogic.Framework.CSDll2Unity.SetHpValue(m_uEntityId, fCurHP, fMaxHP, bn.f_bIsPlayer, true, false);
+            GameLogic.Framework.CSDll2Unity.SetHpValue(m_uEntityId, fCurHP, fMaxHP, m_team.f_bIsPlayer, true, false);
             GameLogic.Framework.CSDll2Unity.SetMonsterHpValue(-1, fCurHP, fMaxHP, 3);
         }
         public void RefreshFortLevel(int uCurLevel, int uMaxLevel)
         {
-            bn.RefreshFortLevel(uCurLevel, uMaxLevel);
+            m_team.RefreshFortLevel(uCurLevel, uMaxLevel);
         }
         public void OnPercentageUpdate(int uCurPercentage)
         {
             // For the enemy fort the percentage drives soldier refreshing. For the player's fort
             // it goes to the buff HP value.
-            if (!bm)
+            if (!m_bIsPlayer)
             {
                 GameLogic.Scene.BattleScene.RefreshSoldiers.CSRefreshSoldiersMgr.instance.OnPercentageUpdate(uCurPercentage);
                 return;

@@ -41,15 +41,15 @@ namespace GameLogic.ConcretEntity.Building.Wall
         /// </summary>
         public void Init(CSTeam team, bool bIsHouse = false, int uState = 0)
         {
-            bn = team;
-            bm = team.f_bIsPlayer;
+            m_team = team;
+            m_bIsPlayer = team.f_bIsPlayer;
             m_bIsHouse = bIsHouse;
             m_bIsDie = false;
             m_sModelName = m_wall.GetModelName();
             m_lstBattlerObserver.Clear();
 
             m_uEntityId = CSEntityMgr.f_Inst.CreateEntityId(this);
-            CSDll2Unity.CreateHpBar(m_uEntityId, m_wall.f_goTitle.transform.position, bm, false, "", false, false, "", 1f, "围墙");
+            CSDll2Unity.CreateHpBar(m_uEntityId, m_wall.f_goTitle.transform.position, m_bIsPlayer, false, "", false, false, "", 1f, "围墙");
 
             m_property = new CSWallProperty(this);
             SetProperty(m_property);
@@ -57,7 +57,7 @@ namespace GameLogic.ConcretEntity.Building.Wall
 
             if (!m_bIsHouse)
             {
-                bn.f_wall = this;
+                m_team.f_wall = this;
             }
         }
 
@@ -91,10 +91,10 @@ namespace GameLogic.ConcretEntity.Building.Wall
 
         protected override void OnDie(Vector3 vecDir, Vector3 vecPos, bool bPlayAction = true, bool bBattleShow = false, CSBaseAttacker attacker = null)
         {
-            bn.RemoveMember(this);
-            if (bn.f_wall == this)
+            m_team.RemoveMember(this);
+            if (m_team.f_wall == this)
             {
-                bn.f_wall = null;
+                m_team.f_wall = null;
             }
             CSDll2Unity.DestroyHpBar(m_uEntityId);
             m_wall.DestroyWall();
@@ -107,7 +107,7 @@ namespace GameLogic.ConcretEntity.Building.Wall
 
         public void RefreshHP(float fCurHP, float fMaxHP, bool bFirst)
         {
-            CSDll2Unity.SetHpValue(m_uEntityId, fCurHP, fMaxHP, bm, false, bFirst);
+            CSDll2Unity.SetHpValue(m_uEntityId, fCurHP, fMaxHP, m_bIsPlayer, false, bFirst);
         }
 
         public void SufferShowHpBar()
