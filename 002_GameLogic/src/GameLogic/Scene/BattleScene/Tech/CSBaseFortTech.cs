@@ -18,11 +18,11 @@ namespace GameLogic.Scene.BattleScene.Tech
         /// <summary>
         /// Config key for the tech; skills look up their skill and cooldown by it.
         /// </summary>
-        protected string bt;
+        protected string m_sTechName;
         protected bool m_bPlayer;
         public CSBaseFortTech(string sName, bool bPlayer = false)
         {
-            bt = sName;
+            m_sTechName = sName;
             m_techState = EFortTechState.efts_NoStudy;
             m_bPlayer = bPlayer;
         }
@@ -165,14 +165,14 @@ namespace GameLogic.Scene.BattleScene.Tech
 
         protected override bool UseTech()
         {
-            bool bSuccess = CSBattleMgr.f_instance.DoSkill(bt, false);
+            bool bSuccess = CSBattleMgr.f_instance.DoSkill(m_sTechName, false);
             if (bSuccess)
             {
                 // Skill cooldown from config, in seconds, turned into milliseconds for the tick:
                 // 2.5 gives 2500.
-                int m_uTime = (int)(CSSkillValueCfg.GetData(bt).f_fNum * 1000f);
+                int uTime = (int)(CSSkillValueCfg.GetData(m_sTechName).f_fNum * 1000f);
                 m_techState = EFortTechState.efts_Using;
-                m_tick = CSBattleMgr.f_instance.RegisterTick(OnTick, m_uTime);
+                m_tick = CSBattleMgr.f_instance.RegisterTick(OnTick, uTime);
             }
             return bSuccess;
         }
