@@ -253,19 +253,19 @@ namespace GameLogic.Scene.BattleScene.TaskGoal
             int nCount = m_lstSurvivalSoldier.Count;
             if (nCount > 0)
             {
-                // Despite the name, this finds the earliest birth time, so the countdown follows
+                // Finds the earliest birth time, so the countdown follows
                 // the longest-lived tracked soldier.
-                float fLastestSoldierBirthTime = m_lstSurvivalSoldier[0].f_fBirthTime;
+                float fEarliestSoldierBirthTime = m_lstSurvivalSoldier[0].f_fBirthTime;
                 for (int i = 0; i < nCount; i++)
                 {
                     float fTemp = m_lstSurvivalSoldier[i].f_fBirthTime;
-                    if (fTemp < fLastestSoldierBirthTime)
+                    if (fTemp < fEarliestSoldierBirthTime)
                     {
-                        fLastestSoldierBirthTime = fTemp;
+                        fEarliestSoldierBirthTime = fTemp;
                     }
                 }
                 // Remaining seconds: e.g. goal 60, oldest soldier born 15 s ago, gives 45.
-                m_fSurvivalTime = m_uGoalValue - (Time.realtimeSinceStartup - fLastestSoldierBirthTime);
+                m_fSurvivalTime = m_uGoalValue - (Time.realtimeSinceStartup - fEarliestSoldierBirthTime);
                 SCR_TaskGoalStar.f_instance.RefreshSurvivalTime(m_fSurvivalTime, m_uGoalValue);
             }
             else
