@@ -28,7 +28,7 @@ using UnityEngine;
         private List<CSBaseSufferer> m_lstHitEnemy;//被击之过的对象
         private float m_fTimes;//次数
         private CSTeam m_targetTeam;//目标阵营
-        private bool m_bPlayOver;//播放结束，魔法结束
+        private bool m_bPlaying;//true while the laser plays, false once the sweep ends
         private Vector3 m_LaunchDir;//发射方向
         private bool m_bFirstToSecond = true;
 
@@ -42,9 +42,8 @@ using UnityEngine;
 
         public void DoMagic(Vector3 firstPos,Vector3 secondPos,Vector3 dir, CSTeam targetTeam,CSShockWaveMagicCfg cfg)
         {
-            // The flag is true while playing and turns false when the sweep ends, so the name
-            // reads the other way round.
-            m_bPlayOver = true;
+            // True while playing; turns false when the sweep ends.
+            m_bPlaying = true;
             m_vecCurPos = firstPos;
             m_vecSecondPos = secondPos;
             m_LaunchDir = (secondPos-firstPos).normalized;
@@ -92,7 +91,7 @@ using UnityEngine;
                 if (m_fTimes >= m_fRange/m_fSpeed)
                 {
                     m_fTimes = 0;
-                    m_bPlayOver = false;
+                    m_bPlaying = false;
                     CSUpdateMgr.UnRegisterUpdate(this);
                     return;
                 }
@@ -136,11 +135,11 @@ using UnityEngine;
             m_lstHitEnemy.Add(target);
         }
 
-        public bool f_bPlayOver
+        public bool f_bPlaying
         {
             get 
             { 
-                return m_bPlayOver;
+                return m_bPlaying;
             }
         }
     } 
