@@ -354,10 +354,9 @@ namespace GameLogic.InitData
             int uState = 0;
             if (m_equipMsgGuide.ContainsKey(sHeroName) && m_equipMsgGuide[sHeroName].ContainsKey(uPart))
             {
-                // Called the level, but holds the stage, which is what the advance config key
-                // uses.
-                int uCurHeroLevel = CSHeroData.GetHeroData(sHeroName).f_uHeroStage; 
-                int heroLevel = CSBaseItemCfg.GetData(CSHeroAdvanceCfg.GetData(sHeroName + "_" + uCurHeroLevel).GetNeedItemName(uPart)).f_uNeedLevel;
+                // The advance config key uses the hero's stage.
+                int uCurHeroStage = CSHeroData.GetHeroData(sHeroName).f_uHeroStage; 
+                int heroLevel = CSBaseItemCfg.GetData(CSHeroAdvanceCfg.GetData(sHeroName + "_" + uCurHeroStage).GetNeedItemName(uPart)).f_uNeedLevel;
 
                 if (!m_equipMsgGuide[sHeroName][uPart])
                 {
