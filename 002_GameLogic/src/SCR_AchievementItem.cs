@@ -150,13 +150,12 @@ public class SCR_AchievementItem : MonoBehaviour
         //Add:新手
         switch (SCR_GuideMgr.m_sCurGuide)
         {
-            // Finishing the achievement guide relocks the scroll by passing true, which re-enables
-            // it after CreateWireFrame disabled it.
+            // Finishing the achievement guide re-enables the scroll that CreateWireFrame disabled.
             case "加成就":
                 SCR_GuideMgr.DestroyGuideMark();    //删除引导标记
                 SCR_GuideMgr.CanFinishGuide();
                 SCR_GuideMgr.FinishedGuide();
-                SCR_AchievementMgr.f_instance.LockAchievementScroll(true);
+                SCR_AchievementMgr.f_instance.EnableAchievementScroll(true);
                 break;
             default:
                 break;

@@ -108,7 +108,7 @@ public class SCR_AchievementMgr : MonoBehaviour
 
         var scrollview = _grid.transform.parent.GetComponent<UIScrollView>();
         // Scrolling is disabled so the highlighted first row stays under the frame.
-        // LockAchievementScroll re-enables it.
+        // EnableAchievementScroll re-enables it.
         scrollview.enabled = false;
     }
 
@@ -124,14 +124,14 @@ public class SCR_AchievementMgr : MonoBehaviour
         CSWireFrame.CreateWireFrame(v3WireFramePosition, spCloseBtn.width, spCloseBtn.height, CSWireFrame.TipPos.Left, sTip);
 
 
-        LockAchievementScroll(false);
+        EnableAchievementScroll(false);
     }
 
-    public void LockAchievementScroll(bool isUnLock)
+    public void EnableAchievementScroll(bool bEnable)
     {
         var scrollview = _grid.transform.parent.GetComponent<UIScrollView>();
-        // Despite its name, true enables scrolling and false disables it.
-        scrollview.enabled = isUnLock;
+        // True enables scrolling and false disables it.
+        scrollview.enabled = bEnable;
     }
 
 
