@@ -315,18 +315,18 @@ public class SCR_FortTechItem : MonoBehaviour
     {
         string sLabelText = "";
 
-        // Despite the names, this produces minutes:seconds, e.g. 125 gives "02:05". Negative input
-        // yields strings like "00:-1".
-        int awhour = allsScond / 60;
+        // Produces minutes:seconds, e.g. 125 gives "02:05". Negative input yields strings like
+        // "00:0-1" for -1.
+        int aMinute = allsScond / 60;
         int aSecond = allsScond % 60;
 
-        if (awhour < 10)
+        if (aMinute < 10)
         {
-            sLabelText = sLabelText + "0" + awhour + ":";
+            sLabelText = sLabelText + "0" + aMinute + ":";
         }
         else
         {
-            sLabelText = sLabelText + awhour + ":";
+            sLabelText = sLabelText + aMinute + ":";
         }
 
         if (aSecond < 10)
