@@ -35,7 +35,7 @@ namespace GameLogic.Fight.MagicOp.MOP
             {
                 values[i] = this.m_battler.f_enemyTeam.f_lstFloorMembers[i].f_position.x;
             }
-            float num2 = 0f;
+            float fSwap = 0f;
             // Bubble sort of member x positions, ascending.
             for (int j = 0; j < (values.Length - 1); j++)
             {
@@ -43,19 +43,19 @@ namespace GameLogic.Fight.MagicOp.MOP
                 {
                     if (values[k] > values[k + 1])
                     {
-                        num2 = values[k];
+                        fSwap = values[k];
                         values[k] = values[k + 1];
-                        values[k + 1] = num2;
+                        values[k + 1] = fSwap;
                     }
                 }
             }
-            float num5 = 0f;
-            int num6 = 0;
+            float fAimX = 0f;
+            int uMaxCount = 0;
             // All within 1 unit: aim at the midpoint and count everyone.
             if ((values[values.Length - 1] - values[0]) <= 1f)
             {
-                num5 = (values[values.Length - 1] + values[0]) / 2f;
-                num6 = values.Length;
+                fAimX = (values[values.Length - 1] + values[0]) / 2f;
+                uMaxCount = values.Length;
             }
             else
             {
@@ -69,22 +69,22 @@ namespace GameLogic.Fight.MagicOp.MOP
                     }
                     // Example: xs 0, 0.5, 3, 3.4, 3.9, 5 give count 3 at x 3, the band's left
                     // edge.
-                    float num8 = values[m];
-                    int num9 = 0;
-                    while (((m + num9) < values.Length) && ((values[m + num9] - num8) <= 1f))
+                    float fBandStart = values[m];
+                    int uBandCount = 0;
+                    while (((m + uBandCount) < values.Length) && ((values[m + uBandCount] - fBandStart) <= 1f))
                     {
-                        num9++;
+                        uBandCount++;
                     }
-                    if (num9 > num6)
+                    if (uBandCount > uMaxCount)
                     {
-                        num6 = num9;
-                        num5 = num8;
+                        uMaxCount = uBandCount;
+                        fAimX = fBandStart;
                     }
                 }
             }
             // Height comes from the fort; depth is fixed at 3.
-            float[] numArray2 = new float[] { ((float) num6), num5, this.m_csFort.f_position.y, 3f };
-            return numArray2;
+            float[] arrResult = new float[] { uMaxCount, fAimX, this.m_csFort.f_position.y, 3f };
+            return arrResult;
         }
 
         public override void Do(CSBaseSufferer battler)
