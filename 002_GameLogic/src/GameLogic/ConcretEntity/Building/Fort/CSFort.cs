@@ -48,7 +48,7 @@ namespace GameLogic.ConcretEntity.Building.Fort
             if (m_uFortState > 1)
             {
                 m_sAIType = "基地";
-                m_ai = GameLogic.AI.CSAIFactory.CreateAI((GameLogic.Fight.Attacker.CSBaseAttacker)this);
+                m_ai = GameLogic.AI.CSAIFactory.CreateAI(this);
                 GameLogic.Config.CSBuildingCfg baseCfg = GameLogic.Config.CSBuildingCfg.GetData("基地");
                 m_attackRule = GameLogic.ConcretEntity.Character.AttackRule.CSAttackRuleFactory.CreateAttackRule(baseCfg.f_sAttackRule, this);
                 m_ai.StartAI();
@@ -59,7 +59,7 @@ namespace GameLogic.ConcretEntity.Building.Fort
             if (m_fort.GetModelName() == "FightThreeHeadsDragon" || m_fort.GetModelName().Contains("NewGamingType"))
             {
                 m_sAIType = "基地";
-                m_ai = GameLogic.AI.CSAIFactory.CreateAI((GameLogic.Fight.Attacker.CSBaseAttacker)this);
+                m_ai = GameLogic.AI.CSAIFactory.CreateAI(this);
                 GameLogic.Config.CSBuildingCfg modelCfg = GameLogic.Config.CSBuildingCfg.GetData(m_fort.GetModelName());
                 m_attackRule = GameLogic.ConcretEntity.Character.AttackRule.CSAttackRuleFactory.CreateAttackRule(modelCfg.f_sAttackRule, this);
                 m_ai.StartAI();
@@ -359,7 +359,7 @@ namespace GameLogic.ConcretEntity.Building.Fort
         }
         public void CheckFortTarget()
         {
-            GameLogic.AI.CheckTarget.CSCheckTarget.CheckSectorHurtTarget((GameLogic.Fight.Attacker.CSBaseAttacker)this, new GameLogic.AI.CheckTarget.CSCheckTarget.OnChecktargetDelegate(AddTarget), false, true, false, true, default(UnityEngine.Vector3), "", false);
+            GameLogic.AI.CheckTarget.CSCheckTarget.CheckSectorHurtTarget(this, new GameLogic.AI.CheckTarget.CSCheckTarget.OnChecktargetDelegate(AddTarget), false, true, false, true, default(UnityEngine.Vector3), "", false);
         }
         public bool FortAttack()
         {
