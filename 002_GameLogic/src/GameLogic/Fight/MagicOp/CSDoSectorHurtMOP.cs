@@ -21,11 +21,10 @@ namespace GameLogic.Fight.MagicOp
         {
             CSCharacter tmpCharacter 
                 = MagicEffectObject.transform.parent.parent.GetComponent<SCR_Character>().f_character;
-            CSCharacter bBulletMaster = tmpCharacter as CSCharacter;
             // Called only after the null check, so the check guards this call.
-            if (bBulletMaster != null )
+            if (tmpCharacter != null )
             {
-                bBulletMaster.AddAttackEffect(null);
+                tmpCharacter.AddAttackEffect(null);
                 if (m_lstTargets == null)
                 {
                     m_lstTargets = new List<CSBaseSufferer>();
@@ -33,7 +32,7 @@ namespace GameLogic.Fight.MagicOp
                 m_lstTargets.Clear();
                 // The search fills m_lstTargets through SetTargets synchronously, before the loop
                 // reads it.
-                CSCheckTarget.CheckSectorHurtTarget(bBulletMaster, SetTargets, false);
+                CSCheckTarget.CheckSectorHurtTarget(tmpCharacter, SetTargets, false);
                 //造成伤害
                 for (int i = 0; i < m_lstTargets.Count; i++)
                 {
@@ -44,7 +43,7 @@ namespace GameLogic.Fight.MagicOp
                         : m_lstTargets[i].f_position - tmpCharacter.f_position;
                     // Edge-to-edge gap: centre distance minus both radii, e.g. 5 apart with radii
                     // 1 and 0.5 gives 3.5.
-                    float dis = Vector3.Distance(m_lstTargets[i].f_position, tmpCharacter.f_position) - bBulletMaster.f_fRadius - m_lstTargets[i].f_fRadius;
+                    float dis = Vector3.Distance(m_lstTargets[i].f_position, tmpCharacter.f_position) - tmpCharacter.f_fRadius - m_lstTargets[i].f_fRadius;
                     m_lstTargets[i].Hurt(tmpCharacter, beatDir.normalized, Vector3.zero, dis, false, 0, false, " ", " ", 1);
                 }
             }
