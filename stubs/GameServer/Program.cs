@@ -4,7 +4,7 @@
 //
 // usage: GameServer PORT [SCRIPT]
 //   the ProList files are read from Rpc in the Resources folder, found as the Unity stand-in
-//   finds it (UNITY_RESOURCES_PATH or 002_GameLogic)
+//   finds it (UNITY_RESOURCES_PATH or GameLogic)
 //   SCRIPT  lines sent to each client when it connects; a line "on Name: LINE" instead sends LINE
 //           each time a client sends Name (a shell RPC or a core message)
 //   stdin   lines sent at once to every connected client; "on Name: LINE" adds an answer
@@ -64,7 +64,7 @@ namespace GameServer
             }
             if (UnityEngine.Resources.RootFolder == null)
             {
-                Console.Error.WriteLine("no 002_GameLogic/Resources found; set UNITY_RESOURCES_PATH");
+                Console.Error.WriteLine("no GameLogic/Resources found; set UNITY_RESOURCES_PATH");
                 return 2;
             }
             string sRpcDir = Path.Combine(UnityEngine.Resources.RootFolder, "Rpc");

@@ -31,7 +31,7 @@ namespace UnityEngine
             }
         }
 
-        // the folder holding Resources (002_GameLogic), as the editor's Assets folder
+        // the folder holding Resources (GameLogic), as the editor's Assets folder
         public static string dataPath
         {
             get

@@ -1,11 +1,11 @@
-// Stands in for UnityEngine.Resources: loads assets from the folder 002_GameLogic/Resources.
+// Stands in for UnityEngine.Resources: loads assets from the folder GameLogic/Resources.
 using System;
 using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
 {
-    // Loads assets from the folder 002_GameLogic/Resources. Text files come back as TextAsset; art and
+    // Loads assets from the folder GameLogic/Resources. Text files come back as TextAsset; art and
     // prefabs that are not there come back as blank placeholders.
     public static class Resources
     {
@@ -14,7 +14,7 @@ namespace UnityEngine
         static string ms_sRoot;
 
         // the Resources folder: UNITY_RESOURCES_PATH, else found by walking up from the program
-        // and the current directory to a folder holding 002_GameLogic/Resources
+        // and the current directory to a folder holding GameLogic/Resources
         public static string RootFolder
         {
             get
@@ -26,7 +26,7 @@ namespace UnityEngine
                 {
                     for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
                     {
-                        string p = Path.Combine(d.FullName, "002_GameLogic", "Resources");
+                        string p = Path.Combine(d.FullName, "GameLogic", "Resources");
                         if (Directory.Exists(p)) return ms_sRoot = p;
                     }
                 }

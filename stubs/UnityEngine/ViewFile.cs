@@ -1,5 +1,5 @@
 // Stands in for Unity's serialized prefabs: builds a prefab template from a text view beside the data
-// (002_GameLogic/Resources/<prefab path>.view.txt). Not a Unity type.
+// (GameLogic/Resources/<prefab path>.view.txt). Not a Unity type.
 //
 // Format, one statement a line ('#' starts a comment; paths are relative to the root, "." is the root):
 //   object <path> [inactive]           an object (missing parents are made active)
