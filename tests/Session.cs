@@ -6,6 +6,7 @@ using System.Reflection;
 using GameLogic.Scene.LoginScene;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Tests
 {
@@ -50,6 +51,17 @@ namespace Tests
                 Dispose();
                 throw;
             }
+        }
+
+        // The game's objects go. SCR_GameMain.OnDestroy is the game's end, though: it shuts the network down
+        // for the process (SCR_AsyncConnClient.ShutDownNetwork), so it must not run, or no later test connects.
+        public static void EndGame()
+        {
+            foreach (Object main in Object.FindObjectsOfType(typeof(SCR_GameMain)))
+            {
+                typeof(MonoBehaviour).GetField("m_bAwoken", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, false);
+            }
+            UnityHost.Reset();
         }
 
         // a copy of account.txt (a temporary file) whose answers to sRpc are arrAnswers instead of its own
@@ -157,14 +169,8 @@ namespace Tests
 
         public void Dispose()
         {
-            // SCR_GameMain.OnDestroy is the game's end: it shuts the network down for the process
-            // (SCR_AsyncConnClient.ShutDownNetwork), so it must not run.
-            if (SCR_GameMain.f_instance != null)
-            {
-                typeof(MonoBehaviour).GetField("m_bAwoken", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(SCR_GameMain.f_instance, false);
-            }
             f_server.Dispose();
-            UnityHost.Reset();
+            EndGame();
             // an activity panel left open would be reopened by the next start's main city (as after a battle)
             SCR_ActivityMgr.ms_sActivityType = "";
         }

@@ -86,12 +86,8 @@ namespace Tests.Items
         public void Dispose()
         {
             ms_platform.SetValue(CSGacConfig.f_Inst, 0);
-            if (SCR_GameMain.f_instance != null)
-            {
-                typeof(MonoBehaviour).GetField("m_bAwoken", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(SCR_GameMain.f_instance, false);
-            }
             f_server.Dispose();
-            UnityHost.Reset();
+            Session.EndGame();
         }
     }
 }

@@ -25,12 +25,7 @@ namespace Tests.Pvp
                 }
                 finally
                 {
-                    // as Session.Dispose: the game's end (SCR_GameMain.OnDestroy) must not shut the network down
-                    if (SCR_GameMain.f_instance != null)
-                    {
-                        typeof(MonoBehaviour).GetField("m_bAwoken", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(SCR_GameMain.f_instance, false);
-                    }
-                    UnityHost.Reset();
+                    Session.EndGame();
                 }
             });
         }

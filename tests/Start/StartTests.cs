@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using GameLogic.Scene.LoginScene;
@@ -80,13 +79,7 @@ namespace Tests.Start
                 finally
                 {
                     // The game's objects go, and with them its log callback, which writes under this data folder.
-                    // SCR_GameMain.OnDestroy is the game's end, though: it shuts the network down for the
-                    // process (SCR_AsyncConnClient.ShutDownNetwork), so it must not run.
-                    if (SCR_GameMain.f_instance != null)
-                    {
-                        typeof(MonoBehaviour).GetField("m_bAwoken", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(SCR_GameMain.f_instance, false);
-                    }
-                    UnityHost.Reset();
+                    Session.EndGame();
                 }
             });
         }

@@ -53,9 +53,8 @@ namespace Tests.Tools
                 finally
                 {
                     SCR_TestConnStress.ms_dicNetClient.Clear();
-                    typeof(MonoBehaviour).GetField("m_bAwoken", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(SCR_GameMain.f_instance, false);
                     server.Dispose();
-                    UnityHost.Reset();
+                    Session.EndGame();
                 }
             });
         }
