@@ -27,8 +27,11 @@ namespace Tests.Items
                 // the game reads etc/GacConfig once a process: read it, then switch the platform
                 CSGacConfig.f_Inst.GetConfigInfo(() => { });
                 ms_platform.SetValue(CSGacConfig.f_Inst, 1);
+                // this start's server list: its download fails in the background (nothing serves it here), and then
+                // the shipped list is read into a new dictionary, after an earlier start's list may have been shown
+                System.Collections.Generic.Dictionary<int, string> dicOldList = CSLoginMgr.f_instance.f_dicServerList;
                 Program.LoadSceneObjects("initScene");
-                Pump(() => GameObject.Find("SDKDown/CurrentServer") != null && Session.Label("SDKDown/CurrentServer").StartsWith("当前服："));
+                Pump(() => CSLoginMgr.f_instance.f_dicServerList != dicOldList && GameObject.Find("SDKDown/CurrentServer") != null && Session.Label("SDKDown/CurrentServer").StartsWith("当前服："));
                 CSLoginMgr.f_instance.f_dicServerList[0] = "1,127.0.0.1," + f_server.f_uPort + ",测试服";
                 Click("SDKDown/OpenServerList");
                 Click("ServerListWnd/Grid/server0");
