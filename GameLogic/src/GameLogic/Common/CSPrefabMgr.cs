@@ -305,13 +305,12 @@ namespace GameLogic.Common
 
             SCR_Monster scr = goObj.GetComponent<SCR_Monster>();
 
-            // Init runs only when the script is added now. A pooled object that already has
-            // SCR_Monster keeps the angle and name it got earlier.
+            // A pooled object already has SCR_Monster; Init runs on every spawn for the new angle.
             if (scr == null)
             {
                 scr = goObj.AddComponent<SCR_Monster>();
-                scr.Init(fAngle,sPrefabName);
             }
+            scr.Init(fAngle,sPrefabName);
 
             return scr.f_Monster;
         }
