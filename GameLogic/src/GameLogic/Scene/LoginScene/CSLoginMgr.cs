@@ -349,8 +349,8 @@ namespace GameLogic.Scene.LoginScene
         /// </summary>
         private void HttpAyncDownLoad()
         {
-            // ServerListURL in GacConfig: the folder of the server list files, without "http://".
-            ServerListUrl = "http://" + CSGacConfig.f_Inst.GetConfigValue("ServerListURL");
+            // ServerListURL in GacConfig: the folder of the server list files, without "https://".
+            ServerListUrl = "https://" + CSGacConfig.f_Inst.GetConfigValue("ServerListURL");
             var wc = new WebClient();
             wc.DownloadFileCompleted += OnDLCompleted;
             var sFileName = ((ePlatformID) CSGacConfig.f_Inst.f_uPlatformID) + "_GacServerList.txt";
