@@ -519,14 +519,13 @@ public class SCR_BattleDuration : MonoBehaviour
             List<CSBaseSufferer> allSolider = CSBattleMgr.f_instance.f_playerTeam.f_lstFloorMembers;
             if (allSolider.Count > 0 && m_bIsGameWin)
             {
-                for (int i = 0; i < allSolider.Count; ++i)
+                // Walks backwards so RemoveAt does not shift an unvisited item into index i.
+                for (int i = allSolider.Count - 1; i >= 0; --i)
                 {
                     CSCharacter character = allSolider[i] as CSCharacter;
                     if (character != null)
                     {
                         character.DoActionState(EActionState.eAs_Celebrate);
-                        // RemoveAt inside the forward loop shifts the next item into index i,
-                        // which ++i then skips.
                         allSolider.RemoveAt(i);
                         character.f_bIsGameOver = true;
                     }

@@ -40,6 +40,8 @@ namespace Tests.Tasks
                 Assert.Equal(100, (int)Pvp.Fields.Sent(s, "UpdateWoodcutting")[0]);
                 Assert.True(Session.Label("UIRootBattle/Timer") != "00:00");
                 s.Pump(() => GameObject.Find("GameOverWin/AniWin") != null);
+                // the win takes every soldier off the field to celebrate
+                Assert.Empty(Pvp.Fields.Soldiers(true));
                 s.Click("GameOverWin/AniWin");
                 Assert.Equal("100 / 100", Session.Label("GameOverWin/WoodNum"));
                 Assert.Equal("X 5", Session.Label("GameOverWin/AddNum"));
