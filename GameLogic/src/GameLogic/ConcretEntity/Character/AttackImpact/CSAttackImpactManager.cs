@@ -25,6 +25,7 @@ namespace GameLogic.ConcretEntity.Character.AttackImpact
         {
             if (impatcs == null || impatcs.Length == 0)
             {
+                m_arrImpacts = null;
                 return;
             }
 
@@ -67,8 +68,7 @@ namespace GameLogic.ConcretEntity.Character.AttackImpact
         {
             m_target = target;
             InitImpact(sImpacts);
-            // m_arrImpacts keeps its previous value when sImpacts is empty, so an empty string
-            // reapplies the last list.
+            // An empty sImpacts clears m_arrImpacts, so nothing is applied.
             if (target == null || m_arrImpacts == null)
             {
                 return;
