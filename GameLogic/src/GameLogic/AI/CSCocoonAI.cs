@@ -31,6 +31,7 @@ namespace GameLogic.AI
         private void OnTick()
         {
             CSBattleMgr.f_instance.UnRegisterTick(m_tick);
+            m_tick = null;
             m_character.f_bIsImmediately = true;
             m_character.Death(Vector3.zero, Vector3.zero);
 
@@ -41,6 +42,16 @@ namespace GameLogic.AI
             }
             //生成兵
             CSBattleMgr.f_instance.RecruitSoldiers(m_sSoliderName, 1, m_character.f_position, m_character.f_bIsPlayer);
+        }
+
+        /// <summary>
+        /// A cocoon killed before its timer hatches nothing.
+        /// </summary>
+        public override void OnDie()
+        {
+            base.OnDie();
+            CSBattleMgr.f_instance.UnRegisterTick(m_tick);
+            m_tick = null;
         }
     }
 }
