@@ -96,6 +96,8 @@ namespace GameLogic.Fight.Skill.RandomSkill
             }
 
             m_tickAutoEnd = CSBattleMgr.f_instance.RegisterTick(OnSkillEnd, m_uDurationTime);
+            // A recast may come while the last cooldown tick still runs; it is replaced, not leaked.
+            CSBattleMgr.f_instance.UnRegisterTick(m_tickCD);
             m_tickCD = CSBattleMgr.f_instance.RegisterTick(EndCD, m_uCDTime);
             // Set only after the first pass, so interval passes skip units marked f_bIsOnce.
             m_bHasDoneSkill = true;
