@@ -1176,7 +1176,7 @@ namespace GameLogic.AI.CheckTarget
                 HurtInfo = vecHurtPos;
             }
             // bTargetSector takes precedence over vecHurtPos and centres the cone on the current
-            // target.
+            // target; the cone then points on along the line from the attacker to the target.
             if (bTargetSector && attacker.f_target != null)
             {
                 HurtInfo = attacker.f_target.f_position;
@@ -1198,7 +1198,7 @@ namespace GameLogic.AI.CheckTarget
                 // ForWard is not normalized, and neither is vlForWard below. The Dot threshold
                 // from SetAngle is therefore compared against a value that also grows with both
                 // lengths.
-                ForWard = (targetSufferer.GetNearestPos(HurtInfo) - HurtInfo);
+                ForWard = bTargetSector ? (targetSufferer.f_position - attacker.f_position) : (targetSufferer.GetNearestPos(HurtInfo) - HurtInfo);
                 vlHurtAngle = SetAngle(attacker.f_fhurtAngle);
                 // "天空" restricts the cone to sky members, and any other value keeps the layers
                 // computed above.
