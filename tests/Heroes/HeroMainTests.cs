@@ -168,6 +168,9 @@ namespace Tests.Heroes
             {
                 using Session s = HeroSession.Start();
                 s.f_server.SendLine("InitHeroMsgBegin 原型兵 4 3 50 1 0");
+                // a rune reply that names part 1 only
+                s.f_server.SendLine("InitRuneMsgGuideBegin \"\"");
+                s.f_server.SendLine("InitRuneMsgGuide 原型兵 1 1");
                 HeroSession.Sync(s);
                 HeroSession.OpenHeroMain(s);
                 s.Click("HeroMainWnd(Clone)/Equip1");

@@ -397,12 +397,11 @@ namespace GameLogic.InitData
         }
 
         /// <summary>
-        /// Returns 0 for an unknown hero. A known hero without this part throws
-        /// KeyNotFoundException.
+        /// Returns 0 for an unknown hero or a part the hero has no state for.
         /// </summary>
         public static int RetRuneState(string sHeroName, int uPart)
         {
-            if (!m_runeMsgGuide.ContainsKey(sHeroName))
+            if (!m_runeMsgGuide.ContainsKey(sHeroName) || !m_runeMsgGuide[sHeroName].ContainsKey(uPart))
             {
                 return 0;
             }
