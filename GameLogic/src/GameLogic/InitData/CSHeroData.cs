@@ -47,8 +47,8 @@ namespace GameLogic.InitData
         private static List<int> ms_lstMaxStarLevel = new List<int>();
         private static List<int> ms_lstMaxStage = new List<int>();
         /// <summary>
-        /// InitAchieveData runs once, on the first AddHeroData. ClearData empties the counters but
-        /// leaves this false, so they are not refilled afterwards.
+        /// InitAchieveData runs on the first AddHeroData, and again on the first one after
+        /// ClearData.
         /// </summary>
         private static bool ms_bFirst = true;
 
@@ -399,7 +399,7 @@ namespace GameLogic.InitData
         }
 
         /// <summary>
-        /// Clears counter values but not the max-value lists or ms_bFirst.
+        /// Clears the counters and thresholds; the next AddHeroData reads them again.
         /// </summary>
         public static void ClearData()
         {
@@ -419,6 +419,10 @@ namespace GameLogic.InitData
             {
                 ms_dictStageNum.Clear();
             }
+            ms_lstMaxLevel.Clear();
+            ms_lstMaxStarLevel.Clear();
+            ms_lstMaxStage.Clear();
+            ms_bFirst = true;
         }
 
 
