@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -78,6 +79,15 @@ namespace Tests.Heroes
                 s.Pump(() => SCR_HeroRisingStar.f_instance != null);
                 Assert.Equal(1, GameObject.Find("HeroRisingStarWnd(Clone)/PreHeroStar").transform.childCount);
                 Assert.Equal(2, GameObject.Find("HeroRisingStarWnd(Clone)/EndHeroStar").transform.childCount);
+                // one hero at two stars completes the achievement 兵种星级2
+                s.Click("HeroRisingStarWnd(Clone)/Background");
+                s.Click("HeroRisingStarWnd(Clone)/Background");
+                s.Click("HeroMainWnd(Clone)/CloseBtn");
+                s.Click("HeroListWnd(Clone)/ReturnBtn");
+                s.Click("MainLineMenu/AchievementBtn");
+                s.Step();
+                Transform row = Session.Find("AchievementWnd(Clone)/ItemPanel/Grid").transform.Cast<Transform>().Single(r => r.Find("Name").GetComponent<UILabel>().text == "兵种星级2");
+                Assert.Equal("[f3e560]1[-]/1", row.Find("Plan").GetComponent<UILabel>().text);
             });
         }
 

@@ -257,8 +257,6 @@ namespace GameLogic.InitData
         //更新英雄星级
         public static Dictionary<string, string> UpDateHeroStar(string sHeroName,int uStarLevel)
         {
-            // ChangeStarLevel's per-threshold counts are never filled in InitAchieveData, so only
-            // single-value thresholds take effect.
             int preLevel = 1;
             if (ms_HeroData.ContainsKey(sHeroName))
             {
@@ -387,6 +385,22 @@ namespace GameLogic.InitData
                 else
                 {
                     ms_lstMaxStage.Add(lst[0]);
+                }
+            }
+
+            lstAchieve = CSAchievementCfg.GetSameTypeAchieve("兵种星级");
+            for (int i = 0; i < lstAchieve.Count; i++)
+            {
+                string strID = lstAchieve[i];
+                CSAchievementCfg cfg = CSAchievementCfg.GetData(strID);
+                List<int> lst = cfg.f_lstMaxValue;
+                if (lst.Count > 1)
+                {
+                    ms_dictStarLevelNum[lst[0]] = 0;
+                }
+                else
+                {
+                    ms_lstMaxStarLevel.Add(lst[0]);
                 }
             }
         }
