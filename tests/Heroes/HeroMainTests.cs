@@ -74,12 +74,15 @@ namespace Tests.Heroes
             {
                 using Session s = HeroSession.Start();
                 HeroSession.OpenHeroMain(s);
+                // a second hero comes with two stars
+                s.f_server.SendLine("InitHeroMsgBegin 弓箭手 1 1 0 2 1");
+                HeroSession.Sync(s);
                 s.Click("HeroMainWnd(Clone)/RisingStar");
                 Assert.Equal(new[] { "原型兵" }, HeroSession.Args(s.Expect("HeroRisingStar")));
                 s.Pump(() => SCR_HeroRisingStar.f_instance != null);
                 Assert.Equal(1, GameObject.Find("HeroRisingStarWnd(Clone)/PreHeroStar").transform.childCount);
                 Assert.Equal(2, GameObject.Find("HeroRisingStarWnd(Clone)/EndHeroStar").transform.childCount);
-                // one hero at two stars completes the achievement 兵种星级2
+                // two heroes at two stars: the achievement 兵种星级2 is complete
                 s.Click("HeroRisingStarWnd(Clone)/Background");
                 s.Click("HeroRisingStarWnd(Clone)/Background");
                 s.Click("HeroMainWnd(Clone)/CloseBtn");
@@ -87,7 +90,7 @@ namespace Tests.Heroes
                 s.Click("MainLineMenu/AchievementBtn");
                 s.Step();
                 Transform row = Session.Find("AchievementWnd(Clone)/ItemPanel/Grid").transform.Cast<Transform>().Single(r => r.Find("Name").GetComponent<UILabel>().text == "兵种星级2");
-                Assert.Equal("[f3e560]1[-]/1", row.Find("Plan").GetComponent<UILabel>().text);
+                Assert.Equal("[f3e560]2[-]/1", row.Find("Plan").GetComponent<UILabel>().text);
             });
         }
 

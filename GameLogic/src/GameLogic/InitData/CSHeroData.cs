@@ -71,6 +71,10 @@ namespace GameLogic.InitData
             {
                 ChangeLevel(m_uCurHeroLevel, uHeroLevel);
             }
+            if (uStarLevel != m_uStarLevel)
+            {
+                ChangeStarLevel(m_uStarLevel, uStarLevel);
+            }
 
             m_bNewMark = bNewMark;
             m_sHeroName = sHeroName;
